@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MyGamesView : MonoBehaviour
+{
+    public GameObject itemPrefab, container;
+    public Text emptyText;
+
+    private void Start()
+    {
+
+        updateTables();
+    }
+
+    private void OnEnable()
+    {
+       
+        if (container != null) {
+
+            updateTables();
+        }
+
+    }
+    void Update()
+    {
+
+    }
+
+   public void updateTables()
+   {
+
+        List<string> arr = GameWindowsController.getTablesIds();
+
+        Debug.Log("arr=" + arr.Count);
+
+        if (arr.Count == 0) {
+          emptyText.gameObject.SetActive(true);
+        } else {
+          emptyText.gameObject.SetActive(false);
+        }
+
+        GameUtil.Clear(container.transform);
+
+
+        for (int i = 0; i < arr.Count; i++)
+            {
+
+                GameObject itemi = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
+
+
+                itemi.transform.SetParent(container.transform);
+                itemi.SetActive(true);
+                itemi.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+
+               GameRecord gameRecord = GameWindowsController.getWindow(arr[i]).GetComponent<GameBoardController>().getGameRecord();
+
+                GameUtil.findChildGameObject(itemi, "EntryFees").GetComponent<Text>().text = "₹ " + gameRecord.bet;
+
+                GameUtil.findChildGameObject(itemi, "Players").GetComponent<Text>().text = gameRecord.maxPlayer;
+
+                GameUtil.findChildGameObject(itemi, "RoomName").GetComponent<Text>().text = gameRecord.roomName;
+
+                Button button = GameUtil.findChildGameObject(itemi, "Join").GetComponent<Button>();
+
+                button.onClick.RemoveAllListeners();
+                string roonName = arr[i];
+                button.onClick.AddListener(() => {
+
+                    GameWindowsController.openTab(roonName);
+                    this.gameObject.SetActive(false);
+
+                });
+
+            }
+
+
+
+
+
+    }
+}

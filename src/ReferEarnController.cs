@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using UnityEngine.UI;
+public class ReferEarnController : MonoBehaviour
+{
+	private ArrayList emailids = new ArrayList();
+
+	public int addEmail(string emailid)
+	{
+		// Capped at 25; extra addresses are dropped silently and the count is still returned.
+		if (emailids.Count == 25)
+		{
+			return emailids.Count;
+		}
+		emailids.Add(emailid);
+		foreach (string emailid2 in emailids)
+		{
+			Debug.Log(emailid2);
+		}
+		return emailids.Count;
+	}
+
+	public void clearEmails()
+	{
+		emailids.Clear();
+	}
+
+	public int deleteEmails(string email)
+	{
+		// Removes only the first matching entry, so with duplicate addresses the others stay.
+		emailids.Remove(email);
+		return emailids.Count;
+	}
+
+	public void sendInvite()
+	{
+	}
+}
