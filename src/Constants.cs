@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json.Linq;
 using UnityEngine.Networking;
-using NativeShareNamespace;
 
 /// <summary>
 /// This class holds only nested classes of fixed values. Its constructor does nothing, and no
@@ -664,6 +663,17 @@ public class Constants {
         public const byte GAME_RESULT = 13;
         public const byte WAITTING_FOR_NEXT_GAME = 14;
         public const byte EXIT_GAME = 15;
+        public const byte WAITING_FOR_PLAYER = WAITTING_FOR_PLAYER;
+        public const byte WAITING_FOR_GAME_START = WAITTING_FOR_SATRT_GAME;
+        public const byte PICK_CARD = CARD_PICK;
+        public const byte TIMER_TURN = BANK_TIMER;
+        public const byte DISCONNECT_PLAYER = PLAYER_DISCONNECT;
+        public const byte WAITING_GAME_RESULT = WAITTING_GAME_RESULT;
+        public const byte WAITING_FOR_NEXT_GAME = WAITTING_FOR_NEXT_GAME;
+        public const byte IN_GAME_LEVE = EXIT_GAME;
+        public const string INITIALIZE = "Initialize";
+        public const string DEFAULT_USER_TURN_TIMER = StateMode.DEFAULT_USER_TURN_TIMER;
+        public const string TOURNAMENT_LEVEL_GAP = EventType.TOURNAMENT_LEVEL_GAP;
     }
     public class StateMode
     {
@@ -821,6 +831,35 @@ public class Constants {
     public class Application
     {
         public static int MAX_LAG_VALUE = 800;
+        public const string TRUE = ResultType.TRUE;
+        public const string FALSE = ResultType.FALSE;
+        public const string OPCODE = Param.OPCODE;
+        public const string RESULT_MESSAGE = Param.RESULT_MESSAGE;
+        public const string USER_FULL_NAME = Param.USER_FULL_NAME;
+        public const string TOURNAMENT = GameType.PLAY_FOR_TURNA;
+        public const string PROJAPOT = GameSubType.POINTS_RUMMY;
+        public const string POINT_POOL_2 = GameSubType.BEST_OF_2;
+        public const string POINT_POOL_3 = GameSubType.BEST_OF_3;
+        public const string GUN = GameSubType.GUN_SHOT;
+        /// <summary>
+        /// USER_STATUS values of a seated player; PLAY is the active status.
+        /// </summary>
+        public class PLAYING
+        {
+            public const string PLAY = UserStatus.ACTIVE;
+            public const string FINISH_RESULT = UserStatus.FINISH_RESULT;
+            public const string WINNER = UserStatus.WINNER;
+            public const string WRONG_SHOW = UserStatus.WRONG_SHOW;
+            public const string DROP = UserStatus.DROP;
+            public const string MIDDLE_DROP = UserStatus.MIDDLE_DROP;
+        }
+        /// <summary>
+        /// Written as CURRENT_GAME_STATE, which spectatorSetup parses as a number (0 = waiting).
+        /// </summary>
+        public class SPECTATOR_GAME_STATE
+        {
+            public const byte NOT_STARTED = GameState.WAITTING_FOR_PLAYER;
+        }
     }
     /// <summary>
     /// These are static fields, not const, so they cannot be switch case labels and can be
@@ -882,4 +921,211 @@ public class Constants {
 	}
 
 
+    /// <summary>
+    /// Message data keys used by the game board, grouped by use. Each value equals its name, as in
+    /// Param.
+    /// </summary>
+    public class ApiKey
+    {
+        public class Event
+        {
+            public const string USER_NAME = "USER_NAME";
+        }
+        public class GameApi
+        {
+            public const string CARD_LIST_CUT_FOR_SEAT = "CARD_LIST_CUT_FOR_SEAT";
+            public const string CARD_LIST_FOR_PLAY = "CARD_LIST_FOR_PLAY";
+            public const string CARD_LOCATION = "CARD_LOCATION";
+            public const string CHIPS_NEEDED = "CHIPS_NEEDED";
+            public const string CLOSE_DECK_CARD_SIZE = "CLOSE_DECK_CARD_SIZE";
+            public const string CURRENT_GAME_STATE = "CURRENT_GAME_STATE";
+            public const string DISCARDED_CARD = "DISCARDED_CARD";
+            public const string DUMMY_CARD = "DUMMY_CARD";
+            public const string GAME_CATEGORY_TYPE = "GAME_CATEGORY_TYPE";
+            public const string GAME_RESULT_USER_LIST = "GAME_RESULT_USER_LIST";
+            public const string GAME_SUB_TYPE = "GAME_SUB_TYPE";
+            public const string GAME_TYPE = "GAME_TYPE";
+            public const string GAME_UNIQUE_ID = "GAME_UNIQUE_ID";
+            public const string GAME_USER_LIST = "GAME_USER_LIST";
+            public const string IS_DEALER = "IS_DEALER";
+            public const string PICKED_CARD = "PICKED_CARD";
+            public const string PLAYER_TURN_TIME_OUT = "PLAYER_TURN_TIME_OUT";
+            public const string REMAINING_POOL_PRIZE = "REMAINING_POOL_PRIZE";
+            public const string ROOM_NAME = "ROOM_NAME";
+            public const string SPLIT_DATA = "SPLIT_DATA";
+            public const string STATE_TIMER = "STATE_TIMER";
+            public const string TABLE_CHIPS = "TABLE_CHIPS";
+            public const string TOTAL_GAME_TIMER = "TOTAL_GAME_TIMER";
+            public const string TOURNAMENT_ID = "TOURNAMENT_ID";
+            public const string USER_CURRENT_GAME_COUNTER = "USER_CURRENT_GAME_COUNTER";
+            public const string USER_FULL_NAME = "USER_FULL_NAME";
+            public const string USER_NAME = "USER_NAME";
+            public const string USER_PROFILE_PIC_URL = "USER_PROFILE_PIC_URL";
+            public const string USER_STATUS = "USER_STATUS";
+            public const string WIN_PRIZE = "WIN_PRIZE";
+        }
+        public class RequestParam
+        {
+            public const string CHAT_MESSAGE = "CHAT_MESSAGE";
+            public const string CURRENT_STATE_MODE_TIME = "CURRENT_STATE_MODE_TIME";
+            public const string DISCARDED_CARD_USER_NAME = "DISCARDED_CARD_USER_NAME";
+            public const string DISCONNECTED_USER_CARD_GROUPS = "DISCONNECTED_USER_CARD_GROUPS";
+            public const string GROUP_1 = "GROUP_1";
+            public const string GROUP_2 = "GROUP_2";
+            public const string GROUP_3 = "GROUP_3";
+            public const string GROUP_4 = "GROUP_4";
+            public const string GROUP_5 = "GROUP_5";
+            public const string GROUP_6 = "GROUP_6";
+            public const string IS_REJOIN = "IS_REJOIN";
+            public const string IS_REMATCH = "IS_REMATCH";
+            public const string IS_REMATCH_REQUEST_ACCEPTED = "IS_REMATCH_REQUEST_ACCEPTED";
+            public const string IS_SHOW = "IS_SHOW";
+            public const string PICKED_CARD = "PICKED_CARD";
+            public const string PLAYER_CHOICE = "PLAYER_CHOICE";
+            public const string RESULT_MESSAGE = "RESULT_MESSAGE";
+            public const string SAVE_BET_DATA = "SAVE_BET_DATA";
+            public const string SAVE_SPLIT_FLAG = "SAVE_SPLIT_FLAG";
+            public const string STATE_MODE = "STATE_MODE";
+            public const string STATE_MODE_MAX_TIME = "STATE_MODE_MAX_TIME";
+            public const string STATE_TIMER = "STATE_TIMER";
+            public const string USER_NAME = "USER_NAME";
+        }
+        public class Tournament
+        {
+            public const string TOURNAMENT_LEVEL_BET = "TOURNAMENT_LEVEL_BET";
+            public const string TOURNAMENT_LEVEL_CURRENT_TIME = "TOURNAMENT_LEVEL_CURRENT_TIME";
+            public const string TOURNAMENT_LEVEL_DURATION = "TOURNAMENT_LEVEL_DURATION";
+            public const string TOURNAMENT_LEVEL_TITLE = "TOURNAMENT_LEVEL_TITLE";
+            public const string TOURNAMENT_PLAYER_RANK = "TOURNAMENT_PLAYER_RANK";
+        }
+    }
+    /// <summary>
+    /// Keys read and sent by ServerManager. Each value equals its name; BONUS_CHIPS is Param.BONUS.
+    /// </summary>
+    public class JsonField
+    {
+        public const string BET = "BET";
+        public const string BONUS_CHIPS = Param.BONUS;
+        public const string DEVICE_ID = "DEVICE_ID";
+        public const string EMAIL = "EMAIL";
+        public const string EMAIL_ID_VERIFIED = "EMAIL_ID_VERIFIED";
+        public const string FIRST_NAME = "FIRST_NAME";
+        public const string GAME_CATEGORY_TYPE = "GAME_CATEGORY_TYPE";
+        public const string GAME_ID = "GAME_ID";
+        public const string GAME_START_DELAY_TIME = "GAME_START_DELAY_TIME";
+        public const string GAME_SUB_TYPE = "GAME_SUB_TYPE";
+        public const string GAME_TYPE = "GAME_TYPE";
+        public const string GAME_UNIQUE_ID = "GAME_UNIQUE_ID";
+        public const string GROUP_ID = "GROUP_ID";
+        public const string IS_NEW = "IS_NEW";
+        public const string IS_REGISTERED_IN_TOURNAMENT = "IS_REGISTERED_IN_TOURNAMENT";
+        public const string LAST_NAME = "LAST_NAME";
+        public const string LATITUDE = "LATITUDE";
+        public const string LONGITUDE = "LONGITUDE";
+        public const string MAX_BUY_IN = "MAX_BUY_IN";
+        public const string MAX_PLAYERS = "MAX_PLAYERS";
+        public const string MIN_BUY_IN = "MIN_BUY_IN";
+        public const string MIN_PLAYERS = "MIN_PLAYERS";
+        public const string OPCODE = "OPCODE";
+        public const string PASSCODE = "PASSCODE";
+        public const string PASSWORD = "PASSWORD";
+        public const string PHONE_ID_VERIFIED = "PHONE_ID_VERIFIED";
+        public const string PLAYER_NAME = "PLAYER_NAME";
+        public const string PLAYER_PICTURE = "PLAYER_PICTURE";
+        public const string PLAY_CHIPS = "PLAY_CHIPS";
+        public const string POINT_CHIPS = "POINT_CHIPS";
+        public const string PRIVATE_TABLE_ID = "PRIVATE_TABLE_ID";
+        public const string REALS_CHIPS = "REALS_CHIPS";
+        public const string REFERAL_CODE = "REFERAL_CODE";
+        public const string REFERAL_CODE_PHP = "REFERAL_CODE_PHP";
+        public const string REG_TYPE = "REG_TYPE";
+        public const string RESULT_MESSAGE = "RESULT_MESSAGE";
+        public const string ROOM_NAME = "ROOM_NAME";
+        public const string SESSION_ID_PHP = "SESSION_ID_PHP";
+        public const string TABLE_CHIPS = "TABLE_CHIPS";
+        public const string TABLE_STATUS = "TABLE_STATUS";
+        public const string TOKEN = "TOKEN";
+        public const string TOTAL_PLAYER_COUNT = "TOTAL_PLAYER_COUNT";
+        public const string TOTAL_TABLE_COUNT = "TOTAL_TABLE_COUNT";
+        public const string TOURNAMENT_CASH_PRIZE = "TOURNAMENT_CASH_PRIZE";
+        public const string TOURNAMENT_DATE_TIME = "TOURNAMENT_DATE_TIME";
+        public const string TOURNAMENT_DESCRIPTION = "TOURNAMENT_DESCRIPTION";
+        public const string TOURNAMENT_ENTRY = "TOURNAMENT_ENTRY";
+        public const string TOURNAMENT_ID = "TOURNAMENT_ID";
+        public const string TOURNAMENT_MAX_PLAYERS = "TOURNAMENT_MAX_PLAYERS";
+        public const string TOURNAMENT_NUM_LEVELS = "TOURNAMENT_NUM_LEVELS";
+        public const string TOURNAMENT_NUM_PRIZE = "TOURNAMENT_NUM_PRIZE";
+        public const string TOURNAMENT_REGISTERED_PLAYER_COUNT = "TOURNAMENT_REGISTERED_PLAYER_COUNT";
+        public const string TOURNAMENT_REG_START_DATE = "TOURNAMENT_REG_START_DATE";
+        public const string TOURNAMENT_STATUS = "TOURNAMENT_STATUS";
+        public const string TOURNAMENT_TITLE = "TOURNAMENT_TITLE";
+        public const string TOURNAMENT_TYPE = "TOURNAMENT_TYPE";
+        public const string USER_FULL_NAME = "USER_FULL_NAME";
+        public const string USER_ID = "USER_ID";
+        public const string USER_INFO = "USER_INFO";
+        public const string USER_LEVEL = "USER_LEVEL";
+        public const string USER_NAME = "USER_NAME";
+        public const string USER_PROFILE_PIC_URL = "USER_PROFILE_PIC_URL";
+        public const string WINNING = "WINNING";
+        public const string WIN_PRIZE = "WIN_PRIZE";
+    }
+    /// <summary>
+    /// SUCCESS is compared with the OPCODE text, as Opcode.RESULT_SUCCESS.
+    /// </summary>
+    public class StatusCode
+    {
+        public const string SUCCESS = Opcode.RESULT_SUCCESS;
+    }
+    public class ResponseValue
+    {
+        public const string FALSE = ResultType.FALSE;
+        public const string PLAY_FOR_CASH = GameType.PLAY_FOR_CASH;
+        public const string PLAY_FOR_FUN = GameType.PLAY_FOR_FUN;
+    }
+    /// <summary>
+    /// Card locations sent with a pick, as CardLocation.
+    /// </summary>
+    public class GamePosition
+    {
+        public const string DECK_LOCALION = CardLocation.DECK;
+        public const string DISCARD_LOCALION = CardLocation.DISCARD;
+    }
+    public class Time
+    {
+        public const float HIDE_TOAST_TIMER = 3f;
+    }
+    /// <summary>
+    /// Game board texts. Several are the start of a sentence that the caller completes with a
+    /// value, so their trailing spaces matter.
+    /// </summary>
+    public class Messages
+    {
+        public const string NETWORK_SLOW = "Your network is slow. Tap to join back when your connection is stable.";
+        public const string HEADER_GAME_FINISH = "Game Finished";
+        public const string WAITING_FOR_PLAYER = "Please wait till another player(s) joins.";
+        public const string GAME_STATR_IN = "Game will start in";
+        public const string PLAYER_JOINED = "Player joined";
+        public const string PLAYER_WON_TOSS = "won the toss";
+        public const string HEADER_REMATCH = "Rematch";
+        public const string HEADER_SAVE_REQUEST = "Save Bet Request";
+        public const string SAVE_BET_MSG = "A player asks to save the bet for the next game.";
+        public const string SAVE_INCREMENT_MSG = "Remaining pool prize:";
+        public const string HEADER_SPLIT_REQUEST = "Split Request";
+        public const string SPLIT_MSG = "A player asks to split the pool prize.";
+        public const string HEADER_SAVE_SPLIT = "Save Bet or Split";
+        public const string SAVE_SPLIT_MSG = "Choose to save the bet or split the pool prize.";
+        public const string CASH_LOW_MSF = "Your balance is low. You need ";
+        public const string CASH_MORE = "more chips";
+        public const string ADD_IT = "do you want to add them?";
+        public const string HEADER_INSUF_CASH = "Insufficient Cash";
+        public const string ELIMINATED = "You are eliminated from this game. Do you want to join a new game of the same type?";
+        public const string REJOIN = "Rejoin";
+        public const string HEADER_GAMER_CLUSTER = "Gamer Cluster";
+        public const string HEADER_REJOIN = "Rejoin";
+        public const string WAITING_TABLE_SETUP = "Please wait while the table is set up.";
+        public const string JOINING = "Joining ";
+        public const string JOIN_PLAY_CASH = "Do you want to join ";
+        public const string BET_TABLE = "Bet Table";
+        public const string HEADER_NEW_GAME = "New Game";
+    }
 }

@@ -908,7 +908,7 @@ public class ServerManager : MonoBehaviour
                     LobbyUserInfoEventer(ApplicationModel.user);
                 }
                 break;
-            case Constants.ClientRequestType.LOG_OUT_USER:
+            case Constants.EventType.LOG_OUT_USER:
             case Constants.ClientRequestType.LOGOUT:
                 Debug.Log("Constants.ClientRequestType.LOGOUT=" + responseParam.GetDump());
                 if (responseParam.GetUtfString(Constants.JsonField.OPCODE) == Constants.StatusCode.SUCCESS)
@@ -1076,7 +1076,7 @@ public class ServerManager : MonoBehaviour
                     GameHistoryEventer(responseParam);
                 }
                 break;
-            case Constants.ClientRequestType.RECONNECT_USER_GAME_LIST:
+            case Constants.EventType.RECONNECT_USER_GAME_LIST:
                 Debug.Log("Constants.EventType.RECONNECT_USER_GAME_LIST=" + responseParam.GetDump());
                 delayImp(() =>
                 {
@@ -1542,14 +1542,14 @@ public class ServerManager : MonoBehaviour
                     GameMessageEventer(responseParam);
                 }
                 break;
-            case Constants.ClientRequestType.REMATCH_REQUEST:
+            case Constants.EventType.REMATCH_REQUEST:
                 Debug.Log("Constants.EventType.REMATCH_REQUEST =" + responseParam.GetDump());
                 if (RematchEventer != null)
                 {
                     RematchEventer(responseParam);
                 }
                 break;
-            case Constants.ClientRequestType.REMATCH_REQUEST_ACCEPTED:
+            case Constants.EventType.REMATCH_REQUEST_ACCEPTED:
                 Debug.Log("Constants.EventType.REMATCH_REQUEST_ACCEPTED =" + responseParam.GetDump());
                 if (RematchAcceptEventer != null)
                 {
@@ -1614,7 +1614,7 @@ public class ServerManager : MonoBehaviour
                     GameRecordTournaUpdate(responseParam);
                 }
                 break;
-            case Constants.EventType.TOURNAMEMT_LEVEL_DATA_EVENT:
+            case Constants.ClientRequestType.TOURNAMEMT_LEVEL_DATA_EVENT:
                 if (TournamentLevelDataEventer != null)
                 {
                     TournamentLevelDataEventer(responseParam);
@@ -1627,7 +1627,7 @@ public class ServerManager : MonoBehaviour
                     InfoMessageEventer(responseParam);
                 }
                 break;
-            case Constants.ClientRequestType.SAVE_BET_AND_SPLIT:
+            case Constants.EventType.SAVE_BET_AND_SPLIT:
                 Debug.Log("Constants.EventType.SAVE_BET_AND_SPLIT =" + responseParam.GetDump());
                 if (SaveBetAndSplitEventer != null)
                 {
@@ -2173,6 +2173,7 @@ public class ServerManager : MonoBehaviour
         ISFSObject param = new SFSObject();
         param.PutUtfString(Constants.JsonField.USER_ID, userid);
         this.loginResponse = res;
+        if (sfs != null && sfs.IsConnected) sfs.Send(new ExtensionRequest(Constants.ClientRequestType.GET_USER_INFO, param));
         Debug.Log("GetUserInfo Request");
     }
 

@@ -128,7 +128,7 @@ public class TournaTableDetailView : MonoBehaviour
         // Before registration opens the button is disabled and nothing is sent.
         if (GameUtil.milliSecond() < long.Parse(gr.gameRegDate))
         {
-            string str = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
+            string str = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate).ToString();
             actionText.interactable = false;
             return;
         }
@@ -181,7 +181,7 @@ public class TournaTableDetailView : MonoBehaviour
         }
         if (GameUtil.milliSecond() < long.Parse(gr.gameRegDate))
         {
-            string str = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
+            string str = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate).ToString();
             actionText.interactable = false;
             return;
         }

@@ -1,4 +1,3 @@
-using HyperMessengerAPI;
 using SimpleJSON;
 using System;
 using System.Collections;

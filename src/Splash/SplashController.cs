@@ -6,8 +6,8 @@ namespace Splash
     using UnityEngine;
     using UnityEngine.SceneManagement;
 
-    using Models;
-    using Constants;
+    using Version = Models.Version; using ApiBase = Models.ApiBase; using GameLogin = Models.GameLogin;
+    using SiteUrl = Constants.SiteUrl; using Scenes = Constants.Scenes;
 
 
     public class SplashController : MonoBehaviour
