@@ -40,6 +40,7 @@ public static partial class SceneBuilder
         Go("Fader", null, typeof(Image), typeof(FaderController));
         Add<OrientationController>(null, "OrientationController");
         Add<ServerHandler>(null, "ServerHandler");
+        Add<BackToNative>(null, "BackToNative");
         var web = Add<WebController>(null, "WebController");
         web.gameObject.SetActive(false);
         var wvp = Add<WebViewPro>(null, "WebViewPro");
@@ -53,7 +54,7 @@ public static partial class SceneBuilder
     {
         var lr = d.GetComponent<LoginRegistrationView>();
         var box = Go("LoginContainer", d);
-        var login = T(Go("LoginDialog", box), "UserName:InputField Password:InputField Remember:Toggle Error:Text");
+        var login = T(Go("LoginDialog", box, typeof(RootSubmitHandler), typeof(TabSelect)), "UserName:InputField Password:InputField Remember:Toggle Error:Text Login:SubmitButton");
         var signup = T(Go("SignUpDialog", box), "UserName:InputField Password:InputField Email:InputField Error:Text");
         Set(dv, "dialogLogin", login, "dialogSignUp", signup);
         Set(lr, "nickNameLogin", F(login, "UserName"), "passwordLogin", F(login, "Password"), "remeber", F(login, "Remember"), "loginError", F(login, "Error"),
@@ -69,7 +70,7 @@ public static partial class SceneBuilder
         var lr = d.GetComponent<LoginRegistrationView>();
         var dlg = Go("Dialogs", d);
         Set(dv, "dialogParent", dlg);
-        Set(dv, "dialogMessage", Confirm<DialogJoinConfirm>(dlg, "Message").gameObject);
+        Set(dv, "dialogMessage", Confirm<DialogJoinConfirm>(dlg, "MessageDialog").gameObject);
         var simple = Add<DialogSimpleMessageView>(dlg, "SimpleMessage");
         T(simple.gameObject, "Message:Text Close:Button LoadinImage:Image");
         Set(simple, "messageText", F(simple.gameObject, "Message"), "closeButton", F(simple.gameObject, "Close"), "loadinImage", F(simple.gameObject, "LoadinImage"));
@@ -158,6 +159,7 @@ public static partial class SceneBuilder
         var daily = Add<Daily7View>(go, "Daily7View");
         Set(daily, "daysImage", Enumerable.Range(1, 7).Select(i => Add<Image>(daily.gameObject, "Day" + i)).ToArray());
         Set(lobby, "daily7View", daily);
+        Go("Shine", go, typeof(Image), typeof(Coffee.UIExtensions.ShinyEffectForUGUI), typeof(Coffee.UIExtensions.ShinePlayer));
         var inPlay = Add<InPlayChipsView>(go, "InPlayChipsView");
         Set(inPlay, "playChips", Go("PlayChips", inPlay.gameObject, typeof(ToolTipView)), "realChips", Go("RealChips", inPlay.gameObject, typeof(ToolTipView)));
 

@@ -64,8 +64,8 @@ public static partial class SceneBuilder
     {
         var root = Go("Login", null, typeof(Canvas));
         Add<ServerHandler>(root);
-        var login = Add<LoginView>(root);
-        T(login.gameObject, "UserName:InputField Password:InputField Remember:Toggle ShowPassword:Toggle");
+        var login = Go("LoginView", root, typeof(LoginView), typeof(RootSubmitHandler), typeof(TabSelect)).GetComponent<LoginView>();
+        T(login.gameObject, "UserName:InputField Password:InputField Remember:Toggle ShowPassword:Toggle Login:SubmitButton");
         Set(login, "userNameInput", F(login.gameObject, "UserName"), "passwordInput", F(login.gameObject, "Password"),
             "remember", F(login.gameObject, "Remember"), "showPassword", F(login.gameObject, "ShowPassword"));
         login.remember.onValueChanged.AddListener(login.rememberClick);

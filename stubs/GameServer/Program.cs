@@ -12,8 +12,9 @@ namespace GameServer
             ManualResetEvent done = new ManualResetEvent(false);
             Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (o, e) => done.Set();
-            Console.WriteLine("GameServer ready: zone 127.0.0.1:" + server.ZonePort + " (" + Server.Zone + "), web http://127.0.0.1:"
-                + server.WebPort + "/, upload http://127.0.0.1:" + server.UploadPort + "/");
+            string h = server.Host;
+            Console.WriteLine("GameServer ready: zone " + h + ":" + server.ZonePort + " (" + Server.Zone + "), web http://" + h + ":"
+                + server.WebPort + "/, upload http://" + h + ":" + server.UploadPort + "/");
             done.WaitOne();
             server.Stop();
         }

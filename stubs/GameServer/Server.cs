@@ -30,6 +30,9 @@ namespace GameServer
         /// <summary>Raised (under Sync) when a logged-in session logs out of the zone or disconnects.</summary>
         public event Action<Session> Left;
 
+        /// <summary>The loopback address the listeners bind to: RUMMY_HOST, default 127.0.0.1.</summary>
+        public readonly string Host = Environment.GetEnvironmentVariable("RUMMY_HOST") ?? "127.0.0.1";
+
         private readonly List<Session> sessions = new List<Session>();
         private readonly HashSet<string> handedOut = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private TcpListener zone;
@@ -50,7 +53,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Loads the data and opens the three listeners on 127.0.0.1.</summary>
+        /// <summary>Loads the data and opens the three listeners on Host.</summary>
         public static Server Start(string dataFile = null, int zonePort = 9933, int webPort = 80, int uploadPort = 8080)
         {
             return new Server(dataFile, zonePort, webPort, uploadPort).Open();
@@ -58,7 +61,7 @@ namespace GameServer
 
         public Server Open()
         {
-            zone = new TcpListener(IPAddress.Loopback, ZonePort);
+            zone = new TcpListener(IPAddress.Parse(Host), ZonePort);
             zone.Start();
             web = Listen(WebPort);
             upload = Listen(UploadPort);

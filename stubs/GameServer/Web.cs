@@ -38,7 +38,7 @@ namespace GameServer
         private HttpListener Listen(int port)
         {
             HttpListener l = new HttpListener();
-            l.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            l.Prefixes.Add("http://" + Host + ":" + port + "/");
             l.Start();
             new Thread(() =>
             {

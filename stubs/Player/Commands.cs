@@ -51,7 +51,8 @@ namespace Player
             catch (Exception e)
             {
                 if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
-                return sb + "> error: " + e.GetType().Name + ": " + e.Message.Replace("\n", " ");
+                var at = new System.Diagnostics.StackTrace(e).GetFrames().Select(f => f.GetMethod()).FirstOrDefault(m => m != null && m.DeclaringType?.Namespace != "Player");
+                return sb + "> error: " + e.GetType().Name + ": " + e.Message.Replace("\n", " ") + (at != null ? " (at " + at.DeclaringType?.Name + "." + at.Name + ")" : "");
             }
         }
 
