@@ -201,7 +201,6 @@ public class AadharCardView : MonoBehaviour
 	public void logout() {
 		gameObject.SetActive(false);
 		dashView.gameObject.GetComponent<LoginRegistrationView>().logout();
-		PlayerPrefs.DeleteAll();
     }
 
 	public void updateKyc()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Holds the add buttons for card groups; showAddButtons currently has no effect.
+/// Holds the add buttons for card groups: one per other non-empty group of the selected card.
 /// </summary>
 public class AddGroupView : MonoBehaviour
 {
@@ -21,7 +21,11 @@ public class AddGroupView : MonoBehaviour
 
     public void showAddButtons( GameObject cardSelected )
     {
-
+        for (int i = 0; i < addButtons.Length; i++)
+        {
+            Transform group = i < superContainer.transform.childCount ? superContainer.transform.GetChild(i) : null;
+            addButtons[i].SetActive(group != null && group.childCount > 0 && group != cardSelected.transform.parent);
+        }
     }
 
 

@@ -107,7 +107,7 @@ public class AddressView : MonoBehaviour
         // preselects any city with that name.
         preCityName = param.GetUtfString("CITY");
         Debug.Log("index=" + indexState);
-        if (indexState > 0)
+        if (indexState > -1)
         {
             string stateID = stateISFSArr.GetSFSObject(indexState).GetUtfString("ID");
             getCityList(stateID);

@@ -82,7 +82,7 @@ public class CashDespositView : MonoBehaviour
         // The stored token is Base64-decoded, joined as "token-amount" (for example "token-500"),
         // then Base64-encoded again as the last URL segment.
         string uToken = GameUtil.ToBase64Decode(ApplicationModel.user.token);
-        DashboardView.Instance.loadUrl(Constants.SiteUrl.BUY_CHIP_WITH_CASH_OPTION_URL + "/" + GameUtil.ToBase64Encode(uToken + "-" + amount));
+        Application.OpenURL(Constants.SiteUrl.BUY_CHIP_WITH_CASH_OPTION_URL + "/" + GameUtil.ToBase64Encode(uToken + "-" + amount));
     }
     /// <summary>
     /// Same URL form as cashDeposit, but skips the 50 to 50,000 limits and formats the amount as a
@@ -92,7 +92,7 @@ public class CashDespositView : MonoBehaviour
     {
         string uToken = GameUtil.ToBase64Decode(ApplicationModel.user.token);
         Debug.Log("cashPredefineClick=" + cash);
-        DashboardView.Instance.loadUrl(Constants.SiteUrl.BUY_CHIP_WITH_CASH_OPTION_URL + "/" + GameUtil.ToBase64Encode(uToken + "-" + cash));
+        Application.OpenURL(Constants.SiteUrl.BUY_CHIP_WITH_CASH_OPTION_URL + "/" + GameUtil.ToBase64Encode(uToken + "-" + cash));
     }
 
 }

@@ -137,6 +137,7 @@ public class DailyFreeCashView : MonoBehaviour
             // Stays disabled on any reply, whatever the server message says.
             collectButton.interactable = false;
             MessageView.open(res.message);
+            ServerManager.Instance.userDailyChipsRequest(new Sfs2X.Entities.Data.SFSObject());
         });
     }
     // Update is called once per frame

@@ -1281,6 +1281,10 @@ public class DashboardView : MonoBehaviour
     }
     public void openLoginDialog()
     {
+        hideDialogStanderd();
+        dialogLogin.transform.parent.gameObject.SetActive(true);
+        dialogSignUp.SetActive(false);
+        dialogLogin.SetActive(true);
     }
 
     public void openSignUpDialog()

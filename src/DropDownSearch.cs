@@ -88,6 +88,7 @@ public class DropDownSearch: MonoBehaviour {
 		if (mList != null)
 		{
 			mList.Clear();
+			selectedIndex = -1;
 			input.text = "";
 			FilterDropdown("");
 		}

@@ -319,7 +319,7 @@ public class GameBoardView : MonoBehaviour
 
         for (int i = 0; i < destinations.Length; i++)
         {
-            GameObject cardsContainer = GameUtil.findGameObject(destinations[i], "CardsContainer");
+            GameObject cardsContainer = GameUtil.findChildGameObject(destinations[i], "CardsContainer");
 
             for (int k = 0; k < cardsContainer.transform.childCount; k++)
             {

@@ -87,16 +87,6 @@ public class LobbyLeaderBoardView : MonoBehaviour
             item.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
             ISFSObject data = history.GetSFSObject(i);
 
-            if (i == 0)
-            {
-                // The first entry gets rank 11; the rest get their index, so the second entry is
-                // rank 1.
-                data.PutInt("RANK", 11);
-                    
-            }
-            else
-                data.PutInt("RANK", i);
-
             item.GetComponent<LeaderBoardItem>().setData(data);
 
         }

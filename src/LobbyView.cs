@@ -159,7 +159,7 @@ public class LobbyView : MonoBehaviour
         {
             if (activeGameSubType == GameSubType.POINT)
             {
-                GameSelectionView.updateList(privatePointList);
+                privatePointOpen();
             }
             else if (activeGameSubType == GameSubType.POOL)
             {
@@ -170,8 +170,6 @@ public class LobbyView : MonoBehaviour
                 GameSelectionView.updateList(privateDealList);
             }
         }
-
-        privatePointOpen();
     }
 
     private void cashGameListEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList,

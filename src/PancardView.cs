@@ -243,9 +243,6 @@ public class PancardView : MonoBehaviour
         this.gameObject.SetActive(false);
         dashView.gameObject.GetComponent<LoginRegistrationView>().logout();
 
-        // Saved preferences are wiped after the logout call, including any remembered login.
-        PlayerPrefs.DeleteAll();
-
     }
 
     /// <summary>

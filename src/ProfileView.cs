@@ -314,8 +314,6 @@ public class ProfileView : MonoBehaviour
     {
         this.gameObject.SetActive(false);
         dashView.gameObject.GetComponent<LoginRegistrationView>().logout();
-        // Clears every stored preference, not just login data.
-        PlayerPrefs.DeleteAll();
         lobbyView.openMainManu();
     }
 
@@ -454,8 +452,7 @@ public class ProfileView : MonoBehaviour
             // Success needs both a false "error" flag and a message without "Invalid otp".
             if (!(bool)json["error"] && !error.text.Contains("Invalid otp"))
             {
-                // Only the controls are locked here; the cached user's mobileVerify is not
-                // updated.
+                ServerManager.Instance.getUserInfo(user.userid, ServerManager.Instance.loginResponse);
                 mobileNo.interactable = false;
                 varifyMobileButton.interactable = false;
             }

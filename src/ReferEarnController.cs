@@ -36,5 +36,23 @@ public class ReferEarnController : MonoBehaviour
 
 	public void sendInvite()
 	{
+		if (emailids.Count == 0)
+		{
+			return;
+		}
+		ISFSObject param = new SFSObject();
+		param.PutUtfString("EMAIL", string.Join(",", (string[])emailids.ToArray(typeof(string))));
+		ServerManager.OnGetInviteHistoryEvent += inviteEvent;
+		ServerManager.Instance.getInviteRequest(param);
+	}
+
+	private void inviteEvent(ISFSObject param)
+	{
+		ServerManager.OnGetInviteHistoryEvent -= inviteEvent;
+		if (param.GetUtfString("OPCODE") == "200")
+		{
+			GetComponent<ReferEarnView>().clearEmails();
+		}
+		DashboardView.Instance.openSimpleMessageDialog(param.GetUtfString("RESULT_MESSAGE"), true, false);
 	}
 }

@@ -782,7 +782,7 @@ public class ServerManager : MonoBehaviour
                             Debug.Log("refreshChipsRequest on login == " + user.playChips);
                             refreshChipsRequest(user.userid);
                         }
-                       
+                        else getUserInfo(user.userid, this.loginResponse);
                     }
                 }
                 Debug.Log("OnCustomLoginEventer=" + responseParam.GetDump());
@@ -790,6 +790,8 @@ public class ServerManager : MonoBehaviour
                 {
                     OnCustomLoginEventer(responseParam);
                 }
+                if (this.loginResponse != null)
+                    loginResponse(responseParam.GetSFSObject(Constants.JsonField.USER_INFO) != null ? ApplicationModel.user : null, responseParam.GetUtfString(Constants.JsonField.RESULT_MESSAGE), true);
                 break;
             case Constants.ClientRequestType.REGISTRATION:
                 Debug.Log("Constants.ClientRequestType.REGISTRATION=" + responseParam.GetDump());
@@ -846,6 +848,8 @@ public class ServerManager : MonoBehaviour
                 {
                     OnCustomRegEventer(responseParam);
                 }
+                if (this.loginResponse != null)
+                    loginResponse(responseParam.GetSFSObject(Constants.JsonField.USER_INFO) != null ? ApplicationModel.user : null, responseParam.GetUtfString(Constants.JsonField.RESULT_MESSAGE), true);
                 break;
 
             case Constants.ClientRequestType.GET_USER_INFO:
@@ -873,7 +877,7 @@ public class ServerManager : MonoBehaviour
                     user.lastName = responseParam.GetUtfString(Constants.JsonField.LAST_NAME);
                     user.fullName = responseParam.GetUtfString(Constants.JsonField.USER_FULL_NAME);
                     user.emailId = responseParam.GetUtfString(Constants.JsonField.EMAIL);
-                    user.mobileNo = responseParam.GetUtfString(Constants.JsonField.USER_NAME);
+                    user.mobileNo = responseParam.GetUtfString(Constants.Param.PHONE_NO);
                     user.mobileVerify = responseParam.GetUtfString(Constants.JsonField.PHONE_ID_VERIFIED);
                     user.emailVerify = responseParam.GetUtfString(Constants.JsonField.EMAIL_ID_VERIFIED);
                     if (user.playChipsStr.Trim() == "")
@@ -1729,6 +1733,10 @@ public class ServerManager : MonoBehaviour
                     {
                         PrivateGameListEventer(listP, listC, listD, listG);
                     }
+                    if (PrivateTableListEventer != null)
+                    {
+                        PrivateTableListEventer(responseParam);
+                    }
                 }
                 else
                 {
@@ -1882,6 +1890,8 @@ public class ServerManager : MonoBehaviour
                     {
                         ServerManager.CashGameListEventer(list148, list201, list101, list236);
                     }
+                    if (this.cashList != null && false)
+                        this.cashList(new ArrayList(templist), null);
                 }
                 else
                 {
@@ -2032,6 +2042,8 @@ public class ServerManager : MonoBehaviour
                     {
                         ServerManager.FunGameListEventer(list148, list201, list101, list236);
                     }
+                    if (this.funList != null)
+                        this.funList(new ArrayList(funList), null);
                 }
                 else
                 {
@@ -2086,6 +2098,11 @@ public class ServerManager : MonoBehaviour
                     {
                         TournaGameListEventer(tournaCashList, tournaFreeList, tournaDhamakaList);
                     }
+                    List<GameRecord> tournaAll = new List<GameRecord>(tournaCashList);
+                    tournaAll.AddRange(tournaFreeList);
+                    tournaAll.AddRange(tournaDhamakaList);
+                    if (this.tournaList != null)
+                        this.tournaList(new ArrayList(tournaAll), null);
                     tournaRecord = null;
                     objTournaIn = null;
                 }
@@ -2120,6 +2137,7 @@ public class ServerManager : MonoBehaviour
     public void SfsCustomSignUp(string email, string username, string password, string regType, string session = "SESSION_ID_PLACEHOLDER", string referalcode = "", string name = "", string profileImage = "", LoginResponse res = null)
     {
         Debug.Log("SignUp= Start");
+        this.loginResponse = res;
         sfsUserName = username;
         if (sfs != null && sfs.IsConnected)
         {
@@ -2144,6 +2162,7 @@ public class ServerManager : MonoBehaviour
 
     public void SfsCustomLogin(string username, string password, string session = "SESSION_ID_PLACEHOLDER", LoginResponse res = null)
     {
+        this.loginResponse = res;
         sfsUserName = username;
         ISFSObject param = new SFSObject();
         param.PutUtfString(Constants.JsonField.PASSWORD, password);

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class SceneBuilder
@@ -37,7 +36,7 @@ public static partial class SceneBuilder
         Tables(d, tpl);
 
         Add<Animations>(null, "Animations");
-        Go("Fader", null, typeof(Image), typeof(FaderController));
+        Go("FaderController", null, typeof(Image), typeof(FaderController));
         Add<OrientationController>(null, "OrientationController");
         Add<ServerHandler>(null, "ServerHandler");
         Add<BackToNative>(null, "BackToNative");
@@ -61,7 +60,6 @@ public static partial class SceneBuilder
             "nickName", F(signup, "UserName"), "password", F(signup, "Password"), "emailid", F(signup, "Email"), "regError", F(signup, "Error"));
         lr.nickNameLogin.onValueChanged.AddListener(lr.onLoginTextChange);
         signup.SetActive(false);
-        box.SetActive(false);
         Set(lr, "refresh", Go("RefreshChips", d, typeof(Button)));
     }
 
@@ -70,16 +68,16 @@ public static partial class SceneBuilder
         var lr = d.GetComponent<LoginRegistrationView>();
         var dlg = Go("Dialogs", d);
         Set(dv, "dialogParent", dlg);
-        Set(dv, "dialogMessage", Confirm<DialogJoinConfirm>(dlg, "MessageDialog").gameObject);
-        var simple = Add<DialogSimpleMessageView>(dlg, "SimpleMessage");
+        Set(dv, "dialogMessage", Confirm<DialogJoinConfirm>(dlg, "DialogJoinConfirm").gameObject);
+        var simple = Add<DialogSimpleMessageView>(dlg);
         T(simple.gameObject, "Message:Text Close:Button LoadinImage:Image");
         Set(simple, "messageText", F(simple.gameObject, "Message"), "closeButton", F(simple.gameObject, "Close"), "loadinImage", F(simple.gameObject, "LoadinImage"));
-        var input = Add<DialogInputView>(dlg, "Input");
+        var input = Add<DialogInputView>(dlg);
         T(input.gameObject, "Label:Text Message:Text InputField:InputField Yes:Button No:Button Close:Button");
         Set(input, "label", F(input.gameObject, "Label"), "message", F(input.gameObject, "Message"), "inputField", F(input.gameObject, "InputField"));
-        var forgot = Add<ForgotView>(dlg, "Forgot");
+        var forgot = Add<ForgotView>(dlg);
         Set(forgot, "email", Add<InputField>(forgot.gameObject, "Email"));
-        var buyIn = Add<DialogBuyIn>(dlg, "BuyIn");
+        var buyIn = Add<DialogBuyIn>(dlg);
         Add<Toggle>(buyIn.gameObject, "AutoBuy").onValueChanged.AddListener(buyIn.changeAutoBuy);
         var pw = T(Go("PasswordChange", dlg), "OldPassword:InputField NewPassword:InputField ReNewPassword:InputField Error:Text OldToggle:Toggle NewToggle:Toggle ReNewToggle:Toggle");
         Set(lr, "oldPassword", F(pw, "OldPassword"), "newPassword", F(pw, "NewPassword"), "reNewPassword", F(pw, "ReNewPassword"), "error", F(pw, "Error"),
@@ -88,29 +86,30 @@ public static partial class SceneBuilder
         lr.newPassToggle.onValueChanged.AddListener(b => lr.newPassToggleClick());
         lr.reNewPassToggle.onValueChanged.AddListener(b => lr.reNewPassToggleClick());
 
-        var ct = Add<CreateTableView>(dlg, "CreateTable");
+        var ct = Add<CreateTableView>(dlg);
         T(ct.gameObject, "GameList GameTypes:ListGroup Bets:ListGroup Options:ListGroup DelayTime:BetterToggleGroup");
         Set(ct, "mainCamera", d, "gameListContainer", F(ct.gameObject, "GameList"), "gameTypeRowConatiner", F(ct.gameObject, "GameTypes"),
             "betRowConatiner", F(ct.gameObject, "Bets"), "gameOptionRowConatiner", F(ct.gameObject, "Options"), "delayTimeGameToggle", F(ct.gameObject, "DelayTime"),
             "gameItemPrefab", Go("CreateGameItem", tpl, typeof(Text)), "gameTypeRowPref", T(Go("GameTypeRow", tpl, typeof(Image), typeof(Button)), "GameName:Text"),
             "betRowPref", T(Go("BetRow", tpl, typeof(Image), typeof(Button)), "Bet:Text"), "gameOptionRowPref", T(Go("OptionRow", tpl, typeof(Image), typeof(Button)), "Text:Text"));
         Toggles(F(ct.gameObject, "DelayTime"), "5m 15m 30m 45m 60m custom");
+        F(ct.gameObject, "DelayTime/5m").GetComponent<Toggle>().isOn = true;
 
-        var invite = Add<InviteDialogView>(dlg, "InvitePlayers");
+        var invite = Add<InviteDialogView>(dlg);
         Set(invite, "mainCamera", d, "emailIdContainer", Go("Emails", invite.gameObject), "emailItemPrefab", EmailRow(tpl, "InviteEmail"));
-        var refer = Go("ReferNEarn", dlg, typeof(ReferTabs));
+        var refer = Go("ReferTabs", dlg, typeof(ReferTabs));
         T(refer, "Tabs:BetterToggleGroup");
         Toggles(F(refer, "Tabs"), "ReferNow MyReward MyInvite");
-        var referNow = Go("ReferNow", refer, typeof(ReferEarnView), typeof(ReferEarnController));
+        var referNow = Go("ReferEarnView", refer, typeof(ReferEarnView), typeof(ReferEarnController));
         Set(referNow.GetComponent<ReferEarnView>(), "emailIdContainer", Go("Emails", referNow), "emailItemPrefab", EmailRow(tpl, "ReferEmail"));
-        var rewards = Go("MyReward", refer, typeof(MyRewardsView));
+        var rewards = Go("MyRewardsView", refer, typeof(MyRewardsView));
         Set(rewards.GetComponent<MyRewardsView>(), "container", Go("List", rewards), "itemPref", T(Go("RewardRow", tpl), "Name:Text Points:Text Button:Image+Button"));
-        var invites = Go("MyInvite", refer, typeof(MyInvitesView));
+        var invites = Go("MyInvitesView", refer, typeof(MyInvitesView));
         Set(invites.GetComponent<MyInvitesView>(), "container", Go("List", invites), "itemPref", T(Go("InviteRow", tpl), "Text:Text"));
         Set(refer.GetComponent<ReferTabs>(), "toggleGroup", F(refer, "Tabs"), "referPanel", referNow, "myRewardPanel", rewards, "myInvitePanel", invites);
         rewards.SetActive(false);
         invites.SetActive(false);
-        var history = Add<GameHistoryView>(dlg, "GameHistory");
+        var history = Add<GameHistoryView>(dlg);
         Set(history, "container", Go("List", history.gameObject), "itemPrefab", Row(tpl, "GameHistoryRow", "SerialNo RoomName Amount TotalAmount"));
         Set(dv, "dialogSimpleMessage", simple, "dialogInput", input, "dialogForgot", forgot, "dialogBuyIn", buyIn, "dialogPasswordChange", pw,
             "dialogCreateTable", ct, "dialogInvitePlayers", invite, "dialogReferNEarn", refer, "dialogGameHistory", history,
@@ -121,7 +120,7 @@ public static partial class SceneBuilder
 
     static void Lobby(GameObject d, DashboardView dv, GameObject tpl)
     {
-        var lobby = Add<LobbyView>(d, "Lobby");
+        var lobby = Add<LobbyView>(d);
         var go = lobby.gameObject;
         Set(lobby, "dashView", dv);
         foreach (var m in "mainMenu cashMenu practiceMenu tournamentMenu privateMenu".Split(' '))
@@ -146,7 +145,6 @@ public static partial class SceneBuilder
             "pointBet", F(gs.gameObject, "PointBet/Value"), "gameListContainer", F(gs.gameObject, "GameList"), "conatiner", F(gs.gameObject, "List"),
             "gameItemPrefab", T(Go("GameItem", tpl), "Text:Text"),
             "itemPrefab", Row(tpl, "GameRow", "EntryFeesText EntryFees Players TotalPlayer", "Join:Button{Text:Text}"));
-        gs.gameObject.SetActive(false);
 
         var ts = Add<TournamentGameSelectView>(go, "TournamentGameSelectView");
         var item = Go("TournaItem", tpl, typeof(TournaItemView), typeof(Button));
@@ -167,10 +165,10 @@ public static partial class SceneBuilder
         var tv = d.GetComponent<TableView>();
         foreach (var c in "cash fun tourna private".Split(' ')) Set(tv, c + "ListContainer", Go(c + "List", go));
         Set(tv, "searchTableInput", Add<InputField>(go, "SearchTable"),
-            "listItemPlayPref", Row(tpl, "PlayRow", "GameType Bet MaxPlayers TotalPlayers Status Reg~Table MinBuyIn", "Join:Button{Text:Text}"),
-            "listItemPlayMinPref", Row(tpl, "PlayMinRow", "GameType Bet MaxPlayers TotalPlayers Status Reg~Table MinBuyIn", "Join:Button{Text:Text}"),
-            "listItemTournamentPref", Row(tpl, "TournaRow", "TrnyId Entry CashPrize StartDate Description Player", "Join:Button{Text:Text} Details:Button{Text:Text}"),
-            "listItemPrivatePref", Row(tpl, "PrivateRow", "TableId CreatedBy GameType Bet Players StartTime Status", "Action:Button{Text:Text}"),
+            "listItemPlayPref", Row(tpl, "PlayRow", "GameType Bet MaxPlayers TotalPlayers Status Reg~Table MinBuyIn", "Join:Button{Text:Text}", typeof(Button)),
+            "listItemPlayMinPref", Row(tpl, "PlayMinRow", "GameType Bet MaxPlayers TotalPlayers Status Reg~Table MinBuyIn", "Join:Button{Text:Text}", typeof(Button)),
+            "listItemTournamentPref", Row(tpl, "TournaRow", "TrnyId Entry CashPrize StartDate Description Player", "Join:Button{Text:Text} Details:Button{Text:Text}", typeof(Button)),
+            "listItemPrivatePref", Row(tpl, "PrivateRow", "TableId CreatedBy GameType Bet Players StartTime Status", "Action:Button{Text:Text}", typeof(Button)),
             "levelPref", Row(tpl, "LevelRow", "Level Schedule"), "levelContainer", Go("Levels", go), "gameInfoRegister", T(Go("Register", go, typeof(Button)), "Text:Text"));
         var profile = Add<ProfileView>(go, "ProfileView");
         Set(profile, "dashView", dv, "lobbyView", lobby);
@@ -195,7 +193,7 @@ public static partial class SceneBuilder
     static void Account(GameObject d, DashboardView dv, GameObject tpl)
     {
         var acc = Go("Account", d);
-        var kyc = Add<AccountTabView>(acc, "Kyc");
+        var kyc = Add<AccountTabView>(acc);
         foreach (var b in "idButton pancardButton bankDetailButton varificationButton upiButton".Split(' '))
             Set(kyc, b, T(Go(b, kyc.gameObject, typeof(Image), typeof(Button)), "Text:Text"));
         var aadhar = Add<AadharCardView>(kyc.gameObject, "AadharCardView");
@@ -215,44 +213,44 @@ public static partial class SceneBuilder
         var address = Add<AddressView>(acc, "AddressView");
         Set(address, "stateDropDownSearch", Search(address.gameObject, "State", tpl), "cityDropDownSearch", Search(address.gameObject, "City", tpl));
 
-        var wallet = Add<WalletTabView>(acc, "Wallet");
+        var wallet = Add<WalletTabView>(acc);
         foreach (var b in "depositButton withdrawButton historyButton".Split(' '))
             Set(wallet, b, T(Go(b, wallet.gameObject, typeof(Image), typeof(Button)), "Text:Text"));
-        var deposit = Go("Deposit", wallet.gameObject, typeof(DepositView), typeof(CashDespositView));
+        var deposit = Go("DepositView", wallet.gameObject, typeof(DepositView), typeof(CashDespositView));
         Set(deposit.GetComponent<CashDespositView>(), "container", Go("Amounts", deposit),
             "itemPref", T(Go("CashItem", tpl, typeof(Image), typeof(Button)), "Amount:Text"));
-        var withdraw = Add<WithdrawView>(wallet.gameObject, "Withdraw");
-        var hist = Add<WithdrawHistoryView>(wallet.gameObject, "History");
+        var withdraw = Add<WithdrawView>(wallet.gameObject);
+        var hist = Add<WithdrawHistoryView>(wallet.gameObject);
         Set(hist, "container", Go("List", hist.gameObject), "itemPrefab", Row(tpl, "TransactionRow", "SerialNo DateNTime Status Amount FinalAmount"));
         Nest(wallet, "panels", wallet.gameObject, "depositPanel", deposit, "withdrawPanel", withdraw, "historyPanel", hist);
         Set(withdraw, "dialogWallet", wallet, "dialogKyc", kyc);
         withdraw.gameObject.SetActive(false);
         hist.gameObject.SetActive(false);
 
-        var wh = Add<DialogWithdrawalHistoryView>(acc, "WithdrawalHistory");
+        var wh = Add<DialogWithdrawalHistoryView>(acc);
         Set(wh, "container", Go("List", wh.gameObject), "itemPrefab", Row(tpl, "WithdrawalRow", "Amount TrIdTV DateReqTV DateAppTV Status"));
-        var dh = Add<DepositHistoryView>(acc, "DepositHistory");
+        var dh = Add<DepositHistoryView>(acc);
         Set(dh, "container", Go("List", dh.gameObject), "itemPrefab", Row(tpl, "DepositRow", "Amount TidValue RDateValue FinalAmount TTypeValue"));
-        var bh = Add<BonusHistoryView>(acc, "BonusHistory");
+        var bh = Add<BonusHistoryView>(acc);
         Set(bh, "container", Go("List", bh.gameObject), "itemPrefab", Row(tpl, "BonusRow", "Date Type BonusAmount ReleaseBonus ExpiryDate", "Status:Image{Text:Text}"));
-        var games = Add<MyGamesView>(acc, "MyGames");
+        var games = Add<MyGamesView>(acc);
         Set(games, "container", Go("List", games.gameObject), "itemPrefab", Row(tpl, "MyGameRow", "EntryFees Players RoomName", "Join:Button{Text:Text}"));
 
-        var daily = Add<DailyFreeCashView>(acc, "DailyFreeCash");
+        var daily = Add<DailyFreeCashView>(acc);
         var days = Go("Days", daily.gameObject, typeof(HorizontalLayoutGroup));
         Set(daily, "dailyItems", Enumerable.Range(1, 7).Select(i => Add<DailyItem>(days, "Day" + i)).ToArray(),
             "collectButton", T(Go("Collect", daily.gameObject, typeof(Button)), "Day:Text Text:Text"));
-        var board = Add<LobbyLeaderBoardView>(acc, "LeaderBoard");
+        var board = Add<LobbyLeaderBoardView>(acc);
         Set(board, "container", Go("List", board.gameObject), "itemPrefab", Go("LeaderBoardItem", tpl, typeof(LeaderBoardItem)));
-        var avatar = Add<AvatarView>(acc, "Avatar");
+        var avatar = Add<AvatarView>(acc);
         Set(avatar, "container", Go("List", avatar.gameObject), "itemPrefab", T(Go("AvatarItem", tpl, typeof(AvatarItem), typeof(Image), typeof(Button)), "Selected:Image"));
         F(tpl, "AvatarItem/Selected").SetActive(false);
         Add<InstallReferView>(acc);
-        var setting = Add<DialogSettingView>(acc, "Settings");
+        var setting = Add<DialogSettingView>(acc);
         Mk<Toggle>(setting, "vibrateToggle").onValueChanged.AddListener(setting.vibrateChange);
         Mk<Toggle>(setting, "soundToggle").onValueChanged.AddListener(setting.soundChange);
 
-        var profile = F(d, "Lobby/ProfileView").GetComponent<ProfileView>();
+        var profile = F(d, "LobbyView/ProfileView").GetComponent<ProfileView>();
         Set(profile, "dialogKyc", kyc, "dialogAvatarPiker", avatar);
         Set(F(d, "LeftMenu/MenuLeftView").GetComponent<MenuLeftView>(), "dialogKyc", kyc);
         foreach (var c in Kids(acc)) c.SetActive(false);
@@ -290,11 +288,11 @@ public static partial class SceneBuilder
     static void Outer(GameObject tpl)
     {
         var outer = Add<DialogOuterController>(Go("Dialogs", null, typeof(Canvas)));
-        var disc = Add<DialogDisconnectView>(outer.gameObject, "Disconnect");
+        var disc = Add<DialogDisconnectView>(outer.gameObject);
         T(disc.gameObject, "Message:Text Buttons{Yes:Button No:Button} Close:Button");
         disc.gameObject.SetActive(false);
         Set(outer, "dialogDisconnect", disc);
-        var dc = Add<DialogController>(outer.gameObject, "DialogController");
+        var dc = Add<DialogController>(outer.gameObject);
         var split = Add<SaveBetSplitView>(tpl, "SaveBetSplit");
         T(split.gameObject, "Options:BetterToggleGroup SaveTable{Rows} SplitTable{Rows} OkTable{Rows}");
         Toggles(F(split.gameObject, "Options"), "SaveBet Split OkForAnyThing");

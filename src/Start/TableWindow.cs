@@ -26,20 +26,20 @@ public static partial class SceneBuilder
         var finish = Go("FinishCard", Go("FinishArea", w), typeof(DragFinishContainer));
         Set(finish.GetComponent<DragFinishContainer>(), "view", gbv);
         Set(Go("DiscardDrop", w, typeof(DragDiscardContainer)).GetComponent<DragDiscardContainer>(), "view", gbv);
-        var show = Add<CardShowView>(w, "CardShowView");
+        var show = Add<CardShowView>(w);
         Set(show, "hanger1", Go("Hanger1", show.gameObject), "hanger2", Go("Hanger2", show.gameObject), "hanger3", Go("Hanger3", show.gameObject),
             "hanger4", Go("Hanger4", show.gameObject), "superContainer", hand);
         show.gameObject.SetActive(false);
-        var meld = Add<MeldGroupView>(w, "MeldGroupView");
+        var meld = Add<MeldGroupView>(w);
         Set(meld, "superContainer", hand, "meldButtons", Enumerable.Range(1, 4).Select(i => Go("Meld" + i, meld.gameObject, typeof(Button))).ToArray());
-        var add = Add<AddGroupView>(w, "AddGroupView");
+        var add = Add<AddGroupView>(w);
         Set(add, "superContainer", hand, "addButtons", Enumerable.Range(1, 6).Select(i => Go("Add" + i, add.gameObject, typeof(Button))).ToArray());
 
-        var option = Add<OptionView>(w, "OptionView");
+        var option = Add<OptionView>(w);
         Set(option, "gamePlay", w, "drop", Go("Drop", option.gameObject, typeof(Button)), "dropGameToggle", Go("DropGame", option.gameObject, typeof(BetterToggleGroup)));
         Toggles(option.dropGameToggle, "DropNGo NotDealNextGame None");
         Set(option, "dropNGo", F(option.dropGameToggle, "DropNGo"), "doNotDeal", F(option.dropGameToggle, "NotDealNextGame"), "none", F(option.dropGameToggle, "None"));
-        var setting = Add<SettingView>(w, "SettingView");
+        var setting = Add<SettingView>(w);
         Set(setting, "gameBoardView", gbv, "discardToggle", Go("Discards", setting.gameObject, typeof(BetterToggleGroup)),
             "pointGroup", Go("Point", setting.gameObject, typeof(BetterToggleGroup)), "poolGroup", Go("Pool", setting.gameObject, typeof(BetterToggleGroup)),
             "dealGroup", Go("Deal", setting.gameObject, typeof(BetterToggleGroup)));
@@ -48,46 +48,46 @@ public static partial class SceneBuilder
         Mk<Toggle>(setting, "soundToggle").onValueChanged.AddListener(setting.soundChange);
         Mk<Toggle>(setting, "autoRebuyToggle").onValueChanged.AddListener(setting.autoRebuyChange);
         setting.gameObject.SetActive(false);
+        Set(Add<DialogTopHow>(w), "dialogSetting", setting.gameObject);
 
         // Side panels of DialogBottomChats.
-        var chat = Add<DialogChatMessage>(w, "Chat");
+        var chat = Add<DialogChatMessage>(w);
         Set(chat, "gamePlay", w, "messageContainer", Scroll(chat.gameObject), "chatMessagePref", Row(tpl, "ChatRow", "UserName MessageForChat Time"));
-        var tableMsg = Add<DialogTableMessage>(w, "TableMessages");
+        var tableMsg = Add<DialogTableMessage>(w);
         Set(tableMsg, "gamePlay", w, "messageContainer", Scroll(tableMsg.gameObject), "chatMessagePref", Go("TableMessageRow", tpl, typeof(Text)));
-        var discard = Add<DialogDiscard>(w, "Discards");
+        var discard = Add<DialogDiscard>(w);
         T(discard.gameObject, "Tabs");
         Set(discard, "gamePlay", w, "cardsContainer", Scroll(discard.gameObject), "preFabsCardBack55", card,
             "tabs", Enumerable.Range(1, 6).Select(i => T(Go("Tab" + i, F(discard.gameObject, "Tabs"), typeof(Image), typeof(DiscardTabView), typeof(Button)), "Text:Text")).ToArray());
-        var tourna = Add<TournaDetailDialog>(w, "TournaDetail");
+        var tourna = Add<TournaDetailDialog>(w);
         Set(tourna, "gamePlay", w);
-        var history = Add<DialogHistoryView>(w, "History");
+        var history = Add<DialogHistoryView>(w);
         Set(history, "container", Go("Rows", history.gameObject), "headerView", Row(history.gameObject, "Header", "P1 P2 P3 P4 P5 P6"),
             "historyRowPref", Row(tpl, "HistoryRow", "Sno P1 P2 P3 P4 P5 P6"));
         Set(w.GetComponent<DialogBottomChats>(), "dialogChat", chat, "dialogTableMessage", tableMsg, "dialogDiscard", discard,
             "dialogTournaDetail", tourna, "dialogHistory", history);
         foreach (var p in new Component[] { chat, tableMsg, discard, tourna, history }) p.gameObject.SetActive(false);
 
-        // DialogsGamePlay's dialogs.
+        // DialogsGamePlay's dialogs, siblings of their backdrop (dialogParent): some show with the backdrop hidden.
         var dlg = Go("Dialogs", w);
-        var result = Add<DialogResultView>(dlg, "Result");
+        var result = Add<DialogResultView>(dlg);
         var row = Add<TableResultRowView>(tpl, "ResultRow");
         T(row.gameObject, "Col1{Dealer:Image Name:Text} Cards:HorizontalLayoutGroup{Group:HorizontalLayoutGroup}");
         Set(row, "col1", F(row.gameObject, "Col1"), "cardsContainer", F(row.gameObject, "Cards/Group"), "preFabsCardBack55", card);
         Set(result, "gamePlay", w, "gameBoardView", gbv, "tableBody", Go("Rows", result.gameObject), "tableRow", row,
             "dummyCardGameObject", T(Go("Joker", result.gameObject), "CardImage:Image"));
-        var report = Add<ReportProblemView>(dlg, "ReportProblem");
+        var report = Add<ReportProblemView>(dlg);
         Set(report, "gamePlay", w);
         Mk<Dropdown>(report, "issuesDropDown").onValueChanged.AddListener(report.dropDownIndexChange);
         var simple = T(Go("SimpleMessage", dlg), "Message:Text Close:Button LoadinImage:Image");
-        Set(w.GetComponent<DialogsGamePlay>(), "dialogParent", dlg, "dialogSimpleMessage", simple,
+        Set(w.GetComponent<DialogsGamePlay>(), "dialogParent", Go("Backdrop", dlg), "dialogSimpleMessage", simple,
             "dialogMobSimpleMessage", T(Go("MobSimpleMessage", dlg), "Message:Text"),
             "dialogConfirmMessage", Confirm<DialogJoinConfirm>(dlg, "ConfirmMessage"), "dialogSelfHandle", Confirm<DialogJoinConfirm>(dlg, "SelfHandle"),
             "dialogQuitMessage", Confirm<DialogQuitConfirm>(dlg, "QuitMessage"), "dialogReferNEarn", Go("ReferNEarn", dlg),
             "dialogReportProblem", report, "dialogResult", result, "dialogOutSideTouchStop", Go("OutSideTouchStop", dlg));
         foreach (var c in Kids(dlg)) c.SetActive(false);
-        dlg.SetActive(false);
 
-        var gi = Add<GameInformationView>(w, "GameInformationView");
+        var gi = Add<GameInformationView>(w);
         Set(gi, "controller", gbc);
         Set(w.GetComponent<CutForSeatView>(), "cardsDestination", Enumerable.Range(0, 6).Select(i => Go("CutCard" + i, seatsBox, typeof(Image))).ToArray(),
             "preFabsCardBack", back);

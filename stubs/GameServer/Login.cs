@@ -24,7 +24,7 @@ namespace GameServer
             foreach (string[] kv in new[]
             {
                 new[] { "USER_ID", u.id }, new[] { "USER_NAME", u.username }, new[] { "USER_FULL_NAME", u.fullName },
-                new[] { "FIRST_NAME", names[0] }, new[] { "LAST_NAME", names.Length > 1 ? names[1] : "" },
+                new[] { "FIRST_NAME", u.firstName ?? names[0] }, new[] { "LAST_NAME", u.lastName ?? (names.Length > 1 ? names[1] : "") },
                 new[] { "USER_PROFILE_PIC_URL", u.profilePic }, new[] { "USER_LEVEL", u.level }, new[] { "TOKEN", u.token },
                 new[] { "IS_NEW", u.isNew ? "true" : "false" }, new[] { "REFERAL_CODE", u.referalCode }, new[] { "REG_TYPE", u.regType },
                 new[] { "PLAY_CHIPS", State.Money(u.playChips) }, new[] { "REALS_CHIPS", State.Money(u.realChips) },
@@ -66,6 +66,7 @@ namespace GameServer
             s.User = u;
             Log("login " + u.username + " on " + s.Name);
             s.Send("LOGIN", LoginReply(u, "Login successful."));
+            Banner(s);
         }
 
         [Cmd("REGISTRATION")]
@@ -91,7 +92,8 @@ namespace GameServer
                 Log("registered " + u.username);
             }
             s.User = u;
-            s.Send("REGISTRATION", LoginReply(u, "Registration successful."));
+            if (social) s.Send("LOGIN", LoginReply(u, "Login successful.")); // a social sign-in is answered as a login (USER_INFO.IS_NEW, REG_TYPE)
+            else s.Send("REGISTRATION", LoginReply(u, "Registration successful."));
         }
 
         [Cmd("GET_USER_INFO")]

@@ -15,6 +15,7 @@ namespace GameServer
             string h = server.Host;
             Console.WriteLine("GameServer ready: zone " + h + ":" + server.ZonePort + " (" + Server.Zone + "), web http://" + h + ":"
                 + server.WebPort + "/, upload http://" + h + ":" + server.UploadPort + "/");
+            new Thread(() => { string l; while ((l = Console.ReadLine()) != null) server.Run("console", () => server.ConsoleCommand(l)); }) { IsBackground = true }.Start();
             done.WaitOne();
             server.Stop();
         }

@@ -161,7 +161,7 @@ namespace GameServer
             Log("zone login " + name);
             bool handed;
             lock (handedOut) handed = u != null && handedOut.Remove(u.username);
-            if (handed) s.Send("LOGIN", LoginReply(u, "Login successful"));
+            if (handed) { s.Send("LOGIN", LoginReply(u, "Login successful")); Banner(s); }
         }
 
         internal void ZoneLogout(Session s)

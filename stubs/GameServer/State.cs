@@ -125,7 +125,7 @@ namespace GameServer
             return o.Properties().Where(p => p.Value is JValue).ToDictionary(p => p.Name, p =>
             {
                 string v = (string)p.Value ?? "";
-                return v.StartsWith("now+") ? (now + long.Parse(v.Substring(4)) * 1000).ToString() : v;
+                return v.StartsWith("now+") || v.StartsWith("now-") ? (now + long.Parse(v.Substring(3)) * 1000).ToString() : v;
             });
         }
 

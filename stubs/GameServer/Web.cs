@@ -65,7 +65,7 @@ namespace GameServer
             if (r.ContentType.StartsWith("application/x-www-form-urlencoded"))
                 Add(r.Args, HttpUtility.ParseQueryString(Encoding.UTF8.GetString(r.Body)));
             Func<WebRequest, object> route;
-            string prefix = r.Path.Substring(0, r.Path.LastIndexOf('/') + 1);
+            string prefix = WebRoutes.Keys.Where(k => k.EndsWith("/") && r.Path.StartsWith(k)).OrderByDescending(k => k.Length).FirstOrDefault() ?? "";
             object result = null;
             if (WebRoutes.TryGetValue(r.Path, out route) || WebRoutes.TryGetValue(prefix, out route))
                 Run(r.Method + " " + r.Path, () => result = route(r));
@@ -76,7 +76,7 @@ namespace GameServer
             try
             {
                 c.Response.StatusCode = r.Status;
-                c.Response.ContentType = result is byte[] ? "application/octet-stream" : "application/json";
+                c.Response.ContentType = result is byte[] ? (bytes.Length > 3 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G' ? "image/png" : "application/octet-stream") : "application/json";
                 c.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 c.Response.Close();
             }
@@ -100,7 +100,7 @@ namespace GameServer
             return new { id = 1, min_version = 1.0, max_version = 1.0, is_maintenance = State.Maintenance, message = State.MaintenanceMessage, url = r.Origin + "/app" };
         }
 
-        /// <summary>The host app's DATA: username (or email / mobile / phone_number), password, name; unknown names become new users.</summary>
+        /// <summary>The host app's DATA: username (or email / mobile / phone_number) and password of a known user.</summary>
         [Web("/v1/apis/registerGameUser")]
         object RegisterGameUser(WebRequest r)
         {
@@ -108,13 +108,7 @@ namespace GameServer
             if (key == null) return Api(true, "User details are missing.", null, 201);
             User u = State.FindUser(key);
             if (u != null && r["password"] != "" && r["password"] != u.password) return Api(true, "Invalid username or password.", null, 104);
-            if (u == null)
-            {
-                bool mobile = key.All(char.IsDigit);
-                u = State.AddUser(key, r["password"], key.Contains("@") ? key : r["email"], mobile ? key : r["mobile"], r["name"] != "" ? r["name"] : r["player_name"]);
-                u.phoneVerified = u.emailVerified = "Y";
-                u.isNew = false;
-            }
+            if (u == null) return Api(true, "No game account for " + key + ".", null, 104);
             HandOut(u.username);
             return Api(false, "Success", new
             {

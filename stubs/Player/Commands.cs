@@ -110,18 +110,18 @@ namespace Player
 
         static void Set(GameObject g, string v)
         {
-            var f = g.GetComponent<InputField>();
+            var f = g.GetComponents<InputField>().FirstOrDefault();
             if (f != null) { f.text = v; return; }
-            var t = g.GetComponent<Toggle>();
+            var t = g.GetComponents<Toggle>().FirstOrDefault();
             if (t != null) { t.isOn = v == "on" || v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase); return; }
-            var d = g.GetComponent<Dropdown>();
+            var d = g.GetComponents<Dropdown>().FirstOrDefault();
             if (d != null)
             {
                 int i = d.options.FindIndex(o => o.text == v);
                 d.value = i >= 0 ? i : int.Parse(v);
                 return;
             }
-            var s = g.GetComponent<Slider>();
+            var s = g.GetComponents<Slider>().FirstOrDefault();
             if (s != null) { s.value = float.Parse(v, CultureInfo.InvariantCulture); return; }
             throw new Exception(g.name + " has no InputField, Toggle, Dropdown or Slider");
         }
@@ -132,7 +132,7 @@ namespace Player
             int dot = what.LastIndexOf('.');
             if (dot < 0) throw new Exception("use <Component>.<method>");
             string type = what.Substring(0, dot), name = what.Substring(dot + 1);
-            var comp = g.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == type || c.GetType().FullName == type)
+            var comp = type == "GameObject" ? g : (object)g.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == type || c.GetType().FullName == type)
                 ?? throw new Exception("no " + type + " on " + g.name);
             var m = comp.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .Where(x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length)

@@ -92,6 +92,7 @@ namespace Sfs2X.Entities.Data
         public ISFSArray GetSFSArray(int index) { return (ISFSArray)data[index]; }
         public void AddUtfString(string val) { data.Add(val); }
         public void AddSFSObject(ISFSObject val) { data.Add(val); }
+        public void AddSFSArray(ISFSArray val) { data.Add(val); }
         public int Size() { return data.Count; }
         public int Count { get { return data.Count; } }
         public bool IsSynchronized { get { return false; } }

@@ -32,6 +32,7 @@ namespace UnityEngine
 
         public static void Boot(Action<int, string> sceneBuilder)
         {
+            foreach (var mb in behaviours.ToList()) if (mb.awoken) Send(mb, "OnDestroy"); // as at application quit: static event handlers unsubscribe
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); keys.Clear(); nextKeys.Clear();
             pendingScene = null; defer = 0; fixedAcc = 0; Time.Reset(); EventSystem.current = null; PlayerPrefs.Reload();
@@ -444,7 +445,10 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var r) ? r : o;
-                case UnityEventBase e: return Activator.CreateInstance(e.GetType(), true);
+                case UnityEventBase e: // listeners on the tree's own components are kept (as a prefab's persistent calls), retargeted
+                    var ne = (UnityEventBase)Activator.CreateInstance(e.GetType(), true);
+                    foreach (var d in e.listeners) if (d.Target is Object t && map.TryGetValue(t, out var nt)) ne.listeners.Add(Delegate.CreateDelegate(d.GetType(), nt, d.Method));
+                    return ne;
                 case Array a:
                     var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) na.SetValue(Remap(a.GetValue(i), map), i);
@@ -453,6 +457,12 @@ namespace UnityEngine
                     var nl = (IList)Activator.CreateInstance(v.GetType());
                     foreach (var i in l) nl.Add(Remap(i, map));
                     return nl;
+                // A [Serializable] class field is copied by value, its references into the tree remapped (as Unity serialises it).
+                case var _ when v.GetType().IsClass && v.GetType().IsNested && (v.GetType().Attributes & TypeAttributes.Serializable) != 0 && v.GetType().Assembly != typeof(object).Assembly:
+                    var nv = Activator.CreateInstance(v.GetType(), true);
+                    foreach (var f in v.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                        if (!f.IsInitOnly) f.SetValue(nv, Remap(f.GetValue(v), map));
+                    return nv;
                 default: return v;
             }
         }

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static void ExternalEval(string script) => Engine.Did("ExternalEval " + script);
         public static void OpenURL(string url) => Engine.Did("OpenURL " + url);
         public static void Quit() => Engine.Did("Application.Quit");
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability => Engine.Settings.TryGetValue("network", out var n) && n == "none" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool runInBackground { get; set; }
         public static string absoluteURL => "";
         public static string identifier => "com.rummy.client";

@@ -1,0 +1,272 @@
+// Stand-in for the game's servers: the table beyond one hand — drop, table options, chat, report, history and last hand, rebuy, join back, notices (console).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    public partial class Room
+    {
+        /// <summary>UPDATE_USER_TABLE_SETTINGS per user: DROP_AND_GO, IS_AUTO_DROP, DO_NOT_DEAL_NEXT_GAME.</summary>
+        public readonly Dictionary<string, ISFSObject> Options = new Dictionary<string, ISFSObject>();
+        /// <summary>The deal's drops: user name → drop points (20 first drop, 40 middle drop).</summary>
+        public readonly Dictionary<string, int> Drops = new Dictionary<string, int>();
+        public Play DropsOf;
+        /// <summary>GAME_RESULT of each finished deal, the last one last.</summary>
+        public readonly List<ISFSObject> Results = new List<ISFSObject>();
+        public bool Option(string user, string key) { ISFSObject o; return Options.TryGetValue(user, out o) && o.GetUtfString(key) == "1"; }
+    }
+
+    public partial class Server
+    {
+        public const int FirstDrop = 20, MiddleDrop = 40, RebuySeconds = 30;
+        private int reports;
+
+        private Room RoomOf(ISFSObject q) { Room r; return Rooms.TryGetValue(Str(q, "ROOM_NAME"), out r) ? r : null; }
+        private static ISFSObject Tagged(Room r, params string[] kv)
+        {
+            ISFSObject o = Obj(kv);
+            o.PutUtfString("ROOM_NAME", r.Name);
+            o.PutUtfString("GAME_CATEGORY_TYPE", "");
+            o.PutUtfString("TOURNAMENT_ID", "");
+            return o;
+        }
+
+        // ---- chat and table options ----
+
+        [Cmd("CHAT_MESSAGE")]
+        void Chat(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            string text = Str(q, "CHAT_MESSAGE").Trim();
+            if (r == null || !s.Rooms.Contains(r.Name) || text.Length == 0) { Log("chat refused from " + s.UserName); return; }
+            PushRoom(r.Name, "CHAT_MESSAGE", Tagged(r, "USER_NAME", s.UserName, "USER_FULL_NAME", s.User != null ? s.User.fullName ?? "" : "",
+                "CHAT_MESSAGE", text.Length > 100 ? text.Substring(0, 100) : text));
+        }
+
+        [Cmd("UPDATE_USER_TABLE_SETTINGS")]
+        void TableOptions(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            if (r == null || !r.Seats.Any(x => x.S == s)) return;
+            ISFSObject o = new SFSObject();
+            foreach (string k in new[] { "DROP_AND_GO", "IS_AUTO_DROP", "DO_NOT_DEAL_NEXT_GAME" }) o.PutUtfString(k, Str(q, k) == "1" ? "1" : "0");
+            r.Options[s.UserName] = o;
+            Log("table options of " + s.UserName + " at " + r.Name + ": " + string.Join(",", o.GetKeys().Select(k => k + "=" + o.GetUtfString(k))));
+        }
+
+        // ---- drop ----
+
+        [Cmd("DROP_GAME")]
+        void DropGame(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            Play p = r == null ? null : r.Play;
+            Seat seat = r == null ? null : r.Seats.FirstOrDefault(x => x.S == s);
+            if (p == null || seat == null || p.State < 5 || p.State >= 9 || !p.Order.Contains(seat) || Dropped(r, seat)) { Log(s.UserName + ": cannot drop now"); return; }
+            Drop(r, p, seat);
+        }
+
+        private bool Dropped(Room r, Seat seat) { return r.DropsOf == r.Play && r.Drops.ContainsKey(seat.Name); }
+
+        /// <summary>PLAYER_PACKED; a seat that has not thrown a card yet drops for 20 points, later for 40. One seat left wins the deal.</summary>
+        private void Drop(Room r, Play p, Seat seat)
+        {
+            if (r.DropsOf != p) { r.Drops.Clear(); r.DropsOf = p; }
+            r.Drops[seat.Name] = p.Discards[seat.Name].Count == 0 ? FirstDrop : MiddleDrop;
+            PushRoom(r.Name, "PLAYER_PACKED", Tagged(r, "USER_NAME", seat.Name));
+            PushRoom(r.Name, "TABLE_MESSAGE", Tagged(r, "USER_NAME", seat.Name, "USER_FULL_NAME", seat.FullName ?? "", "MESSAGE", "dropped the game."));
+            List<Seat> left = p.Order.Where(x => !Dropped(r, x)).ToList();
+            if (left.Count == 1) DropResult(r, p, left[0]);
+            else if (p.Owner == seat) NextTurn(r, p);
+            if (seat.S != null && r.Option(seat.Name, "DROP_AND_GO"))
+            {
+                Session s = seat.S;
+                LeaveSeat(s, r);
+                s.Send("LEAVE_ROOM", Tagged(r, "OPCODE", "200"));
+            }
+        }
+
+        /// <summary>GAME_RESULT when every other seat dropped: each dropper pays its drop points × bet to the winner.</summary>
+        private void DropResult(Room r, Play p, Seat winner)
+        {
+            p.State = 13;
+            p.Serial++;
+            decimal bet = decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture), won = 0;
+            foreach (Seat x in p.Order.Where(x => x != winner)) { decimal c = Math.Min(x.Chips, r.Drops[x.Name] * bet); x.Chips -= c; won += c; }
+            winner.Chips += won;
+            ISFSArray rows = new SFSArray();
+            foreach (Seat x in p.Order)
+            {
+                bool first = x != winner && r.Drops[x.Name] == FirstDrop;
+                ISFSObject row = Obj("USER_FULL_NAME", x.FullName ?? "", "USER_NAME", x.Name, "GAME_COUNT", x == winner ? "0" : r.Drops[x.Name].ToString(),
+                    "GAME_TOTAL_CHIPS", State.Money(x.Chips), "RESULT_TEXT", x == winner ? "Winner" : first ? "Drop" : "Middle Drop", "GAME_WINNER", winner.Name,
+                    "IS_DEALER", x == p.Order[p.Order.Count - 1] ? "TRUE" : "FALSE", "USER_STATUS", x == winner ? "WINNER" : first ? "DROP" : "MIDDLE_DROP");
+                ISFSObject g = new SFSObject();
+                List<List<ISFSObject>> gs = GroupsOf(p, x.Name);
+                for (int i = 0; i < 6; i++) g.PutSFSArray("GROUP_" + (i + 1), Arr(i < gs.Count ? gs[i] : new List<ISFSObject>()));
+                row.PutSFSObject("CARDS_FOR_RESULT", g);
+                rows.AddSFSObject(row);
+            }
+            ISFSObject o = Tagged(r, "GAME_UNIQUE_ID", p.Id);
+            o.PutSFSObject("DUMMY_CARD", p.Joker);
+            o.PutSFSArray("GAME_RESULT_USER_LIST", rows);
+            Log("result " + r.Name + " " + p.Id + ": all others dropped, winner " + winner.Name);
+            PushRoom(r.Name, "GAME_RESULT", o);
+            Record(r, o);
+            After(r, p, 3, () =>
+            {
+                p.State = 14;
+                o.PutUtfString("WAITING_NEXT_GAME_TIME_OUT", NextSeconds.ToString());
+                PushRoom(r.Name, "WAITING_NEXT_GAME", o);
+                After(r, p, NextSeconds, () => { if (r.Seats.Count >= 2) Countdown(r); else { r.Play = null; PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, null, "")); } });
+            });
+        }
+
+        // ---- history and last hand ----
+
+        private void Record(Room r, ISFSObject result) { r.Results.Add(result); }
+
+        /// <summary>GAME_HISTORY_LIST: one entry per finished deal, newest first (the client takes entry 0's totals), rows USER_NAME, USER_FULL_NAME, GAME_COUNT, GAME_TOTAL_CHIPS.</summary>
+        [Cmd("GET_HISTORY")]
+        void History(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            SFSArray list = new SFSArray();
+            foreach (ISFSObject res in r == null ? new List<ISFSObject>() : Enumerable.Reverse(r.Results))
+            {
+                ISFSArray deal = new SFSArray(), rows = res.GetSFSArray("GAME_RESULT_USER_LIST");
+                for (int i = 0; i < rows.Size(); i++)
+                {
+                    ISFSObject x = rows.GetSFSObject(i);
+                    deal.AddSFSObject(Obj("USER_NAME", Str(x, "USER_NAME"), "USER_FULL_NAME", Str(x, "USER_FULL_NAME"), "GAME_COUNT", Str(x, "GAME_COUNT"),
+                        "GAME_TOTAL_CHIPS", Str(x, "GAME_TOTAL_CHIPS")));
+                }
+                list.AddSFSArray(deal);
+            }
+            ISFSObject o = Obj("OPCODE", "200", "ROOM_NAME", Str(q, "ROOM_NAME"), "GAME_CATEGORY_TYPE", Str(q, "GAME_CATEGORY_TYPE"), "TOURNAMENT_ID", Str(q, "TOURNAMENT_ID"));
+            o.PutSFSArray("GAME_HISTORY_LIST", list);
+            s.Send("GET_HISTORY", o);
+        }
+
+        /// <summary>The room's last GAME_RESULT; before the first result only GAME_UNIQUE_ID "" and a message (the dialog then shows no rows).</summary>
+        [Cmd("GET_LAST_HAND")]
+        void LastHand(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            ISFSObject last = r != null && r.Results.Count > 0 ? r.Results[r.Results.Count - 1] : null;
+            ISFSObject o = Obj("OPCODE", last != null ? "200" : "201", "ROOM_NAME", Str(q, "ROOM_NAME"), "GAME_CATEGORY_TYPE", Str(q, "GAME_CATEGORY_TYPE"),
+                "TOURNAMENT_ID", Str(q, "TOURNAMENT_ID"), "GAME_UNIQUE_ID", "", "RESULT_MESSAGE", last != null ? "" : "No hand has been played at this table yet.");
+            if (last != null)
+            {
+                o.PutUtfString("GAME_UNIQUE_ID", Str(last, "GAME_UNIQUE_ID"));
+                o.PutSFSObject("DUMMY_CARD", last.GetSFSObject("DUMMY_CARD"));
+                o.PutSFSArray("GAME_RESULT_USER_LIST", last.GetSFSArray("GAME_RESULT_USER_LIST"));
+            }
+            s.Send("GET_LAST_HAND", o);
+        }
+
+        // ---- report a problem ----
+
+        [Cmd("REPORT_A_PROBLEM")]
+        void ReportProblem(Session s, ISFSObject q)
+        {
+            string issue = Str(q, "REPORT_ISSUE"), text = Str(q, "REPORT_MESSAGE").Trim();
+            string error = issue.Length == 0 ? "Please choose the kind of problem." : text.Length == 0 ? "Please describe the problem." : null;
+            if (error == null) Log("problem #" + (++reports) + " from " + s.UserName + " at " + Str(q, "ROOM_NAME") + " game " + Str(q, "GAME_UNIQUE_ID") + " [" + issue + "]: " + text);
+            s.Send("REPORT_A_PROBLEM", Obj("OPCODE", error == null ? "200" : "201", "ROOM_NAME", Str(q, "ROOM_NAME"), "GAME_CATEGORY_TYPE", "", "TOURNAMENT_ID", "",
+                "RESULT_MESSAGE", error ?? "Thank you. Your problem is reported as ticket #" + reports + ", our team will contact you soon."));
+        }
+
+        // ---- rebuy ----
+
+        /// <summary>Moves CHIPS_NEEDED from the balance (real at cash tables, play otherwise) to the seat, up to MAX_BUY_IN at the table.</summary>
+        [Cmd("RE_BUY_CHIPS")]
+        void Rebuy(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            Seat seat = r == null ? null : r.Seats.FirstOrDefault(x => x.S == s);
+            decimal amount, max = 0;
+            decimal.TryParse(Str(q, "CHIPS_NEEDED"), NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
+            if (r != null) decimal.TryParse(r.T["MAX_BUY_IN"], NumberStyles.Number, CultureInfo.InvariantCulture, out max);
+            decimal balance = seat == null ? 0 : r.Cash ? seat.U.realChips : seat.U.playChips;
+            string error = seat == null || seat.U == null ? "You are not seated at this table." : amount <= 0 ? "Please enter the chips to add."
+                : amount > balance ? "Insufficient balance: " + State.Money(balance) + "." : max > 0 && seat.Chips + amount > max ? "You can have at most " + State.Money(max) + " chips at this table."
+                : r.Play != null && r.Play.State >= 2 && r.Play.State < 13 && r.Play.Order.Contains(seat) ? "You can add chips after this deal." : null;
+            if (error == null)
+            {
+                if (r.Cash) seat.U.realChips -= amount; else seat.U.playChips -= amount;
+                seat.Chips += amount;
+                s.Send("UPDATED_USER_CHIPS_EVENT", Tagged(r, "USER_NAME", seat.Name, "TABLE_CHIPS", State.Money(seat.Chips)));
+                PushUserInfo(seat.U);
+            }
+            s.Send("RE_BUY_CHIPS", Obj("OPCODE", error == null ? "200" : "201", "ROOM_NAME", Str(q, "ROOM_NAME"), "RESULT_MESSAGE", error ?? "Chips added.",
+                "TABLE_CHIPS", seat == null ? "0" : State.Money(seat.Chips)));
+        }
+
+        /// <summary>CHIPS_NEEDED to a seat short of the table's minimum (MIN_BUY_IN, else 80 points × bet); false when it has enough.</summary>
+        public bool ChipsNeeded(Room r, Seat seat)
+        {
+            decimal min;
+            if (!decimal.TryParse(r.T["MIN_BUY_IN"], NumberStyles.Number, CultureInfo.InvariantCulture, out min) || min <= 0)
+                min = 80 * decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture);
+            if (seat.S == null || seat.Chips >= min) return false;
+            seat.S.Send("CHIPS_NEEDED", Tagged(r, "CHIPS_NEEDED", State.Money(min - seat.Chips), "STATE_MODE_MAX_TIME", RebuySeconds.ToString(), "CURRENT_STATE_MODE_TIME", "0"));
+            return true;
+        }
+
+        // ---- slow network: the server plays for the user until it is back ----
+
+        [Cmd("JOIN_BACK")]
+        void JoinBack(Session s, ISFSObject q)
+        {
+            bool back = Str(q, "IS_JOIN_BACK") == "1";
+            s.Vars["AUTO_PLAY"] = back ? "0" : "1";
+            s.Send("JOIN_BACK", Obj("OPCODE", "200", "IS_JOIN_BACK", back ? "1" : "0", "RESULT_MESSAGE", back ? "Welcome back." : "The server plays for you while your network is slow."));
+        }
+
+        // ---- server console: notices and pushes ----
+
+        /// <summary>
+        /// A console line: info ROOM|* TEXT (INFO_MSG), message ROOM TEXT (GAME_MESSAGE_EVENT), table ROOM TEXT (TABLE_MESSAGE),
+        /// shuffle ROOM (the open pile goes under the deck, DECK_SHUFFLED), chips ROOM USER (CHIPS_NEEDED), quit ROOM USER TEXT
+        /// (QUIT_FROM_GAME and the seat leaves), kick USER (drops the user's connections). Returns what it did.
+        /// </summary>
+        public string Command(string line)
+        {
+            string[] a = (line ?? "").Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0) return "";
+            if (a[0] == "kick" && a.Length > 1) { List<Session> ss = SessionsOf(a[1]); foreach (Session x in ss) x.Close(); return "kicked " + ss.Count; }
+            List<Room> rooms = a.Length > 1 && a[1] == "*" ? Rooms.Values.ToList() : a.Length > 1 && Rooms.ContainsKey(a[1]) ? new List<Room> { Rooms[a[1]] } : new List<Room>();
+            if (rooms.Count == 0) return "no room " + (a.Length > 1 ? a[1] : "") + "; rooms: " + string.Join(" ", Rooms.Keys);
+            string text = a.Length > 2 ? a[2] : "";
+            foreach (Room r in rooms)
+            {
+                Seat seat = r.Seats.FirstOrDefault(x => x.Name == text.Split(' ')[0]);
+                switch (a[0])
+                {
+                    case "info": PushRoom(r.Name, "INFO_MSG", Tagged(r, "RESULT_MESSAGE", text)); break;
+                    case "message": PushRoom(r.Name, "GAME_MESSAGE_EVENT", Tagged(r, "RESULT_MESSAGE", text)); break;
+                    case "table": PushRoom(r.Name, "TABLE_MESSAGE", Tagged(r, "USER_NAME", "", "USER_FULL_NAME", "Table", "MESSAGE", text)); break;
+                    case "shuffle":
+                        Play p = r.Play;
+                        if (p == null || p.Open.Count == 0) return "nothing to shuffle at " + r.Name;
+                        lock (shuffler) p.Deck.InsertRange(0, p.Open.OrderBy(x => shuffler.Next()).ToList());
+                        p.Open.Clear();
+                        PushRoom(r.Name, "DECK_SHUFFLED", Tagged(r, "RESULT_MESSAGE", "The open deck is shuffled into the closed deck.", "CLOSE_DECK_CARD_SIZE", p.Deck.Count.ToString()));
+                        break;
+                    case "chips": if (seat == null || !ChipsNeeded(r, seat)) return "no chips needed"; break;
+                    case "quit":
+                        if (seat == null || seat.S == null) return "no user " + text;
+                        seat.S.Send("QUIT_FROM_GAME", Tagged(r, "RESULT_MESSAGE", text.Length > seat.Name.Length ? text.Substring(seat.Name.Length + 1) : "You are out of this table."));
+                        LeaveSeat(seat.S, r);
+                        break;
+                    default: return "unknown command " + a[0];
+                }
+            }
+            return a[0] + " sent to " + string.Join(" ", rooms.Select(r => r.Name));
+        }
+    }
+}

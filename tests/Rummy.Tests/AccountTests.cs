@@ -1,0 +1,365 @@
+// Account jobs: profile (show, edit, chips refresh, e-mail and mobile verification, avatar, photo, logout), verification tab, address, PAN, Aadhar, bank details.
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rummy.Tests
+{
+    public class AccountTests
+    {
+        const string P = "Dashboard/LobbyView/ProfileView", Kyc = "Dashboard/Account/AccountTabView", Pan = Kyc + "/PancardView",
+            Uid = Kyc + "/AadharCardView", Bank = Kyc + "/BankDetailView", Addr = "Dashboard/Account/AddressView", Dlg = "Dashboard/Dialogs";
+
+        // Boots as the user and waits for the dashboard and the user's GET_USER_INFO (sent after the login).
+        static Game Boot(string user)
+        {
+            ApplicationModel.user = null;
+            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}");
+            g.Until(() => Engine.Find(P) != null && DashboardController.getUserStatic() != null
+                && DashboardController.getUserStatic() == ApplicationModel.user && ApplicationModel.user.emailVerify != null, "dashboard with user info");
+            return g;
+        }
+
+        static void Show(Game g, string path) { g.Do("call " + path + " GameObject.SetActive true"); Game.Wait(0.2f); }
+        static void Hide(Game g, string path) { g.Do("call " + path + " GameObject.SetActive false"); }
+        static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
+        static string In(string path) => Engine.Find(path).GetComponent<InputField>().text;
+        static bool Active(string path) => Engine.Find(path).activeInHierarchy;
+        static bool Enabled(string path) => Engine.Find(path).GetComponent<Selectable>().interactable;
+        static GameServer.User U(Game g, string name) => g.Server.State.FindUser(name);
+
+        static string Photo()
+        {
+            string f = Path.Combine(Engine.Settings["data"], "photo.png");
+            File.WriteAllBytes(f, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3 });
+            return f;
+        }
+
+        [Fact]
+        public void Profile_ShowsTheUsersDetailsBalancesAndVerifiedMarks()
+        {
+            using var g = Boot("alice");
+            Show(g, P);
+            Assert.Equal(("Alice", "Sharma", "Alice Sharma"), (In(P + "/fisrtName"), In(P + "/lastName"), In(P + "/displayName")));
+            Assert.Equal(("alice@example.com", "9876500001"), (In(P + "/emailId"), In(P + "/mobileNo")));
+            Assert.Equal(("2500.00", "10000.00", "150.00"), (Tx(P + "/realChips"), Tx(P + "/funChips"), Tx(P + "/bonusChips")));
+            Assert.Equal(("Regular", "Player Id: alice"), (Tx(P + "/vipLevel"), Tx(P + "/playerId")));
+            Assert.True(Active(P + "/approvedEmailImage") && Active(P + "/approvedMobileNoImage"));
+            Assert.False(Active(P + "/emailVarifyResendButton") || Active(P + "/varifyMobileButton") || Active(P + "/refreshFunChipButton"));
+            Assert.False(Enabled(P + "/displayName"));
+        }
+
+        [Fact]
+        public void EditProfile_RefusesABlankDisplayName_SavesAndRefreshesTheUser()
+        {
+            using var g = Boot("alice");
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.edit");
+            Assert.True(Enabled(P + "/displayName") && Enabled(P + "/fisrtName") && !Enabled(P + "/emailId"));
+            g.Do("set " + P + "/displayName \"  \"");
+            g.Do("call " + P + " ProfileView.update");
+            Assert.Equal("Please enter Display Name.", Tx(P + "/error"));
+            Assert.False(Enabled(P + "/displayName"));
+            g.Do("call " + P + " ProfileView.edit");
+            g.Do("set " + P + "/fisrtName Alicia");
+            g.Do("set " + P + "/lastName Verma");
+            g.Do("set " + P + "/displayName \"Ace Alicia\"");
+            g.Do("call " + P + " ProfileView.update");
+            g.Until(() => Tx(P + "/error") == "Profile updated successfully." && Tx("Dashboard/userName") == "Ace Alicia", "saved profile");
+            Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (U(g, "alice").firstName, U(g, "alice").lastName, U(g, "alice").fullName));
+            Hide(g, P);
+            Show(g, P);
+            Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (In(P + "/fisrtName"), In(P + "/lastName"), In(P + "/displayName")));
+        }
+
+        [Fact]
+        public void RefreshChips_ShownUnder800_TopsUpThePracticeChips()
+        {
+            using var g = Boot("bobby");
+            U(g, "bobby").playChips = 300;
+            g.Server.PushUserInfo(U(g, "bobby"));
+            g.Until(() => ApplicationModel.user.playChips == 300, "balance 300");
+            Show(g, P);
+            Assert.Equal("300.00", Tx(P + "/funChips"));
+            Assert.True(Active(P + "/refreshFunChipButton"));
+            g.Do("call " + P + " ProfileView.refreshFunChips");
+            g.Until(() => Tx(P + "/funChips") == "10000.00", "refreshed chips");
+            Assert.False(Active(P + "/refreshFunChipButton"));
+        }
+
+        [Fact]
+        public void ResendEmail_ChecksTheAddressThenSendsTheLink()
+        {
+            using var g = Boot("carol");
+            Show(g, P);
+            Assert.True(Active(P + "/emailVarifyResendButton"));
+            g.Do("call " + P + " ProfileView.edit");
+            Assert.True(Enabled(P + "/emailId"));
+            g.Do("set " + P + "/emailId \" \"");
+            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            Assert.Equal("Please enter email Id.", Tx(P + "/error"));
+            g.Do("set " + P + "/emailId carol@mail");
+            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            Assert.Equal("Please enter valid email Id.", Tx(P + "/error"));
+            g.Do("set " + P + "/emailId carol.s@mail.com");
+            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            g.Until(() => Tx(P + "/error") == "Verification link has been sent to carol.s@mail.com.", "link sent");
+            Assert.False(Active(Dlg));
+        }
+
+        [Fact]
+        public void VerifyMobile_ByOtp_RetriesAWrongCodeAndKeepsTheNumberVerified()
+        {
+            using var g = Boot("carol");
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.edit");
+            g.Do("set " + P + "/mobileNo 98765");
+            g.Do("call " + P + " ProfileView.resentOtpMobile");
+            Assert.Equal("Please enter valid mobile no.", Tx(P + "/error"));
+            g.Do("set " + P + "/mobileNo 9876500003");
+            g.Do("call " + P + " ProfileView.resentOtpMobile");
+            const string D = Dlg + "/DialogInputView";
+            g.Until(() => Active(D) && Tx(D + "/Label") == "OTP:", "OTP prompt");
+            Game.Wait(0.2f);
+            Assert.Equal("OTP sent to 9876500003.", Tx(P + "/error"));
+            g.Do("set " + D + "/InputField 123");
+            g.Do("click " + D + "/Yes");
+            Assert.Equal("Please enter valid OTP.", Tx(D + "/Message"));
+            string otp = g.Server.State.Otps["carol"][0];
+            g.Do("set " + D + "/InputField " + (otp == "111111" ? "222222" : "111111"));
+            g.Do("click " + D + "/Yes");
+            g.Until(() => Active(D) && Tx(D + "/Message").StartsWith("You have entered invalid OTP."), "retry prompt");
+            Assert.Equal("Invalid otp.", Tx(P + "/error"));
+            g.Do("set " + D + "/InputField " + otp);
+            g.Do("click " + D + "/Yes");
+            g.Until(() => Tx(P + "/error") == "Mobile number verified successfully.", "verified");
+            Assert.False(Enabled(P + "/mobileNo") || Enabled(P + "/varifyMobileButton"));
+            Assert.Equal(("Y", "9876500003"), (U(g, "carol").phoneVerified, U(g, "carol").mobile));
+            g.Until(() => ApplicationModel.user.mobileVerify == "Y", "user info refreshed");
+            Hide(g, P);
+            Show(g, P);
+            Assert.True(Active(P + "/approvedMobileNoImage") && !Active(P + "/varifyMobileButton"));
+            Assert.Equal("9876500003", In(P + "/mobileNo"));
+        }
+
+        [Fact]
+        public void VerificationTab_ShowsEmailAndPhoneStatus_TabsShowOnePanel()
+        {
+            using var g = Boot("bobby");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.verificationClick");
+            const string V = Kyc + "/VerificationView";
+            g.Until(() => In(V + "/emailid") == "bobby@example.com", "verification details");
+            Assert.Equal(("9876500002", "Player Id: bobby"), (In(V + "/mobileNo"), Tx(V + "/playerId")));
+            Assert.True(Enabled(V + "/emailid") && Active(V + "/emailVarifyResendButton"));
+            Assert.False(Enabled(V + "/mobileNo") || Active(V + "/varifyMobileButton"));
+            Assert.False(Active(Pan) || Active(Uid) || Active(Bank));
+            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            Assert.True(Active(Pan) && !Active(V));
+        }
+
+        [Fact]
+        public void Avatar_ListedPickedAndSaved_BecomesTheProfilePicture()
+        {
+            using var g = Boot("alice");
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.pickProfileImage");
+            Transform list = Engine.Find("Dashboard/Account/AvatarView/List").transform;
+            g.Until(() => list.childCount == 3, "3 avatars");
+            Assert.True(Active(P + "/updateButton"));
+            EventSystem.current.SetSelectedGameObject(list.GetChild(1).gameObject, null);
+            g.Do("call Dashboard/Account/AvatarView AvatarView.clickImage");
+            Assert.True(list.GetChild(1).GetChild(0).gameObject.activeSelf && !list.GetChild(0).GetChild(0).gameObject.activeSelf);
+            g.Do("call Dashboard/Account/AvatarView AvatarView.save");
+            Assert.False(Active("Dashboard/Account/AvatarView"));
+            g.Until(() => (ApplicationModel.user.profilePic ?? "").EndsWith("/avatars/avatar2.png"), "new picture in the user");
+            Assert.EndsWith("/avatars/avatar2.png", U(g, "alice").profilePic);
+        }
+
+        [Fact]
+        public void Photo_UploadedThenSaved_StoresTheUploadedUrl()
+        {
+            using var g = Boot("alice");
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.edit");
+            g.Do("call " + P + " ProfileView.onProfileImageCompleted " + Photo());
+            g.Until(() => g.Server.State.Uploads.Count == 1, "upload");
+            Game.Wait(0.5f);
+            g.Do("call " + P + " ProfileView.update");
+            g.Until(() => U(g, "alice").profilePic.Contains("/BlueBox/uploads/"), "saved picture");
+            Assert.Equal(11, g.Server.State.Uploads[Path.GetFileName(U(g, "alice").profilePic)].Length);
+        }
+
+        [Fact]
+        public void Logout_FromProfile_AsksFirst_CancelKeepsTheSettings()
+        {
+            using var g = Boot("alice");
+            g.Until(() => PlayerPrefs.GetString("LATITUDE", "") != "", "stored location");
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.logout");
+            Assert.Equal("Are you sure you want to logout?", Tx(Dlg + "/DialogJoinConfirm/Message"));
+            Assert.False(Active(P));
+            g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/No");
+            Assert.NotEqual("", PlayerPrefs.GetString("LATITUDE", ""));
+            Assert.Single(g.Server.SessionsOf("alice"));
+            Show(g, P);
+            g.Do("call " + P + " ProfileView.logout");
+            g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/Yes");
+            g.Until(() => g.Server.SessionsOf("alice").Count == 0, "zone logout");
+        }
+
+        // Opens a DropDownSearch (tap on its input), filters it and picks the single row left.
+        static void Pick(Game g, string search, string filter)
+        {
+            g.Do("call " + search + "/Input InputField.OnPointerClick null");
+            g.Do("set " + search + "/Input " + filter);
+            g.Do("set Dashboard/List/Content/" + search.Substring(search.LastIndexOf('/') + 1) + "Item(Clone) on");
+            Game.Wait(0.2f);
+        }
+
+        [Fact]
+        public void Address_LoadsTheSavedFirstState_ChecksAndSavesANewCity()
+        {
+            using var g = Boot("alice");
+            Show(g, Addr);
+            g.Until(() => In(Addr + "/City/Input") == "New Delhi", "saved city of the first state");
+            Assert.Equal(("12 MG Road", "Delhi"), (In(Addr + "/address"), In(Addr + "/State/Input")));
+            Pick(g, Addr + "/State", "Mahar");
+            g.Until(() => Engine.Find(Addr + "/City/List/Content").transform.childCount == 3, "cities of Maharashtra");
+            Assert.Equal(("Maharashtra", ""), (In(Addr + "/State/Input"), In(Addr + "/City/Input")));
+            g.Do("call " + Addr + " AddressView.updateAddress");
+            Assert.Equal("Please select city.", Tx(Addr + "/error"));
+            Pick(g, Addr + "/City", "Pu");
+            g.Do("set " + Addr + "/address \" \"");
+            g.Do("call " + Addr + " AddressView.updateAddress");
+            Assert.Equal("Please enter address.", Tx(Addr + "/error"));
+            g.Do("set " + Addr + "/address \"4 Lake View\"");
+            g.Do("call " + Addr + " AddressView.updateAddress");
+            g.Until(() => Tx(Addr + "/error") == "Address updated successfully.", "saved address");
+            var a = U(g, "alice").address;
+            Assert.Equal(("4 Lake View", "Maharashtra", "Pune"), (a["ADDRESS"], a["STATE"], a["CITY"]));
+        }
+
+        [Fact]
+        public void Kyc_VerifiedPanAndAadhar_AreShownLocked()
+        {
+            using var g = Boot("alice");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            g.Until(() => In(Pan + "/pancardNoEdit") == "ABCDE1234F", "PAN details");
+            Assert.Equal(("01", "02", "1990"), (Tx(Pan + "/bday/captionText"), Tx(Pan + "/bmonth/captionText"), Tx(Pan + "/byear/captionText")));
+            Assert.True(Active(Pan + "/pancardStatus"));
+            Assert.False(Enabled(Pan + "/pancardNoEdit") || Enabled(Pan + "/bday") || Enabled(Pan + "/updateButton"));
+            g.Do("call " + Kyc + " AccountTabView.idClick");
+            g.Until(() => In(Uid + "/aadharNumberInput") == "123412341234", "Aadhar details");
+            Assert.True(Active(Uid + "/idStatus"));
+            Assert.False(Enabled(Uid + "/aadharNumberInput") || Enabled(Uid + "/updateButton"));
+        }
+
+        [Fact]
+        public void PanCard_ChecksNumberDateAndImage_ThenSubmits()
+        {
+            using var g = Boot("carol");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            g.Until(() => Tx(Pan + "/playerId") == "Player Id: carol" && Enabled(Pan + "/updateButton"), "empty PAN form");
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            Assert.Equal("Pancard No can't be empty!", Tx(Pan + "/message"));
+            g.Do("set " + Pan + "/pancardNoEdit abcd1234");
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            Assert.Equal("Pancard No is not valid!", Tx(Pan + "/message"));
+            g.Do("set " + Pan + "/pancardNoEdit pqrst6789u");
+            Assert.Equal("PQRST6789U", In(Pan + "/pancardNoEdit"));
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            Assert.Equal("Please select Date of birth!", Tx(Pan + "/message"));
+            g.Do("set " + Pan + "/bday 09");
+            g.Do("set " + Pan + "/bmonth 04");
+            g.Do("set " + Pan + "/byear 2012");
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            Assert.Equal("Pancard image can't be empty!", Tx(Pan + "/message"));
+            g.Do("call " + Pan + " PancardView.onPancardImageCompleted " + Photo());
+            g.Until(() => Tx(Pan + "/message") == "File upload successfully.", "uploaded");
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            g.Until(() => Tx(Pan + "/message") == "You must be 18 years or older.", "age refused");
+            Assert.True(Enabled(Pan + "/updateButton"));
+            g.Do("set " + Pan + "/byear 1994");
+            g.Do("call " + Pan + " PancardView.updateKyc");
+            g.Until(() => Tx(Pan + "/message") == "PAN card details submitted for verification.", "submitted");
+            Assert.False(Enabled(Pan + "/updateButton"));
+            var k = U(g, "carol").kyc;
+            Assert.Equal(("PQRST6789U", "09/04/1994", "N"), (k["PAN_CARD"], k["PAN_DOB"], k["PAN_VERIFIED"]));
+            Assert.Contains("/BlueBox/uploads/", k["PAN_IMG"]);
+        }
+
+        [Fact]
+        public void Aadhar_ChecksNumberDateAndImage_ThenSubmits()
+        {
+            using var g = Boot("carol");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.idClick");
+            g.Until(() => Tx(Uid + "/playerId") == "Player Id: carol" && Enabled(Uid + "/updateButton"), "empty Aadhar form");
+            g.Do("set " + Uid + "/aadharNumberInput 12341234");
+            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            Assert.Equal("Aadhar card number can't be empty or required 12 digit!", Tx(Uid + "/message"));
+            g.Do("set " + Uid + "/aadharNumberInput 1234abcd5678");
+            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            Assert.Equal("Please select Date of birth!", Tx(Uid + "/message"));
+            g.Do("set " + Uid + "/bday 28");
+            g.Do("set " + Uid + "/bmonth 02");
+            g.Do("set " + Uid + "/byear 1990");
+            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            Assert.Equal("Image can't be empty!", Tx(Uid + "/message"));
+            g.Do("call " + Uid + " AadharCardView.onIDImageCompleted " + Photo());
+            g.Until(() => Tx(Uid + "/message") == "File upload successfully.", "uploaded");
+            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            g.Until(() => Tx(Uid + "/message") == "Aadhar card number must be 12 digits.", "letters refused");
+            g.Do("set " + Uid + "/aadharNumberInput 432143214321");
+            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            g.Until(() => Tx(Uid + "/message") == "Aadhar card details submitted for verification.", "submitted");
+            var k = U(g, "carol").kyc;
+            Assert.Equal(("432143214321", "28/02/1990"), (k["UID"], k["UID_DOB"]));
+        }
+
+        [Fact]
+        public void BankDetails_ApprovedAccountIsLocked()
+        {
+            using var g = Boot("alice");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.bankDetailClick");
+            g.Until(() => In(Bank + "/accountNo") == "50100123456789", "bank details");
+            Assert.Equal(("HDFC Bank", "HDFC0000123", "Alice Sharma"), (Engine.Find(Bank + "/bankNameDropDown").GetComponent<Dropdown>().captionText.text,
+                In(Bank + "/IFSCCode"), In(Bank + "/accountHolderName")));
+            Assert.False(Enabled(Bank + "/accountNo") || Enabled(Bank + "/edit") || Active(Bank + "/submit"));
+        }
+
+        [Fact]
+        public void BankDetails_CheckedUpperCasedAndSubmittedWithThePassbook()
+        {
+            using var g = Boot("carol");
+            Show(g, Kyc);
+            g.Do("call " + Kyc + " AccountTabView.bankDetailClick");
+            g.Until(() => Engine.Find(Bank + "/bankNameDropDown").GetComponent<Dropdown>().options.Count == 4 && Active(Bank + "/submit"), "bank form");
+            g.Do("set " + Bank + "/accountNo 123");
+            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            Assert.Equal("Account No should be 5 to 30 characters only.", Tx(Bank + "/errorText"));
+            g.Do("set " + Bank + "/accountNo 001234567890");
+            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            Assert.Equal("Please fill all fields.", Tx(Bank + "/errorText"));
+            g.Do("set " + Bank + "/bankNameDropDown \"ICICI Bank\"");
+            g.Do("set " + Bank + "/accountHolderName \"Carol Singh\"");
+            g.Do("set " + Bank + "/IFSCCode icic0001234");
+            Assert.Equal("ICIC0001234", In(Bank + "/IFSCCode"));
+            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            Assert.Equal("Passbook image can't be empty.", Tx(Bank + "/errorText"));
+            g.Do("call " + Bank + " BankDetailView.onBankImageCompleted " + Photo());
+            g.Until(() => Tx(Bank + "/errorText") == "File upload successfully.", "uploaded");
+            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            Assert.False(Enabled(Bank + "/accountNo"));
+            g.Until(() => Tx(Bank + "/errorText") == "Bank details submitted for approval.", "submitted");
+            var b = U(g, "carol").bank;
+            Assert.Equal(("ICICI Bank", "001234567890", "ICIC0001234", "pending"), (b["BANK_NAME"], b["ACCOUNT_NUMBER"], b["IFSC_CODE"], b["APPROVED_STATUS"]));
+        }
+    }
+}

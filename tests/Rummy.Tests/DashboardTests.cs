@@ -1,0 +1,225 @@
+// Dashboard shell jobs: log out, in-place log in / sign up, change password, play-chips top-up, connection, signal, banner.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rummy.Tests
+{
+    public class DashboardTests
+    {
+        const string D = "Dashboard", Login = D + "/LoginContainer/LoginDialog", SignUp = D + "/LoginContainer/SignUpDialog",
+            Pw = D + "/Dialogs/PasswordChange", Confirm = D + "/Dialogs/DialogJoinConfirm", Simple = D + "/Dialogs/DialogSimpleMessageView";
+
+        static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
+        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
+
+        static Game Boot(string user = "alice")
+        {
+            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}");
+            g.Until(() => Text(D + "/userName") != "" && Text(D + "/userName") != null, "dashboard header");
+            Game.Wait(1);
+            g.Until(() => !Shown(D + "/Dialogs"), "lobby lists");
+            return g;
+        }
+
+        static void Logout(Game g)
+        {
+            g.Do("call " + D + " LoginRegistrationView.logout");
+            Assert.Equal("Are you sure you want to logout?", Text(Confirm + "/Message"));
+            g.Do("click " + Confirm + "/Buttons/Yes");
+            System.IO.File.WriteAllText("/tmp/shell-dbg.txt", Player.Commands.Execute("screen Dashboard/Dialogs") + Player.Commands.Execute("screen Dashboard/LoginContainer"));
+            Game.Wait(2);
+            System.IO.File.AppendAllText("/tmp/shell-dbg.txt", Player.Commands.Execute("screen Dashboard/Dialogs") + Player.Commands.Execute("screen Dashboard/LoginContainer") + string.Join("\n", Engine.Errors));
+            g.Until(() => Shown(Login), "login dialog");
+        }
+
+        [Fact]
+        public void Logout_ConfirmedOnly_ThenGuestHeaderAndLoginDialog()
+        {
+            using var g = Boot();
+            g.Do("call " + D + " LoginRegistrationView.logout");
+            g.Do("click " + Confirm + "/Buttons/No");
+            Assert.Equal("Alice Sharma", Text(D + "/userName"));
+            Logout(g);
+            Assert.Equal("", Text(D + "/userName"));
+            Assert.Equal("0", Text(D + "/playChips"));
+            Assert.True(Shown(D + "/guest"));
+            Assert.Null(ApplicationModel.userId);
+            g.Until(() => g.Server.Sessions.Any(s => s.Name != null && s.Name.StartsWith("Guest#")) && !g.Server.Sessions.Any(s => s.User != null), "guest zone login");
+            Assert.True(Shown(Login));
+        }
+
+        [Fact]
+        public void LogInInPlace_ChecksFieldsThenShowsUserAndKeepsUserId()
+        {
+            using var g = Boot();
+            Logout(g);
+            g.Do("call " + D + " LoginRegistrationView.login");
+            Assert.Equal("Please enter username.", Text(Login + "/Error"));
+            g.Do("set " + Login + "/UserName bob");
+            g.Do("set " + Login + "/Password bobby123");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            Assert.Equal("Username should be 4 to 30 characters only.", Text(Login + "/Error"));
+            g.Do("set " + Login + "/UserName bobby");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            Assert.Equal("Please enter password", Text(Login + "/Error"));
+            g.Do("set " + Login + "/Password bobby123");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            g.Until(() => Text(D + "/userName") == "Bobby Kumar", "bobby's header");
+            Assert.Equal("₹ 300", Text(D + "/realChips"));
+            Assert.False(Shown(D + "/LoginContainer"));
+            Assert.Equal("2", ApplicationModel.userId);
+            Assert.Equal("bobby", g.Server.Sessions.Single(s => s.User != null).User.username);
+        }
+
+        [Fact]
+        public void LogInInPlace_WrongPassword_GoesToLoginScene()
+        {
+            using var g = Boot();
+            Logout(g);
+            g.Do("set " + Login + "/UserName bobby");
+            g.Do("set " + Login + "/Password bobby999");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            g.Until(() => Engine.Find("Login/LoginView") != null, "1_Login scene");
+            Assert.Null(Engine.Find(D));
+        }
+
+        [Fact]
+        public void SignUpInPlace_ChecksFieldsAndServer_ThenShowsNewUser()
+        {
+            using var g = Boot();
+            Logout(g);
+            g.Do("call " + D + " LoginRegistrationView.openSignup");
+            Assert.True(Shown(SignUp));
+            g.Do("call " + D + " LoginRegistrationView.signup");
+            Assert.Equal("Please fill all fields.", Text(SignUp + "/Error"));
+            void Form(string nick, string pass, string mail)
+            {
+                g.Do("set " + SignUp + "/UserName " + nick);
+                g.Do("set " + SignUp + "/Password " + pass);
+                g.Do("set " + SignUp + "/Email " + mail);
+                g.Do("call " + D + " LoginRegistrationView.signup");
+            }
+            Form("erinj", "erin12345", "erin@bad");
+            Assert.Equal("You have entered an invalid email address.", Text(SignUp + "/Error"));
+            Form("bobby", "bobby999", "\"\"");
+            g.Until(() => Text(SignUp + "/Error") == "User Name already exist. Please enter again", "duplicate name message");
+            Assert.True(Shown(SignUp));
+            Form("erinj", "erin12345", "erin@example.com");
+            g.Until(() => Text(D + "/userName") == "erinj", "new user's header");
+            Assert.Equal("10000", Text(D + "/playChips"));
+            Assert.True(Shown(D + "/registrationSuccessDialog"));
+            Assert.Equal(g.Server.State.FindUser("erinj").id, ApplicationModel.userId);
+            Assert.Equal("erin@example.com", g.Server.State.FindUser("erinj").email);
+        }
+
+        [Fact]
+        public void ChangePassword_FourChecks_ThenServerAnswerShown()
+        {
+            using var g = Boot();
+            g.Do("call " + D + " DashboardView.changePassword");
+            void Submit(string old, string pass, string again)
+            {
+                g.Do("set " + Pw + "/OldPassword " + old);
+                g.Do("set " + Pw + "/NewPassword " + pass);
+                g.Do("set " + Pw + "/ReNewPassword " + again);
+                g.Do("call " + D + " LoginRegistrationView.changePassword");
+            }
+            foreach (var (o, n, a, msg) in new[] { ("\"\"", "newpass1", "newpass1", "Required old password"), ("alice123", "\"\"", "newpass1", "Required new password"),
+                ("alice123", "newpass1", "\"\"", "Required confirm password"), ("alice123", "newpass1", "newpass2", "Re-Typed Password not match"),
+                ("alice123", "abc", "abc", "You must be provide at least 5 to 16 characters for password.") })
+            {
+                Submit(o, n, a);
+                Assert.Equal(msg, Text(Pw + "/Error"));
+            }
+            Submit("wrongold", "newpass1", "newpass1");
+            g.Until(() => Text(Simple + "/Message") == "Old password is incorrect.", "server refusal");
+            Assert.True(Shown(Simple + "/Close"));
+            g.Do("call " + D + " DashboardView.changePassword");
+            Submit("alice123", "newpass1", "newpass1");
+            g.Until(() => Text(Simple + "/Message") == "Password changed successfully.", "server answer");
+            Assert.Equal("newpass1", g.Server.State.FindUser("alice").password);
+            Assert.Equal("", g.Get<InputField>(Pw + "/OldPassword").text);
+        }
+
+        [Fact]
+        public void RefreshPlayChips_TopsUpUnder800Only_AndHeaderShowsNewBalance()
+        {
+            using var g = Boot();
+            var alice = g.Server.State.FindUser("alice");
+            lock (g.Server.Sync) { alice.playChips = 800; g.Server.PushUserInfo(alice); }
+            g.Until(() => Text(D + "/playChips") == "800", "pushed balance 800");
+            g.Do("call " + D + " DashboardView.refreshPlayChips");
+            Game.Wait(1);
+            Assert.Equal(800m, alice.playChips);
+            lock (g.Server.Sync) { alice.playChips = 300; g.Server.PushUserInfo(alice); }
+            g.Until(() => Text(D + "/playChips") == "300", "pushed balance 300");
+            g.Do("call " + D + " DashboardView.refreshPlayChips");
+            g.Until(() => Text(D + "/playChips") == "10000", "topped-up balance");
+            Assert.Equal(10000m, alice.playChips);
+        }
+
+        [Fact]
+        public void LowChipsAtLogin_AreToppedUpAutomatically()
+        {
+            using var g = Boot("carol");
+            g.Until(() => Text(D + "/playChips") == "10000", "carol topped up");
+            Assert.Equal(10000m, g.Server.State.FindUser("carol").playChips);
+        }
+
+        [Fact]
+        public void ConnectionLost_PromptsThenReconnectsWhenServerIsBack()
+        {
+            using var g = Boot();
+            g.Server.Stop();
+            g.Until(() => g.Get<DashboardController>(D).getUser() == null, "connection lost");
+            g.Do("call " + D + " DashboardView.connectToServer");
+            Assert.Equal("You have disconnected from server.", Text(Simple + "/Message"));
+            g.Until(() => Shown(Confirm) && Text(Confirm + "/Message") == "Network is slow. Kindly check your network.\nTry again?", "retry prompt");
+            Assert.Equal("Connect", Text(Confirm + "/Buttons/Yes/Text"));
+            var again = new GameServer.Server().Open();
+            try
+            {
+                g.Do("click " + Confirm + "/Buttons/Yes");
+                g.Until(() => ServerManager.Instance.isConnected() && !Shown(D + "/Dialogs"), "reconnected, dialogs closed");
+                g.Until(() => again.Sessions.Any(s => s.Name == "alice"), "zone login as alice");
+            }
+            finally { again.Stop(); }
+        }
+
+        [Fact]
+        public void Offline_PromptsConnectionLost_AndConnectReconnects()
+        {
+            using var g = Boot();
+            Engine.Settings["network"] = "none";
+            g.Until(() => Shown(Confirm) && Text(Confirm + "/Title") == "Connetion Lost", "offline prompt");
+            Assert.Equal("Please connect to internet.\nTry again?", Text(Confirm + "/Message"));
+            Engine.Settings.Remove("network");
+            g.Do("click " + Confirm + "/Buttons/Yes");
+            g.Until(() => ServerManager.Instance.isConnected() && !Shown(D + "/Dialogs"), "connected, dialogs closed");
+        }
+
+        [Fact]
+        public void SignalBars_FollowLagBands()
+        {
+            using var g = Boot();
+            g.Until(() => g.Get<DashboardView>(D).signalOn.sprite?.name == "signal/4", "lag monitor reading on loopback");
+            foreach (var (lag, bars) in new[] { (800, 1), (799, 2), (532, 2), (531, 3), (266, 3), (265, 4) })
+            {
+                g.Do("call " + D + " DashboardView.legValueEvent " + lag);
+                Assert.Equal("signal/" + bars, g.Get<DashboardView>(D).signalOn.sprite.name);
+            }
+        }
+
+        [Fact]
+        public void Banner_PushedAfterLogin_ShownAndOpensItsLink()
+        {
+            using var g = Boot();
+            var dv = g.Get<DashboardView>(D);
+            g.Until(() => dv.adImage.sprite != null, "banner image");
+            g.Do("call " + D + " DashboardView.adOpen");
+            Assert.Contains("OpenURL http://" + Game.Host + ":80/pages/cms/promotions/" + g.Server.State.FindUser("alice").token, Engine.Log);
+        }
+    }
+}
