@@ -40,8 +40,9 @@ public class InviteDialogView : MonoBehaviour
     void OnEnable()
     {
         Debug.Log("OnEnable");
-        // Rows are removed each time the dialog opens, but emailids is not cleared here.
+        // Rows and ids are removed each time the dialog opens.
         GameUtil.Clear(emailIdContainer.transform);
+        emailids.Clear();
     }
     void OnDestroy()
     {

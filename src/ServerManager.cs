@@ -1890,7 +1890,7 @@ public class ServerManager : MonoBehaviour
                     {
                         ServerManager.CashGameListEventer(list148, list201, list101, list236);
                     }
-                    if (this.cashList != null && false)
+                    if (this.cashList != null)
                         this.cashList(new ArrayList(templist), null);
                 }
                 else

@@ -308,16 +308,16 @@ public class TournaTableDetailView : MonoBehaviour
 
     private void levelMapping(ISFSObject obj, GameObject go)
     {
-        GameUtil.findGameObject(go, "Level").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_TITLE");
-        GameUtil.findGameObject(go, "Bet").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_BET");
-        GameUtil.findGameObject(go, "Quality").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_QUALIFY");
-        GameUtil.findGameObject(go, "ReBuy").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_REBUY");
-        GameUtil.findGameObject(go, "Reload").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_RELOAD");
+        GameUtil.findChildGameObject(go, "Level").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_TITLE");
+        GameUtil.findChildGameObject(go, "Bet").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_BET");
+        GameUtil.findChildGameObject(go, "Quality").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_QUALIFY");
+        GameUtil.findChildGameObject(go, "ReBuy").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_REBUY");
+        GameUtil.findChildGameObject(go, "Reload").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_LEVEL_RELOAD");
         // Duration arrives in milliseconds as text; a missing value parses as "0". Example:
         // "900000" shows "15 Min".
         int time = int.Parse("0" + obj.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
         time /= 60000;
-        GameUtil.findGameObject(go, "Time").GetComponent<Text>().text = time.ToString() + " Min";
+        GameUtil.findChildGameObject(go, "Time").GetComponent<Text>().text = time.ToString() + " Min";
     }
 
     /// <summary>
@@ -408,8 +408,8 @@ public class TournaTableDetailView : MonoBehaviour
 
     private void prizesMapping(string positions, string prize, GameObject go)
     {
-        GameUtil.findGameObject(go, "Position").GetComponent<Text>().text = positions+"";
-        GameUtil.findGameObject(go, "PrizeRealChips").GetComponent<Text>().text = prize+"";
+        GameUtil.findChildGameObject(go, "Position").GetComponent<Text>().text = positions+"";
+        GameUtil.findChildGameObject(go, "PrizeRealChips").GetComponent<Text>().text = prize+"";
     }
     
     public void registerTournaPlayerEvent(ISFSObject obj)
@@ -578,10 +578,10 @@ public class TournaTableDetailView : MonoBehaviour
 
     private void leaderMapping(ISFSObject obj, GameObject go)
     {
-        GameUtil.findGameObject(go, "Rank").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_PLAYER_RANK") + "";
+        GameUtil.findChildGameObject(go, "Rank").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_PLAYER_RANK") + "";
         // Falls back to the user name when no full name is set.
-        GameUtil.findGameObject(go, "Player").GetComponent<Text>().text = string.IsNullOrEmpty(obj.GetUtfString("USER_FULL_NAME"))? obj.GetUtfString("USER_NAME"): obj.GetUtfString("USER_FULL_NAME");
-        GameUtil.findGameObject(go, "Chips").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_PLAYER_CHIPS") + "";
+        GameUtil.findChildGameObject(go, "Player").GetComponent<Text>().text = string.IsNullOrEmpty(obj.GetUtfString("USER_FULL_NAME"))? obj.GetUtfString("USER_NAME"): obj.GetUtfString("USER_FULL_NAME");
+        GameUtil.findChildGameObject(go, "Chips").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_PLAYER_CHIPS") + "";
 		
     }
 
@@ -615,10 +615,10 @@ public class TournaTableDetailView : MonoBehaviour
 
     private void tableMapping(ISFSObject obj, GameObject go)
     {
-        GameUtil.findGameObject(go, "TableId").GetComponent<Text>().text = obj.GetUtfString("GAME_UNIQUE_ID") + "";
-        GameUtil.findGameObject(go, "Players").GetComponent<Text>().text = obj.GetUtfString("MIN_PLAYERS") + "/" + obj.GetUtfString("MAX_PLAYERS");
-        GameUtil.findGameObject(go, "High").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_GAME_HIGH_CHIPS") + "";
-        GameUtil.findGameObject(go, "Low").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_GAME_LOW_CHIPS") + "";
+        GameUtil.findChildGameObject(go, "TableId").GetComponent<Text>().text = obj.GetUtfString("GAME_UNIQUE_ID") + "";
+        GameUtil.findChildGameObject(go, "Players").GetComponent<Text>().text = obj.GetUtfString("MIN_PLAYERS") + "/" + obj.GetUtfString("MAX_PLAYERS");
+        GameUtil.findChildGameObject(go, "High").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_GAME_HIGH_CHIPS") + "";
+        GameUtil.findChildGameObject(go, "Low").GetComponent<Text>().text = obj.GetUtfString("TOURNAMENT_GAME_LOW_CHIPS") + "";
 
     }
     private void openAnimation()

@@ -54,6 +54,7 @@ public static partial class SceneBuilder
         var msg = Add<MessageView>(root);
         T(msg.gameObject, "Message:Text Close:Button OK:Button");
         Set(msg, "messageText", F(msg.gameObject, "Message"), "closeButton", F(msg.gameObject, "Close"), "okButton", F(msg.gameObject, "OK"));
+        msg.closeButton.onClick.AddListener(MessageView.close);
         msg.gameObject.SetActive(false);
         var loader = Add<LoaderView>(root);
         Set(loader, "messageText", Add<Text>(loader.gameObject, "Message"));
@@ -106,9 +107,9 @@ public static partial class SceneBuilder
     // The six OTP digit boxes, the hidden input that feeds them, the resend button and texts.
     static void OtpBoxes(GameObject go, Component view)
     {
-        T(go, "PopUp{OtpInput:InputField Boxes{B1:Text B2:Text B3:Text B4:Text B5:Text B6:Text} Message:Text Resend:Button{Text:Text}}");
+        T(go, "PopUp{OtpInput:InputField Boxes{B1:Text B2:Text B3:Text B4:Text B5:Text B6:Text} Message:Text Resend:Button ResendText:Text}");
         Set(view, "otpDialogViewPopUp", F(go, "PopUp"), "otpOutInputfield", F(go, "PopUp/OtpInput"), "message", F(go, "PopUp/Message"),
-            "btnResend", F(go, "PopUp/Resend"), "resendTxt", F(go, "PopUp/Resend/Text"), "optBoxText", Kids(F(go, "PopUp/Boxes")));
+            "btnResend", F(go, "PopUp/Resend"), "resendTxt", F(go, "PopUp/ResendText"), "optBoxText", Kids(F(go, "PopUp/Boxes")));
     }
 
     // ---- helpers --------------------------------------------------------------------------------------------

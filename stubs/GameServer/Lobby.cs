@@ -39,11 +39,12 @@ namespace GameServer
         [Web("/banners/")]
         object Banner(WebRequest r) { return Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4f4YBAASZAcwPiojEAAAAAElFTkSuQmCC"); }
 
-        /// <summary>TOTAL_USER_AND_TABLE_COUNT (users online, rooms in play) to every logged-in session.</summary>
+        /// <summary>TOTAL_USER_AND_TABLE_COUNT (signed-in users online, rooms in play) to every logged-in session.</summary>
         public void Counters()
         {
             List<Session> all = Sessions.Where(x => x.Name != null).ToList();
-            ISFSObject o = Obj("TOTAL_PLAYER_COUNT", all.Count.ToString(), "TOTAL_TABLE_COUNT", Rooms.Count.ToString());
+            string users = all.Where(x => x.User != null).Select(x => x.UserName).Distinct().Count().ToString();
+            ISFSObject o = Obj("TOTAL_PLAYER_COUNT", users, "TOTAL_TABLE_COUNT", Rooms.Count.ToString());
             foreach (Session x in all) x.Send("TOTAL_USER_AND_TABLE_COUNT", o);
         }
 
@@ -99,14 +100,14 @@ namespace GameServer
             OnSeated(s, r);
         }
 
-        /// <summary>Puts the session as spectator in a room of the template with players (not one it sits in); RESULT "TRUE"/"FALSE".</summary>
+        /// <summary>Puts the session as spectator in a room of the template with players (not one it sits in; again the same one it watches); RESULT "TRUE"/"FALSE".</summary>
         [Cmd("SPECTATOR_JOIN_ROOM")]
         void WatchRoom(Session s, ISFSObject p)
         {
             GameTemplate t = State.Table(Str(p, "GAME_ID"), Str(p, "GAME_TYPE"));
-            Room r = Rooms.Values.FirstOrDefault(x => x.T == t && x.Seats.Count > 0 && !s.Rooms.Contains(x.Name));
+            Room r = Rooms.Values.FirstOrDefault(x => x.T == t && x.Seats.Count > 0 && !x.Seats.Any(q => q.S == s));
             if (r == null) { s.Send("SPECTATOR_JOIN_ROOM", Obj("OPCODE", "105", "RESULT", "FALSE", "RESULT_MESSAGE", "No running table in this game.")); return; }
-            r.Watchers.Add(s);
+            if (!r.Watchers.Contains(s)) r.Watchers.Add(s);
             s.Rooms.Add(r.Name);
             ISFSObject o = r.Tag();
             o.PutUtfString("RESULT", "TRUE");

@@ -44,7 +44,7 @@ namespace GameServer
         partial void OnSeated(Session s, Room r)
         {
             if (!leftHooked) { leftHooked = true; Left += LeftTable; }
-            if (r.Play != null && r.Play.State > 0) { s.Send("WAITING_FOR_PLAYER", Players(r, "WAITING_FOR_PLAYER", "Please wait for the next game.")); return; }
+            if (r.Play != null && r.Play.State > 1) { s.Send("WAITING_FOR_PLAYER", Players(r, "WAITING_FOR_PLAYER", "Please wait for the next game.")); return; }
             PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, "WAITING_FOR_PLAYER", ""));
             if (r.Seats.Count >= 2) { Countdown(r); return; }
             Later(SeatWait, () =>
@@ -189,7 +189,7 @@ namespace GameServer
             After(r, p, TurnSeconds, () => TimeUp(r, p));
         }
 
-        /// <summary>Turn time is over: a life left gives BANK_TIMER extra time, else the server plays the turn (deck card taken and thrown).</summary>
+        /// <summary>Turn time is over: a life left gives one BANK_TIMER extra time, then (or else) the server plays the turn: deck card taken and thrown.</summary>
         private void TimeUp(Room r, Play p)
         {
             string n = p.Owner.Name;
@@ -200,9 +200,14 @@ namespace GameServer
                 ISFSObject o = TurnKeys(r, p);
                 o.PutUtfString("PLAYER_TURN_TIME_OUT", BankSeconds.ToString());
                 PushRoom(r.Name, "BANK_TIMER", o);
-                After(r, p, BankSeconds, () => TimeUp(r, p));
+                After(r, p, BankSeconds, () => AutoPlay(r, p));
                 return;
             }
+            AutoPlay(r, p);
+        }
+
+        private void AutoPlay(Room r, Play p)
+        {
             if (p.Picked == null) PickCard(r, p, Deck);
             Discard(r, p, p.Picked);
         }

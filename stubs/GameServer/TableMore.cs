@@ -121,6 +121,7 @@ namespace GameServer
                 p.State = 14;
                 o.PutUtfString("WAITING_NEXT_GAME_TIME_OUT", NextSeconds.ToString());
                 PushRoom(r.Name, "WAITING_NEXT_GAME", o);
+                foreach (Seat x in r.Seats.ToList()) ChipsNeeded(r, x);
                 After(r, p, NextSeconds, () => { if (r.Seats.Count >= 2) Countdown(r); else { r.Play = null; PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, null, "")); } });
             });
         }
@@ -202,6 +203,7 @@ namespace GameServer
                 s.Send("UPDATED_USER_CHIPS_EVENT", Tagged(r, "USER_NAME", seat.Name, "TABLE_CHIPS", State.Money(seat.Chips)));
                 PushUserInfo(seat.U);
             }
+            Log("rebuy " + Str(q, "CHIPS_NEEDED") + " by " + s.UserName + ": " + (error ?? "done"));
             s.Send("RE_BUY_CHIPS", Obj("OPCODE", error == null ? "200" : "201", "ROOM_NAME", Str(q, "ROOM_NAME"), "RESULT_MESSAGE", error ?? "Chips added.",
                 "TABLE_CHIPS", seat == null ? "0" : State.Money(seat.Chips)));
         }

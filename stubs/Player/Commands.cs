@@ -126,7 +126,7 @@ namespace Player
             throw new Exception(g.name + " has no InputField, Toggle, Dropdown or Slider");
         }
 
-        // A public method (instance or static) of a component by type name, string arguments converted to its parameters.
+        // A public method (instance or static) of a component by type name (or of the GameObject itself, e.g. GameObject.SetActive), string arguments converted to its parameters.
         static object Call(GameObject g, string what, string[] args)
         {
             int dot = what.LastIndexOf('.');

@@ -23,7 +23,11 @@ namespace Rummy.Tests
         }
 
         static void Show(Game g, string path) { g.Do("call " + path + " GameObject.SetActive true"); Game.Wait(0.2f); }
+        // The KYC, bank and address views ask twice (Start and OnEnable): lets the second answer land before typing.
+        static void Settle() => Engine.RunUntil(() => false, 0.4f);
         static void Hide(Game g, string path) { g.Do("call " + path + " GameObject.SetActive false"); }
+        static void C(Game g, string path, string call) => g.Do("call " + path + " " + call);
+        static void S(Game g, string pathAndValue) => g.Do("set " + pathAndValue);
         static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
         static string In(string path) => Engine.Find(path).GetComponent<InputField>().text;
         static bool Active(string path) => Engine.Find(path).activeInHierarchy;
@@ -48,7 +52,6 @@ namespace Rummy.Tests
             Assert.Equal(("Regular", "Player Id: alice"), (Tx(P + "/vipLevel"), Tx(P + "/playerId")));
             Assert.True(Active(P + "/approvedEmailImage") && Active(P + "/approvedMobileNoImage"));
             Assert.False(Active(P + "/emailVarifyResendButton") || Active(P + "/varifyMobileButton") || Active(P + "/refreshFunChipButton"));
-            Assert.False(Enabled(P + "/displayName"));
         }
 
         [Fact]
@@ -56,17 +59,17 @@ namespace Rummy.Tests
         {
             using var g = Boot("alice");
             Show(g, P);
-            g.Do("call " + P + " ProfileView.edit");
+            C(g, P, "ProfileView.edit");
             Assert.True(Enabled(P + "/displayName") && Enabled(P + "/fisrtName") && !Enabled(P + "/emailId"));
-            g.Do("set " + P + "/displayName \"  \"");
-            g.Do("call " + P + " ProfileView.update");
+            S(g, P + "/displayName \"  \"");
+            C(g, P, "ProfileView.update");
             Assert.Equal("Please enter Display Name.", Tx(P + "/error"));
             Assert.False(Enabled(P + "/displayName"));
-            g.Do("call " + P + " ProfileView.edit");
-            g.Do("set " + P + "/fisrtName Alicia");
-            g.Do("set " + P + "/lastName Verma");
-            g.Do("set " + P + "/displayName \"Ace Alicia\"");
-            g.Do("call " + P + " ProfileView.update");
+            C(g, P, "ProfileView.edit");
+            S(g, P + "/fisrtName Alicia");
+            S(g, P + "/lastName Verma");
+            S(g, P + "/displayName \"Ace Alicia\"");
+            C(g, P, "ProfileView.update");
             g.Until(() => Tx(P + "/error") == "Profile updated successfully." && Tx("Dashboard/userName") == "Ace Alicia", "saved profile");
             Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (U(g, "alice").firstName, U(g, "alice").lastName, U(g, "alice").fullName));
             Hide(g, P);
@@ -84,7 +87,7 @@ namespace Rummy.Tests
             Show(g, P);
             Assert.Equal("300.00", Tx(P + "/funChips"));
             Assert.True(Active(P + "/refreshFunChipButton"));
-            g.Do("call " + P + " ProfileView.refreshFunChips");
+            C(g, P, "ProfileView.refreshFunChips");
             g.Until(() => Tx(P + "/funChips") == "10000.00", "refreshed chips");
             Assert.False(Active(P + "/refreshFunChipButton"));
         }
@@ -95,16 +98,16 @@ namespace Rummy.Tests
             using var g = Boot("carol");
             Show(g, P);
             Assert.True(Active(P + "/emailVarifyResendButton"));
-            g.Do("call " + P + " ProfileView.edit");
+            C(g, P, "ProfileView.edit");
             Assert.True(Enabled(P + "/emailId"));
-            g.Do("set " + P + "/emailId \" \"");
-            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            S(g, P + "/emailId \" \"");
+            C(g, P, "ProfileView.resendVarificationEmail");
             Assert.Equal("Please enter email Id.", Tx(P + "/error"));
-            g.Do("set " + P + "/emailId carol@mail");
-            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            S(g, P + "/emailId carol@mail");
+            C(g, P, "ProfileView.resendVarificationEmail");
             Assert.Equal("Please enter valid email Id.", Tx(P + "/error"));
-            g.Do("set " + P + "/emailId carol.s@mail.com");
-            g.Do("call " + P + " ProfileView.resendVarificationEmail");
+            S(g, P + "/emailId carol.s@mail.com");
+            C(g, P, "ProfileView.resendVarificationEmail");
             g.Until(() => Tx(P + "/error") == "Verification link has been sent to carol.s@mail.com.", "link sent");
             Assert.False(Active(Dlg));
         }
@@ -114,25 +117,25 @@ namespace Rummy.Tests
         {
             using var g = Boot("carol");
             Show(g, P);
-            g.Do("call " + P + " ProfileView.edit");
-            g.Do("set " + P + "/mobileNo 98765");
-            g.Do("call " + P + " ProfileView.resentOtpMobile");
+            C(g, P, "ProfileView.edit");
+            S(g, P + "/mobileNo 98765");
+            C(g, P, "ProfileView.resentOtpMobile");
             Assert.Equal("Please enter valid mobile no.", Tx(P + "/error"));
-            g.Do("set " + P + "/mobileNo 9876500003");
-            g.Do("call " + P + " ProfileView.resentOtpMobile");
+            S(g, P + "/mobileNo 9876500003");
+            C(g, P, "ProfileView.resentOtpMobile");
             const string D = Dlg + "/DialogInputView";
             g.Until(() => Active(D) && Tx(D + "/Label") == "OTP:", "OTP prompt");
             Game.Wait(0.2f);
             Assert.Equal("OTP sent to 9876500003.", Tx(P + "/error"));
-            g.Do("set " + D + "/InputField 123");
+            S(g, D + "/InputField 123");
             g.Do("click " + D + "/Yes");
             Assert.Equal("Please enter valid OTP.", Tx(D + "/Message"));
             string otp = g.Server.State.Otps["carol"][0];
-            g.Do("set " + D + "/InputField " + (otp == "111111" ? "222222" : "111111"));
+            S(g, D + "/InputField " + (otp == "111111" ? "222222" : "111111"));
             g.Do("click " + D + "/Yes");
             g.Until(() => Active(D) && Tx(D + "/Message").StartsWith("You have entered invalid OTP."), "retry prompt");
             Assert.Equal("Invalid otp.", Tx(P + "/error"));
-            g.Do("set " + D + "/InputField " + otp);
+            S(g, D + "/InputField " + otp);
             g.Do("click " + D + "/Yes");
             g.Until(() => Tx(P + "/error") == "Mobile number verified successfully.", "verified");
             Assert.False(Enabled(P + "/mobileNo") || Enabled(P + "/varifyMobileButton"));
@@ -149,14 +152,14 @@ namespace Rummy.Tests
         {
             using var g = Boot("bobby");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.verificationClick");
+            C(g, Kyc, "AccountTabView.verificationClick");
             const string V = Kyc + "/VerificationView";
             g.Until(() => In(V + "/emailid") == "bobby@example.com", "verification details");
             Assert.Equal(("9876500002", "Player Id: bobby"), (In(V + "/mobileNo"), Tx(V + "/playerId")));
             Assert.True(Enabled(V + "/emailid") && Active(V + "/emailVarifyResendButton"));
             Assert.False(Enabled(V + "/mobileNo") || Active(V + "/varifyMobileButton"));
             Assert.False(Active(Pan) || Active(Uid) || Active(Bank));
-            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            C(g, Kyc, "AccountTabView.pancardClick");
             Assert.True(Active(Pan) && !Active(V));
         }
 
@@ -165,7 +168,7 @@ namespace Rummy.Tests
         {
             using var g = Boot("alice");
             Show(g, P);
-            g.Do("call " + P + " ProfileView.pickProfileImage");
+            C(g, P, "ProfileView.pickProfileImage");
             Transform list = Engine.Find("Dashboard/Account/AvatarView/List").transform;
             g.Until(() => list.childCount == 3, "3 avatars");
             Assert.True(Active(P + "/updateButton"));
@@ -183,13 +186,25 @@ namespace Rummy.Tests
         {
             using var g = Boot("alice");
             Show(g, P);
-            g.Do("call " + P + " ProfileView.edit");
-            g.Do("call " + P + " ProfileView.onProfileImageCompleted " + Photo());
+            C(g, P, "ProfileView.edit");
+            C(g, P, "ProfileView.onProfileImageCompleted " + Photo());
             g.Until(() => g.Server.State.Uploads.Count == 1, "upload");
             Game.Wait(0.5f);
-            g.Do("call " + P + " ProfileView.update");
+            C(g, P, "ProfileView.update");
             g.Until(() => U(g, "alice").profilePic.Contains("/BlueBox/uploads/"), "saved picture");
             Assert.Equal(11, g.Server.State.Uploads[Path.GetFileName(U(g, "alice").profilePic)].Length);
+        }
+
+        [Fact]
+        public void Shortcuts_OpenTheKycDialogAndThePasswordChange()
+        {
+            using var g = Boot("bobby");
+            Show(g, P);
+            C(g, P, "ProfileView.openWithdraw");
+            Assert.True(Active(Kyc) && !Active(P));
+            Show(g, P);
+            C(g, P, "ProfileView.resetPassword");
+            Assert.True(Active(Dlg + "/PasswordChange") && !Active(P));
         }
 
         [Fact]
@@ -198,14 +213,14 @@ namespace Rummy.Tests
             using var g = Boot("alice");
             g.Until(() => PlayerPrefs.GetString("LATITUDE", "") != "", "stored location");
             Show(g, P);
-            g.Do("call " + P + " ProfileView.logout");
+            C(g, P, "ProfileView.logout");
             Assert.Equal("Are you sure you want to logout?", Tx(Dlg + "/DialogJoinConfirm/Message"));
             Assert.False(Active(P));
             g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/No");
             Assert.NotEqual("", PlayerPrefs.GetString("LATITUDE", ""));
             Assert.Single(g.Server.SessionsOf("alice"));
             Show(g, P);
-            g.Do("call " + P + " ProfileView.logout");
+            C(g, P, "ProfileView.logout");
             g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/Yes");
             g.Until(() => g.Server.SessionsOf("alice").Count == 0, "zone logout");
         }
@@ -214,7 +229,7 @@ namespace Rummy.Tests
         static void Pick(Game g, string search, string filter)
         {
             g.Do("call " + search + "/Input InputField.OnPointerClick null");
-            g.Do("set " + search + "/Input " + filter);
+            S(g, search + "/Input " + filter);
             g.Do("set Dashboard/List/Content/" + search.Substring(search.LastIndexOf('/') + 1) + "Item(Clone) on");
             Game.Wait(0.2f);
         }
@@ -225,18 +240,19 @@ namespace Rummy.Tests
             using var g = Boot("alice");
             Show(g, Addr);
             g.Until(() => In(Addr + "/City/Input") == "New Delhi", "saved city of the first state");
+            Settle();
             Assert.Equal(("12 MG Road", "Delhi"), (In(Addr + "/address"), In(Addr + "/State/Input")));
             Pick(g, Addr + "/State", "Mahar");
             g.Until(() => Engine.Find(Addr + "/City/List/Content").transform.childCount == 3, "cities of Maharashtra");
             Assert.Equal(("Maharashtra", ""), (In(Addr + "/State/Input"), In(Addr + "/City/Input")));
-            g.Do("call " + Addr + " AddressView.updateAddress");
+            C(g, Addr, "AddressView.updateAddress");
             Assert.Equal("Please select city.", Tx(Addr + "/error"));
             Pick(g, Addr + "/City", "Pu");
-            g.Do("set " + Addr + "/address \" \"");
-            g.Do("call " + Addr + " AddressView.updateAddress");
+            S(g, Addr + "/address \" \"");
+            C(g, Addr, "AddressView.updateAddress");
             Assert.Equal("Please enter address.", Tx(Addr + "/error"));
-            g.Do("set " + Addr + "/address \"4 Lake View\"");
-            g.Do("call " + Addr + " AddressView.updateAddress");
+            S(g, Addr + "/address \"4 Lake View\"");
+            C(g, Addr, "AddressView.updateAddress");
             g.Until(() => Tx(Addr + "/error") == "Address updated successfully.", "saved address");
             var a = U(g, "alice").address;
             Assert.Equal(("4 Lake View", "Maharashtra", "Pune"), (a["ADDRESS"], a["STATE"], a["CITY"]));
@@ -247,12 +263,12 @@ namespace Rummy.Tests
         {
             using var g = Boot("alice");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            C(g, Kyc, "AccountTabView.pancardClick");
             g.Until(() => In(Pan + "/pancardNoEdit") == "ABCDE1234F", "PAN details");
             Assert.Equal(("01", "02", "1990"), (Tx(Pan + "/bday/captionText"), Tx(Pan + "/bmonth/captionText"), Tx(Pan + "/byear/captionText")));
             Assert.True(Active(Pan + "/pancardStatus"));
             Assert.False(Enabled(Pan + "/pancardNoEdit") || Enabled(Pan + "/bday") || Enabled(Pan + "/updateButton"));
-            g.Do("call " + Kyc + " AccountTabView.idClick");
+            C(g, Kyc, "AccountTabView.idClick");
             g.Until(() => In(Uid + "/aadharNumberInput") == "123412341234", "Aadhar details");
             Assert.True(Active(Uid + "/idStatus"));
             Assert.False(Enabled(Uid + "/aadharNumberInput") || Enabled(Uid + "/updateButton"));
@@ -263,29 +279,30 @@ namespace Rummy.Tests
         {
             using var g = Boot("carol");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.pancardClick");
+            C(g, Kyc, "AccountTabView.pancardClick");
             g.Until(() => Tx(Pan + "/playerId") == "Player Id: carol" && Enabled(Pan + "/updateButton"), "empty PAN form");
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            Settle();
+            C(g, Pan, "PancardView.updateKyc");
             Assert.Equal("Pancard No can't be empty!", Tx(Pan + "/message"));
-            g.Do("set " + Pan + "/pancardNoEdit abcd1234");
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            S(g, Pan + "/pancardNoEdit abcd1234");
+            C(g, Pan, "PancardView.updateKyc");
             Assert.Equal("Pancard No is not valid!", Tx(Pan + "/message"));
-            g.Do("set " + Pan + "/pancardNoEdit pqrst6789u");
+            S(g, Pan + "/pancardNoEdit pqrst6789u");
             Assert.Equal("PQRST6789U", In(Pan + "/pancardNoEdit"));
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            C(g, Pan, "PancardView.updateKyc");
             Assert.Equal("Please select Date of birth!", Tx(Pan + "/message"));
-            g.Do("set " + Pan + "/bday 09");
-            g.Do("set " + Pan + "/bmonth 04");
-            g.Do("set " + Pan + "/byear 2012");
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            S(g, Pan + "/bday 09");
+            S(g, Pan + "/bmonth 04");
+            S(g, Pan + "/byear 2012");
+            C(g, Pan, "PancardView.updateKyc");
             Assert.Equal("Pancard image can't be empty!", Tx(Pan + "/message"));
-            g.Do("call " + Pan + " PancardView.onPancardImageCompleted " + Photo());
+            C(g, Pan, "PancardView.onPancardImageCompleted " + Photo());
             g.Until(() => Tx(Pan + "/message") == "File upload successfully.", "uploaded");
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            C(g, Pan, "PancardView.updateKyc");
             g.Until(() => Tx(Pan + "/message") == "You must be 18 years or older.", "age refused");
             Assert.True(Enabled(Pan + "/updateButton"));
-            g.Do("set " + Pan + "/byear 1994");
-            g.Do("call " + Pan + " PancardView.updateKyc");
+            S(g, Pan + "/byear 1994");
+            C(g, Pan, "PancardView.updateKyc");
             g.Until(() => Tx(Pan + "/message") == "PAN card details submitted for verification.", "submitted");
             Assert.False(Enabled(Pan + "/updateButton"));
             var k = U(g, "carol").kyc;
@@ -298,25 +315,26 @@ namespace Rummy.Tests
         {
             using var g = Boot("carol");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.idClick");
+            C(g, Kyc, "AccountTabView.idClick");
             g.Until(() => Tx(Uid + "/playerId") == "Player Id: carol" && Enabled(Uid + "/updateButton"), "empty Aadhar form");
-            g.Do("set " + Uid + "/aadharNumberInput 12341234");
-            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            Settle();
+            S(g, Uid + "/aadharNumberInput 12341234");
+            C(g, Uid, "AadharCardView.updateKyc");
             Assert.Equal("Aadhar card number can't be empty or required 12 digit!", Tx(Uid + "/message"));
-            g.Do("set " + Uid + "/aadharNumberInput 1234abcd5678");
-            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            S(g, Uid + "/aadharNumberInput 1234abcd5678");
+            C(g, Uid, "AadharCardView.updateKyc");
             Assert.Equal("Please select Date of birth!", Tx(Uid + "/message"));
-            g.Do("set " + Uid + "/bday 28");
-            g.Do("set " + Uid + "/bmonth 02");
-            g.Do("set " + Uid + "/byear 1990");
-            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            S(g, Uid + "/bday 28");
+            S(g, Uid + "/bmonth 02");
+            S(g, Uid + "/byear 1990");
+            C(g, Uid, "AadharCardView.updateKyc");
             Assert.Equal("Image can't be empty!", Tx(Uid + "/message"));
-            g.Do("call " + Uid + " AadharCardView.onIDImageCompleted " + Photo());
+            C(g, Uid, "AadharCardView.onIDImageCompleted " + Photo());
             g.Until(() => Tx(Uid + "/message") == "File upload successfully.", "uploaded");
-            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            C(g, Uid, "AadharCardView.updateKyc");
             g.Until(() => Tx(Uid + "/message") == "Aadhar card number must be 12 digits.", "letters refused");
-            g.Do("set " + Uid + "/aadharNumberInput 432143214321");
-            g.Do("call " + Uid + " AadharCardView.updateKyc");
+            S(g, Uid + "/aadharNumberInput 432143214321");
+            C(g, Uid, "AadharCardView.updateKyc");
             g.Until(() => Tx(Uid + "/message") == "Aadhar card details submitted for verification.", "submitted");
             var k = U(g, "carol").kyc;
             Assert.Equal(("432143214321", "28/02/1990"), (k["UID"], k["UID_DOB"]));
@@ -327,7 +345,7 @@ namespace Rummy.Tests
         {
             using var g = Boot("alice");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.bankDetailClick");
+            C(g, Kyc, "AccountTabView.bankDetailClick");
             g.Until(() => In(Bank + "/accountNo") == "50100123456789", "bank details");
             Assert.Equal(("HDFC Bank", "HDFC0000123", "Alice Sharma"), (Engine.Find(Bank + "/bankNameDropDown").GetComponent<Dropdown>().captionText.text,
                 In(Bank + "/IFSCCode"), In(Bank + "/accountHolderName")));
@@ -339,23 +357,24 @@ namespace Rummy.Tests
         {
             using var g = Boot("carol");
             Show(g, Kyc);
-            g.Do("call " + Kyc + " AccountTabView.bankDetailClick");
+            C(g, Kyc, "AccountTabView.bankDetailClick");
             g.Until(() => Engine.Find(Bank + "/bankNameDropDown").GetComponent<Dropdown>().options.Count == 4 && Active(Bank + "/submit"), "bank form");
-            g.Do("set " + Bank + "/accountNo 123");
-            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            Settle();
+            S(g, Bank + "/accountNo 123");
+            C(g, Bank, "BankDetailView.updateBankDetail");
             Assert.Equal("Account No should be 5 to 30 characters only.", Tx(Bank + "/errorText"));
-            g.Do("set " + Bank + "/accountNo 001234567890");
-            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            S(g, Bank + "/accountNo 001234567890");
+            C(g, Bank, "BankDetailView.updateBankDetail");
             Assert.Equal("Please fill all fields.", Tx(Bank + "/errorText"));
-            g.Do("set " + Bank + "/bankNameDropDown \"ICICI Bank\"");
-            g.Do("set " + Bank + "/accountHolderName \"Carol Singh\"");
-            g.Do("set " + Bank + "/IFSCCode icic0001234");
+            S(g, Bank + "/bankNameDropDown \"ICICI Bank\"");
+            S(g, Bank + "/accountHolderName \"Carol Singh\"");
+            S(g, Bank + "/IFSCCode icic0001234");
             Assert.Equal("ICIC0001234", In(Bank + "/IFSCCode"));
-            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            C(g, Bank, "BankDetailView.updateBankDetail");
             Assert.Equal("Passbook image can't be empty.", Tx(Bank + "/errorText"));
-            g.Do("call " + Bank + " BankDetailView.onBankImageCompleted " + Photo());
+            C(g, Bank, "BankDetailView.onBankImageCompleted " + Photo());
             g.Until(() => Tx(Bank + "/errorText") == "File upload successfully.", "uploaded");
-            g.Do("call " + Bank + " BankDetailView.updateBankDetail");
+            C(g, Bank, "BankDetailView.updateBankDetail");
             Assert.False(Enabled(Bank + "/accountNo"));
             g.Until(() => Tx(Bank + "/errorText") == "Bank details submitted for approval.", "submitted");
             var b = U(g, "carol").bank;

@@ -27,10 +27,8 @@ namespace Rummy.Tests
         {
             g.Do("call " + D + " LoginRegistrationView.logout");
             Assert.Equal("Are you sure you want to logout?", Text(Confirm + "/Message"));
+            Game.Wait(0.1f);
             g.Do("click " + Confirm + "/Buttons/Yes");
-            System.IO.File.WriteAllText("/tmp/shell-dbg.txt", Player.Commands.Execute("screen Dashboard/Dialogs") + Player.Commands.Execute("screen Dashboard/LoginContainer"));
-            Game.Wait(2);
-            System.IO.File.AppendAllText("/tmp/shell-dbg.txt", Player.Commands.Execute("screen Dashboard/Dialogs") + Player.Commands.Execute("screen Dashboard/LoginContainer") + string.Join("\n", Engine.Errors));
             g.Until(() => Shown(Login), "login dialog");
         }
 
@@ -39,6 +37,7 @@ namespace Rummy.Tests
         {
             using var g = Boot();
             g.Do("call " + D + " LoginRegistrationView.logout");
+            Game.Wait(0.1f);
             g.Do("click " + Confirm + "/Buttons/No");
             Assert.Equal("Alice Sharma", Text(D + "/userName"));
             Logout(g);
@@ -181,6 +180,7 @@ namespace Rummy.Tests
             var again = new GameServer.Server().Open();
             try
             {
+                Game.Wait(0.1f);
                 g.Do("click " + Confirm + "/Buttons/Yes");
                 g.Until(() => ServerManager.Instance.isConnected() && !Shown(D + "/Dialogs"), "reconnected, dialogs closed");
                 g.Until(() => again.Sessions.Any(s => s.Name == "alice"), "zone login as alice");
@@ -196,6 +196,7 @@ namespace Rummy.Tests
             g.Until(() => Shown(Confirm) && Text(Confirm + "/Title") == "Connetion Lost", "offline prompt");
             Assert.Equal("Please connect to internet.\nTry again?", Text(Confirm + "/Message"));
             Engine.Settings.Remove("network");
+            Game.Wait(0.1f);
             g.Do("click " + Confirm + "/Buttons/Yes");
             g.Until(() => ServerManager.Instance.isConnected() && !Shown(D + "/Dialogs"), "connected, dialogs closed");
         }

@@ -84,7 +84,7 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void JoinFixedBetTable_OpensWindowAndUpdatesCounters()
+        public void JoinFixedBetTable_OpensWindowAndCountersFollowJoinAndLeave()
         {
             using var g = Boot();
             Click(g, Sel + "/List/GameRow(Clone)/Join");
@@ -95,6 +95,9 @@ namespace Rummy.Tests
             g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "1 Players", "row counter");
             Assert.Equal("1 Players", Text(Lobby + "/cashTotalPlayer"));
             Assert.Equal("1", Text("Dashboard/tables"));
+            g.Do("call Dashboard/GameWindows/GameWindow(Clone) GameBoardView.leaveTableConfirm");
+            g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "0 Players", "row counter after leaving");
+            Assert.Equal("0", Text("Dashboard/tables"));
         }
 
         [Fact]

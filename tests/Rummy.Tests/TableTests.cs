@@ -49,7 +49,7 @@ namespace Rummy.Tests
 
         // The server's record of the room's deal.
         static T Deal<T>(Game g, Func<Play, T> f) { lock (g.Server.Sync) return f(g.Server.Rooms["R1"].Play); }
-        static List<string> ServerHand(Game g, string user = "alice") => Deal(g, p => p.Hands[user].Select(Server.Code).ToList());
+        static List<string> ServerHand(Game g) => Deal(g, p => p.Hands["alice"].Select(Server.Code).ToList());
 
         static void MyTurn(Game g)
         {
@@ -96,21 +96,22 @@ namespace Rummy.Tests
             Assert.InRange(int.Parse(Text(W + "/Seats/Seat0/timerText")), 1, 30);
             Assert.True(Active(W + "/BankTimer/Life3"));
             // Pick from the deck: the turn's card joins the hand, the server's record has it too.
-            string top = Gbc.getDeckCardForPick().GetUtfString("CARD_RESOURCE_VALUE");
+            string top = Gbc.getDeckCardForPick().GetUtfString("CARD_INDEX");
             g.Do("call " + W + " GameBoardView.pickDeckCard");
             g.Until(() => Cards().Count == 14 && ServerHand(g).Count == 14, "deck pick");
-            Assert.Equal(top, ServerHand(g).Last());
-            Assert.Equal(top, Kids(Hand).Last(x => x.childCount > 0).GetChild(Kids(Hand).Last(x => x.childCount > 0).childCount - 1).name);
+            Assert.Equal(top, Deal(g, p => p.Hands["alice"].Last().GetUtfString("CARD_INDEX")));
+            var last = Kids(Hand).Last(x => x.childCount > 0);
+            Assert.Equal(top, last.GetChild(last.childCount - 1).GetComponent<CardProperty>().index);
             // Discard the picked card: it leaves the hand for the open pile; the server's seat takes from the deck and throws it.
-            Tap(Card(top));
+            Tap(Cards().First(c => c.GetComponent<CardProperty>().index == top));
             g.Do("call " + W + " GameBoardView.discardCard");
             g.Until(() => ServerHand(g).Count == 13 && Turn("rummybot"), "discard");
-            Assert.DoesNotContain(top, ServerHand(g));
+            Assert.Equal(top, Deal(g, p => p.Discards["alice"].Single().GetUtfString("CARD_INDEX")));
             MyTurn(g);
             var thrown = Gbc.getLastDiscardedCard();
             Assert.Equal("rummybot", thrown.GetUtfString("USER_NAME"));
             Assert.Equal(thrown.GetUtfString("CARD_RESOURCE_VALUE"), Kids(Engine.Find(W + "/OpenCard").transform).Last().name);
-            Assert.DoesNotContain(top, Cards().Select(c => c.name));
+            Assert.DoesNotContain(top, Cards().Select(c => c.GetComponent<CardProperty>().index));
             // Pick from the open pile (not a joker here: the server's seat threw a deck card; skip when it is one).
             if (!thrown.GetUtfString("CARD_RESOURCE_VALUE").StartsWith("J") && thrown.GetInt("CARD_VALUE") != Gbc.getDummyCard().GetInt("CARD_VALUE"))
             {
@@ -142,7 +143,9 @@ namespace Rummy.Tests
             Game.Wait(0.6f);
             var groups = Groups();
             Assert.Equal(groups.Select(x => x[0][0]).Distinct().ToArray(), groups.Select(x => x[0][0]).ToArray());
-            Assert.Equal(new[] { "S05", "S06", "S07", "S08" }, groups.First(x => x.Contains("S05")).Where(c => c != picked));
+            var spades = groups.First(x => x.Contains("S06")).ToList();
+            spades.Remove(picked);
+            Assert.Equal(new[] { "S05", "S06", "S07", "S08" }, spades);
             Assert.True(groups.All(x => x.SequenceEqual(x.OrderBy(c => c, StringComparer.Ordinal))));
             // Group: two or more selected cards swap the sort button for the group button; the new group comes first.
             Tap("H09", "D09", "C09");
@@ -179,6 +182,100 @@ namespace Rummy.Tests
             g.Until(() => !Engine.Find(W + "/Dialogs/DialogResultView/leaveGame").GetComponent<Button>().interactable, "leave locked under 6 s");
             Assert.Equal("Next game starts in 6 seconds", Text(W + "/Dialogs/DialogResultView/timerValues"));
             g.Until(() => Deal(g, p => p.State) == 1 && Active(W + "/Dialogs/MobSimpleMessage"), "next game start countdown", 30);
+        }
+        // Alice's valid 13, the server's seat's 13, then two printed jokers on the deck: one reaches the open pile before alice's second turn.
+        static readonly string[] JokerOnPile = ValidHand.Concat(new[] { "D01", "D02", "D03", "D04", "D05", "D06", "D08", "D10", "D11", "D12", "D13", "S01", "S02", "J14", "J14" }).ToArray();
+
+        [Fact]
+        public void PickAndDiscardRules_TurnOwnerJokerPileOnePickAndDrop()
+        {
+            using var g = Seated(s => s.Stack.AddRange(JokerOnPile));
+            g.Until(() => (Turn("alice") || Turn("rummybot")) && Cards().Count == 13, "first turn");
+            Game.Wait(0.1f);
+            if (Turn("alice"))
+            {
+                // Before the pick: one selected card shows neither discard nor show, and a discard sends nothing.
+                Tap(Cards()[0]);
+                Assert.False(Active(W + "/cardDiscard") || Active(W + "/showButton"));
+                g.Do("call " + W + " GameBoardView.discardCard");
+                Game.Wait(0.3f);
+                Assert.True(Turn("alice") && ServerHand(g).Count == 13);
+                Tap(Cards()[0]);
+                // One pick per turn; a drop on the discard area throws the dragged card.
+                g.Do("call " + W + " GameBoardView.pickDeckCard");
+                g.Until(() => Cards().Count == 14, "pick");
+                g.Do("call " + W + " GameBoardView.pickDeckCard");
+                Assert.Equal("Please discard a card from your hand", Text(W + "/Message/Text"));
+                Game.Wait(0.6f);
+                var card = Cards()[0];
+                string index = card.GetComponent<CardProperty>().index;
+                card.GetComponent<DragOrderObject>().OnBeginDrag(null);
+                g.Do("call " + W + "/DiscardDrop DragDiscardContainer.OnDrop null");
+                g.Until(() => Turn("rummybot"), "drop discard");
+                Assert.Equal(index, Deal(g, p => p.Discards["alice"].Single().GetUtfString("CARD_INDEX")));
+            }
+            // Not the user's turn: no pick; a drop on the discard area with 13 cards is ignored.
+            g.Do("call " + W + " GameBoardView.pickDeckCard");
+            Assert.Equal("Wait for your turn", Text(W + "/Message/Text"));
+            var mine = Cards()[1];
+            mine.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            g.Do("call " + W + "/DiscardDrop DragDiscardContainer.OnDrop null");
+            Assert.Equal(Hand, mine.transform.parent.parent);
+            mine.GetComponent<DragOrderObject>().OnEndDrag(null);
+            // The server's seat threw a printed joker: it cannot be taken from the pile after the deal's first turn.
+            MyTurn(g);
+            Assert.Equal("J14", Gbc.getLastDiscardedCard().GetUtfString("CARD_RESOURCE_VALUE"));
+            g.Do("call " + W + " GameBoardView.pickDiscardCard");
+            Assert.Equal("Joker can't pick from discard deck.", Text(W + "/Message/Text"));
+            Game.Wait(0.3f);
+            Assert.Equal(13, Cards().Count);
+            Assert.Equal(13, ServerHand(g).Count);
+        }
+
+        [Fact]
+        public void ArrangeRules_AddToGroup_DragReorder_SixGroupLimit()
+        {
+            using var g = Seated(s => s.Stack.AddRange(ValidHand));
+            g.Until(() => Cards().Count == 13 && Gbc.getGameState() >= 5, "deal");
+            g.Do("call " + W + " GameBoardView.sort");
+            Game.Wait(0.3f);
+            // S, H, D, C groups; the add buttons offer the other non-empty groups of the selected card.
+            Assert.Equal(new[] { "S", "H", "D", "C" }, Groups().Select(x => x[0].Substring(0, 1)));
+            Tap("D09");
+            Assert.Equal(new[] { true, true, false, true, false, false }, Enumerable.Range(1, 6).Select(i => Active(W + "/AddGroupView/Add" + i)));
+            g.Do("call " + W + " GameBoardView.addCardToGroup2");
+            Game.Wait(0.3f);
+            Assert.Equal(new[] { "H01", "H02", "H03", "H09", "D09" }.OrderBy(c => c, StringComparer.Ordinal), Groups()[1]);
+            // Drag to reorder: entering another card of the group takes its place.
+            var c13 = Card("C13");
+            c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            Card("C09").GetComponent<DragOrderObject>().OnPointerEnter(null);
+            c13.GetComponent<DragOrderObject>().OnEndDrag(null);
+            Game.Wait(0.3f);
+            Assert.Equal(new[] { "C13", "C09", "C11", "C12" }, Groups()[2]);
+            // Dragging onto another group's area moves the card there.
+            c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            Kids(Hand).First(x => x.childCount > 0).GetComponent<DragOrderContainer>().OnPointerEnter(null);
+            c13.GetComponent<DragOrderObject>().OnEndDrag(null);
+            Game.Wait(0.3f);
+            Assert.Contains("C13", Groups()[0]);
+            // Grouping stops at six groups.
+            foreach (var code in new[] { "S05", "S06" })
+            {
+                Tap(code);
+                g.Do("call " + W + " GameBoardView.groupClick");
+                Game.Wait(0.2f);
+            }
+            Assert.Equal(5, Groups().Length);
+            Tap("S07");
+            g.Do("call " + W + " GameBoardView.groupClick");
+            Game.Wait(0.2f);
+            Assert.Equal(6, Groups().Length);
+            Tap("S08");
+            g.Do("call " + W + " GameBoardView.groupClick");
+            Game.Wait(0.2f);
+            Assert.Equal("You can't create more than 6 groups.", Text(W + "/Dialogs/ConfirmMessage/Message"));
+            Assert.Equal(6, Groups().Length);
         }
     }
 }

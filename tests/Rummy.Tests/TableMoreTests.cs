@@ -1,0 +1,206 @@
+// Table jobs beyond one hand: chat, options, settings, report a problem, drop, history and last hand, notices, rebuy, quit.
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rummy.Tests
+{
+    public class TableMoreTests
+    {
+        const string W = "Dashboard/GameWindows/GameWindow(Clone)", Sel = "Dashboard/LobbyView/GameSelectionView";
+
+        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
+        static bool On(string path) => Engine.Find(path).GetComponent<Toggle>().isOn;
+
+        // Alice at the 1-point 2-player cash table R1; with dealt, until her 13 cards are in hand.
+        static Game Table(bool dealt = false)
+        {
+            ApplicationModel.gameBoards = 0;
+            var g = new Game(intentData: "{\"username\":\"alice\",\"password\":\"alice123\"}");
+            try
+            {
+                g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
+                Game.Wait(0.3f);
+                g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
+                Game.Wait(0.1f);
+                g.Do("click Dashboard/Dialogs/DialogJoinConfirm/Buttons/Yes");
+                g.Until(() => Engine.Find(W) != null && Locked(g, () => g.Server.Rooms.ContainsKey("R1")), "table window");
+                if (dealt) g.Until(() => Engine.Find(W + "/HandArea/Hand").GetComponentsInChildren<CardProperty>().Length == 13, "deal", 25);
+                Game.Wait(1f);
+                return g;
+            }
+            catch { g.Dispose(); throw; }
+        }
+
+        // The chat list's shown rows (user, message); its own greeting row is blanked and hidden.
+        static (string, string)[] Rows(string chat) => Engine.Find(chat + "/Scroll/Viewport/Content").GetComponentsInChildren<Transform>()
+            .Where(t => t.name == "ChatRow(Clone)").Select(t => (t.Find("UserName").GetComponent<Text>().text, t.Find("MessageForChat").GetComponent<Text>().text)).ToArray();
+
+        static T Locked<T>(Game g, System.Func<T> f) { lock (g.Server.Sync) return f(); }
+
+        [Fact]
+        public void Chat_ShowsInSeatBubbleAndChatList_BlankNotSent()
+        {
+            using var g = Table();
+            g.Do("call " + W + " DialogBottomChats.openChatDialog");
+            Game.Wait(0.2f);
+            string chat = W + "/DialogChatMessage";
+            g.Do("set " + chat + "/inputText    ");
+            g.Do("call " + chat + " DialogChatMessage.sendMessage");
+            g.Do("set " + chat + "/inputText Hello bot, good luck");
+            g.Do("call " + chat + " DialogChatMessage.sendMessage");
+            g.Until(() => Text(W + "/Seats/Seat0/messageText") == "Hello bot, good luck", "seat bubble");
+            g.Until(() => Rows(chat).Length == 1, "chat row");
+            Assert.Equal(("Alice Sharma", "Hello bot, good luck"), Rows(chat)[0]);
+            Assert.Equal("", Engine.Find(chat + "/inputText").GetComponent<InputField>().text);
+        }
+
+        [Fact]
+        public void OptionsAndSettings_ReachTheServer()
+        {
+            using var g = Table();
+            g.Do("set " + W + "/OptionView/DropGame/NotDealNextGame true");
+            g.Do("set " + W + "/OptionView/autoDrop true");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Option("alice", "IS_AUTO_DROP")), "auto drop option");
+            Assert.True(Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DO_NOT_DEAL_NEXT_GAME")));
+            g.Do("set " + W + "/OptionView/DropGame/DropNGo true");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DROP_AND_GO")), "drop and go");
+            Assert.False(Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DO_NOT_DEAL_NEXT_GAME")));
+
+            // Settings are sent once the panel has the server's values (GET_GAME_SETTINGS on the next table event).
+            g.Do("call " + W + "/DialogTopHow DialogTopHow.openSettingDialog");
+            g.Until(() => g.Get<SettingView>(W + "/SettingView").getSettingISFSobject() != null, "settings", 20);
+            Assert.True(On(W + "/SettingView/Discards/On"));
+            g.Do("set " + W + "/SettingView/autoRebuyToggle true");
+            g.Do("set " + W + "/SettingView/soundToggle false");
+            g.Do("set " + W + "/SettingView/Discards/Off true");
+            var set = g.Server.State.FindUser("alice").settings;
+            g.Until(() => Locked(g, () => set.GetValueOrDefault("SHOW_DISCARDS_ON_PROFILE") == "0"), "discards setting");
+            Assert.Equal("1", set["AUTO_REBUY"]);
+            Assert.Equal("0", set["GAME_SOUND"]);
+        }
+
+        [Fact]
+        public void ReportProblem_NeedsCommentThenGivesTicket()
+        {
+            using var g = Table();
+            string rp = W + "/Dialogs/ReportProblemView", msg = W + "/Dialogs/SimpleMessage/Message";
+            g.Do("call " + W + " DialogsGamePlay.openReportProblemDialog");
+            Game.Wait(0.2f);
+            g.Do("set " + rp + "/issuesDropDown Redeem");
+            g.Do("set " + rp + "/comment  ");
+            g.Do("call " + rp + " ReportProblemView.send");
+            g.Until(() => Text(msg) == "Please describe the problem.", "empty comment refused");
+            g.Do("call " + W + " DialogsGamePlay.openReportProblemDialog");
+            g.Do("set " + rp + "/comment Withdrawal pending since Monday");
+            g.Do("call " + rp + " ReportProblemView.send");
+            g.Until(() => Text(msg).StartsWith("Thank you. Your problem is reported as ticket #1"), "ticket");
+            Assert.Equal("", Engine.Find(rp + "/comment").GetComponent<InputField>().text);
+        }
+
+        [Fact]
+        public void DropWithConfirm_EndsDeal_ThenHistoryAndLastHand()
+        {
+            using var g = Table(dealt: true);
+            g.Do("call " + W + " GameBoardView.gameDropRequest");
+            Assert.Equal("Are you sure you want to drop game?", Text(W + "/Dialogs/ConfirmMessage/Message"));
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            string rows = W + "/Dialogs/DialogResultView/Rows";
+            g.Until(() => Engine.Find(rows).transform.childCount == 2, "result rows");
+            Transform alice = Engine.Find(rows).transform.GetChild(0);
+            Assert.Equal("Drop", alice.Find("resultText").GetComponent<Text>().text);
+            Assert.Equal("20", alice.Find("counts").GetComponent<Text>().text);
+            Assert.Equal("Winner", Engine.Find(rows).transform.GetChild(1).Find("resultText").GetComponent<Text>().text);
+            Assert.Equal(0m, Locked(g, () => g.Server.Rooms["R1"].Seats.First(s => s.Name == "alice").Chips));
+
+            g.Do("call " + W + " DialogBottomChats.openHistoryDialogs");
+            g.Until(() => Engine.Find(W + "/DialogHistoryView/Rows").transform.childCount == 2, "history rows");
+            Assert.Equal("Alice Sharma", Text(W + "/DialogHistoryView/Header/P1"));
+            Assert.Equal(new[] { "1", "20", "0", "Total", "0.00", "2.00" }, Engine.Find(W + "/DialogHistoryView/Rows").GetComponentsInChildren<Text>()
+                .Where(t => t.name == "Sno" || t.name == "P1" || t.name == "P2").Select(t => t.text));
+
+            g.Do("call " + W + " DialogsGamePlay.hideAllDialog");
+            g.Do("call " + W + " GameBoardView.getLastHand");
+            g.Until(() => Engine.Find(W + "/Dialogs/DialogResultView").activeSelf && Engine.Find(rows).transform.childCount == 2, "last hand");
+            Assert.Equal(Locked(g, () => g.Server.Rooms["R1"].Results[0].GetUtfString("GAME_UNIQUE_ID")), Text(W + "/Dialogs/DialogResultView/resultId"));
+        }
+
+        [Fact]
+        public void Drop_RefusedOutsideTheDeal_MiddleDropCostsForty()
+        {
+            using var g = Table();
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            Game.Wait(0.5f);
+            Assert.Empty(Locked(g, () => g.Server.Rooms["R1"].Drops));
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Play?.State == 5), "first turn", 25);
+            lock (g.Server.Sync)
+            {
+                Play p = g.Server.Rooms["R1"].Play;
+                p.Discards["alice"].Add(p.Hands["alice"][0]);
+            }
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Results.Count == 1), "result");
+            var row = Locked(g, () => g.Server.Rooms["R1"].Results[0].GetSFSArray("GAME_RESULT_USER_LIST")).Cast<Sfs2X.Entities.Data.ISFSObject>().First(r => r.GetUtfString("USER_NAME") == "alice");
+            Assert.Equal(("40", "Middle Drop", "MIDDLE_DROP"), (row.GetUtfString("GAME_COUNT"), row.GetUtfString("RESULT_TEXT"), row.GetUtfString("USER_STATUS")));
+        }
+
+        [Fact]
+        public void ServerNotices_InfoGameMessageAndDeckShuffled()
+        {
+            using var g = Table(dealt: true);
+            string msg = W + "/Dialogs/SimpleMessage/Message";
+            Assert.Equal("info sent to R1", Locked(g, () => g.Server.Command("info R1 Server restarts at 2 am")));
+            g.Until(() => Engine.Find(msg).activeInHierarchy && Text(msg) == "Server restarts at 2 am", "info message");
+            Locked(g, () => g.Server.Command("message R1 Your next deal is on us"));
+            g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message") == "Your next deal is on us", "game message");
+            Assert.StartsWith("no room R9", Locked(g, () => g.Server.Command("info R9 hello")));
+            g.Until(() => Engine.Find(W + "/OpenCard").transform.childCount > 0, "open card");
+            Locked(g, () => g.Server.Command("shuffle R1"));
+            g.Until(() => Text(W + "/Dialogs/ConfirmMessage/Message") == "The open deck is shuffled into the closed deck.", "shuffle notice");
+            Assert.Equal(0, Engine.Find(W + "/OpenCard").transform.childCount);
+            Assert.Empty(Locked(g, () => g.Server.Rooms["R1"].Play.Open));
+        }
+
+        [Fact]
+        public void Rebuy_AfterLosingChipsNeededConfirm_ThenBuyInDialog_OverBalanceRefused()
+        {
+            using var g = Table(dealt: true);
+            var alice = g.Server.State.FindUser("alice");
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message")
+                == "Your balance is low. You need 79.00 more chips, do you want to add them?", "chips needed dialog", 20);
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "80.00", "table chips");
+            Assert.Equal(2420m, Locked(g, () => alice.realChips));
+
+            lock (g.Server.Sync) alice.realChips = 10;
+            foreach (string amount in new[] { "20", "5" })
+            {
+                g.Do("call " + W + " GameBoardView.reBuyDialog");
+                g.Do("set Dashboard/Dialogs/DialogBuyIn/chips " + amount);
+                g.Do("click Dashboard/Dialogs/DialogBuyIn/okButton");
+                Game.Wait(0.5f);
+            }
+            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "85.00", "rebuy from the buy-in dialog");
+            Assert.Equal(5m, Locked(g, () => alice.realChips));
+        }
+
+        [Fact]
+        public void QuitFromGame_DialogClosesTheWindow()
+        {
+            using var g = Table();
+            Locked(g, () => g.Server.Command("quit R1 alice You are seated out for a long inactivity."));
+            g.Until(() => Engine.Find(W + "/Dialogs/QuitMessage").activeSelf, "quit dialog");
+            Game.Wait(0.2f);
+            Assert.Equal("You are seated out for a long inactivity.", Text(W + "/Dialogs/QuitMessage/Message"));
+            Assert.Empty(Locked(g, () => g.Server.Rooms));
+            g.Do("click " + W + "/Dialogs/QuitMessage/Buttons/Yes");
+            g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed");
+        }
+    }
+}

@@ -1,0 +1,202 @@
+// Wallet jobs: tabs, add cash (payment page, unpaid), withdraw, transaction / withdrawal / deposit / bonus / game histories, my open games.
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rummy.Tests
+{
+    public class WalletTests
+    {
+        const string A = "Dashboard/Account", W = A + "/WalletTabView", Dep = W + "/DepositView", Wd = W + "/WithdrawView", Dlg = "Dashboard/Dialogs",
+            Simple = Dlg + "/DialogSimpleMessageView/Message", Msg = "Popups/MessageView/Message";
+
+        internal static Game Boot(string user = "alice", Action<GameServer.Server> prepare = null)
+        {
+            ApplicationModel.user = null;
+            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
+            g.Until(() => ApplicationModel.user?.winning != null && DashboardController.getUserStatic() != null && !Active(Dlg), "dashboard with user info");
+            g.Do("call " + A + " GameObject.SetActive true");
+            return g;
+        }
+
+        internal static void Show(Game g, string path) { g.Do("call " + path + " GameObject.SetActive true"); Game.Wait(0.5f); }
+        internal static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
+        internal static bool Active(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
+        static string[] Col(string list, string child) =>
+            Enumerable.Range(0, Engine.Find(list).transform.childCount).Select(i => Engine.Find(list).transform.GetChild(i).Find(child).GetComponent<Text>().text).ToArray();
+
+        // Joins the 2-player cash point table (bet 1) from the lobby, as a person taps Join and confirms.
+        internal static void JoinTable(Game g)
+        {
+            const string Sel = "Dashboard/LobbyView/GameSelectionView";
+            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby row");
+            Game.Wait(0.3f);
+            g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
+            Game.Wait(0.1f);
+            g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/Yes");
+            g.Until(() => Engine.Find("Dashboard/GameWindows/GameWindow(Clone)") != null, "table window");
+        }
+
+        [Fact]
+        public void Tabs_ShowOnePanelAndHighlightOneButton()
+        {
+            using var g = Boot();
+            Show(g, W);
+            g.Do("call " + W + " WalletTabView.historyClick");
+            Assert.Equal((false, false, true), (Active(Dep), Active(Wd), Active(W + "/WithdrawHistoryView")));
+            var tabs = Engine.Find(W).GetComponent<WalletTabView>();
+            Assert.Equal(((Color)tabs.selectedColor, (Color)tabs.unselectedColor), (tabs.historyButton.GetComponentInChildren<Text>().color, tabs.depositButton.GetComponentInChildren<Text>().color));
+            g.Do("call " + W + " WalletTabView.withdrawClick");
+            Assert.Equal((false, true, false), (Active(Dep), Active(Wd), Active(W + "/WithdrawHistoryView")));
+        }
+
+        [Fact]
+        public void AddCash_PresetsAndTypedAmountWithinLimits_OpenThePaymentPage_BalanceUnchanged()
+        {
+            using var g = Boot();
+            Show(g, W);
+            g.Until(() => Engine.Find(Dep + "/Amounts").transform.childCount == 3, "cash presets");
+            Assert.Equal(new[] { "₹ 100", "₹ 500", "₹ 1000" }, Col(Dep + "/Amounts", "Amount"));
+            Assert.Equal(("alice", "2500.00"), (Tx(Dep + "/playerId"), Tx(Dep + "/totalAmount")));
+            foreach (var (typed, error) in new[] { ("", "Minimum add cash is Rs.50/-"), ("49", "Minimum add cash is Rs.50/-"), ("50001", "Maximum add cash is Rs.50,000/-") })
+            {
+                g.Do("set " + Dep + "/cashInput \"" + typed + "\"");
+                g.Do("call " + Dep + " CashDespositView.cashDeposit");
+                Assert.Equal(error, Tx(Msg));
+            }
+            Engine.Log.Clear();
+            g.Do("set " + Dep + "/cashInput 750");
+            g.Do("call " + Dep + " CashDespositView.cashDeposit");
+            g.Do("click " + Dep + "/Amounts/CashItem(Clone)");
+            string token = ApplicationModel.user.token, prefix = "OpenURL http://" + Game.Host + "/users/webpages/addChips/";
+            string Decoded(string s) => Encoding.UTF8.GetString(Convert.FromBase64String(s));
+            Assert.Equal(new[] { Decoded(token) + "-750", Decoded(token) + "-100" },
+                Engine.Log.Where(l => l.StartsWith(prefix)).Select(l => Decoded(l.Substring(prefix.Length))).ToArray());
+            g.Do("call " + Dep + " DepositView.addCash");
+            Assert.Equal("OpenURL http://" + Game.Host + "/users/webpages/buy-chips/" + token, Engine.Log.Last());
+            Game.Wait(0.5f);
+            Assert.Equal(2500m, g.Server.State.FindUser("alice").realChips);
+        }
+
+        [Fact]
+        public void Withdraw_ChecksAmountAndWinnings_AcceptsAndRefreshesWithdrawalHistory()
+        {
+            using var g = Boot();
+            Show(g, A + "/DialogWithdrawalHistoryView");
+            Show(g, W);
+            g.Do("call " + W + " WalletTabView.withdrawClick");
+            Assert.Equal(("alice", "400.00"), (Tx(Wd + "/playerId"), Tx(Wd + "/totalAmount")));
+            g.Do("call " + Wd + " WithdrawView.withdrw");
+            Assert.False(Active(Dlg));
+            g.Do("set " + Wd + "/redeemAmount 99");
+            g.Do("call " + Wd + " WithdrawView.withdrw");
+            Assert.Equal("Please Enter Minimum Redeem Rs.100", Tx(Simple));
+            foreach (var (amount, type, error) in new[] { ("500", "BANK", "You can redeem only your winnings: Rs.400.00."), ("300", "UPI", "Please add your UPI id.") })
+            {
+                g.Do("set " + Wd + "/redeemAmount " + amount);
+                g.Do("set " + Wd + "/dropdown " + type);
+                g.Do("call " + Wd + " WithdrawView.withdrw");
+                g.Until(() => Tx(Wd + "/message") == error, error);
+            }
+            g.Do("set " + Wd + "/dropdown BANK");
+            g.Do("call " + Wd + " WithdrawView.withdrw");
+            g.Until(() => Active(Simple) && Tx(Simple).StartsWith("Your redeem request accepted"), "accepted dialog");
+            Assert.Contains("Account No. 50100123456789 ", Tx(Simple));
+            Assert.Equal(("Redeem request TXN1004 of Rs.300.00 received.", ""), (Tx(Wd + "/message"), Engine.Find(Wd + "/redeemAmount").GetComponent<InputField>().text));
+            var u = g.Server.State.FindUser("alice");
+            Assert.Equal((100m, 2200m), (u.winning, u.realChips));
+            const string L = A + "/DialogWithdrawalHistoryView/List";
+            g.Until(() => Col(L, "TrIdTV").FirstOrDefault() == "TXN1004", "refreshed withdrawal history");
+            Assert.Equal((new[] { "300.00", "500.00" }, new[] { "Pending", "Approved" }), (Col(L, "Amount"), Col(L, "Status")));
+        }
+
+        [Fact]
+        public void Withdraw_WithoutVerifiedKyc_OpensTheKycDialog()
+        {
+            using var g = Boot("bobby", s => s.State.FindUser("bobby").winning = 500);
+            Show(g, W);
+            g.Do("call " + W + " WalletTabView.withdrawClick");
+            g.Do("set " + Wd + "/redeemAmount 200");
+            g.Do("call " + Wd + " WithdrawView.withdrw");
+            g.Until(() => Active(A + "/AccountTabView"), "KYC dialog");
+            Assert.False(Active(W));
+            Assert.Equal(500m, g.Server.State.FindUser("bobby").winning);
+        }
+
+        [Fact]
+        public void TransactionHistory_ListsNewestFirst_EmptyTextWhenNone()
+        {
+            using (var g = Boot())
+            {
+                Show(g, W);
+                g.Do("call " + W + " WalletTabView.historyClick");
+                const string L = W + "/WithdrawHistoryView/List";
+                g.Until(() => Engine.Find(L).transform.childCount == 3, "transactions");
+                Assert.Equal(new[] { "TXN0903", "TXN0902", "TXN0901" }, Col(L, "SerialNo"));
+                Assert.Equal((new[] { "Withdraw", "Deposit", "Deposit" }, new[] { "2500.00", "3000.00", "1000.00" }), (Col(L, "Status"), Col(L, "FinalAmount")));
+                Assert.Equal(DateTime.UtcNow.AddDays(-3).ToLocalTime().ToString("dd MMM yyyy"), Col(L, "DateNTime")[0].Substring(0, 11));
+                Assert.False(Active(W + "/WithdrawHistoryView/emptyText"));
+            }
+            using (var g = Boot("carol"))
+            {
+                Show(g, W);
+                g.Do("call " + W + " WalletTabView.historyClick");
+                g.Until(() => Active(W + "/WithdrawHistoryView/emptyText"), "empty text");
+            }
+        }
+
+        [Fact]
+        public void DepositHistory_ListsTheDeposits()
+        {
+            using var g = Boot();
+            Show(g, A + "/DepositHistoryView");
+            const string L = A + "/DepositHistoryView/List";
+            g.Until(() => Engine.Find(L).transform.childCount == 2, "deposits");
+            Assert.Equal((new[] { "TXN0902", "TXN0901" }, new[] { "2000.00", "1000.00" }, new[] { "Net Banking", "UPI" }), (Col(L, "TidValue"), Col(L, "Amount"), Col(L, "TTypeValue")));
+        }
+
+        [Fact]
+        public void BonusHistory_ListsTheBonuses()
+        {
+            using var g = Boot();
+            Show(g, A + "/BonusHistoryView");
+            const string L = A + "/BonusHistoryView/List";
+            g.Until(() => Engine.Find(L).transform.childCount == 2, "bonuses");
+            Assert.Equal((new[] { "Deposit Bonus", "Welcome Bonus" }, new[] { "100.00", "50.00" }), (Col(L, "Type"), Col(L, "ReleaseBonus")));
+            Assert.Equal("active", Engine.Find(L).transform.GetChild(0).Find("Status/Text").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void GameHistory_ListsThePlayedGames()
+        {
+            using var g = Boot();
+            g.Do("call Dashboard DashboardView.openGameHistory");
+            const string L = Dlg + "/GameHistoryView/List";
+            g.Until(() => Engine.Find(L).transform.childCount == 2, "games");
+            Assert.Equal((new[] { "1", "2" }, new[] { "R902", "R901" }, new[] { "90.00", "0.00" }), (Col(L, "SerialNo"), Col(L, "RoomName"), Col(L, "TotalAmount")));
+        }
+
+        [Fact]
+        public void MyGames_ListsTheOpenTables_JoinOpensTheTab()
+        {
+            using var g = Boot();
+            Show(g, A + "/MyGamesView");
+            Assert.True(Active(A + "/MyGamesView/emptyText"));
+            g.Do("call " + A + "/MyGamesView GameObject.SetActive false");
+            JoinTable(g);
+            g.Do("call Dashboard GameWindowsController.gotoLobby");
+            Game.Wait(0.1f);
+            Assert.False(Active("Dashboard/GameWindows/GameWindow(Clone)"));
+            Show(g, A + "/MyGamesView");
+            const string L = A + "/MyGamesView/List";
+            Assert.Equal((new[] { "₹ 1" }, new[] { "2" }, new[] { "R1" }), (Col(L, "EntryFees"), Col(L, "Players"), Col(L, "RoomName")));
+            Assert.False(Active(A + "/MyGamesView/emptyText"));
+            g.Do("click " + L + "/MyGameRow(Clone)/Join");
+            Assert.False(Active(A + "/MyGamesView"));
+            Assert.True(Active("Dashboard/GameWindows/GameWindow(Clone)"));
+        }
+    }
+}
