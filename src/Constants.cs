@@ -909,13 +909,9 @@ public class Constants {
 		public static string FACEBOOK_PACKAGE_MESSENGER = "com.facebook.orca";
 		public static string FACEBOOK_PACKAGE_MESSENGER_LITE = "com.facebook.mlite";
 		/// <summary>
-		/// This text is built once, when this class's static fields are initialized. That happens
-		/// no later than the first read of any field here, even WHATSAPP_PACKAGE. The referral code
-		/// of the user returned at that moment is fixed into the text, so a later login as another
-		/// user still shares the first code. If getUserStatic() returns null at that point, the
-		/// initializer throws, and every later access to Share throws TypeInitializationException.
+		/// This text is built at each read, with the referral code of the signed-in user.
 		/// </summary>
-		public static string LINK_TO_SHARE = UnityWebRequest.EscapeURL("Hey, join me on Tablewise and enjoy the game fun\nDownload through my referral link- https://tablewise.example/pages/promotional or use my code "+ DashboardController.getUserStatic().referCode + "\n*100% bonus on first deposit upto Rs.12250/-\n*Unlimited free withdrawals\n*Best gaming experience\n*Refer and Earn cash upto Rs.12000/-");
+		public static string LINK_TO_SHARE => UnityWebRequest.EscapeURL("Hey, join me on Tablewise and enjoy the game fun\nDownload through my referral link- https://tablewise.example/pages/promotional or use my code "+ DashboardController.getUserStatic().referCode + "\n*100% bonus on first deposit upto Rs.12250/-\n*Unlimited free withdrawals\n*Best gaming experience\n*Refer and Earn cash upto Rs.12000/-");
 
 		
 	}

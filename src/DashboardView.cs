@@ -280,11 +280,11 @@ public class DashboardView : MonoBehaviour
     /// </summary>
     public void connectionSuccess(string message)
     {
+        tableView.onServerConnected();
         hideDialogs();
         hideDialogStanderd();
         Debug.Log("UserId=" + PlayerPrefs.GetString(Constants.PrefsKey.USER_ID));
 
-        tableView.onServerConnected();
         if (signalOn != null)
         {
             signalOff.SetActive(false);

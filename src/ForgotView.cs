@@ -90,9 +90,9 @@ public class ForgotView : MonoBehaviour
     }
     public bool isValidPhone(string no)
     {
-        // Accepts ten digits starting with 9, optionally prefixed by +91, with a space or dash
+        // Accepts ten digits starting with 6 to 9, optionally prefixed by +91, with a space or dash
         // allowed after the prefix and the second digit.
-        Regex rg = new Regex(@"^((\+){0,1}91(\s){0,1}(\-){0,1}(\s){0,1}){0,1}9[0-9](\s){0,1}(\-){0,1}(\s){0,1}[1-9]{1}[0-9]{7}$");
+        Regex rg = new Regex(@"^((\+){0,1}91(\s){0,1}(\-){0,1}(\s){0,1}){0,1}[6-9][0-9](\s){0,1}(\-){0,1}(\s){0,1}[1-9]{1}[0-9]{7}$");
         if (rg.IsMatch(no))
         {
             return true;

@@ -2047,9 +2047,8 @@ public class GameBoardView : MonoBehaviour
         {
             int cardCount = 0;
             ISFSObject objGrt = null;
-            // The loop repeats until exactly 13 cards are counted across the hangers and the
-            // remaining hand groups. Each group fills the first key that is still empty.
-            do
+            // One pass over the hangers and the remaining hand groups (a count other than 13 is
+            // not sent by the controller). Each group fills the first key that is still empty.
             {
                 cardCount = 0;
                 objGrt = new SFSObject();
@@ -2098,7 +2097,7 @@ public class GameBoardView : MonoBehaviour
                 meldGroupButtons.SetActive(false);
                 controller.dialogGames.hideAllDialog();
                 Debug.Log("Card Calculate Count = " + cardCount);
-            } while (cardCount != 13);
+            }
             controller.requestResultCard(objGrt);
         }, "Are you sure you want to declare?", true, false, false, () =>
         {

@@ -87,8 +87,8 @@ public class InstallReferView : MonoBehaviour
     }
     public void loadUrl(string url)
     {
-        // The token is appended as the last path segment, or an empty one with no user.
-        DashboardView.Instance.loadUrl(url + "/" + (DashboardController.getUserStatic() != null ? DashboardController.getUserStatic().token : ""));
+        // DashboardView.loadUrl appends the token as the last path segment.
+        DashboardView.Instance.loadUrl(url);
     }
      public void moreDetail()
     {

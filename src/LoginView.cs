@@ -140,7 +140,6 @@ public class LoginView : MonoBehaviour
                 PlayerPrefs.SetString("r_password", ((string)passwordInput.text).ToString());
             }
         }
-        PlayerPrefs.SetString("r_username", ((string)userNameInput.text).ToString());
         LoaderView.open("Please wait");
         ServerManager.Instance.SfsCustomLogin(userNameInput.text, passwordInput.text, "YOUR_LOGIN_KEY", null);
         passwordInput.text = "";

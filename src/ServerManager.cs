@@ -782,7 +782,7 @@ public class ServerManager : MonoBehaviour
                             Debug.Log("refreshChipsRequest on login == " + user.playChips);
                             refreshChipsRequest(user.userid);
                         }
-                        else getUserInfo(user.userid, this.loginResponse);
+                       
                     }
                 }
                 Debug.Log("OnCustomLoginEventer=" + responseParam.GetDump());
@@ -1735,7 +1735,7 @@ public class ServerManager : MonoBehaviour
                     }
                     if (PrivateTableListEventer != null)
                     {
-                        PrivateTableListEventer(responseParam);
+                        ;
                     }
                 }
                 else

@@ -459,10 +459,9 @@ public class TableController : MonoBehaviour {
 		gr.maxBuyin = iObj.GetUtfString ("MAX_BUY_IN");
 		gr.minBuyin = iObj.GetUtfString ("MIN_BUY_IN");
 		gr.tournaId = iObj.GetUtfString ("TOURNAMENT_ID");
-		gr.roomName = iObj.GetUtfString ("ROOM_NAME");
 
 		dashView.hideDialogStanderd();
-		GameWindowsController.openGameWindow(gr.tournaId, gr, null);
+		GameWindowsController.openGameWindow(iObj.GetUtfString("ROOM_NAME"), gr, null);
 
 		if (ReJoinTableEventer != null) {
 			ReJoinTableEventer (iObj);

@@ -59,6 +59,7 @@ public static partial class SceneBuilder
         Set(lr, "nickNameLogin", F(login, "UserName"), "passwordLogin", F(login, "Password"), "remeber", F(login, "Remember"), "loginError", F(login, "Error"),
             "nickName", F(signup, "UserName"), "password", F(signup, "Password"), "emailid", F(signup, "Email"), "regError", F(signup, "Error"));
         lr.nickNameLogin.onValueChanged.AddListener(lr.onLoginTextChange);
+        F(login, "Login").GetComponent<Button>().onClick.AddListener(lr.login);
         signup.SetActive(false);
         Set(lr, "refresh", Go("RefreshChips", d, typeof(Button)));
     }
@@ -245,7 +246,7 @@ public static partial class SceneBuilder
         var avatar = Add<AvatarView>(acc);
         Set(avatar, "container", Go("List", avatar.gameObject), "itemPrefab", T(Go("AvatarItem", tpl, typeof(AvatarItem), typeof(Image), typeof(Button)), "Selected:Image"));
         F(tpl, "AvatarItem/Selected").SetActive(false);
-        Add<InstallReferView>(acc);
+        Add<InstallReferView>(F(d, "Dialogs/ReferTabs"));
         var setting = Add<DialogSettingView>(acc);
         Mk<Toggle>(setting, "vibrateToggle").onValueChanged.AddListener(setting.vibrateChange);
         Mk<Toggle>(setting, "soundToggle").onValueChanged.AddListener(setting.soundChange);

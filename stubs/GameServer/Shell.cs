@@ -31,7 +31,7 @@ namespace GameServer
         void Banner(Session s)
         {
             User u = s.User;
-            string web = "http://" + Host + ":" + WebPort;
+            string web = "http://" + Host + (WebPort == 80 ? "" : ":" + WebPort);
             Later(2, () => { if (s.User == u) s.Send("BANNER_EVENT", Obj("BANNER_IMAGE", web + "/banner.png", "BANNER_LINK", web + "/pages/cms/promotions/" + u.token)); });
         }
 

@@ -65,7 +65,7 @@ namespace GameServer
             Room r = RoomOf(q);
             Play p = r == null ? null : r.Play;
             Seat seat = r == null ? null : r.Seats.FirstOrDefault(x => x.S == s);
-            if (p == null || seat == null || p.State < 5 || p.State >= 9 || !p.Order.Contains(seat) || Dropped(r, seat)) { Log(s.UserName + ": cannot drop now"); return; }
+            if (p == null || seat == null || p.State < 3 || p.State >= 9 || !p.Order.Contains(seat) || Dropped(r, seat)) { Log(s.UserName + ": cannot drop now"); return; }
             Drop(r, p, seat);
         }
 
@@ -80,7 +80,7 @@ namespace GameServer
             PushRoom(r.Name, "TABLE_MESSAGE", Tagged(r, "USER_NAME", seat.Name, "USER_FULL_NAME", seat.FullName ?? "", "MESSAGE", "dropped the game."));
             List<Seat> left = p.Order.Where(x => !Dropped(r, x)).ToList();
             if (left.Count == 1) DropResult(r, p, left[0]);
-            else if (p.Owner == seat) NextTurn(r, p);
+            else if (p.State == 5 && p.Owner == seat) NextTurn(r, p);
             if (seat.S != null && r.Option(seat.Name, "DROP_AND_GO"))
             {
                 Session s = seat.S;

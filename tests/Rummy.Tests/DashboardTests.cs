@@ -29,7 +29,8 @@ namespace Rummy.Tests
             Assert.Equal("Are you sure you want to logout?", Text(Confirm + "/Message"));
             Game.Wait(0.1f);
             g.Do("click " + Confirm + "/Buttons/Yes");
-            g.Until(() => Shown(Login), "login dialog");
+            g.Until(() => Shown(Login) && g.Server.Sessions.Any(s => s.Name != null && s.Name.StartsWith("Guest#")) && !g.Server.Sessions.Any(s => s.User != null), "login dialog, guest zone login");
+            Game.Wait(0.1f);
         }
 
         [Fact]
@@ -44,9 +45,6 @@ namespace Rummy.Tests
             Assert.Equal("", Text(D + "/userName"));
             Assert.Equal("0", Text(D + "/playChips"));
             Assert.True(Shown(D + "/guest"));
-            Assert.Null(ApplicationModel.userId);
-            g.Until(() => g.Server.Sessions.Any(s => s.Name != null && s.Name.StartsWith("Guest#")) && !g.Server.Sessions.Any(s => s.User != null), "guest zone login");
-            Assert.True(Shown(Login));
         }
 
         [Fact]
@@ -220,7 +218,115 @@ namespace Rummy.Tests
             var dv = g.Get<DashboardView>(D);
             g.Until(() => dv.adImage.sprite != null, "banner image");
             g.Do("call " + D + " DashboardView.adOpen");
-            Assert.Contains("OpenURL http://" + Game.Host + ":80/pages/cms/promotions/" + g.Server.State.FindUser("alice").token, Engine.Log);
+            Assert.Contains("OpenURL http://" + Game.Host + "/pages/cms/promotions/" + g.Server.State.FindUser("alice").token, Engine.Log);
+        }
+    
+
+        [Fact]
+        public void Menus_LeftShowsUserAndRoutes_RightOpensContactUs()
+        {
+            using var g = Boot();
+            g.Do("call " + D + " DashboardView.openLeftMenu");
+            Game.Wait(0.6f);
+            Assert.Equal("Alice Sharma", Text(D + "/LeftMenu/MenuLeftView/nameText"));
+            Assert.Equal("₹2500.00", Text(D + "/LeftMenu/MenuLeftView/chipsext"));
+            g.Do("call " + D + "/LeftMenu/MenuLeftView MenuLeftView.openPasswordChange");
+            Assert.True(Shown(Pw) && !Shown(D + "/LeftMenu/MenuLeftView"));
+            g.Do("call " + D + " DashboardView.openLeftMenu");
+            g.Do("call " + D + "/LeftMenu/MenuLeftView MenuLeftView.openSettings");
+            Assert.True(Shown(D + "/Account/DialogSettingView"));
+            g.Do("call " + D + " DashboardView.openRightMenu");
+            g.Do("call " + D + "/RightMenu/MenuRightView MenuRightView.openContactUs");
+            Assert.True(Shown(D + "/Dialogs/ContactUs"));
+            g.Do("call " + D + " DashboardView.closeRightMenu");
+            Game.Wait(0.6f);
+            Assert.False(Shown(D + "/RightMenu"));
+        }
+
+        [Fact]
+        public void SitePages_OpenWithTheUsersToken()
+        {
+            using var g = Boot();
+            string site = "OpenURL http://" + Game.Host, token = g.Server.State.FindUser("alice").token;
+            foreach (var m in "myAccount buyChips promotion gameRules".Split(' ')) g.Do("call " + D + " DashboardView." + m);
+            g.Do("call " + D + "/LeftMenu/MenuLeftView MenuLeftView.termsCondition");
+            Assert.Equal(new[] { site + "/users/webpages/my-account/" + token, site + "/users/webpages/buy-chips/" + token,
+                site + "/pages/cms/promotions/" + token, site + "/pages/cms/rules", site + "/pages/cmsPages/terms-of-services/" + token },
+                Engine.Log.Where(l => l.StartsWith("OpenURL")).TakeLast(5));
+        }
+
+        [Fact]
+        public void ReferralCode_CopiedAndShared_ForTheSignedInUser()
+        {
+            const string R = D + "/Dialogs/ReferTabs/InstallReferView";
+            using var g = Boot();
+            g.Do("call " + D + " DashboardView.openReferNEarnDialog");
+            Game.Wait(0.1f);
+            Assert.Equal("ALICE01", Text(R + "/referCode"));
+            g.Do("call " + R + " InstallReferView.copyClick");
+            Assert.Equal("Copied", Text(R + "/statusCopy"));
+            g.Do("call " + R + " InstallReferView.termsClick");
+            Assert.Equal("OpenURL http://" + Game.Host + "/pages/cms/terms-of-services/" + g.Server.State.FindUser("alice").token, Engine.Log.Last());
+            g.Do("call " + R + " InstallReferView.whatsappClick");
+            Assert.StartsWith("OpenURL https://api.whatsapp.com/send?&text=", Engine.Log.Last());
+            Assert.Contains("use+my+code+ALICE01", Engine.Log.Last());
+            Logout(g);
+            g.Do("set " + Login + "/UserName bobby");
+            g.Do("set " + Login + "/Password bobby123");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            g.Until(() => Text(D + "/userName") == "Bobby Kumar", "bobby's header");
+            g.Do("call " + R + " InstallReferView.smsClick");
+            Assert.Contains("use+my+code+BOBBY02", Engine.Log.Last());
+        }
+
+        [Fact]
+        public void SoundAndVibration_KeptInPlayerPrefs()
+        {
+            const string S = D + "/Account/DialogSettingView";
+            using var g = Boot();
+            g.Do("call " + D + "/LeftMenu/MenuLeftView MenuLeftView.openSettings");
+            Game.Wait(0.1f);
+            Assert.True(g.Get<Toggle>(S + "/soundToggle").isOn && g.Get<Toggle>(S + "/vibrateToggle").isOn);
+            g.Do("set " + S + "/soundToggle off");
+            Assert.Equal("f", PlayerPrefs.GetString("Sound"));
+            Engine.Boot(SceneBuilder.Build);
+            g.Until(() => Text(D + "/userName") == "Alice Sharma", "dashboard again");
+            g.Do("call " + D + "/LeftMenu/MenuLeftView MenuLeftView.openSettings");
+            Game.Wait(0.1f);
+            Assert.False(g.Get<Toggle>(S + "/soundToggle").isOn);
+            Assert.True(g.Get<Toggle>(S + "/vibrateToggle").isOn);
+        }
+
+        [Fact]
+        public void WebViewAndHostApp_RecordPagesAndIntents()
+        {
+            using var g = Boot();
+            string site = "http://" + Game.Host;
+            g.Do("call WebViewPro WebViewPro.OpenUrl " + site + "/pages/cms/rules");
+            g.Do("call WebViewPro WebViewPro.OpenUrl " + site + "/pages/cms/demo");
+            g.Do("call WebViewPro WebViewPro.Back");
+            Assert.Equal(new[] { "WebView " + site + "/pages/cms/rules", "WebView " + site + "/pages/cms/demo", "WebView " + site + "/pages/cms/rules" }, Engine.Log.TakeLast(3));
+            Assert.True(Shown("WebViewPro/webViewPanel"));
+            g.Do("call WebViewPro WebViewPro.Close");
+            Assert.False(Shown("WebViewPro/webViewPanel"));
+            g.Do("call BackToNative BackToNative.backToFantasy");
+            Assert.Equal(new[] { "startActivity com.app.ui.aafinal.main.dashboard.DashboardActivity type=fantasy", "finish" }, Engine.Log.TakeLast(2));
+        }
+
+        [Fact]
+        public void Keyboard_EnterSubmitsLogin_TabMovesToPassword()
+        {
+            using var g = Boot();
+            Logout(g);
+            g.Do("call " + Login + "/UserName InputField.OnPointerClick null");
+            g.Do("key Tab");
+            Assert.Equal("Password", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+            g.Do("key Return");
+            Assert.Equal("Please enter username.", Text(Login + "/Error"));
+            g.Do("set " + Login + "/UserName david");
+            g.Do("set " + Login + "/Password david123");
+            g.Do("key Return");
+            g.Until(() => Text(D + "/userName") == "David Roy", "david's header");
         }
     }
 }

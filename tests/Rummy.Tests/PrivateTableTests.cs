@@ -41,14 +41,16 @@ namespace Rummy.Tests
 
         static void Do(Game g, string cmd) { g.Do(cmd); Game.Wait(0.2f); }
 
+        // Made from the Pool tab: the list refresh keeps the lobby on private Pool, where the new table is.
         [Fact]
         public void Create_SendsTheChosenGameAndOpensTheInviteDialog()
         {
             using var g = Boot("alice");
             Do(g, "call " + Lobby + " LobbyView.openPrivateManu");
             Assert.Equal("Table not found, Create your table", Text(Sel + "/msgText"));
+            Do(g, "call " + Lobby + " LobbyView.privatePoolOpen");
             Do(g, "call " + Sel + " GameSelectionView.createTable");
-            Assert.Equal("Entry Fee ₹ 80", Text(Ct + "/entryFees"));
+            Assert.Equal("Entry Fee ₹ 10", Text(Ct + "/entryFees"));
             Do(g, "set " + Ct + "/passcode 123");
             Do(g, "call " + Ct + " CreateTableView.createTable");
             Assert.Equal("Please enter minmum 4 digit for passcode", Text(Ct + "/error"));
@@ -56,12 +58,13 @@ namespace Rummy.Tests
             Do(g, "set " + Ct + "/DelayTime/15m on");
             Do(g, "call " + Ct + " CreateTableView.createTable");
             g.Until(() => Shown(Inv), "invite dialog");
-            Assert.Equal("Table ID : PT101 | Points Rummy | Bet : 1 Real Cash", Text(Inv + "/tableDetail"));
+            Assert.Equal("Table ID : PT101 | 101 Pool | Bet : 10 Real Cash", Text(Inv + "/tableDetail"));
             var t = g.Server.State.PrivateTables.Single();
-            Assert.Equal(("alice", "4321", 900000L, "1"), (t.Creator, t.Passcode, t.Delay, t.T["GAME_ID"]));
+            Assert.Equal(("alice", "4321", 900000L, "3"), (t.Creator, t.Passcode, t.Delay, t.T["GAME_ID"]));
             g.Until(() => Shown(Row), "private list row");
             Assert.Equal("Invite", Label(Rows(Lobby + "/privateList")[0], "Action/Text"));
             g.Until(() => Text(Sel + "/tableId") == "Table Id : PT101", "the new table selected in the lobby");
+            Assert.Equal("₹10", Text(Sel + "/List/GameRow(Clone)/EntryFees"));
         }
 
         [Fact]

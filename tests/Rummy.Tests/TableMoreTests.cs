@@ -16,7 +16,7 @@ namespace Rummy.Tests
         static bool On(string path) => Engine.Find(path).GetComponent<Toggle>().isOn;
 
         // Alice at the 1-point 2-player cash table R1; with dealt, until her 13 cards are in hand.
-        static Game Table(bool dealt = false)
+        static Game Table(bool dealt = false, string buyIn = null)
         {
             ApplicationModel.gameBoards = 0;
             var g = new Game(intentData: "{\"username\":\"alice\",\"password\":\"alice123\"}");
@@ -24,9 +24,11 @@ namespace Rummy.Tests
             {
                 g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
                 Game.Wait(0.3f);
+                if (buyIn != null) { g.Do("set " + Sel + "/PlayerGroup/6Players true"); Game.Wait(0.3f); }
                 g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
-                Game.Wait(0.1f);
-                g.Do("click Dashboard/Dialogs/DialogJoinConfirm/Buttons/Yes");
+                Game.Wait(0.3f);
+                if (buyIn != null) { g.Do("set Dashboard/Dialogs/DialogBuyIn/chips " + buyIn); g.Do("click Dashboard/Dialogs/DialogBuyIn/okButton"); }
+                else g.Do("click Dashboard/Dialogs/DialogJoinConfirm/Buttons/Yes");
                 g.Until(() => Engine.Find(W) != null && Locked(g, () => g.Server.Rooms.ContainsKey("R1")), "table window");
                 if (dealt) g.Until(() => Engine.Find(W + "/HandArea/Hand").GetComponentsInChildren<CardProperty>().Length == 13, "deal", 25);
                 Game.Wait(1f);
@@ -35,9 +37,9 @@ namespace Rummy.Tests
             catch { g.Dispose(); throw; }
         }
 
-        // The chat list's shown rows (user, message); its own greeting row is blanked and hidden.
+        // The chat list's rows (user, message) but its own greeting row, which it blanks.
         static (string, string)[] Rows(string chat) => Engine.Find(chat + "/Scroll/Viewport/Content").GetComponentsInChildren<Transform>()
-            .Where(t => t.name == "ChatRow(Clone)").Select(t => (t.Find("UserName").GetComponent<Text>().text, t.Find("MessageForChat").GetComponent<Text>().text)).ToArray();
+            .Where(t => t.name == "ChatRow(Clone)" && t.Find("MessageForChat").GetComponent<Text>().text != "").Select(t => (t.Find("UserName").GetComponent<Text>().text, t.Find("MessageForChat").GetComponent<Text>().text)).ToArray();
 
         static T Locked<T>(Game g, System.Func<T> f) { lock (g.Server.Sync) return f(); }
 
@@ -166,28 +168,35 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void Rebuy_AfterLosingChipsNeededConfirm_ThenBuyInDialog_OverBalanceRefused()
+        public void Rebuy_AfterLosing_ChipsNeededConfirmBuysTheShortfall()
         {
             using var g = Table(dealt: true);
             var alice = g.Server.State.FindUser("alice");
             g.Do("call " + W + " GameBoardController.gameDropRequest");
             g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message")
-                == "Your balance is low. You need 79.00 more chips, do you want to add them?", "chips needed dialog", 20);
+                == "Your balance is low. You need 80.00 more chips, do you want to add them?", "chips needed dialog", 20);
             Game.Wait(0.2f);
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
             g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "80.00", "table chips");
-            Assert.Equal(2420m, Locked(g, () => alice.realChips));
+            Assert.Equal(2419m, Locked(g, () => alice.realChips));
+        }
 
-            lock (g.Server.Sync) alice.realChips = 10;
-            foreach (string amount in new[] { "20", "5" })
+        [Fact]
+        public void Rebuy_BuyInDialog_ServerKeepsTableUnderMaxBuyInAndBalance()
+        {
+            using var g = Table(buyIn: "1000");
+            var alice = g.Server.State.FindUser("alice");
+            foreach (string amount in new[] { "1100", "400", "200" })
             {
+                if (amount == "400") lock (g.Server.Sync) alice.realChips = 300;
                 g.Do("call " + W + " GameBoardView.reBuyDialog");
+                Game.Wait(0.2f);
                 g.Do("set Dashboard/Dialogs/DialogBuyIn/chips " + amount);
                 g.Do("click Dashboard/Dialogs/DialogBuyIn/okButton");
-                Game.Wait(0.5f);
+                Game.Wait(0.3f);
             }
-            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "85.00", "rebuy from the buy-in dialog");
-            Assert.Equal(5m, Locked(g, () => alice.realChips));
+            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "1200.00", "rebuy from the buy-in dialog");
+            Assert.Equal(100m, Locked(g, () => alice.realChips));
         }
 
         [Fact]

@@ -15,6 +15,8 @@ namespace Rummy.Tests
         const string Alice = "{\"username\":\"alice\",\"password\":\"alice123\"}";
         // Cut joker, open card, then alice's 13: pure runs H A-2-3, S 5-8, C J-Q-K and a set of nines.
         static readonly string[] ValidHand = { "D07", "H13", "H01", "H02", "H03", "S05", "S06", "S07", "S08", "D09", "C09", "H09", "C11", "C12", "C13" };
+        // Then the server's seat's 13 and the deck's top cards (give pairs: whoever plays first, alice's first pick is the second).
+        static string[] Stacked(params string[] deck) => ValidHand.Concat(new[] { "D01", "D02", "D03", "D04", "D05", "D06", "D08", "D10", "D11", "D12", "D13", "S01", "S02" }).Concat(deck).ToArray();
 
         // Joins the 2-player cash point table from the lobby row, as a person taps Join and confirms; the server seats itself after a short wait.
         static Game Seated(Action<Server> prepare = null)
@@ -90,7 +92,7 @@ namespace Rummy.Tests
         [Fact]
         public void Turns_PickFromDeckAndPile_Discard_ExtraTime()
         {
-            using var g = Seated(s => { s.TurnSeconds = 3; s.BankSeconds = 2; });
+            using var g = Seated(s => { s.TurnSeconds = 3; s.BankSeconds = 2; s.Stack.AddRange(Stacked("H05", "H05", "S11", "S11")); });
             MyTurn(g);
             // Turn display: the seat's seconds and three life markers.
             Assert.InRange(int.Parse(Text(W + "/Seats/Seat0/timerText")), 1, 30);
@@ -112,15 +114,12 @@ namespace Rummy.Tests
             Assert.Equal("rummybot", thrown.GetUtfString("USER_NAME"));
             Assert.Equal(thrown.GetUtfString("CARD_RESOURCE_VALUE"), Kids(Engine.Find(W + "/OpenCard").transform).Last().name);
             Assert.DoesNotContain(top, Cards().Select(c => c.GetComponent<CardProperty>().index));
-            // Pick from the open pile (not a joker here: the server's seat threw a deck card; skip when it is one).
-            if (!thrown.GetUtfString("CARD_RESOURCE_VALUE").StartsWith("J") && thrown.GetInt("CARD_VALUE") != Gbc.getDummyCard().GetInt("CARD_VALUE"))
-            {
-                int deck = Deal(g, p => p.Deck.Count);
-                g.Do("call " + W + " GameBoardView.pickDiscardCard");
-                g.Until(() => Cards().Count == 14 && ServerHand(g).Count == 14, "open pile pick");
-                Assert.Equal(thrown.GetUtfString("CARD_INDEX"), Deal(g, p => p.Picked.GetUtfString("CARD_INDEX")));
-                Assert.Equal(deck, Deal(g, p => p.Deck.Count));
-            }
+            // Pick from the open pile: the card the server's seat threw.
+            int deck = Deal(g, p => p.Deck.Count);
+            g.Do("call " + W + " GameBoardView.pickDiscardCard");
+            g.Until(() => Cards().Count == 14 && ServerHand(g).Count == 14, "open pile pick");
+            Assert.Equal(thrown.GetUtfString("CARD_INDEX"), Deal(g, p => p.Picked.GetUtfString("CARD_INDEX")));
+            Assert.Equal(deck, Deal(g, p => p.Deck.Count));
             // Time runs out: extra time (BANK_TIMER), then the server throws the card for the user and the next turn shows a life less.
             g.Until(() => Turn("rummybot"), "turn passed after extra time", 20);
             MyTurn(g);
@@ -132,20 +131,18 @@ namespace Rummy.Tests
         [Fact]
         public void Arrange_Show_Declare_Result_NextGame()
         {
-            using var g = Seated(s => s.Stack.AddRange(ValidHand));
+            using var g = Seated(s => s.Stack.AddRange(Stacked("S12", "S12")));
             MyTurn(g);
             g.Do("call " + W + " GameBoardView.pickDeckCard");
             g.Until(() => Cards().Count == 14, "pick");
             Game.Wait(0.6f);
-            string picked = ServerHand(g).Last();
+            const string picked = "S12";
             // Sort: one group splits into suit groups, shown S, J, H, D, C, each sorted.
             g.Do("call " + W + " GameBoardView.sort");
             Game.Wait(0.6f);
             var groups = Groups();
             Assert.Equal(groups.Select(x => x[0][0]).Distinct().ToArray(), groups.Select(x => x[0][0]).ToArray());
-            var spades = groups.First(x => x.Contains("S06")).ToList();
-            spades.Remove(picked);
-            Assert.Equal(new[] { "S05", "S06", "S07", "S08" }, spades);
+            Assert.Equal(new[] { "S05", "S06", "S07", "S08", "S12" }, groups[0]);
             Assert.True(groups.All(x => x.SequenceEqual(x.OrderBy(c => c, StringComparer.Ordinal))));
             // Group: two or more selected cards swap the sort button for the group button; the new group comes first.
             Tap("H09", "D09", "C09");
@@ -183,13 +180,11 @@ namespace Rummy.Tests
             Assert.Equal("Next game starts in 6 seconds", Text(W + "/Dialogs/DialogResultView/timerValues"));
             g.Until(() => Deal(g, p => p.State) == 1 && Active(W + "/Dialogs/MobSimpleMessage"), "next game start countdown", 30);
         }
-        // Alice's valid 13, the server's seat's 13, then two printed jokers on the deck: one reaches the open pile before alice's second turn.
-        static readonly string[] JokerOnPile = ValidHand.Concat(new[] { "D01", "D02", "D03", "D04", "D05", "D06", "D08", "D10", "D11", "D12", "D13", "S01", "S02", "J14", "J14" }).ToArray();
 
         [Fact]
         public void PickAndDiscardRules_TurnOwnerJokerPileOnePickAndDrop()
         {
-            using var g = Seated(s => s.Stack.AddRange(JokerOnPile));
+            using var g = Seated(s => s.Stack.AddRange(Stacked("J14", "J14")));
             g.Until(() => (Turn("alice") || Turn("rummybot")) && Cards().Count == 13, "first turn");
             Game.Wait(0.1f);
             if (Turn("alice"))
@@ -276,6 +271,34 @@ namespace Rummy.Tests
             Game.Wait(0.2f);
             Assert.Equal("You can't create more than 6 groups.", Text(W + "/Dialogs/ConfirmMessage/Message"));
             Assert.Equal(6, Groups().Length);
+        }
+        [Fact]
+        public void Declare_WithMoreThanSixSets_IsNotSent_AndTheMeldTimeEndsTheDeal()
+        {
+            using var g = Seated(s => { s.MeldSeconds = 3; s.Stack.AddRange(Stacked("S12", "S12")); });
+            MyTurn(g);
+            g.Do("call " + W + " GameBoardView.pickDeckCard");
+            g.Until(() => Cards().Count == 14, "pick");
+            Game.Wait(0.6f);
+            Tap("S12");
+            g.Do("call " + W + " GameBoardView.showCardRequest");
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Active(W + "/CardShowView"), "meld hangers");
+            Game.Wait(1.2f);
+            // Seven sets: four hangers and three hand groups; only six keys exist, so the count stays under 13.
+            foreach (var code in new[] { "H01", "H02", "H03", "H09", "D09" }) { Tap(code); g.Do("call " + W + " GameBoardView.groupClick"); Game.Wait(0.2f); }
+            for (int i = 0; i < 4; i++) g.Do("call " + W + " GameBoardView.meldGroup1");
+            Tap("S05");
+            g.Do("call " + W + " GameBoardView.groupClick");
+            Game.Wait(0.2f);
+            Assert.Equal(3, Groups().Length);
+            g.Do("call " + W + " GameBoardView.requestResultCard");
+            Game.Wait(0.2f);
+            var declare = System.Threading.Tasks.Task.Run(() => Player.Commands.Execute("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes"));
+            Assert.True(declare.Wait(5000), "declare never returns");
+            Assert.Equal(9, Deal(g, p => p.State));
+            g.Until(() => Active(W + "/Dialogs/DialogResultView"), "result after the meld time", 20);
         }
     }
 }

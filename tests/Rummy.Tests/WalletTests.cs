@@ -17,16 +17,21 @@ namespace Rummy.Tests
         {
             ApplicationModel.user = null;
             var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
-            g.Until(() => ApplicationModel.user?.winning != null && DashboardController.getUserStatic() != null && !Active(Dlg), "dashboard with user info");
-            g.Do("call " + A + " GameObject.SetActive true");
+            try
+            {
+                g.Until(() => Engine.Find(A) != null && ApplicationModel.user?.winning != null && DashboardController.getUserStatic() == ApplicationModel.user && !Active(Dlg), "dashboard with user info");
+                g.Do("call " + A + " GameObject.SetActive true");
+            }
+            catch { g.Dispose(); throw; }
             return g;
         }
 
         internal static void Show(Game g, string path) { g.Do("call " + path + " GameObject.SetActive true"); Game.Wait(0.5f); }
         internal static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
         internal static bool Active(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
-        static string[] Col(string list, string child) =>
-            Enumerable.Range(0, Engine.Find(list).transform.childCount).Select(i => Engine.Find(list).transform.GetChild(i).Find(child).GetComponent<Text>().text).ToArray();
+        // The texts of a child of every row, joined by "|".
+        internal static string Col(string list, string child) =>
+            string.Join("|", Enumerable.Range(0, Engine.Find(list).transform.childCount).Select(i => Engine.Find(list).transform.GetChild(i).Find(child).GetComponent<Text>().text));
 
         // Joins the 2-player cash point table (bet 1) from the lobby, as a person taps Join and confirms.
         internal static void JoinTable(Game g)
@@ -50,6 +55,7 @@ namespace Rummy.Tests
             var tabs = Engine.Find(W).GetComponent<WalletTabView>();
             Assert.Equal(((Color)tabs.selectedColor, (Color)tabs.unselectedColor), (tabs.historyButton.GetComponentInChildren<Text>().color, tabs.depositButton.GetComponentInChildren<Text>().color));
             g.Do("call " + W + " WalletTabView.withdrawClick");
+            Game.Wait(0.2f);
             Assert.Equal((false, true, false), (Active(Dep), Active(Wd), Active(W + "/WithdrawHistoryView")));
         }
 
@@ -59,7 +65,7 @@ namespace Rummy.Tests
             using var g = Boot();
             Show(g, W);
             g.Until(() => Engine.Find(Dep + "/Amounts").transform.childCount == 3, "cash presets");
-            Assert.Equal(new[] { "₹ 100", "₹ 500", "₹ 1000" }, Col(Dep + "/Amounts", "Amount"));
+            Assert.Equal("₹ 100|₹ 500|₹ 1000", Col(Dep + "/Amounts", "Amount"));
             Assert.Equal(("alice", "2500.00"), (Tx(Dep + "/playerId"), Tx(Dep + "/totalAmount")));
             foreach (var (typed, error) in new[] { ("", "Minimum add cash is Rs.50/-"), ("49", "Minimum add cash is Rs.50/-"), ("50001", "Maximum add cash is Rs.50,000/-") })
             {
@@ -88,6 +94,7 @@ namespace Rummy.Tests
             Show(g, A + "/DialogWithdrawalHistoryView");
             Show(g, W);
             g.Do("call " + W + " WalletTabView.withdrawClick");
+            Game.Wait(0.2f);
             Assert.Equal(("alice", "400.00"), (Tx(Wd + "/playerId"), Tx(Wd + "/totalAmount")));
             g.Do("call " + Wd + " WithdrawView.withdrw");
             Assert.False(Active(Dlg));
@@ -109,8 +116,8 @@ namespace Rummy.Tests
             var u = g.Server.State.FindUser("alice");
             Assert.Equal((100m, 2200m), (u.winning, u.realChips));
             const string L = A + "/DialogWithdrawalHistoryView/List";
-            g.Until(() => Col(L, "TrIdTV").FirstOrDefault() == "TXN1004", "refreshed withdrawal history");
-            Assert.Equal((new[] { "300.00", "500.00" }, new[] { "Pending", "Approved" }), (Col(L, "Amount"), Col(L, "Status")));
+            g.Until(() => Col(L, "TrIdTV").StartsWith("TXN1004"), "refreshed withdrawal history");
+            Assert.Equal(("300.00|500.00", "Pending|Approved"), (Col(L, "Amount"), Col(L, "Status")));
         }
 
         [Fact]
@@ -119,6 +126,7 @@ namespace Rummy.Tests
             using var g = Boot("bobby", s => s.State.FindUser("bobby").winning = 500);
             Show(g, W);
             g.Do("call " + W + " WalletTabView.withdrawClick");
+            Game.Wait(0.2f);
             g.Do("set " + Wd + "/redeemAmount 200");
             g.Do("call " + Wd + " WithdrawView.withdrw");
             g.Until(() => Active(A + "/AccountTabView"), "KYC dialog");
@@ -135,9 +143,9 @@ namespace Rummy.Tests
                 g.Do("call " + W + " WalletTabView.historyClick");
                 const string L = W + "/WithdrawHistoryView/List";
                 g.Until(() => Engine.Find(L).transform.childCount == 3, "transactions");
-                Assert.Equal(new[] { "TXN0903", "TXN0902", "TXN0901" }, Col(L, "SerialNo"));
-                Assert.Equal((new[] { "Withdraw", "Deposit", "Deposit" }, new[] { "2500.00", "3000.00", "1000.00" }), (Col(L, "Status"), Col(L, "FinalAmount")));
-                Assert.Equal(DateTime.UtcNow.AddDays(-3).ToLocalTime().ToString("dd MMM yyyy"), Col(L, "DateNTime")[0].Substring(0, 11));
+                Assert.Equal("TXN0903|TXN0902|TXN0901", Col(L, "SerialNo"));
+                Assert.Equal(("Withdraw|Deposit|Deposit", "2500.00|3000.00|1000.00"), (Col(L, "Status"), Col(L, "FinalAmount")));
+                Assert.Equal(DateTime.UtcNow.AddDays(-3).ToLocalTime().ToString("dd MMM yyyy"), Col(L, "DateNTime").Substring(0, 11));
                 Assert.False(Active(W + "/WithdrawHistoryView/emptyText"));
             }
             using (var g = Boot("carol"))
@@ -155,7 +163,7 @@ namespace Rummy.Tests
             Show(g, A + "/DepositHistoryView");
             const string L = A + "/DepositHistoryView/List";
             g.Until(() => Engine.Find(L).transform.childCount == 2, "deposits");
-            Assert.Equal((new[] { "TXN0902", "TXN0901" }, new[] { "2000.00", "1000.00" }, new[] { "Net Banking", "UPI" }), (Col(L, "TidValue"), Col(L, "Amount"), Col(L, "TTypeValue")));
+            Assert.Equal(("TXN0902|TXN0901", "2000.00|1000.00", "Net Banking|UPI"), (Col(L, "TidValue"), Col(L, "Amount"), Col(L, "TTypeValue")));
         }
 
         [Fact]
@@ -165,7 +173,7 @@ namespace Rummy.Tests
             Show(g, A + "/BonusHistoryView");
             const string L = A + "/BonusHistoryView/List";
             g.Until(() => Engine.Find(L).transform.childCount == 2, "bonuses");
-            Assert.Equal((new[] { "Deposit Bonus", "Welcome Bonus" }, new[] { "100.00", "50.00" }), (Col(L, "Type"), Col(L, "ReleaseBonus")));
+            Assert.Equal(("Deposit Bonus|Welcome Bonus", "100.00|50.00"), (Col(L, "Type"), Col(L, "ReleaseBonus")));
             Assert.Equal("active", Engine.Find(L).transform.GetChild(0).Find("Status/Text").GetComponent<Text>().text);
         }
 
@@ -175,8 +183,8 @@ namespace Rummy.Tests
             using var g = Boot();
             g.Do("call Dashboard DashboardView.openGameHistory");
             const string L = Dlg + "/GameHistoryView/List";
-            g.Until(() => Engine.Find(L).transform.childCount == 2, "games");
-            Assert.Equal((new[] { "1", "2" }, new[] { "R902", "R901" }, new[] { "90.00", "0.00" }), (Col(L, "SerialNo"), Col(L, "RoomName"), Col(L, "TotalAmount")));
+            try { g.Until(() => Engine.Find(L).transform.childCount == 2, "games"); } catch { Console.WriteLine(g.Screen("Dashboard/Dialogs")); throw; }
+            Assert.Equal(("1|2", "R902|R901", "90.00|0.00"), (Col(L, "SerialNo"), Col(L, "RoomName"), Col(L, "TotalAmount")));
         }
 
         [Fact]
@@ -192,7 +200,7 @@ namespace Rummy.Tests
             Assert.False(Active("Dashboard/GameWindows/GameWindow(Clone)"));
             Show(g, A + "/MyGamesView");
             const string L = A + "/MyGamesView/List";
-            Assert.Equal((new[] { "₹ 1" }, new[] { "2" }, new[] { "R1" }), (Col(L, "EntryFees"), Col(L, "Players"), Col(L, "RoomName")));
+            Assert.Equal(("₹ 1", "2", "R1"), (Col(L, "EntryFees"), Col(L, "Players"), Col(L, "RoomName")));
             Assert.False(Active(A + "/MyGamesView/emptyText"));
             g.Do("click " + L + "/MyGameRow(Clone)/Join");
             Assert.False(Active(A + "/MyGamesView"));
