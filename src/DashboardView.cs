@@ -1228,7 +1228,7 @@ public class DashboardView : MonoBehaviour
     private void logoutOperation()
 	{
         hideDialogStanderd();
-        controller.logout(showLoginViews);
+        GetComponent<LoginRegController>().logout(GetComponent<LoginRegistrationView>().regResponseLogout);
     }
     /// <summary>
     /// Exactly one view of each pair is active: loggedIn or login, and logoutView or guest. Logging

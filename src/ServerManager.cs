@@ -782,7 +782,7 @@ public class ServerManager : MonoBehaviour
                             Debug.Log("refreshChipsRequest on login == " + user.playChips);
                             refreshChipsRequest(user.userid);
                         }
-                       
+                        else getUserInfo(user.userid, this.loginResponse);
                     }
                 }
                 Debug.Log("OnCustomLoginEventer=" + responseParam.GetDump());
@@ -923,7 +923,6 @@ public class ServerManager : MonoBehaviour
                         sfs.Send(new LogoutRequest());
                     }
                     PlayerPrefs.SetString(Constants.PrefsKey.USER_ID, "");
-                    StartCoroutine(logoutEventCoroutine(responseParam));
                     if (LogoutEventer != null)
                     {
                         LogoutEventer(responseParam);

@@ -16,6 +16,13 @@ namespace GameServer
         public Play DropsOf;
         /// <summary>GAME_RESULT of each finished deal, the last one last.</summary>
         public readonly List<ISFSObject> Results = new List<ISFSObject>();
+        /// <summary>Pool (101/201) and deal (BT2/BT3) tables: each seat's total points of the match; Out: seats past the pool limit.</summary>
+        public readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
+        public readonly HashSet<string> Out = new HashSet<string>(), Yes = new HashSet<string>();
+        public ISFSObject Split;
+        public int Limit { get { return T["GAME_SUB_TYPE"] == "101" ? 101 : T["GAME_SUB_TYPE"] == "201" ? 201 : 0; } }
+        public int DealsPerMatch { get { return T["GAME_SUB_TYPE"] == "BT2" ? 2 : T["GAME_SUB_TYPE"] == "BT3" ? 3 : 0; } }
+        public int Score(string user) { int v; return Scores.TryGetValue(user, out v) ? v : 0; }
         public bool Option(string user, string key) { ISFSObject o; return Options.TryGetValue(user, out o) && o.GetUtfString(key) == "1"; }
     }
 
@@ -94,15 +101,20 @@ namespace GameServer
         {
             p.State = 13;
             p.Serial++;
+            bool scored = r.Limit > 0 || r.DealsPerMatch > 0;
             decimal bet = decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture), won = 0;
-            foreach (Seat x in p.Order.Where(x => x != winner)) { decimal c = Math.Min(x.Chips, r.Drops[x.Name] * bet); x.Chips -= c; won += c; }
+            foreach (Seat x in p.Order.Where(x => x != winner))
+            {
+                if (scored) { r.Scores[x.Name] = r.Score(x.Name) + r.Drops[x.Name]; continue; }
+                decimal c = Math.Min(x.Chips, r.Drops[x.Name] * bet); x.Chips -= c; won += c;
+            }
             winner.Chips += won;
             ISFSArray rows = new SFSArray();
             foreach (Seat x in p.Order)
             {
                 bool first = x != winner && r.Drops[x.Name] == FirstDrop;
                 ISFSObject row = Obj("USER_FULL_NAME", x.FullName ?? "", "USER_NAME", x.Name, "GAME_COUNT", x == winner ? "0" : r.Drops[x.Name].ToString(),
-                    "GAME_TOTAL_CHIPS", State.Money(x.Chips), "RESULT_TEXT", x == winner ? "Winner" : first ? "Drop" : "Middle Drop", "GAME_WINNER", winner.Name,
+                    "GAME_TOTAL_CHIPS", scored ? r.Score(x.Name).ToString() : State.Money(x.Chips), "RESULT_TEXT", x == winner ? "Winner" : first ? "Drop" : "Middle Drop", "GAME_WINNER", winner.Name,
                     "IS_DEALER", x == p.Order[p.Order.Count - 1] ? "TRUE" : "FALSE", "USER_STATUS", x == winner ? "WINNER" : first ? "DROP" : "MIDDLE_DROP");
                 ISFSObject g = new SFSObject();
                 List<List<ISFSObject>> gs = GroupsOf(p, x.Name);
@@ -118,6 +130,7 @@ namespace GameServer
             Record(r, o);
             After(r, p, 3, () =>
             {
+                if (MatchOver(r, p)) return;
                 p.State = 14;
                 o.PutUtfString("WAITING_NEXT_GAME_TIME_OUT", NextSeconds.ToString());
                 PushRoom(r.Name, "WAITING_NEXT_GAME", o);
@@ -229,12 +242,152 @@ namespace GameServer
             s.Send("JOIN_BACK", Obj("OPCODE", "200", "IS_JOIN_BACK", back ? "1" : "0", "RESULT_MESSAGE", back ? "Welcome back." : "The server plays for you while your network is slow."));
         }
 
+        // ---- pool and deal matches: elimination, re-join, win, rematch, split ----
+
+        private static ISFSObject Timed(Room r, string message, int seconds)
+        {
+            return Tagged(r, "RESULT_MESSAGE", message, "STATE_MODE_MAX_TIME", seconds.ToString(), "CURRENT_STATE_MODE_TIME", "0");
+        }
+
+        /// <summary>
+        /// After a deal of a pool or deal table: seats at the pool limit are out (a re-join offer while two or more play on and
+        /// the highest score left is at most limit − 22, else eliminated); one seat left wins the prize; a deal match ends after
+        /// its deals with the lowest total winning, then a rematch is offered. True when the room does not go on by itself.
+        /// </summary>
+        private bool MatchOver(Room r, Play p)
+        {
+            if (r.Limit == 0 && (r.DealsPerMatch == 0 || r.Deals % r.DealsPerMatch != 0)) return false;
+            List<Seat> seats = r.Seats.Where(x => !r.Out.Contains(x.Name)).ToList();
+            if (r.Limit > 0)
+            {
+                List<Seat> left = seats.Where(x => r.Score(x.Name) < r.Limit).ToList();
+                bool rejoin = left.Count >= 2 && left.Max(x => r.Score(x.Name)) <= r.Limit - 22;
+                foreach (Seat x in seats.Except(left))
+                {
+                    r.Out.Add(x.Name);
+                    if (x.S == null) continue;
+                    if (rejoin) x.S.Send("REJOIN_GAME_EVENT", Timed(r, "You have " + r.Score(x.Name) + " points. Re-join with " + (left.Max(y => r.Score(y.Name)) + 1) + " points for " + r.T["BET"] + "?", RebuySeconds));
+                    else x.S.Send("PLAYER_ELIMINATED_FROM_GAME", Tagged(r, "RESULT_MESSAGE", "You are eliminated with " + r.Score(x.Name) + " points."));
+                }
+                if (left.Count >= 2) return false;
+                seats = left;
+            }
+            Seat winner = seats.OrderBy(x => r.Score(x.Name)).First();
+            decimal prize = decimal.Parse(r.T["WIN_PRIZE"], CultureInfo.InvariantCulture);
+            if (winner.U != null) { if (r.Cash) winner.U.realChips += prize; else winner.U.playChips += prize; }
+            Log("match " + r.Name + " won by " + winner.Name + ": " + string.Join(", ", r.Seats.Select(x => x.Name + " " + r.Score(x.Name))));
+            r.Play = null;
+            r.Scores.Clear(); r.Out.Clear(); r.Yes.Clear();
+            r.Deals = 0;
+            foreach (Seat x in r.Seats) x.Chips = 0;
+            if (winner.S != null) winner.S.Send("PLAYER_WIN_GAME_EVENT", Tagged(r, "RESULT_MESSAGE", "You won the match and " + State.Money(prize) + "."));
+            if (r.DealsPerMatch > 0)
+                foreach (Seat x in r.Seats.Where(x => x.S != null)) x.S.Send("REMATCH_REQUEST", Timed(r, winner.Name + " won the match. Do you want a rematch?", RebuySeconds));
+            else foreach (Seat x in r.Seats.ToList()) Unseat(r, x);
+            return true;
+        }
+
+        /// <summary>REJOIN_POOL_GAME IS_REJOIN "TRUE": pays the entry again and plays on with the highest score left + 1; "FALSE" leaves.</summary>
+        [Cmd("REJOIN_POOL_GAME")]
+        void RejoinPool(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            Seat seat = r == null ? null : r.Seats.FirstOrDefault(x => x.S == s);
+            if (seat == null || !r.Out.Contains(seat.Name)) return;
+            decimal bet = decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture);
+            if (Str(q, "IS_REJOIN") != "TRUE" || (r.Cash ? seat.U.realChips : seat.U.playChips) < bet) { LeaveSeat(s, r); return; }
+            if (r.Cash) seat.U.realChips -= bet; else seat.U.playChips -= bet;
+            r.Out.Remove(seat.Name);
+            r.Scores[seat.Name] = r.Seats.Where(x => !r.Out.Contains(x.Name)).Max(x => r.Score(x.Name)) + 1;
+            PushRoom(r.Name, "TABLE_MESSAGE", Tagged(r, "USER_NAME", seat.Name, "USER_FULL_NAME", seat.FullName ?? "", "MESSAGE", "re-joined with " + r.Scores[seat.Name] + " points."));
+        }
+
+        /// <summary>RE_MATCH / ACCEPT_REMATCH: "TRUE" pays the entry again and counts the seat in (the server's seats always are); all in starts the next match, "FALSE" leaves.</summary>
+        [Cmd("RE_MATCH")]
+        [Cmd("ACCEPT_REMATCH")]
+        void Rematch(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            Seat seat = r == null ? null : r.Seats.FirstOrDefault(x => x.S == s);
+            if (seat == null || r.Play != null || r.DealsPerMatch == 0) return;
+            if (Str(q, "IS_REMATCH") != "TRUE" && Str(q, "IS_REMATCH_REQUEST_ACCEPTED") != "TRUE")
+            {
+                s.Send("QUIT_FROM_GAME", Tagged(r, "RESULT_MESSAGE", "The match is over. Thank you for playing."));
+                LeaveSeat(s, r);
+                return;
+            }
+            decimal bet = decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture);
+            if (r.Yes.Contains(seat.Name) || (r.Cash ? seat.U.realChips : seat.U.playChips) < bet) return;
+            if (r.Cash) seat.U.realChips -= bet; else seat.U.playChips -= bet;
+            seat.Chips = bet;
+            bool asked = r.Yes.Count == 0;
+            r.Yes.Add(seat.Name);
+            if (asked) foreach (Seat x in r.Seats.Where(x => x.S != null && x != seat))
+                x.S.Send("REMATCH_REQUEST_ACCEPTED", Timed(r, seat.Name + " wants a rematch. Do you accept?", RebuySeconds));
+            if (r.Seats.All(x => x.S == null || r.Yes.Contains(x.Name)) && r.Seats.Count >= 2)
+            {
+                foreach (Seat x in r.Seats.Where(x => x.S == null)) x.Chips = bet;
+                r.Yes.Clear();
+                Countdown(r);
+            }
+        }
+
+        /// <summary>SAVE_BET_AND_SPLIT (manual split, flag "3"): the prize shared by score; SPLIT_DATA rows; the server's seats say OK.</summary>
+        public string OfferSplit(Room r)
+        {
+            List<Seat> left = r.Seats.Where(x => !r.Out.Contains(x.Name)).ToList();
+            if (r.Limit == 0 || left.Count < 2) return "no split at " + r.Name;
+            decimal prize = decimal.Parse(r.T["WIN_PRIZE"], CultureInfo.InvariantCulture);
+            int rest = left.Sum(x => r.Limit - r.Score(x.Name));
+            r.Yes.Clear();
+            ISFSArray rows = new SFSArray();
+            foreach (Seat x in left)
+            {
+                if (x.S == null) r.Yes.Add(x.Name);
+                rows.AddSFSObject(Obj("USER_FULL_NAME", x.FullName ?? "", "USER_NAME", x.Name, "PLAYER_TOTAL_SCORE", r.Score(x.Name).ToString(),
+                    "WINING_PRIZE", State.Money(Math.Round(prize * (r.Limit - r.Score(x.Name)) / rest, 2)), "PLAYER_CHOICE", x.S == null ? "OK" : "NONE"));
+            }
+            ISFSObject o = Tagged(r, "SAVE_SPLIT_FLAG", "3", "REMAINING_POOL_PRIZE", State.Money(prize), "STATE_MODE_MAX_TIME", RebuySeconds.ToString(),
+                "GAME_UNIQUE_ID", r.Play != null ? r.Play.Id ?? "" : "");
+            o.PutSFSArray("SPLIT_DATA", rows);
+            o.PutSFSArray("SAVE_BET_DATA", new SFSArray());
+            o.PutSFSArray("OK_FOR_ANY_THING", new SFSArray());
+            r.Split = o;
+            PushRoom(r.Name, "SAVE_BET_AND_SPLIT", o);
+            return "split offered at " + r.Name;
+        }
+
+        /// <summary>A seat's OK or CANCEL to the offered split, told to the room; all OK pays each its share and ends the match.</summary>
+        [Cmd("SAVE_BET_AND_SPLIT_USER_CHOICE")]
+        void SplitChoice(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            if (r == null || r.Split == null || !r.Seats.Any(x => x.S == s)) return;
+            string choice = Str(q, "PLAYER_CHOICE") == "OK" ? "OK" : "CANCEL";
+            PushRoom(r.Name, "SAVE_BET_AND_SPLIT_USER_CHOICE", Tagged(r, "USER_NAME", s.UserName, "SAVE_SPLIT_FLAG", Str(q, "SAVE_SPLIT_FLAG"), "PLAYER_CHOICE", choice));
+            if (choice == "CANCEL") { r.Split = null; return; }
+            r.Yes.Add(s.UserName);
+            ISFSArray rows = r.Split.GetSFSArray("SPLIT_DATA");
+            if (!Enumerable.Range(0, rows.Size()).All(i => r.Yes.Contains(Str(rows.GetSFSObject(i), "USER_NAME")))) return;
+            for (int i = 0; i < rows.Size(); i++)
+            {
+                Seat x = r.Seats.FirstOrDefault(y => y.Name == Str(rows.GetSFSObject(i), "USER_NAME"));
+                decimal share = decimal.Parse(Str(rows.GetSFSObject(i), "WINING_PRIZE"), CultureInfo.InvariantCulture);
+                if (x != null && x.U != null) { if (r.Cash) x.U.realChips += share; else x.U.playChips += share; }
+            }
+            Log("split at " + r.Name + " paid");
+            r.Split = null; r.Play = null;
+            r.Scores.Clear(); r.Out.Clear(); r.Yes.Clear();
+            PushRoom(r.Name, "GAME_MESSAGE_EVENT", Tagged(r, "RESULT_MESSAGE", "Everyone agreed: the prize is split."));
+            Countdown(r);
+        }
+
         // ---- server console: notices and pushes ----
 
         /// <summary>
         /// A console line: info ROOM|* TEXT (INFO_MSG), message ROOM TEXT (GAME_MESSAGE_EVENT), table ROOM TEXT (TABLE_MESSAGE),
         /// shuffle ROOM (the open pile goes under the deck, DECK_SHUFFLED), chips ROOM USER (CHIPS_NEEDED), quit ROOM USER TEXT
-        /// (QUIT_FROM_GAME and the seat leaves), kick USER (drops the user's connections). Returns what it did.
+        /// (QUIT_FROM_GAME and the seat leaves), split ROOM (SAVE_BET_AND_SPLIT), kick USER (drops the user's connections). Returns what it did.
         /// </summary>
         public string Command(string line)
         {
@@ -259,6 +412,7 @@ namespace GameServer
                         p.Open.Clear();
                         PushRoom(r.Name, "DECK_SHUFFLED", Tagged(r, "RESULT_MESSAGE", "The open deck is shuffled into the closed deck.", "CLOSE_DECK_CARD_SIZE", p.Deck.Count.ToString()));
                         break;
+                    case "split": return OfferSplit(r);
                     case "chips": if (seat == null || !ChipsNeeded(r, seat)) return "no chips needed"; break;
                     case "quit":
                         if (seat == null || seat.S == null) return "no user " + text;

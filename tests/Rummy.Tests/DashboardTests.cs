@@ -48,6 +48,18 @@ namespace Rummy.Tests
         }
 
         [Fact]
+        public void HeaderLogout_AlsoLogsOutOfTheServer()
+        {
+            using var g = Boot();
+            g.Do("call " + D + " DashboardView.logout");
+            Game.Wait(0.1f);
+            g.Do("click " + Confirm + "/Buttons/Yes");
+            g.Until(() => Shown(Login) && !g.Server.Sessions.Any(s => s.User != null), "login dialog, server logout");
+            Assert.Equal("", Text(D + "/userName"));
+            Assert.Null(DashboardController.getUserStatic());
+        }
+
+        [Fact]
         public void LogInInPlace_ChecksFieldsThenShowsUserAndKeepsUserId()
         {
             using var g = Boot();

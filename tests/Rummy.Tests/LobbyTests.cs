@@ -176,13 +176,18 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void DailyBadgeAndWelcomeBanner_ShowForSignedInUser()
+        public void DailyBadgeWelcomeBannerAndExitPrompt()
         {
             using var g = Boot();
             Assert.Equal("Day 3 Claim", Text(Lobby + "/Daily7View/daysText"));
             g.Until(() => Engine.Find(Lobby + "/welcomeView").activeSelf, "welcome banner");
             g.Do("call " + Lobby + " LobbyView.welcomeClick");
             Assert.Contains("OpenURL http://" + Game.Host + ":80/promo/welcome/" + U(g, "alice").token, Engine.Log);
+            g.Do("key Escape");
+            Game.Wait(0.1f);
+            Assert.Equal("Do you want to exit?", Text(Dlg + "/DialogJoinConfirm/Message"));
+            Click(g, Dlg + "/DialogJoinConfirm/Buttons/Yes");
+            Assert.Contains("Application.Quit", Engine.Log);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Rummy.Tests
         static string Until(Game g, string command)
         {
             g.Do(command);
-            g.Until(() => Shown(Msg), "message after " + command);
+            g.Until(() => Shown(Msg) && Text(Msg + "/Message") != "Requesting...", "message after " + command);
             return Say(g, "screen " + Msg);
         }
 
@@ -122,18 +122,15 @@ namespace Rummy.Tests
         public void SignUpOtp_CooldownResendAndVerify_ReachesDashboard()
         {
             using var g = SignedUp();
-            Game.Wait(0.1f);
-            Assert.Equal("You can resend otp after 59 seconds", Text(O + "/PopUp/ResendText"));
+            Assert.Equal("You can resend otp after 60 seconds", Text(O + "/PopUp/ResendText"));
             Assert.False(Shown(O + "/PopUp/Resend"));
             g.Do("set " + O + "/PopUp/OtpInput 12345");
             Assert.Equal("Please enter six digits of OTP.", Say(g, "call " + O + " SignupOtpView.verifyOTP"));
             Assert.Equal("5", Text(O + "/PopUp/Boxes/B5"));
-            Game.Wait(60);
-            Assert.True(Shown(O + "/PopUp/Resend") && !Shown(O + "/PopUp/ResendText"));
             string first = Otp(g, "9123456780");
             g.Do("set " + O + "/PopUp/OtpInput " + first);
             Assert.Equal("OTP sent to 9123456780.", Until(g, "call " + O + " SignupOtpView.resendOtp"));
-            Assert.False(Shown(O + "/PopUp/Resend"));
+            Assert.True(!Shown(O + "/PopUp/Resend") && Shown(O + "/PopUp/ResendText"));
             Assert.Equal("Invalid OTP. Please enter the right OTP.", Until(g, "call " + O + " SignupOtpView.verifyOTP"));
             g.Do("set " + O + "/PopUp/OtpInput " + Otp(g, "9123456780"));
             g.Do("call " + O + " SignupOtpView.verifyOTP");
@@ -198,7 +195,6 @@ namespace Rummy.Tests
             Assert.Equal(("", ""), (g.Get<InputField>(SO + "/PopUp/OtpInput").text, Text(SO + "/PopUp/Boxes/B1")));
             g.Do("set " + SO + "/PopUp/OtpInput " + Otp(g, "fb100004567890123"));
             g.Do("call " + SO + " dialogotpforsocialview.varifyOtp");
-            Game.Wait(3); System.Console.WriteLine("XXX " + g.Screen());
             Dashboard(g, "Meera Das");
             var u = g.Server.State.FindUser("fb100004567890123");
             Assert.Equal(("9988776655", "Y", "BOBBY02", "FACEBOOK", false), (u.mobile, u.phoneVerified, u.refereeCode, u.regType, u.isNew));

@@ -16,7 +16,7 @@ namespace Rummy.Tests
         static bool On(string path) => Engine.Find(path).GetComponent<Toggle>().isOn;
 
         // Alice at the 1-point 2-player cash table R1; with dealt, until her 13 cards are in hand.
-        static Game Table(bool dealt = false, string buyIn = null)
+        static Game Table(bool dealt = false, string buyIn = null, string lobby = null)
         {
             ApplicationModel.gameBoards = 0;
             var g = new Game(intentData: "{\"username\":\"alice\",\"password\":\"alice123\"}");
@@ -24,9 +24,11 @@ namespace Rummy.Tests
             {
                 g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
                 Game.Wait(0.3f);
+                if (lobby != null) { g.Do("call Dashboard/LobbyView LobbyView." + lobby); Game.Wait(0.3f); }
                 if (buyIn != null) { g.Do("set " + Sel + "/PlayerGroup/6Players true"); Game.Wait(0.3f); }
                 g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
                 Game.Wait(0.3f);
+                if (lobby != null) { g.Do("call Dashboard/LobbyView LobbyView." + lobby); Game.Wait(0.3f); }
                 if (buyIn != null) { g.Do("set Dashboard/Dialogs/DialogBuyIn/chips " + buyIn); g.Do("click Dashboard/Dialogs/DialogBuyIn/okButton"); }
                 else g.Do("click Dashboard/Dialogs/DialogJoinConfirm/Buttons/Yes");
                 g.Until(() => Engine.Find(W) != null && Locked(g, () => g.Server.Rooms.ContainsKey("R1")), "table window");
@@ -186,16 +188,16 @@ namespace Rummy.Tests
         {
             using var g = Table(buyIn: "1000");
             var alice = g.Server.State.FindUser("alice");
-            foreach (string amount in new[] { "1100", "400", "200" })
+            foreach (var (amount, balance) in new[] { ("1100", 1500m), ("400", 300m), ("400", 500m) })
             {
-                if (amount == "400") lock (g.Server.Sync) alice.realChips = 300;
+                lock (g.Server.Sync) alice.realChips = balance;
                 g.Do("call " + W + " GameBoardView.reBuyDialog");
                 Game.Wait(0.2f);
                 g.Do("set Dashboard/Dialogs/DialogBuyIn/chips " + amount);
                 g.Do("click Dashboard/Dialogs/DialogBuyIn/okButton");
                 Game.Wait(0.3f);
             }
-            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "1200.00", "rebuy from the buy-in dialog");
+            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "1400.00", "rebuy from the buy-in dialog");
             Assert.Equal(100m, Locked(g, () => alice.realChips));
         }
 
@@ -210,6 +212,56 @@ namespace Rummy.Tests
             Assert.Empty(Locked(g, () => g.Server.Rooms));
             g.Do("click " + W + "/Dialogs/QuitMessage/Buttons/Yes");
             g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed");
+        }
+
+        [Fact]
+        public void PoolLimitReached_EliminatedThenJoinsSameTypeAgain()
+        {
+            using var g = Table(dealt: true, lobby: "cashPoolOpen");
+            lock (g.Server.Sync) g.Server.Rooms["R1"].Scores["alice"] = 90;
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message")
+                == "You are eliminated from this game. Do you want to join a new game of the same type?", "eliminated", 20);
+            Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
+            Assert.Equal(2490m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            Game.Wait(0.2f);
+            Assert.Equal("New Game", Text(W + "/Dialogs/ConfirmMessage/Title"));
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Locked(g, () => g.Server.Rooms.ContainsKey("R2")) && Engine.Find("Dashboard/TableTabs/R2") != null, "new pool table");
+            Assert.Null(Engine.Find("Dashboard/TableTabs/R1"));
+            Assert.Equal(2480m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+        }
+
+        [Fact]
+        public void DealsMatchEnds_RematchAcceptedStartsNextMatch()
+        {
+            using var g = Table(dealt: true, lobby: "cashDealOpen");
+            lock (g.Server.Sync) g.Server.Rooms["R1"].Deals = 2;
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message") == "rummybot won the match. Do you want a rematch?", "rematch offer", 20);
+            Assert.Null(Locked(g, () => g.Server.Rooms["R1"].Play));
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Play?.State >= 1), "next match");
+            Assert.Equal(2400m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+            Assert.Equal(0, Locked(g, () => g.Server.Rooms["R1"].Deals));
+        }
+
+        [Fact]
+        public void PoolSplit_AllOkPaysSharesByScore()
+        {
+            using var g = Table(lobby: "cashPoolOpen");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Seats.Count == 2), "second seat");
+            lock (g.Server.Sync) { g.Server.Rooms["R1"].Scores["alice"] = 20; g.Server.Rooms["R1"].Scores["rummybot"] = 61; }
+            Assert.Equal("split offered at R1", Locked(g, () => g.Server.Command("split R1")));
+            string v = "Dialogs/DialogOuterController/DialogController/SaveBetSplit(Clone)";
+            g.Until(() => Engine.Find(v) != null, "split dialog");
+            Game.Wait(0.2f);
+            g.Do("call " + v + " SaveBetSplitView.confirm");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Split == null), "split paid");
+            Assert.Equal(2490m + 12.05m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
         }
     }
 }

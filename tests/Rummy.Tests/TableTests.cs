@@ -36,7 +36,6 @@ namespace Rummy.Tests
         }
 
         static GameBoardController Gbc => Engine.Find(W).GetComponent<GameBoardController>();
-        static GameBoardView Gbv => Engine.Find(W).GetComponent<GameBoardView>();
         static Transform Hand => Engine.Find(W + "/HandArea/Hand").transform;
         static List<GameObject> Cards() => Kids(Hand).SelectMany(Kids).Where(c => c.GetComponent<CardProperty>() != null).Select(c => c.gameObject).ToList();
         static IEnumerable<Transform> Kids(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild);

@@ -17,7 +17,7 @@ namespace Rummy.Tests
         {
             ApplicationModel.gameBoards = 0;
             var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
-            g.Until(() => Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "tournament list");
+            g.Until(() => Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "" && DashboardController.getUserStatic() != null, "tournament list");
             Game.Wait(0.3f);
             g.Do("call " + Lobby + " LobbyView.openTournamentManu");
             Game.Wait(0.2f);

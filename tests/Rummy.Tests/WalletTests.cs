@@ -19,7 +19,7 @@ namespace Rummy.Tests
             var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
             try
             {
-                g.Until(() => Engine.Find(A) != null && ApplicationModel.user?.winning != null && DashboardController.getUserStatic() == ApplicationModel.user && !Active(Dlg), "dashboard with user info");
+                g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Active(Dlg), "dashboard with user");
                 g.Do("call " + A + " GameObject.SetActive true");
             }
             catch { g.Dispose(); throw; }
@@ -95,7 +95,8 @@ namespace Rummy.Tests
             Show(g, W);
             g.Do("call " + W + " WalletTabView.withdrawClick");
             Game.Wait(0.2f);
-            Assert.Equal(("alice", "400.00"), (Tx(Wd + "/playerId"), Tx(Wd + "/totalAmount")));
+            g.Until(() => Tx(Wd + "/totalAmount") == "400.00", "winnings");
+            Assert.Equal("alice", Tx(Wd + "/playerId"));
             g.Do("call " + Wd + " WithdrawView.withdrw");
             Assert.False(Active(Dlg));
             g.Do("set " + Wd + "/redeemAmount 99");
@@ -183,7 +184,7 @@ namespace Rummy.Tests
             using var g = Boot();
             g.Do("call Dashboard DashboardView.openGameHistory");
             const string L = Dlg + "/GameHistoryView/List";
-            try { g.Until(() => Engine.Find(L).transform.childCount == 2, "games"); } catch { Console.WriteLine(g.Screen("Dashboard/Dialogs")); throw; }
+            g.Until(() => Engine.Find(L).transform.childCount == 2, "games");
             Assert.Equal(("1|2", "R902|R901", "90.00|0.00"), (Col(L, "SerialNo"), Col(L, "RoomName"), Col(L, "TotalAmount")));
         }
 
