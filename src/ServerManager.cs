@@ -1734,7 +1734,7 @@ public class ServerManager : MonoBehaviour
                     }
                     if (PrivateTableListEventer != null)
                     {
-                        ;
+                        PrivateTableListEventer(responseParam);
                     }
                 }
                 else

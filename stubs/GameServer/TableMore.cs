@@ -20,6 +20,7 @@ namespace GameServer
         public readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
         public readonly HashSet<string> Out = new HashSet<string>(), Yes = new HashSet<string>();
         public ISFSObject Split;
+        public readonly HashSet<string> Watched = new HashSet<string>();
         public int Limit { get { return T["GAME_SUB_TYPE"] == "101" ? 101 : T["GAME_SUB_TYPE"] == "201" ? 201 : 0; } }
         public int DealsPerMatch { get { return T["GAME_SUB_TYPE"] == "BT2" ? 2 : T["GAME_SUB_TYPE"] == "BT3" ? 3 : 0; } }
         public int Score(string user) { int v; return Scores.TryGetValue(user, out v) ? v : 0; }
@@ -60,8 +61,32 @@ namespace GameServer
             if (r == null || !r.Seats.Any(x => x.S == s)) return;
             ISFSObject o = new SFSObject();
             foreach (string k in new[] { "DROP_AND_GO", "IS_AUTO_DROP", "DO_NOT_DEAL_NEXT_GAME" }) o.PutUtfString(k, Str(q, k) == "1" ? "1" : "0");
+            bool changed = !r.Options.ContainsKey(s.UserName) || o.GetKeys().Any(k => r.Options[s.UserName].GetUtfString(k) != o.GetUtfString(k));
             r.Options[s.UserName] = o;
-            Log("table options of " + s.UserName + " at " + r.Name + ": " + string.Join(",", o.GetKeys().Select(k => k + "=" + o.GetUtfString(k))));
+            if (o.GetUtfString("IS_AUTO_DROP") == "1" || o.GetUtfString("DO_NOT_DEAL_NEXT_GAME") == "1") Watch(r, s.UserName);
+            if (changed) Log("table options of " + s.UserName + " at " + r.Name + ": " + string.Join(",", o.GetKeys().Select(k => k + "=" + o.GetUtfString(k))));
+        }
+
+        /// <summary>Every half second while an option is on: auto drop on the seat's turn before its pick; do-not-deal seats it out between deals.</summary>
+        private void Watch(Room r, string user)
+        {
+            if (!r.Watched.Add(user)) return;
+            Later(0.5, () =>
+            {
+                r.Watched.Remove(user);
+                Seat seat = r.Seats.FirstOrDefault(x => x.Name == user);
+                Play p = r.Play;
+                if (!Rooms.ContainsKey(r.Name) || seat == null || seat.S == null) return;
+                if (r.Option(user, "IS_AUTO_DROP") && p != null && p.State == 5 && p.Owner == seat && p.Picked == null) Drop(r, p, seat);
+                else if (r.Option(user, "DO_NOT_DEAL_NEXT_GAME") && (p == null || p.State <= 1 || p.State >= 13))
+                {
+                    Session s = seat.S;
+                    s.Send("USER_SEATED_OUT", Tagged(r, "RESULT_MESSAGE", "You chose not to play the next deal, so you left the table."));
+                    LeaveSeat(s, r);
+                    return;
+                }
+                if (r.Option(user, "IS_AUTO_DROP") || r.Option(user, "DO_NOT_DEAL_NEXT_GAME")) Watch(r, user);
+            });
         }
 
         // ---- drop ----

@@ -16,8 +16,12 @@ namespace Rummy.Tests
         {
             ApplicationModel.gameBoards = 0; // a fresh app: the previous test's table windows are gone
             var g = new Game(intentData: intent);
-            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
-                && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists and location");
+            try
+            {
+                g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
+                    && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists and location");
+            }
+            catch { g.Dispose(); throw; }
             Game.Wait(0.3f);
             return g;
         }

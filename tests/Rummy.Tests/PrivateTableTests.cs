@@ -110,8 +110,7 @@ namespace Rummy.Tests
             using var g = Boot("bobby", ("alice", -1, new string[0]));
             Do(g, "set " + Lobby + "/SearchTable pt101");
             Do(g, "call Dashboard TableView.findPrivateTable");
-            Engine.RunUntil(() => Shown(Row), 8);
-            System.IO.File.WriteAllText("/tmp/pt-debug.txt", g.Screen("Dashboard/LobbyView/privateList") + g.Screen("Dashboard/Dialogs") + g.Screen("Dashboard/LobbyView/SearchTable") + " user=" + DashboardController.getUserStatic()?.userName + " errs=" + Engine.Errors.Count + " subs=" + string.Join(",", new[]{"PrivateGameListEventer","PrivateTableListEventer"}.Select(n => (typeof(ServerManager).GetField(n, System.Reflection.BindingFlags.Static|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public).GetValue(null) as System.Delegate)?.GetInvocationList().Length.ToString() ?? "null")) + string.Join("\n", Engine.Log.TakeLast(20)));
+            g.Until(() => Shown(Row), "search result");
             Assert.Equal(("alice", "Join"), (Text(Row + "/CreatedBy"), Text(Row + "/Action/Text")));
             Do(g, "click " + Row + "/Action");
             Do(g, "set " + Dlg + "/DialogInputView/InputField 246");

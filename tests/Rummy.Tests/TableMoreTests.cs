@@ -66,13 +66,10 @@ namespace Rummy.Tests
         public void OptionsAndSettings_ReachTheServer()
         {
             using var g = Table();
-            g.Do("set " + W + "/OptionView/DropGame/NotDealNextGame true");
+            g.Do("set " + W + "/OptionView/DropGame/DropNGo true");
             g.Do("set " + W + "/OptionView/autoDrop true");
             g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Option("alice", "IS_AUTO_DROP")), "auto drop option");
-            Assert.True(Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DO_NOT_DEAL_NEXT_GAME")));
-            g.Do("set " + W + "/OptionView/DropGame/DropNGo true");
-            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DROP_AND_GO")), "drop and go");
-            Assert.False(Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DO_NOT_DEAL_NEXT_GAME")));
+            Assert.True(Locked(g, () => g.Server.Rooms["R1"].Option("alice", "DROP_AND_GO")));
 
             // Settings are sent once the panel has the server's values (GET_GAME_SETTINGS on the next table event).
             g.Do("call " + W + "/DialogTopHow DialogTopHow.openSettingDialog");
@@ -262,6 +259,33 @@ namespace Rummy.Tests
             g.Do("call " + v + " SaveBetSplitView.confirm");
             g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Split == null), "split paid");
             Assert.Equal(2490m + 12.05m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+        }
+
+        [Fact]
+        public void Options_AutoDropOnOwnTurn_ThenDoNotDealSeatsOut()
+        {
+            using var g = Table(dealt: true);
+            g.Do("set " + W + "/OptionView/autoDrop true");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Results.Count == 1), "auto drop", 20);
+            Assert.Equal("DROP", Locked(g, () => g.Server.Rooms["R1"].Results[0].GetSFSArray("GAME_RESULT_USER_LIST")).Cast<Sfs2X.Entities.Data.ISFSObject>()
+                .First(r => r.GetUtfString("USER_NAME") == "alice").GetUtfString("USER_STATUS"));
+            g.Do("set " + W + "/OptionView/DropGame/NotDealNextGame true");
+            g.Until(() => Engine.Find(W + "/Dialogs/QuitMessage").activeSelf, "seated out");
+            Assert.Equal("You chose not to play the next deal, so you left the table.", Text(W + "/Dialogs/QuitMessage/Message"));
+            Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
+        }
+
+        [Fact]
+        public void LeaveTable_ConfirmClosesWindowAndTab_ChipsBack()
+        {
+            using var g = Table();
+            g.Do("call " + W + " GameBoardView.leaveTable");
+            Assert.Equal("Are you sure you want to leave table?", Text(W + "/Dialogs/ConfirmMessage/Message"));
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed");
+            Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
+            Assert.Equal(2500m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
         }
     }
 }
