@@ -23,13 +23,16 @@ namespace Rummy.Tests
             Server = new GameServer.Server();
             prepare?.Invoke(Server);
             Server.Open();
+            // A fresh start of the app: the project's static model is as a new process has it.
+            ApplicationModel.user = null; ApplicationModel.userId = null; ApplicationModel.session = null; ApplicationModel.gameBoards = 0;
             Engine.Settings.Clear();
             Engine.Settings["host"] = Host;
             Engine.Settings["data"] = Directory.CreateTempSubdirectory("rummy-test").FullName;
             if (intentData != null) Engine.Settings["intent.DATA"] = intentData;
             if (location) { Engine.Settings["latitude"] = "28.61"; Engine.Settings["longitude"] = "77.20"; }
             Player.Commands.Wait = Wait;
-            Engine.Boot(SceneBuilder.Build);
+            try { Engine.Boot(SceneBuilder.Build); }
+            catch (Exception) { Server.Stop(); throw; }
         }
 
         /// <summary>Lets engine time pass frame by frame, with a little real time per frame for the network.</summary>

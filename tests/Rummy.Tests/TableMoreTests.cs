@@ -112,17 +112,19 @@ namespace Rummy.Tests
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
             string rows = W + "/Dialogs/DialogResultView/Rows";
             g.Until(() => Engine.Find(rows).transform.childCount == 2, "result rows");
-            Transform alice = Engine.Find(rows).transform.GetChild(0);
-            Assert.Equal("Drop", alice.Find("resultText").GetComponent<Text>().text);
-            Assert.Equal("20", alice.Find("counts").GetComponent<Text>().text);
-            Assert.Equal("Winner", Engine.Find(rows).transform.GetChild(1).Find("resultText").GetComponent<Text>().text);
+            var byName = Engine.Find(rows).GetComponentsInChildren<TableResultRowView>().ToDictionary(r => r.transform.Find("Col1/Name").GetComponent<Text>().text,
+                r => (r.transform.Find("counts").GetComponent<Text>().text, r.transform.Find("resultText").GetComponent<Text>().text));
+            Assert.Equal(("20", "Drop"), byName["Alice Sharma"]);
+            Assert.Equal(("0", "Winner"), byName["Rummy Bot"]);
             Assert.Equal(0m, Locked(g, () => g.Server.Rooms["R1"].Seats.First(s => s.Name == "alice").Chips));
 
             g.Do("call " + W + " DialogBottomChats.openHistoryDialogs");
             g.Until(() => Engine.Find(W + "/DialogHistoryView/Rows").transform.childCount == 2, "history rows");
-            Assert.Equal("Alice Sharma", Text(W + "/DialogHistoryView/Header/P1"));
-            Assert.Equal(new[] { "1", "20", "0", "Total", "0.00", "2.00" }, Engine.Find(W + "/DialogHistoryView/Rows").GetComponentsInChildren<Text>()
-                .Where(t => t.name == "Sno" || t.name == "P1" || t.name == "P2").Select(t => t.text));
+            string a = Text(W + "/DialogHistoryView/Header/P1") == "Alice Sharma" ? "P1" : "P2", b = a == "P1" ? "P2" : "P1";
+            Assert.Equal("Rummy Bot", Text(W + "/DialogHistoryView/Header/" + b));
+            var hist = Engine.Find(W + "/DialogHistoryView/Rows").GetComponentsInChildren<Text>();
+            Assert.Equal(new[] { "1", "20", "0", "Total", "0.00", "2.00" }, new[] { 0, 1 }.SelectMany(i => new[] { "Sno", a, b }
+                .Select(n => hist.Where(t => t.name == n).ElementAt(i).text)));
 
             g.Do("call " + W + " DialogsGamePlay.hideAllDialog");
             g.Do("call " + W + " GameBoardView.getLastHand");
