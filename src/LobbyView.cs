@@ -691,9 +691,10 @@ public class LobbyView : MonoBehaviour
     {
         ISFSObject sfsobject = objIn;
         String tournaId = sfsobject.GetUtfString("TOURNAMENT_ID");
-            for (int i = 0; tournaCashList != null && i < tournaCashList.Count; i++)
+        foreach (List<GameRecord> tournaList in new[] { tournaCashList, tournaFreeList, tournaDhamakaList })
+            for (int i = 0; tournaList != null && i < tournaList.Count; i++)
             {
-                GameRecord gameRecord = tournaCashList[i];
+                GameRecord gameRecord = tournaList[i];
                 if (tournaId == gameRecord.tournaId)
                 {
                     gameRecord.status = sfsobject.GetUtfString("TOURNAMENT_STATUS")?? "";
@@ -710,7 +711,7 @@ public class LobbyView : MonoBehaviour
                     gameRecord.ISFSObject = objIn;
                     if (gameRecord.status == "8")
                     {
-                        tournaCashList.RemoveAt(i);
+                        tournaList.RemoveAt(i);
                     }
                     dashView.refreshTournaList();
                     break;

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the table beyond one hand — drop, table options, chat, report, history and last hand, rebuy, join back, notices (console).
+// Stand-in for the game's servers: the table beyond one hand — drop, table options, chat, report, history and last hand, rebuy, pool and deal matches (re-join, rematch, split), join back, console notices.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

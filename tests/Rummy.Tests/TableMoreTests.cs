@@ -103,9 +103,11 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void DropWithConfirm_EndsDeal_ThenHistoryAndLastHand()
+        public void DropWithConfirm_EndsDeal_TableMessage_ThenHistoryAndLastHand()
         {
             using var g = Table(dealt: true);
+            g.Do("call " + W + " DialogBottomChats.openTableMessageDialog");
+            Game.Wait(0.2f);
             g.Do("call " + W + " GameBoardView.gameDropRequest");
             Assert.Equal("Are you sure you want to drop game?", Text(W + "/Dialogs/ConfirmMessage/Message"));
             Game.Wait(0.2f);
@@ -116,6 +118,7 @@ namespace Rummy.Tests
                 r => (r.transform.Find("counts").GetComponent<Text>().text, r.transform.Find("resultText").GetComponent<Text>().text));
             Assert.Equal(("20", "Drop"), byName["Alice Sharma"]);
             Assert.Equal(("0", "Winner"), byName["Rummy Bot"]);
+            Assert.EndsWith("] Alice Sharma: dropped the game.", Engine.Find(W + "/DialogTableMessage/Scroll/Viewport/Content").GetComponentInChildren<Text>().text);
             Assert.Equal(0m, Locked(g, () => g.Server.Rooms["R1"].Seats.First(s => s.Name == "alice").Chips));
 
             g.Do("call " + W + " DialogBottomChats.openHistoryDialogs");

@@ -74,6 +74,18 @@ namespace Rummy.Tests
             Assert.Equal(("1/6", 2500m), (Items()[0].seat.text, alice.realChips));
         }
 
+        // The lobby redraws the open tab from its own records after the server's update: those of the free list must follow too.
+        [Fact]
+        public void Register_FromTheFreeTab_RowFollows()
+        {
+            using var g = Boot();
+            Do(g, "call " + Lobby + " LobbyView.freeTournaOpen");
+            Do(g, "click " + List + "/TournaItem(Clone)/Join");
+            Assert.Equal("You are registered in Free Roll.", Confirm(g));
+            Game.Wait(0.5f);
+            Assert.Equal(("Registered", "1/2"), (Items()[0].status.text, Items()[0].seat.text));
+        }
+
         // The client's balance check tests gameType "PFC" while tournament records carry "TOURNAMENT", so the server refuses.
         [Fact]
         public void Register_RefusedOnShortBalanceOrWhenFull()
