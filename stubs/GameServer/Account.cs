@@ -34,12 +34,12 @@ namespace GameServer
             return list.Count;
         }
 
-        /// <summary>A line typed on the server's console: "logout &lt;user&gt; [message]".</summary>
+        /// <summary>A line typed on the server's console: "logout &lt;user&gt; [message]", else a table command (TableMore.Command).</summary>
         public void ConsoleCommand(string line)
         {
             string[] a = line.Trim().Split(new[] { ' ' }, 3);
             if (a[0] == "logout" && a.Length > 1) Log("logout pushed to " + Logout(a[1], a.Length > 2 ? a[2] : null) + " session(s) of " + a[1]);
-            else if (a[0] != "") Log("unknown command: " + line + " (logout <user> [message])");
+            else if (a[0] != "") Log(Command(line));
         }
     }
 }
