@@ -162,7 +162,11 @@ namespace GameServer
             bool handed;
             lock (handedOut) handed = u != null && handedOut.Remove(u.username);
             if (handed) { s.Send("LOGIN", LoginReply(u, "Login successful")); Banner(s); }
+            if (u != null) OnZoneLogin(s);
         }
+
+        /// <summary>Filled by the table play: a user's seats kept since a dropped connection come back (RECONNECT_USER_GAME_LIST).</summary>
+        partial void OnZoneLogin(Session s);
 
         internal void ZoneLogout(Session s)
         {

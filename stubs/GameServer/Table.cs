@@ -341,14 +341,11 @@ namespace GameServer
             o.PutSFSArray("GAME_RESULT_USER_LIST", rows);
             Log("result " + r.Name + " " + p.Id + ": " + (valid ? "valid show by " : "wrong show by ") + shower.Name + ", winner " + winner.Name);
             PushRoom(r.Name, "GAME_RESULT", o);
-            After(r, p, 3, () =>
-            {
-                p.State = 14;
-                o.PutUtfString("WAITING_NEXT_GAME_TIME_OUT", NextSeconds.ToString());
-                PushRoom(r.Name, "WAITING_NEXT_GAME", o);
-                After(r, p, NextSeconds, () => { if (r.Seats.Count >= 2) Countdown(r); else { r.Play = null; PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, null, "")); } });
-            });
+            OnResult(r, p, o);
         }
+
+        /// <summary>After GAME_RESULT: history, scores, WAITING_NEXT_GAME and the next deal (TableMore).</summary>
+        partial void OnResult(Room r, Play p, ISFSObject result);
 
         /// <summary>A seat's groups: the last GROUP_1..6 it sent, else (the server's seat) its hand by suit with jokers apart.</summary>
         private List<List<ISFSObject>> GroupsOf(Play p, string name)
@@ -426,9 +423,17 @@ namespace GameServer
             s.Send("LEAVE_ROOM", Obj("OPCODE", "200", "ROOM_NAME", name, "GAME_CATEGORY_TYPE", Str(q, "GAME_CATEGORY_TYPE"), "TOURNAMENT_ID", Str(q, "TOURNAMENT_ID")));
         }
 
+        /// <summary>A dropped connection: a user's seat in a running deal stays (the server plays it) until the user logs in again, else it leaves.</summary>
         private void LeftTable(Session s)
         {
-            foreach (Room r in Rooms.Values.ToList()) LeaveSeat(s, r);
+            foreach (Room r in Rooms.Values.ToList())
+            {
+                Seat seat = r.Seats.FirstOrDefault(x => x.S == s);
+                if (seat == null || r.Play == null || r.Play.State < 2 || r.Play.State >= 13 || !r.Play.Order.Contains(seat)) { LeaveSeat(s, r); continue; }
+                seat.S = null;
+                s.Rooms.Remove(r.Name);
+                PushRoom(r.Name, "PLAYER_DISCONNECTED", Obj("ROOM_NAME", r.Name, "USER_NAME", seat.Name, "GAME_CATEGORY_TYPE", "", "TOURNAMENT_ID", ""));
+            }
         }
 
         private void LeaveSeat(Session s, Room r)

@@ -152,6 +152,19 @@ namespace GameServer
             o.PutSFSArray("GAME_RESULT_USER_LIST", rows);
             Log("result " + r.Name + " " + p.Id + ": all others dropped, winner " + winner.Name);
             PushRoom(r.Name, "GAME_RESULT", o);
+            OnResult(r, p, o);
+        }
+
+        /// <summary>After any GAME_RESULT (a show's adds its points to a pool/deal match): history, then WAITING_NEXT_GAME, CHIPS_NEEDED and the next deal without the seats left disconnected.</summary>
+        partial void OnResult(Room r, Play p, ISFSObject o)
+        {
+            ISFSArray rows = o.GetSFSArray("GAME_RESULT_USER_LIST");
+            for (int i = 0; p.Shower != null && (r.Limit > 0 || r.DealsPerMatch > 0) && i < rows.Size(); i++)
+            {
+                string n = Str(rows.GetSFSObject(i), "USER_NAME");
+                r.Scores[n] = r.Score(n) + int.Parse(Str(rows.GetSFSObject(i), "GAME_COUNT"));
+                rows.GetSFSObject(i).PutUtfString("GAME_TOTAL_CHIPS", r.Score(n).ToString());
+            }
             Record(r, o);
             After(r, p, 3, () =>
             {
@@ -160,8 +173,68 @@ namespace GameServer
                 o.PutUtfString("WAITING_NEXT_GAME_TIME_OUT", NextSeconds.ToString());
                 PushRoom(r.Name, "WAITING_NEXT_GAME", o);
                 foreach (Seat x in r.Seats.ToList()) ChipsNeeded(r, x);
-                After(r, p, NextSeconds, () => { if (r.Seats.Count >= 2) Countdown(r); else { r.Play = null; PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, null, "")); } });
+                After(r, p, NextSeconds, () =>
+                {
+                    foreach (Seat x in r.Seats.Where(x => x.U != null && x.S == null).ToList()) Unseat(r, x);
+                    if (!r.Seats.Any(x => x.S != null)) { foreach (Seat b in r.Seats.ToList()) Unseat(r, b); r.Play = null; return; }
+                    if (r.Seats.Count >= 2) Countdown(r); else { r.Play = null; PushRoom(r.Name, "WAITING_FOR_PLAYER", Players(r, null, "")); }
+                });
             });
+        }
+
+        // ---- reconnect: a seat kept on a dropped connection comes back on the user's next zone login ----
+
+        /// <summary>RECONNECT_USER_GAME_LIST: each room where the user's seat plays on without it, with what the table window is rebuilt from; the seat is the session's again.</summary>
+        partial void OnZoneLogin(Session s)
+        {
+            ISFSArray list = new SFSArray();
+            foreach (Room r in Rooms.Values)
+            {
+                Seat seat = r.Seats.FirstOrDefault(x => x.S == null && x.U != null && x.U == s.User);
+                Play p = r.Play;
+                if (seat == null || p == null) continue;
+                seat.S = s;
+                s.Rooms.Add(r.Name);
+                ISFSObject o = r.Tag();
+                foreach (string[] kv in new[] { new[] { "GAME_UNIQUE_ID", p.Id ?? "" }, new[] { "STATE_TIMER", "0" }, new[] { "TOTAL_GAME_TIMER", "0" },
+                    new[] { "USER_CURRENT_GAME_COUNTER", "1" }, new[] { "WIN_PRIZE", r.T["WIN_PRIZE"] } }) o.PutUtfString(kv[0], kv[1]);
+                ISFSArray users = Players(r, null, null).GetSFSArray("GAME_USER_LIST");
+                for (int i = 0; i < users.Size(); i++)
+                    if (r.DropsOf == p && r.Drops.ContainsKey(Str(users.GetSFSObject(i), "USER_NAME")))
+                        users.GetSFSObject(i).PutUtfString("USER_STATUS", r.Drops[Str(users.GetSFSObject(i), "USER_NAME")] == FirstDrop ? "DROP" : "MIDDLE_DROP");
+                o.PutSFSArray("GAME_USER_LIST", users);
+                if (p.Hands.ContainsKey(seat.Name))
+                {
+                    o.PutSFSObject("DUMMY_CARD", p.Joker);
+                    o.PutSFSObject("DISCARDED_CARD", Top(p));
+                    o.PutSFSObject("PICKED_CARD", Copy(p.Deck[p.Deck.Count - 1], p.Turn >= 0 ? p.Owner.Name : seat.Name, ""));
+                    ISFSObject g = new SFSObject();
+                    List<List<ISFSObject>> gs = GroupsOf(p, seat.Name);
+                    for (int i = 0; i < 6; i++) g.PutSFSArray("GROUP_" + (i + 1), Arr(i < gs.Count ? gs[i] : new List<ISFSObject>()));
+                    o.PutSFSObject("DISCONNECTED_USER_CARD_GROUPS", g);
+                }
+                list.AddSFSObject(o);
+                Log("reconnect " + s.UserName + " to " + r.Name);
+            }
+            if (list.Size() == 0) return;
+            PushUserInfo(s.User); // the lobby's user again after a dropped connection (LobbyUserInfoEventer), before the windows need it
+            ISFSObject m = Obj("OPCODE", "200");
+            m.PutSFSArray("DISCONNECTED_ROOM_LIST", list);
+            s.Send("RECONNECT_USER_GAME_LIST", m);
+        }
+
+        /// <summary>The rebuilt window asks for the current state: the turn is replayed (with a pick already made).</summary>
+        [Cmd("RECONNECT_IN_GAME")]
+        void ReconnectInGame(Session s, ISFSObject q)
+        {
+            Room r = RoomOf(q);
+            Play p = r == null ? null : r.Play;
+            if (p == null || p.State != 5 || !r.Seats.Any(x => x.S == s)) return;
+            ISFSObject o = TurnKeys(r, p);
+            o.PutUtfString("STATE_MODE", "DEFAULT_USER_TURN_TIMER");
+            o.PutUtfString("PLAYER_TURN_TIME_OUT", TurnSeconds.ToString());
+            o.PutUtfString("IS_SHOW", "FALSE");
+            s.Send("PLAYER_TURN", o);
         }
 
         // ---- history and last hand ----
