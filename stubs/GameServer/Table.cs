@@ -345,7 +345,7 @@ namespace GameServer
         }
 
         /// <summary>After GAME_RESULT: history, scores, WAITING_NEXT_GAME and the next deal (TableMore).</summary>
-        partial void OnResult(Room r, Play p, ISFSObject result);
+        partial void OnResult(Room r, Play p, ISFSObject o);
 
         /// <summary>A seat's groups: the last GROUP_1..6 it sent, else (the server's seat) its hand by suit with jokers apart.</summary>
         private List<List<ISFSObject>> GroupsOf(Play p, string name)
