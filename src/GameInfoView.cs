@@ -30,12 +30,12 @@ public class GameInfoView : MonoBehaviour
 
     public void setBet(string value)
     {
-        bet.text = value ?? "";
+        bet.text = value;
     }
 
     public void setGameId(string value)
     {
-        gameId.text = value ?? "";
+        gameId.text = value;
     }
 
     public void setGameSubType(string value)
@@ -50,27 +50,27 @@ public class GameInfoView : MonoBehaviour
 
     public void setPrize(string value)
     {
-        prize.text = value ?? "";
+        prize.text = value;
     }
 
     public void setTimer(string value)
     {
-        timer.text = value ?? "";
+        timer.text = value;
     }
 
     public void setRound(string value)
     {
-        round.text = value ?? "";
+        round.text = value;
     }
 
     public void setTournaId(string value)
     {
-        tournaId.text = value ?? "";
+        tournaId.text = value;
     }
 
     public void setCurrentLevel(string value)
     {
-        currentLevel.text = value ?? "";
+        currentLevel.text = value;
     }
 
     public void setActiveTournaBox(bool active)

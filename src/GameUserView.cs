@@ -53,7 +53,7 @@ public class GameUserView : MonoBehaviour
 
     public void setUserFullName(string fullName)
     {
-        userFullName.text = fullName ?? "";
+        userFullName.text = fullName;
     }
 
     public void setUserName(string userName)
@@ -76,7 +76,7 @@ public class GameUserView : MonoBehaviour
 
     public void setUserTableChips(string chips)
     {
-        userTableChips.text = chips ?? "";
+        userTableChips.text = chips;
     }
 
     public void setDealer(bool isDealer)
@@ -86,7 +86,7 @@ public class GameUserView : MonoBehaviour
 
     public void setUserRank(string rank)
     {
-        userRank.text = rank ?? "";
+        userRank.text = rank;
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class GameUserView : MonoBehaviour
     /// </summary>
     public void showMessage(string msg)
     {
-        messageText.text = msg ?? "";
+        messageText.text = msg;
         message.SetActive(true);
         Animations.Instance.StartCoroutine(hideMessage(++messageCount));
     }

@@ -271,7 +271,7 @@ public static partial class SceneBuilder
         return s;
     }
 
-    // Game windows host, the tab bar (child 0 lobby tab, child 1 AddTable) and the window prefabs.
+    // Game windows host (with the older GameView screen, hidden), the tab bar (child 0 lobby tab, child 1 AddTable) and the window prefabs.
     static void Tables(GameObject d, GameObject tpl)
     {
         var gw = d.GetComponent<GameWindowsController>();
@@ -282,6 +282,7 @@ public static partial class SceneBuilder
         Go("AddTable", bar, typeof(Button));
         Set(gw, "superParentCanvas", Go("GameWindows", d), "tabButtonParent", bar, "lobbyButton", lobbyTab,
             "gameWindowPref", GameWindow(tpl, d), "gameTableDetailWindowPref", TournaWindow(tpl, d));
+        Go("GameView", gw.superParentCanvas, typeof(GameController), typeof(GameView)).SetActive(false);
         bar.SetActive(false);
     }
 

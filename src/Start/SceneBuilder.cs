@@ -20,7 +20,7 @@ public static partial class SceneBuilder
     static string Setting(string key, string fallback)
     {
         string v;
-        return Engine.Settings != null && Engine.Settings.TryGetValue(key, out v) && !string.IsNullOrEmpty(v) ? v : fallback;
+        return Engine.Settings.TryGetValue(key, out v) && !string.IsNullOrEmpty(v) ? v : fallback;
     }
 
     // ServerManager first (it keeps itself across scenes), its reporter, the location service and the sounds.

@@ -93,7 +93,7 @@ namespace GameServer
             User u = State.UserById(r["userid"]);
             if (u == null) return Api(true, "Invalid user.", null, 201);
             JObject d = DailyTable()[Math.Min(7, Math.Max(1, u.dailyDay)) - 1];
-            long day = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 86400000L;
+            long day = Now() - 86400000L;
             int played = u.games.Count(g => long.Parse("0" + Ms(g.GetValueOrDefault("CREATED_TIME", ""))) > day), need = (int?)d["min_game_played"] ?? 0;
             string error = u.dailyCollected ? "Today's reward is already collected." : r["claimid"] != (string)d["dailytblid"] ? "This reward is not for today."
                 : (string)d["play_condition"] == "games" && played < need ? "Play " + need + " games today to claim this reward (played " + played + ")." : null;
@@ -116,7 +116,7 @@ namespace GameServer
         void LeaderBoard(Session s, ISFSObject p)
         {
             string type = Str(p, "LEADERBOARD_TYPE");
-            long since = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - (type == "WEEKLY" ? 7 : 1) * 86400000L;
+            long since = Now() - (type == "WEEKLY" ? 7 : 1) * 86400000L;
             var board = type == "FBFRIEND" ? null : State.Users.Select(u => new
             {
                 u, won = u.games.Where(g => long.Parse("0" + Ms(g.GetValueOrDefault("CREATED_TIME", ""))) > since).Sum(g => decimal.Parse("0" + g.GetValueOrDefault("TOTAL_AMOUNT", ""), System.Globalization.CultureInfo.InvariantCulture)),

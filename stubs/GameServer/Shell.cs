@@ -31,11 +31,7 @@ namespace GameServer
         void Banner(Session s)
         {
             User u = s.User;
-            string web = "http://" + Host + (WebPort == 80 ? "" : ":" + WebPort);
-            Later(2, () => { if (s.User == u) s.Send("BANNER_EVENT", Obj("BANNER_IMAGE", web + "/banner.png", "BANNER_LINK", web + "/pages/cms/promotions/" + u.token)); });
+            Later(2, () => { if (s.User == u) s.Send("BANNER_EVENT", Obj("BANNER_IMAGE", WebOrigin + "/banners/promo.png", "BANNER_LINK", WebOrigin + "/pages/cms/promotions/" + u.token)); });
         }
-
-        [Web("/banner.png")]
-        object BannerImage(WebRequest r) { return new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }; }
     }
 }

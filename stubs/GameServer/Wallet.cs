@@ -24,7 +24,7 @@ namespace GameServer
         /// <summary>Epoch ms now (v null), or of a record's "now-N" (seconds before the server start); other values as they are.</summary>
         public static string Ms(string v = null)
         {
-            return v == null ? DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString() : (v.StartsWith("now-") || v.StartsWith("now+")) ? (T0 + long.Parse(v.Substring(3)) * 1000).ToString() : v;
+            return v == null ? Now().ToString() : (v.StartsWith("now-") || v.StartsWith("now+")) ? (T0 + long.Parse(v.Substring(3)) * 1000).ToString() : v;
         }
 
         /// <summary>Records (kept oldest first) as SFS rows, newest first; `map` copies keys ("TO=FROM").</summary>

@@ -184,7 +184,6 @@ namespace UnityEngine
             _parent.children.Insert(Math.Clamp(index, 0, _parent.children.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal IEnumerable<Transform> Tree(bool includeInactive)
@@ -266,6 +265,5 @@ namespace UnityEngine
         internal volatile bool done;
         public bool isDone => done;
         public float progress => done ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

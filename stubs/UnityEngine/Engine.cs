@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         public static Dictionary<string, string> Settings = new Dictionary<string, string> { ["host"] = "127.0.0.1" };
         public static List<string> Log = new List<string>();
-        public static List<Exception> Errors = new List<Exception>();
         public static event Action<float> Frame;
         public static readonly string[] Scenes = { "0_Splash", "1_Login", "2_Dashboard" };
 
@@ -45,7 +44,6 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
-            Errors.Add(e);
             Console.Error.WriteLine("[exception] " + e);
         }
 

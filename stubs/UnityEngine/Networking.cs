@@ -109,7 +109,6 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly MultipartFormDataContent content = new MultipartFormDataContent();
-        public void AddField(string fieldName, string value) => content.Add(new StringContent(value ?? ""), fieldName);
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
         {
             var part = new ByteArrayContent(contents ?? new byte[0]);

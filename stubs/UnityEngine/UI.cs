@@ -97,7 +97,7 @@ namespace UnityEngine.UI
         public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
-    public struct ColorBlock { public Color normalColor, highlightedColor, pressedColor, disabledColor; }
+    public struct ColorBlock { public Color normalColor; }
 
     public class Selectable : UIBehaviour
     {
@@ -150,7 +150,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
         [NonSerialized] internal readonly List<Toggle> toggles = new List<Toggle>();
         internal void Register(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
         internal void NotifyOn(Toggle on) { foreach (var t in toggles.ToList()) if (t != on && t.group == this) t.isOn = false; }

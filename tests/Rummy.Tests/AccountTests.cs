@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -15,8 +16,7 @@ namespace Rummy.Tests
         // Boots as the user and waits for the dashboard and the user's GET_USER_INFO (sent after the login).
         static Game Boot(string user)
         {
-            ApplicationModel.user = null;
-            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}");
+            var g = new Game(intentData: SignIn(user));
             g.Until(() => Engine.Find(P) != null && DashboardController.getUserStatic() != null
                 && DashboardController.getUserStatic() == ApplicationModel.user && ApplicationModel.user.emailVerify != null, "dashboard with user info");
             return g;
@@ -28,7 +28,6 @@ namespace Rummy.Tests
         static void Hide(Game g, string path) { g.Do("call " + path + " GameObject.SetActive false"); }
         static void C(Game g, string path, string call) => g.Do("call " + path + " " + call);
         static void S(Game g, string pathAndValue) => g.Do("set " + pathAndValue);
-        static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
         static string In(string path) => Engine.Find(path).GetComponent<InputField>().text;
         static bool Active(string path) => Engine.Find(path).activeInHierarchy;
         static bool Enabled(string path) => Engine.Find(path).GetComponent<Selectable>().interactable;
@@ -48,8 +47,8 @@ namespace Rummy.Tests
             Show(g, P);
             Assert.Equal(("Alice", "Sharma", "Alice Sharma"), (In(P + "/fisrtName"), In(P + "/lastName"), In(P + "/displayName")));
             Assert.Equal(("alice@example.com", "9876500001"), (In(P + "/emailId"), In(P + "/mobileNo")));
-            Assert.Equal(("2500.00", "10000.00", "150.00"), (Tx(P + "/realChips"), Tx(P + "/funChips"), Tx(P + "/bonusChips")));
-            Assert.Equal(("Regular", "Player Id: alice"), (Tx(P + "/vipLevel"), Tx(P + "/playerId")));
+            Assert.Equal(("2500.00", "10000.00", "150.00"), (Text(P + "/realChips"), Text(P + "/funChips"), Text(P + "/bonusChips")));
+            Assert.Equal(("Regular", "Player Id: alice"), (Text(P + "/vipLevel"), Text(P + "/playerId")));
             Assert.True(Active(P + "/approvedEmailImage") && Active(P + "/approvedMobileNoImage"));
             Assert.False(Active(P + "/emailVarifyResendButton") || Active(P + "/varifyMobileButton") || Active(P + "/refreshFunChipButton"));
         }
@@ -63,14 +62,14 @@ namespace Rummy.Tests
             Assert.True(Enabled(P + "/displayName") && Enabled(P + "/fisrtName") && !Enabled(P + "/emailId"));
             S(g, P + "/displayName \"  \"");
             C(g, P, "ProfileView.update");
-            Assert.Equal("Please enter Display Name.", Tx(P + "/error"));
+            Assert.Equal("Please enter Display Name.", Text(P + "/error"));
             Assert.False(Enabled(P + "/displayName"));
             C(g, P, "ProfileView.edit");
             S(g, P + "/fisrtName Alicia");
             S(g, P + "/lastName Verma");
             S(g, P + "/displayName \"Ace Alicia\"");
             C(g, P, "ProfileView.update");
-            g.Until(() => Tx(P + "/error") == "Profile updated successfully." && Tx("Dashboard/userName") == "Ace Alicia", "saved profile");
+            g.Until(() => Text(P + "/error") == "Profile updated successfully." && Text("Dashboard/userName") == "Ace Alicia", "saved profile");
             Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (U(g, "alice").firstName, U(g, "alice").lastName, U(g, "alice").fullName));
             Hide(g, P);
             Show(g, P);
@@ -85,10 +84,10 @@ namespace Rummy.Tests
             g.Server.PushUserInfo(U(g, "bobby"));
             g.Until(() => ApplicationModel.user.playChips == 300, "balance 300");
             Show(g, P);
-            Assert.Equal("300.00", Tx(P + "/funChips"));
+            Assert.Equal("300.00", Text(P + "/funChips"));
             Assert.True(Active(P + "/refreshFunChipButton"));
             C(g, P, "ProfileView.refreshFunChips");
-            g.Until(() => Tx(P + "/funChips") == "10000.00", "refreshed chips");
+            g.Until(() => Text(P + "/funChips") == "10000.00", "refreshed chips");
             Assert.False(Active(P + "/refreshFunChipButton"));
         }
 
@@ -102,13 +101,13 @@ namespace Rummy.Tests
             Assert.True(Enabled(P + "/emailId"));
             S(g, P + "/emailId \" \"");
             C(g, P, "ProfileView.resendVarificationEmail");
-            Assert.Equal("Please enter email Id.", Tx(P + "/error"));
+            Assert.Equal("Please enter email Id.", Text(P + "/error"));
             S(g, P + "/emailId carol@mail");
             C(g, P, "ProfileView.resendVarificationEmail");
-            Assert.Equal("Please enter valid email Id.", Tx(P + "/error"));
+            Assert.Equal("Please enter valid email Id.", Text(P + "/error"));
             S(g, P + "/emailId carol.s@mail.com");
             C(g, P, "ProfileView.resendVarificationEmail");
-            g.Until(() => Tx(P + "/error") == "Verification link has been sent to carol.s@mail.com.", "link sent");
+            g.Until(() => Text(P + "/error") == "Verification link has been sent to carol.s@mail.com.", "link sent");
             Assert.False(Active(Dlg));
         }
 
@@ -120,24 +119,24 @@ namespace Rummy.Tests
             C(g, P, "ProfileView.edit");
             S(g, P + "/mobileNo 98765");
             C(g, P, "ProfileView.resentOtpMobile");
-            Assert.Equal("Please enter valid mobile no.", Tx(P + "/error"));
+            Assert.Equal("Please enter valid mobile no.", Text(P + "/error"));
             S(g, P + "/mobileNo 9876500003");
             C(g, P, "ProfileView.resentOtpMobile");
             const string D = Dlg + "/DialogInputView";
-            g.Until(() => Active(D) && Tx(D + "/Label") == "OTP:", "OTP prompt");
+            g.Until(() => Active(D) && Text(D + "/Label") == "OTP:", "OTP prompt");
             Game.Wait(0.2f);
-            Assert.Equal("OTP sent to 9876500003.", Tx(P + "/error"));
+            Assert.Equal("OTP sent to 9876500003.", Text(P + "/error"));
             S(g, D + "/InputField 123");
             g.Do("click " + D + "/Yes");
-            Assert.Equal("Please enter valid OTP.", Tx(D + "/Message"));
+            Assert.Equal("Please enter valid OTP.", Text(D + "/Message"));
             string otp = g.Server.State.Otps["carol"][0];
             S(g, D + "/InputField " + (otp == "111111" ? "222222" : "111111"));
             g.Do("click " + D + "/Yes");
-            g.Until(() => Active(D) && Tx(D + "/Message").StartsWith("You have entered invalid OTP."), "retry prompt");
-            Assert.Equal("Invalid otp.", Tx(P + "/error"));
+            g.Until(() => Active(D) && Text(D + "/Message").StartsWith("You have entered invalid OTP."), "retry prompt");
+            Assert.Equal("Invalid otp.", Text(P + "/error"));
             S(g, D + "/InputField " + otp);
             g.Do("click " + D + "/Yes");
-            g.Until(() => Tx(P + "/error") == "Mobile number verified successfully.", "verified");
+            g.Until(() => Text(P + "/error") == "Mobile number verified successfully.", "verified");
             Assert.False(Enabled(P + "/mobileNo") || Enabled(P + "/varifyMobileButton"));
             Assert.Equal(("Y", "9876500003"), (U(g, "carol").phoneVerified, U(g, "carol").mobile));
             g.Until(() => ApplicationModel.user.mobileVerify == "Y", "user info refreshed");
@@ -155,7 +154,7 @@ namespace Rummy.Tests
             C(g, Kyc, "AccountTabView.verificationClick");
             const string V = Kyc + "/VerificationView";
             g.Until(() => In(V + "/emailid") == "bobby@example.com", "verification details");
-            Assert.Equal(("9876500002", "Player Id: bobby"), (In(V + "/mobileNo"), Tx(V + "/playerId")));
+            Assert.Equal(("9876500002", "Player Id: bobby"), (In(V + "/mobileNo"), Text(V + "/playerId")));
             Assert.True(Enabled(V + "/emailid") && Active(V + "/emailVarifyResendButton"));
             Assert.False(Enabled(V + "/mobileNo") || Active(V + "/varifyMobileButton"));
             Assert.False(Active(Pan) || Active(Uid) || Active(Bank));
@@ -214,7 +213,7 @@ namespace Rummy.Tests
             g.Until(() => PlayerPrefs.GetString("LATITUDE", "") != "", "stored location");
             Show(g, P);
             C(g, P, "ProfileView.logout");
-            Assert.Equal("Are you sure you want to logout?", Tx(Dlg + "/DialogJoinConfirm/Message"));
+            Assert.Equal("Are you sure you want to logout?", Text(Dlg + "/DialogJoinConfirm/Message"));
             Assert.False(Active(P));
             g.Do("click " + Dlg + "/DialogJoinConfirm/Buttons/No");
             Assert.NotEqual("", PlayerPrefs.GetString("LATITUDE", ""));
@@ -246,14 +245,14 @@ namespace Rummy.Tests
             g.Until(() => Engine.Find(Addr + "/City/List/Content").transform.childCount == 3, "cities of Maharashtra");
             Assert.Equal(("Maharashtra", ""), (In(Addr + "/State/Input"), In(Addr + "/City/Input")));
             C(g, Addr, "AddressView.updateAddress");
-            Assert.Equal("Please select city.", Tx(Addr + "/error"));
+            Assert.Equal("Please select city.", Text(Addr + "/error"));
             Pick(g, Addr + "/City", "Pu");
             S(g, Addr + "/address \" \"");
             C(g, Addr, "AddressView.updateAddress");
-            Assert.Equal("Please enter address.", Tx(Addr + "/error"));
+            Assert.Equal("Please enter address.", Text(Addr + "/error"));
             S(g, Addr + "/address \"4 Lake View\"");
             C(g, Addr, "AddressView.updateAddress");
-            g.Until(() => Tx(Addr + "/error") == "Address updated successfully.", "saved address");
+            g.Until(() => Text(Addr + "/error") == "Address updated successfully.", "saved address");
             var a = U(g, "alice").address;
             Assert.Equal(("4 Lake View", "Maharashtra", "Pune"), (a["ADDRESS"], a["STATE"], a["CITY"]));
         }
@@ -265,7 +264,7 @@ namespace Rummy.Tests
             Show(g, Kyc);
             C(g, Kyc, "AccountTabView.pancardClick");
             g.Until(() => In(Pan + "/pancardNoEdit") == "ABCDE1234F", "PAN details");
-            Assert.Equal(("01", "02", "1990"), (Tx(Pan + "/bday/captionText"), Tx(Pan + "/bmonth/captionText"), Tx(Pan + "/byear/captionText")));
+            Assert.Equal(("01", "02", "1990"), (Text(Pan + "/bday/captionText"), Text(Pan + "/bmonth/captionText"), Text(Pan + "/byear/captionText")));
             Assert.True(Active(Pan + "/pancardStatus"));
             Assert.False(Enabled(Pan + "/pancardNoEdit") || Enabled(Pan + "/bday") || Enabled(Pan + "/updateButton"));
             C(g, Kyc, "AccountTabView.idClick");
@@ -280,30 +279,30 @@ namespace Rummy.Tests
             using var g = Boot("carol");
             Show(g, Kyc);
             C(g, Kyc, "AccountTabView.pancardClick");
-            g.Until(() => Tx(Pan + "/playerId") == "Player Id: carol" && Enabled(Pan + "/updateButton"), "empty PAN form");
+            g.Until(() => Text(Pan + "/playerId") == "Player Id: carol" && Enabled(Pan + "/updateButton"), "empty PAN form");
             Settle();
             C(g, Pan, "PancardView.updateKyc");
-            Assert.Equal("Pancard No can't be empty!", Tx(Pan + "/message"));
+            Assert.Equal("Pancard No can't be empty!", Text(Pan + "/message"));
             S(g, Pan + "/pancardNoEdit abcd1234");
             C(g, Pan, "PancardView.updateKyc");
-            Assert.Equal("Pancard No is not valid!", Tx(Pan + "/message"));
+            Assert.Equal("Pancard No is not valid!", Text(Pan + "/message"));
             S(g, Pan + "/pancardNoEdit pqrst6789u");
             Assert.Equal("PQRST6789U", In(Pan + "/pancardNoEdit"));
             C(g, Pan, "PancardView.updateKyc");
-            Assert.Equal("Please select Date of birth!", Tx(Pan + "/message"));
+            Assert.Equal("Please select Date of birth!", Text(Pan + "/message"));
             S(g, Pan + "/bday 09");
             S(g, Pan + "/bmonth 04");
             S(g, Pan + "/byear 2012");
             C(g, Pan, "PancardView.updateKyc");
-            Assert.Equal("Pancard image can't be empty!", Tx(Pan + "/message"));
+            Assert.Equal("Pancard image can't be empty!", Text(Pan + "/message"));
             C(g, Pan, "PancardView.onPancardImageCompleted " + Photo());
-            g.Until(() => Tx(Pan + "/message") == "File upload successfully.", "uploaded");
+            g.Until(() => Text(Pan + "/message") == "File upload successfully.", "uploaded");
             C(g, Pan, "PancardView.updateKyc");
-            g.Until(() => Tx(Pan + "/message") == "You must be 18 years or older.", "age refused");
+            g.Until(() => Text(Pan + "/message") == "You must be 18 years or older.", "age refused");
             Assert.True(Enabled(Pan + "/updateButton"));
             S(g, Pan + "/byear 1994");
             C(g, Pan, "PancardView.updateKyc");
-            g.Until(() => Tx(Pan + "/message") == "PAN card details submitted for verification.", "submitted");
+            g.Until(() => Text(Pan + "/message") == "PAN card details submitted for verification.", "submitted");
             Assert.False(Enabled(Pan + "/updateButton"));
             var k = U(g, "carol").kyc;
             Assert.Equal(("PQRST6789U", "09/04/1994", "N"), (k["PAN_CARD"], k["PAN_DOB"], k["PAN_VERIFIED"]));
@@ -316,26 +315,26 @@ namespace Rummy.Tests
             using var g = Boot("carol");
             Show(g, Kyc);
             C(g, Kyc, "AccountTabView.idClick");
-            g.Until(() => Tx(Uid + "/playerId") == "Player Id: carol" && Enabled(Uid + "/updateButton"), "empty Aadhar form");
+            g.Until(() => Text(Uid + "/playerId") == "Player Id: carol" && Enabled(Uid + "/updateButton"), "empty Aadhar form");
             Settle();
             S(g, Uid + "/aadharNumberInput 12341234");
             C(g, Uid, "AadharCardView.updateKyc");
-            Assert.Equal("Aadhar card number can't be empty or required 12 digit!", Tx(Uid + "/message"));
+            Assert.Equal("Aadhar card number can't be empty or required 12 digit!", Text(Uid + "/message"));
             S(g, Uid + "/aadharNumberInput 1234abcd5678");
             C(g, Uid, "AadharCardView.updateKyc");
-            Assert.Equal("Please select Date of birth!", Tx(Uid + "/message"));
+            Assert.Equal("Please select Date of birth!", Text(Uid + "/message"));
             S(g, Uid + "/bday 28");
             S(g, Uid + "/bmonth 02");
             S(g, Uid + "/byear 1990");
             C(g, Uid, "AadharCardView.updateKyc");
-            Assert.Equal("Image can't be empty!", Tx(Uid + "/message"));
+            Assert.Equal("Image can't be empty!", Text(Uid + "/message"));
             C(g, Uid, "AadharCardView.onIDImageCompleted " + Photo());
-            g.Until(() => Tx(Uid + "/message") == "File upload successfully.", "uploaded");
+            g.Until(() => Text(Uid + "/message") == "File upload successfully.", "uploaded");
             C(g, Uid, "AadharCardView.updateKyc");
-            g.Until(() => Tx(Uid + "/message") == "Aadhar card number must be 12 digits.", "letters refused");
+            g.Until(() => Text(Uid + "/message") == "Aadhar card number must be 12 digits.", "letters refused");
             S(g, Uid + "/aadharNumberInput 432143214321");
             C(g, Uid, "AadharCardView.updateKyc");
-            g.Until(() => Tx(Uid + "/message") == "Aadhar card details submitted for verification.", "submitted");
+            g.Until(() => Text(Uid + "/message") == "Aadhar card details submitted for verification.", "submitted");
             var k = U(g, "carol").kyc;
             Assert.Equal(("432143214321", "28/02/1990"), (k["UID"], k["UID_DOB"]));
         }
@@ -362,21 +361,21 @@ namespace Rummy.Tests
             Settle();
             S(g, Bank + "/accountNo 123");
             C(g, Bank, "BankDetailView.updateBankDetail");
-            Assert.Equal("Account No should be 5 to 30 characters only.", Tx(Bank + "/errorText"));
+            Assert.Equal("Account No should be 5 to 30 characters only.", Text(Bank + "/errorText"));
             S(g, Bank + "/accountNo 001234567890");
             C(g, Bank, "BankDetailView.updateBankDetail");
-            Assert.Equal("Please fill all fields.", Tx(Bank + "/errorText"));
+            Assert.Equal("Please fill all fields.", Text(Bank + "/errorText"));
             S(g, Bank + "/bankNameDropDown \"ICICI Bank\"");
             S(g, Bank + "/accountHolderName \"Carol Singh\"");
             S(g, Bank + "/IFSCCode icic0001234");
             Assert.Equal("ICIC0001234", In(Bank + "/IFSCCode"));
             C(g, Bank, "BankDetailView.updateBankDetail");
-            Assert.Equal("Passbook image can't be empty.", Tx(Bank + "/errorText"));
+            Assert.Equal("Passbook image can't be empty.", Text(Bank + "/errorText"));
             C(g, Bank, "BankDetailView.onBankImageCompleted " + Photo());
-            g.Until(() => Tx(Bank + "/errorText") == "File upload successfully.", "uploaded");
+            g.Until(() => Text(Bank + "/errorText") == "File upload successfully.", "uploaded");
             C(g, Bank, "BankDetailView.updateBankDetail");
             Assert.False(Enabled(Bank + "/accountNo"));
-            g.Until(() => Tx(Bank + "/errorText") == "Bank details submitted for approval.", "submitted");
+            g.Until(() => Text(Bank + "/errorText") == "Bank details submitted for approval.", "submitted");
             var b = U(g, "carol").bank;
             Assert.Equal(("ICICI Bank", "001234567890", "ICIC0001234", "pending"), (b["BANK_NAME"], b["ACCOUNT_NUMBER"], b["IFSC_CODE"], b["APPROVED_STATUS"]));
         }

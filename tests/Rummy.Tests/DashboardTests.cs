@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -12,11 +13,10 @@ namespace Rummy.Tests
             Pw = D + "/Dialogs/PasswordChange", Confirm = D + "/Dialogs/DialogJoinConfirm", Simple = D + "/Dialogs/DialogSimpleMessageView";
 
         static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
 
         static Game Boot(string user = "alice")
         {
-            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}");
+            var g = new Game(intentData: SignIn(user));
             g.Until(() => Text(D + "/userName") != "" && Text(D + "/userName") != null, "dashboard header");
             Game.Wait(1);
             g.Until(() => !Shown(D + "/Dialogs"), "lobby lists");

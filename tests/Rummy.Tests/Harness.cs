@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,7 +19,7 @@ namespace Rummy.Tests
         public readonly GameServer.Server Server;
 
         /// <summary>Starts the servers on fresh data and boots scene 0 with the host's settings (launch intent, location…).</summary>
-        public Game(string intentData = null, bool location = true, Action<GameServer.Server> prepare = null)
+        public Game(string intentData = null, Action<GameServer.Server> prepare = null)
         {
             Server = new GameServer.Server();
             prepare?.Invoke(Server);
@@ -29,7 +30,7 @@ namespace Rummy.Tests
             Engine.Settings["host"] = Host;
             Engine.Settings["data"] = Directory.CreateTempSubdirectory("rummy-test").FullName;
             if (intentData != null) Engine.Settings["intent.DATA"] = intentData;
-            if (location) { Engine.Settings["latitude"] = "28.61"; Engine.Settings["longitude"] = "77.20"; }
+            Engine.Settings["latitude"] = "28.61"; Engine.Settings["longitude"] = "77.20";
             Player.Commands.Wait = Wait;
             try { Engine.Boot(SceneBuilder.Build); }
             catch (Exception) { Server.Stop(); throw; }
@@ -63,6 +64,10 @@ namespace Rummy.Tests
         }
 
         public string Screen(string path = null) => Do(path == null ? "screen" : "screen " + path);
+
+        public static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
+        public static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
+        public static string SignIn(string user) => "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}";
 
         public T Get<T>(string path) where T : Component
         {

@@ -4,18 +4,17 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
     public class LobbyTests
     {
         const string Lobby = "Dashboard/LobbyView", Sel = Lobby + "/GameSelectionView", Dlg = "Dashboard/Dialogs";
-        const string Alice = "{\"username\":\"alice\",\"password\":\"alice123\"}";
 
-        static Game Boot(string intent = Alice)
+        static Game Boot()
         {
-            ApplicationModel.gameBoards = 0; // a fresh app: the previous test's table windows are gone
-            var g = new Game(intentData: intent);
+            var g = new Game(intentData: SignIn("alice"));
             try
             {
                 g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
@@ -26,7 +25,6 @@ namespace Rummy.Tests
             return g;
         }
 
-        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
         static int Rows(string path) => Engine.Find(path).transform.childCount;
         static GameServer.User U(Game g, string name) => g.Server.State.FindUser(name);
 

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -12,7 +13,6 @@ namespace Rummy.Tests
             R = "Login/ReferalCodForSocial", SO = "Login/dialogotpforsocialview", Msg = "Login/MessageView";
 
         static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
 
         // Booted without the host's sign-in (the splash stops there), connected as a guest, then the login scene.
         static Game Boot(System.Action<GameServer.Server> prepare = null)

@@ -5,6 +5,7 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -13,13 +14,11 @@ namespace Rummy.Tests
         const string Lobby = "Dashboard/LobbyView", Sel = Lobby + "/GameSelectionView", Dlg = "Dashboard/Dialogs", Ct = Dlg + "/CreateTableView";
         const string Inv = Dlg + "/InviteDialogView", Row = Lobby + "/privateList/PrivateRow(Clone)";
 
-        static string Intent(string user) => "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}";
 
         // Signed in with the lobby lists loaded; tables = (creator, start offset in minutes, invited…) made on the server first.
         static Game Boot(string user, params (string by, int startMin, string[] invited)[] tables)
         {
-            ApplicationModel.gameBoards = 0;
-            var g = new Game(intentData: Intent(user), prepare: s =>
+            var g = new Game(intentData: SignIn(user), prepare: s =>
             {
                 foreach (var (by, startMin, invited) in tables)
                 {
@@ -34,8 +33,6 @@ namespace Rummy.Tests
             return g;
         }
 
-        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
         static Transform[] Rows(string path) { var t = Engine.Find(path).transform; return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray(); }
         static string Label(Transform row, string child) => row.Find(child).GetComponent<Text>().text;
 

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 using static Rummy.Tests.WalletTests;
 
 namespace Rummy.Tests
@@ -34,11 +35,11 @@ namespace Rummy.Tests
         {
             using var g = Refer();
             g.Do("set " + R + "/Tabs/MyInvite on");
-            Assert.Equal((false, false, true), (Active(E), Active(R + "/MyRewardsView"), Active(R + "/MyInvitesView")));
+            Assert.Equal((false, false, true), (Shown(E), Shown(R + "/MyRewardsView"), Shown(R + "/MyInvitesView")));
             g.Do("set " + R + "/Tabs/MyReward on");
-            Assert.Equal((false, true, false), (Active(E), Active(R + "/MyRewardsView"), Active(R + "/MyInvitesView")));
+            Assert.Equal((false, true, false), (Shown(E), Shown(R + "/MyRewardsView"), Shown(R + "/MyInvitesView")));
             g.Do("set " + R + "/Tabs/ReferNow on");
-            Assert.Equal((true, false, false), (Active(E), Active(R + "/MyRewardsView"), Active(R + "/MyInvitesView")));
+            Assert.Equal((true, false, false), (Shown(E), Shown(R + "/MyRewardsView"), Shown(R + "/MyInvitesView")));
         }
 
         [Fact]
@@ -48,17 +49,17 @@ namespace Rummy.Tests
             Add(g, "");
             Assert.Equal(0, Engine.Find(E + "/Emails").transform.childCount);
             Add(g, "ravi@example.com", "x@y", "neha@example.com");
-            Assert.Equal(("3/25", "ravi@example.com|x@y|neha@example.com"), (Tx(E + "/totalEmailText"), Col(E + "/Emails", "Text")));
+            Assert.Equal(("3/25", "ravi@example.com|x@y|neha@example.com"), (Text(E + "/totalEmailText"), Col(E + "/Emails", "Text")));
             var close = Engine.Find(E + "/Emails").transform.GetChild(2).Find("close").gameObject;
             EventSystem.current.SetSelectedGameObject(close, null);
             close.GetComponent<Button>().onClick.Invoke();
             Game.Wait(0.1f);
-            Assert.Equal(("2/25", "ravi@example.com|x@y"), (Tx(E + "/totalEmailText"), Col(E + "/Emails", "Text")));
+            Assert.Equal(("2/25", "ravi@example.com|x@y"), (Text(E + "/totalEmailText"), Col(E + "/Emails", "Text")));
             g.Do("call " + E + " ReferEarnView.sendInvite");
-            g.Until(() => Active(Msg), "reply dialog");
-            Assert.Equal("Invitation sent to 1 friend(s). Not valid e-mail id: x@y.", Tx(Msg));
+            g.Until(() => Shown(Msg), "reply dialog");
+            Assert.Equal("Invitation sent to 1 friend(s). Not valid e-mail id: x@y.", Text(Msg));
             Game.Wait(0.1f);
-            Assert.Equal(("0/25", 0), (Tx(E + "/totalEmailText"), Engine.Find(E + "/Emails").transform.childCount));
+            Assert.Equal(("0/25", 0), (Text(E + "/totalEmailText"), Engine.Find(E + "/Emails").transform.childCount));
             Assert.Equal(new[] { "friend1@example.com", "ravi@example.com" }, U(g, "alice").invites);
         }
 
@@ -67,11 +68,11 @@ namespace Rummy.Tests
         {
             using var g = Refer();
             Add(g, Enumerable.Range(1, 26).Select(i => "bad" + i).ToArray());
-            Assert.Equal(("25/25", 25), (Tx(E + "/totalEmailText"), Engine.Find(E + "/Emails").transform.childCount));
+            Assert.Equal(("25/25", 25), (Text(E + "/totalEmailText"), Engine.Find(E + "/Emails").transform.childCount));
             g.Do("call " + E + " ReferEarnView.sendInvite");
-            g.Until(() => Active(Msg), "reply dialog");
-            Assert.StartsWith("No invitation sent. Not valid e-mail id: bad1, bad2,", Tx(Msg));
-            Assert.Equal(("25/25", 1), (Tx(E + "/totalEmailText"), U(g, "alice").invites.Count));
+            g.Until(() => Shown(Msg), "reply dialog");
+            Assert.StartsWith("No invitation sent. Not valid e-mail id: bad1, bad2,", Text(Msg));
+            Assert.Equal(("25/25", 1), (Text(E + "/totalEmailText"), U(g, "alice").invites.Count));
         }
 
         [Fact]
@@ -102,17 +103,17 @@ namespace Rummy.Tests
         public void DailyFreeCash_ShowsTheWeek_ClaimsTodayOnce()
         {
             using var g = Boot();
-            g.Until(() => Tx("Dashboard/LobbyView/Daily7View/daysText") == "Day 3 Claim", "lobby badge");
+            g.Until(() => Text("Dashboard/LobbyView/Daily7View/daysText") == "Day 3 Claim", "lobby badge");
             Show(g, Daily);
-            g.Until(() => Tx(Daily + "/Days/Day7/amountText") == "₹50", "daily list");
+            g.Until(() => Text(Daily + "/Days/Day7/amountText") == "₹50", "daily list");
             Assert.Equal(("₹15", "Login and Claim", "Play 3 games and Claim", "Bonus"),
-                (Tx(Daily + "/Days/Day3/amountText"), Tx(Daily + "/Days/Day3/conditionText"), Tx(Daily + "/Days/Day7/conditionText"), Tx(Daily + "/Days/Day2/bonusTypeText")));
+                (Text(Daily + "/Days/Day3/amountText"), Text(Daily + "/Days/Day3/conditionText"), Text(Daily + "/Days/Day7/conditionText"), Text(Daily + "/Days/Day2/bonusTypeText")));
             var today = Engine.Find(Daily + "/Days/Day3").transform;
-            Assert.Equal((1.2f, 6, true), (today.localScale.x, today.GetSiblingIndex(), Active(Daily + "/Days/Day3/animator")));
-            Assert.Equal(("Day\n3", "Claim Now", true), (Tx(Daily + "/Collect/Day"), Tx(Daily + "/Collect/Text"), Engine.Find(Daily + "/Collect").GetComponent<Button>().interactable));
+            Assert.Equal((1.2f, 6, true), (today.localScale.x, today.GetSiblingIndex(), Shown(Daily + "/Days/Day3/animator")));
+            Assert.Equal(("Day\n3", "Claim Now", true), (Text(Daily + "/Collect/Day"), Text(Daily + "/Collect/Text"), Engine.Find(Daily + "/Collect").GetComponent<Button>().interactable));
             g.Do("call " + Daily + " DailyFreeCashView.getCashRewards");
-            g.Until(() => Active("Popups/MessageView"), "claim reply");
-            Assert.Equal("Day 3 reward of ₹15 added to your cash balance.", Tx("Popups/MessageView/Message"));
+            g.Until(() => Shown("Popups/MessageView"), "claim reply");
+            Assert.Equal("Day 3 reward of ₹15 added to your cash balance.", Text("Popups/MessageView/Message"));
             Assert.Equal(2515m, U(g, "alice").realChips);
             Game.Wait(0.5f);
             g.Do("call " + Daily + " GameObject.SetActive false");
@@ -125,19 +126,19 @@ namespace Rummy.Tests
         {
             using (var g = Boot("alice", s => s.State.FindUser("alice").dailyDay = 5))
             {
-                g.Until(() => Tx("Dashboard/LobbyView/Daily7View/daysText") == "Day 5 Claim", "lobby badge");
+                g.Until(() => Text("Dashboard/LobbyView/Daily7View/daysText") == "Day 5 Claim", "lobby badge");
                 Show(g, Daily);
-                g.Until(() => Tx(Daily + "/Days/Day7/amountText") == "₹50", "daily list");
+                g.Until(() => Text(Daily + "/Days/Day7/amountText") == "₹50", "daily list");
                 g.Do("call " + Daily + " DailyFreeCashView.getCashRewards");
-                g.Until(() => Active("Popups/MessageView"), "claim reply");
-                Assert.Equal("Play 2 games today to claim this reward (played 1).", Tx("Popups/MessageView/Message"));
+                g.Until(() => Shown("Popups/MessageView"), "claim reply");
+                Assert.Equal("Play 2 games today to claim this reward (played 1).", Text("Popups/MessageView/Message"));
                 Assert.Equal(2500m, U(g, "alice").realChips);
             }
             using (var g = Boot("david"))
             {
-                g.Until(() => Tx("Dashboard/LobbyView/Daily7View/daysText") == "Day 7 Claim", "lobby badge");
+                g.Until(() => Text("Dashboard/LobbyView/Daily7View/daysText") == "Day 7 Claim", "lobby badge");
                 Show(g, Daily);
-                g.Until(() => Tx(Daily + "/Collect/Text") == "Collected", "collected");
+                g.Until(() => Text(Daily + "/Collect/Text") == "Collected", "collected");
                 Assert.False(Engine.Find(Daily + "/Collect").GetComponent<Button>().interactable);
             }
         }
@@ -157,7 +158,7 @@ namespace Rummy.Tests
             Assert.Equal((true, false), (rows.GetChild(0).Find("rankImage").gameObject.activeSelf, rows.GetChild(0).Find("rankText").gameObject.activeSelf));
             Assert.Equal((false, "4"), (rows.GetChild(3).Find("rankImage").gameObject.activeSelf, rows.GetChild(3).Find("rankText").GetComponent<Text>().text));
             g.Do("call " + Board + " LobbyLeaderBoardView.fbFriendTab");
-            g.Until(() => Tx(Board + "/emptyText") == "No record found!", "empty board");
+            g.Until(() => Text(Board + "/emptyText") == "No record found!", "empty board");
             Assert.Equal(0, rows.childCount);
         }
 

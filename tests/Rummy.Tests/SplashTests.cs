@@ -3,13 +3,13 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
     public class SplashTests
     {
         static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
 
         [Fact]
         public void Boot_SignedInByHost_ReachesDashboardHeaderAndClock()
@@ -30,7 +30,7 @@ namespace Rummy.Tests
         [Fact]
         public void Maintenance_ShowsServerMessageWithoutClose_AndGoesNoFurther()
         {
-            using var g = new Game(intentData: "{\"username\":\"alice\",\"password\":\"alice123\"}",
+            using var g = new Game(intentData: SignIn("alice"),
                 prepare: s => { s.State.Maintenance = true; s.State.MaintenanceMessage = "Back at 14:00"; });
             g.Until(() => Shown("Splash/MessageView"), "maintenance message");
             Assert.Equal("Back at 14:00", Text("Splash/MessageView/Message"));
@@ -58,7 +58,7 @@ namespace Rummy.Tests
         [Fact]
         public void NoNetwork_PromptsAndRetries_UntilTheNetworkIsBack()
         {
-            using var g = new Game(intentData: "{\"username\":\"bobby\",\"password\":\"bobby123\"}");
+            using var g = new Game(intentData: SignIn("bobby"));
             Engine.Settings["network"] = "none";
             Game.Wait(5);
             Assert.Equal("Please check your Network connection", Text("Splash/MessageView/Message"));

@@ -5,6 +5,7 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -12,14 +13,12 @@ namespace Rummy.Tests
     {
         const string W = "Dashboard/GameWindows/GameWindow(Clone)", Sel = "Dashboard/LobbyView/GameSelectionView";
 
-        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
         static bool On(string path) => Engine.Find(path).GetComponent<Toggle>().isOn;
 
         // Alice at the 1-point 2-player cash table R1; with dealt, until her 13 cards are in hand.
         static Game Table(bool dealt = false, string buyIn = null, string lobby = null)
         {
-            ApplicationModel.gameBoards = 0;
-            var g = new Game(intentData: "{\"username\":\"alice\",\"password\":\"alice123\"}");
+            var g = new Game(intentData: SignIn("alice"));
             try
             {
                 g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
@@ -311,6 +310,23 @@ namespace Rummy.Tests
             g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed");
             Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
             Assert.Equal(2500m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+        }
+
+        [Fact]
+        public void LegacyTableScreen_DialogsShareTheFrame_BackToLobbyLoadsScene1()
+        {
+            const string V = "Dashboard/GameWindows/GameView", Top = "GameView  <GameController> <GameView>\n";
+            using var g = new Game(intentData: SignIn("alice"));
+            g.Until(() => Engine.Find(V) != null, "dashboard");
+            g.Do("call " + V + " GameObject.SetActive true");
+            Game.Wait(0.1f);
+            g.Do("call " + V + " GameView.dialogHideAllDialog");
+            g.Do("call " + V + " GameView.dialogGameChat");
+            Assert.Equal(Top + "  dialogFrame\n  gameChat\n> ok", g.Screen(V));
+            g.Do("call " + V + " GameView.dialogStopGameChat");
+            Assert.Equal(Top + "> ok", g.Screen(V));
+            g.Do("call " + V + " GameView.backToLobby");
+            g.Until(() => Engine.Find("Dashboard") == null && Engine.Find("Login/LoginView") != null, "1_Login");
         }
     }
 }

@@ -6,13 +6,13 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
     public class TableTests
     {
         const string Sel = "Dashboard/LobbyView/GameSelectionView", W = "Dashboard/GameWindows/GameWindow(Clone)";
-        const string Alice = "{\"username\":\"alice\",\"password\":\"alice123\"}";
         // Cut joker, open card, then alice's 13: pure runs H A-2-3, S 5-8, C J-Q-K and a set of nines.
         static readonly string[] ValidHand = { "D07", "H13", "H01", "H02", "H03", "S05", "S06", "S07", "S08", "D09", "C09", "H09", "C11", "C12", "C13" };
         // Then the server's seat's 13 and the deck's top cards (give pairs: whoever plays first, alice's first pick is the second).
@@ -21,7 +21,7 @@ namespace Rummy.Tests
         // Joins the 2-player cash point table from the lobby row, as a person taps Join and confirms; the server seats itself after a short wait.
         static Game Seated(Action<Server> prepare = null)
         {
-            var g = new Game(intentData: Alice, prepare: s =>
+            var g = new Game(intentData: SignIn("alice"), prepare: s =>
             {
                 s.StartSeconds = 2; s.SeatWait = 0.3; s.CutWait = 1; s.DealWait = 0.3; s.BotWait = 0.3;
                 prepare?.Invoke(s);
@@ -42,8 +42,6 @@ namespace Rummy.Tests
         static string[] Codes(Transform group) => Kids(group).Select(c => c.name).ToArray();
         static string[][] Groups() => Kids(Hand).Where(g => g.childCount > 0).Select(Codes).ToArray();
         static GameObject Card(string code) => Cards().First(c => c.name == code);
-        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
-        static bool Active(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
         static bool Turn(string user) => Gbc.getDeckCardForPick()?.GetUtfString("USER_NAME") == user;
         static void Tap(GameObject card) => card.GetComponent<CardClick>().OnPointerClick(null);
         static void Tap(params string[] codes) { foreach (var c in codes) Tap(Card(c)); }
@@ -68,13 +66,13 @@ namespace Rummy.Tests
             Assert.Equal("1", Text(W + "/GameInfoView/bet"));
             Assert.Equal("Cash", Text(W + "/GameInfoView/gameType"));
             // Waiting and the start countdown: the user in seat 0, the other at seat 3 masked until the game starts.
-            g.Until(() => Active(W + "/Dialogs/MobSimpleMessage") && Text(W + "/Dialogs/MobSimpleMessage/Message").StartsWith("Game will start in"), "start countdown");
+            g.Until(() => Shown(W + "/Dialogs/MobSimpleMessage") && Text(W + "/Dialogs/MobSimpleMessage/Message").StartsWith("Game will start in"), "start countdown");
             Assert.Matches("^Game will start in [12] second\\(s\\)$", Text(W + "/Dialogs/MobSimpleMessage/Message"));
             Assert.Equal("Alice Sharma", Text(W + "/Seats/Seat0/userFullName"));
             Assert.Equal("Player joined", Text(W + "/Seats/Seat3/userFullName"));
-            Assert.False(Active(W + "/Seats/Seat1") || Active(W + "/Seats/Seat2"));
+            Assert.False(Shown(W + "/Seats/Seat1") || Shown(W + "/Seats/Seat2"));
             // Cut for seat: the toss winner's toast, one card at each used seat.
-            g.Until(() => Active(W + "/Message") && Text(W + "/Message/Text").EndsWith("won the toss"), "toss toast");
+            g.Until(() => Shown(W + "/Message") && Text(W + "/Message/Text").EndsWith("won the toss"), "toss toast");
             string winner = g.Server.Rooms["R1"].Play.Order[0].FullName;
             Assert.Equal(winner + " won the toss", Text(W + "/Message/Text"));
             // Deal: the stacked 13 in one group, the cut joker and the open card, the other seat's backs, the game id.
@@ -95,7 +93,7 @@ namespace Rummy.Tests
             MyTurn(g);
             // Turn display: the seat's seconds and three life markers.
             Assert.InRange(int.Parse(Text(W + "/Seats/Seat0/timerText")), 1, 30);
-            Assert.True(Active(W + "/BankTimer/Life3"));
+            Assert.True(Shown(W + "/BankTimer/Life3"));
             // Pick from the deck: the turn's card joins the hand, the server's record has it too.
             string top = Gbc.getDeckCardForPick().GetUtfString("CARD_INDEX");
             g.Do("call " + W + " GameBoardView.pickDeckCard");
@@ -108,6 +106,11 @@ namespace Rummy.Tests
             g.Do("call " + W + " GameBoardView.discardCard");
             g.Until(() => ServerHand(g).Count == 13 && Turn("rummybot"), "discard");
             Assert.Equal(top, Deal(g, p => p.Discards["alice"].Single().GetUtfString("CARD_INDEX")));
+            // The discards viewer: alice's tab (the first) lists the card she threw.
+            string D = W + "/DialogDiscard", card = Deal(g, p => p.Discards["alice"].Single().GetUtfString("CARD_RESOURCE_VALUE"));
+            g.Do("call " + W + " DialogBottomChats.openDiscardDialog");
+            g.Until(() => Engine.Find(D + "/Scroll/Viewport/Content").transform.childCount > 0, "discards viewer");
+            Assert.Equal(("Alice Sharma", true, card), (Text(D + "/Tabs/Tab1/Text"), Shown(D + "/Tabs/Tab2"), string.Join(" ", Codes(Engine.Find(D + "/Scroll/Viewport/Content").transform))));
             MyTurn(g);
             var thrown = Gbc.getLastDiscardedCard();
             Assert.Equal("rummybot", thrown.GetUtfString("USER_NAME"));
@@ -123,8 +126,8 @@ namespace Rummy.Tests
             g.Until(() => Turn("rummybot"), "turn passed after extra time", 20);
             MyTurn(g);
             Assert.Equal(13, ServerHand(g).Count);
-            Assert.True(Active(W + "/BankTimer/Life2"));
-            Assert.False(Active(W + "/BankTimer/Life3"));
+            Assert.True(Shown(W + "/BankTimer/Life2"));
+            Assert.False(Shown(W + "/BankTimer/Life3"));
         }
 
         [Fact]
@@ -145,19 +148,19 @@ namespace Rummy.Tests
             Assert.True(groups.All(x => x.SequenceEqual(x.OrderBy(c => c, StringComparer.Ordinal))));
             // Group: two or more selected cards swap the sort button for the group button; the new group comes first.
             Tap("H09", "D09", "C09");
-            Assert.True(Active(W + "/cardGroup") && !Active(W + "/sortButton"));
+            Assert.True(Shown(W + "/cardGroup") && !Shown(W + "/sortButton"));
             g.Do("call " + W + " GameBoardView.groupClick");
             Game.Wait(0.3f);
             Assert.Equal(new[] { "H09", "D09", "C09" }, Groups()[0]);
             // Show: one selected card after the pick shows the show button; the confirm sends the groups without it.
             Tap(Card(picked));
-            Assert.True(Active(W + "/showButton"));
+            Assert.True(Shown(W + "/showButton"));
             g.Do("call " + W + " GameBoardView.showCardRequest");
             Game.Wait(0.2f);
             Assert.Equal("Are you sure you want to finish?", Text(W + "/Dialogs/ConfirmMessage/Message"));
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
             // Meld: REQUSET_SHOW_CARD opens the hangers; groups go to hangers, then declare.
-            g.Until(() => Active(W + "/CardShowView"), "meld hangers");
+            g.Until(() => Shown(W + "/CardShowView"), "meld hangers");
             Game.Wait(1.2f);
             Assert.Equal(picked, Kids(Engine.Find(W + "/FinishArea/FinishCard").transform).Single().name);
             g.Do("call " + W + " GameBoardView.meldGroup1");
@@ -169,7 +172,7 @@ namespace Rummy.Tests
             Assert.Equal("Are you sure you want to declare?", Text(W + "/Dialogs/ConfirmMessage/Message"));
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
             // Result: the declarer wins, the other seat loses its points; then the next game countdown.
-            g.Until(() => Active(W + "/Dialogs/DialogResultView"), "result dialog");
+            g.Until(() => Shown(W + "/Dialogs/DialogResultView"), "result dialog");
             var mine = Kids(Engine.Find(W + "/Dialogs/DialogResultView/Rows").transform).First(r => r.GetComponent<TableResultRowView>() != null && r.Find("Col1/Name").GetComponent<Text>().text == "Alice Sharma");
             Assert.Equal("Winner", mine.Find("resultText").GetComponent<Text>().text);
             Assert.Equal(4, Kids(mine.Find("Cards")).Count(x => x.childCount > 0));
@@ -177,7 +180,7 @@ namespace Rummy.Tests
             Assert.True(Engine.Find(W + "/Dialogs/DialogResultView/leaveGame").GetComponent<Button>().interactable);
             g.Until(() => !Engine.Find(W + "/Dialogs/DialogResultView/leaveGame").GetComponent<Button>().interactable, "leave locked under 6 s");
             Assert.Equal("Next game starts in 6 seconds", Text(W + "/Dialogs/DialogResultView/timerValues"));
-            g.Until(() => Deal(g, p => p.State) == 1 && Active(W + "/Dialogs/MobSimpleMessage"), "next game start countdown", 30);
+            g.Until(() => Deal(g, p => p.State) == 1 && Shown(W + "/Dialogs/MobSimpleMessage"), "next game start countdown", 30);
         }
 
         [Fact]
@@ -190,7 +193,7 @@ namespace Rummy.Tests
             {
                 // Before the pick: one selected card shows neither discard nor show, and a discard sends nothing.
                 Tap(Cards()[0]);
-                Assert.False(Active(W + "/cardDiscard") || Active(W + "/showButton"));
+                Assert.False(Shown(W + "/cardDiscard") || Shown(W + "/showButton"));
                 g.Do("call " + W + " GameBoardView.discardCard");
                 Game.Wait(0.3f);
                 Assert.True(Turn("alice") && ServerHand(g).Count == 13);
@@ -236,7 +239,7 @@ namespace Rummy.Tests
             // S, H, D, C groups; the add buttons offer the other non-empty groups of the selected card.
             Assert.Equal(new[] { "S", "H", "D", "C" }, Groups().Select(x => x[0].Substring(0, 1)));
             Tap("D09");
-            Assert.Equal(new[] { true, true, false, true, false, false }, Enumerable.Range(1, 6).Select(i => Active(W + "/AddGroupView/Add" + i)));
+            Assert.Equal(new[] { true, true, false, true, false, false }, Enumerable.Range(1, 6).Select(i => Shown(W + "/AddGroupView/Add" + i)));
             g.Do("call " + W + " GameBoardView.addCardToGroup2");
             Game.Wait(0.3f);
             Assert.Equal(new[] { "H01", "H02", "H03", "H09", "D09" }.OrderBy(c => c, StringComparer.Ordinal), Groups()[1]);
@@ -283,7 +286,7 @@ namespace Rummy.Tests
             g.Do("call " + W + " GameBoardView.showCardRequest");
             Game.Wait(0.2f);
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
-            g.Until(() => Active(W + "/CardShowView"), "meld hangers");
+            g.Until(() => Shown(W + "/CardShowView"), "meld hangers");
             Game.Wait(1.2f);
             // Seven sets: four hangers and three hand groups; only six keys exist, so the count stays under 13.
             foreach (var code in new[] { "H01", "H02", "H03", "H09", "D09" }) { Tap(code); g.Do("call " + W + " GameBoardView.groupClick"); Game.Wait(0.2f); }
@@ -297,7 +300,7 @@ namespace Rummy.Tests
             var declare = System.Threading.Tasks.Task.Run(() => Player.Commands.Execute("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes"));
             Assert.True(declare.Wait(5000), "declare never returns");
             Assert.Equal(9, Deal(g, p => p.State));
-            g.Until(() => Active(W + "/Dialogs/DialogResultView"), "result after the meld time", 20);
+            g.Until(() => Shown(W + "/Dialogs/DialogResultView"), "result after the meld time", 20);
         }
     }
 }

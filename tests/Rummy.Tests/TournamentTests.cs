@@ -5,6 +5,7 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -15,8 +16,7 @@ namespace Rummy.Tests
 
         static Game Boot(string user = "alice", Action<Server> prepare = null)
         {
-            ApplicationModel.gameBoards = 0;
-            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
+            var g = new Game(intentData: SignIn(user), prepare: prepare);
             g.Until(() => Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "" && DashboardController.getUserStatic() != null, "tournament list");
             Game.Wait(0.3f);
             g.Do("call " + Lobby + " LobbyView.openTournamentManu");
@@ -24,8 +24,6 @@ namespace Rummy.Tests
             return g;
         }
 
-        static string Text(string path) => Engine.Find(path).GetComponent<Text>().text;
-        static bool Shown(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
         static Transform[] Kids(string path) { var t = Engine.Find(path).transform; return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray(); }
         static TournaItemView[] Items() => Kids(List).Select(r => r.GetComponent<TournaItemView>()).ToArray();
         static string[] Rows(string path, params string[] cols) => Kids(path).Select(r => string.Join(" ", cols.Select(c => r.Find(c).GetComponent<Text>().text))).ToArray();
@@ -132,6 +130,11 @@ namespace Rummy.Tests
             Assert.Equal(("103", "Points 10"), (Text("Dashboard/TableTabs/103/Text"), Text("Dashboard/TableTabs/103/PointValue")));
             g.Until(() => Text(W + "/GameInfoView/currentLevel") == "Level 1", "level data");
             Assert.Equal(("103", "5"), (Text(W + "/GameInfoView/tournaId"), Text(W + "/GameInfoView/bet")));
+            // The tournament panel of the table shows the level in play.
+            Do(g, "call " + W + " DialogBottomChats.openTournaDetailDialog");
+            string T = W + "/TournaDetailDialog";
+            Assert.Equal((true, "Level 1", "5", "10", "Min Cash for next Game/Level  400.00/800.00"),
+                (Shown(T), Text(T + "/levelText"), Text(T + "/betText"), Text(T + "/entryText"), Text(T + "/nextGameLevelChips")));
             var gbc = Engine.Find(W).GetComponent<GameBoardController>();
             g.Until(() => gbc.getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice", "alice's turn", 30);
             Game.Wait(0.2f);

@@ -5,6 +5,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rummy.Tests.Game;
 
 namespace Rummy.Tests
 {
@@ -15,11 +16,10 @@ namespace Rummy.Tests
 
         internal static Game Boot(string user = "alice", Action<GameServer.Server> prepare = null)
         {
-            ApplicationModel.user = null;
-            var g = new Game(intentData: "{\"username\":\"" + user + "\",\"password\":\"" + user + "123\"}", prepare: prepare);
+            var g = new Game(intentData: SignIn(user), prepare: prepare);
             try
             {
-                g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Active(Dlg), "dashboard with user");
+                g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Shown(Dlg), "dashboard with user");
                 g.Do("call " + A + " GameObject.SetActive true");
             }
             catch { g.Dispose(); throw; }
@@ -27,8 +27,6 @@ namespace Rummy.Tests
         }
 
         internal static void Show(Game g, string path) { g.Do("call " + path + " GameObject.SetActive true"); Game.Wait(0.5f); }
-        internal static string Tx(string path) => Engine.Find(path).GetComponent<Text>().text;
-        internal static bool Active(string path) => Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
         // The texts of a child of every row, joined by "|".
         internal static string Col(string list, string child) =>
             string.Join("|", Enumerable.Range(0, Engine.Find(list).transform.childCount).Select(i => Engine.Find(list).transform.GetChild(i).Find(child).GetComponent<Text>().text));
@@ -51,12 +49,12 @@ namespace Rummy.Tests
             using var g = Boot();
             Show(g, W);
             g.Do("call " + W + " WalletTabView.historyClick");
-            Assert.Equal((false, false, true), (Active(Dep), Active(Wd), Active(W + "/WithdrawHistoryView")));
+            Assert.Equal((false, false, true), (Shown(Dep), Shown(Wd), Shown(W + "/WithdrawHistoryView")));
             var tabs = Engine.Find(W).GetComponent<WalletTabView>();
             Assert.Equal(((Color)tabs.selectedColor, (Color)tabs.unselectedColor), (tabs.historyButton.GetComponentInChildren<Text>().color, tabs.depositButton.GetComponentInChildren<Text>().color));
             g.Do("call " + W + " WalletTabView.withdrawClick");
             Game.Wait(0.2f);
-            Assert.Equal((false, true, false), (Active(Dep), Active(Wd), Active(W + "/WithdrawHistoryView")));
+            Assert.Equal((false, true, false), (Shown(Dep), Shown(Wd), Shown(W + "/WithdrawHistoryView")));
         }
 
         [Fact]
@@ -66,12 +64,12 @@ namespace Rummy.Tests
             Show(g, W);
             g.Until(() => Engine.Find(Dep + "/Amounts").transform.childCount == 3, "cash presets");
             Assert.Equal("₹ 100|₹ 500|₹ 1000", Col(Dep + "/Amounts", "Amount"));
-            Assert.Equal(("alice", "2500.00"), (Tx(Dep + "/playerId"), Tx(Dep + "/totalAmount")));
+            Assert.Equal(("alice", "2500.00"), (Text(Dep + "/playerId"), Text(Dep + "/totalAmount")));
             foreach (var (typed, error) in new[] { ("", "Minimum add cash is Rs.50/-"), ("49", "Minimum add cash is Rs.50/-"), ("50001", "Maximum add cash is Rs.50,000/-") })
             {
                 g.Do("set " + Dep + "/cashInput \"" + typed + "\"");
                 g.Do("call " + Dep + " CashDespositView.cashDeposit");
-                Assert.Equal(error, Tx(Msg));
+                Assert.Equal(error, Text(Msg));
             }
             Engine.Log.Clear();
             g.Do("set " + Dep + "/cashInput 750");
@@ -95,25 +93,25 @@ namespace Rummy.Tests
             Show(g, W);
             g.Do("call " + W + " WalletTabView.withdrawClick");
             Game.Wait(0.2f);
-            g.Until(() => Tx(Wd + "/totalAmount") == "400.00", "winnings");
-            Assert.Equal("alice", Tx(Wd + "/playerId"));
+            g.Until(() => Text(Wd + "/totalAmount") == "400.00", "winnings");
+            Assert.Equal("alice", Text(Wd + "/playerId"));
             g.Do("call " + Wd + " WithdrawView.withdrw");
-            Assert.False(Active(Dlg));
+            Assert.False(Shown(Dlg));
             g.Do("set " + Wd + "/redeemAmount 99");
             g.Do("call " + Wd + " WithdrawView.withdrw");
-            Assert.Equal("Please Enter Minimum Redeem Rs.100", Tx(Simple));
+            Assert.Equal("Please Enter Minimum Redeem Rs.100", Text(Simple));
             foreach (var (amount, type, error) in new[] { ("500", "BANK", "You can redeem only your winnings: Rs.400.00."), ("300", "UPI", "Please add your UPI id.") })
             {
                 g.Do("set " + Wd + "/redeemAmount " + amount);
                 g.Do("set " + Wd + "/dropdown " + type);
                 g.Do("call " + Wd + " WithdrawView.withdrw");
-                g.Until(() => Tx(Wd + "/message") == error, error);
+                g.Until(() => Text(Wd + "/message") == error, error);
             }
             g.Do("set " + Wd + "/dropdown BANK");
             g.Do("call " + Wd + " WithdrawView.withdrw");
-            g.Until(() => Active(Simple) && Tx(Simple).StartsWith("Your redeem request accepted"), "accepted dialog");
-            Assert.Contains("Account No. 50100123456789 ", Tx(Simple));
-            Assert.Equal(("Redeem request TXN1004 of Rs.300.00 received.", ""), (Tx(Wd + "/message"), Engine.Find(Wd + "/redeemAmount").GetComponent<InputField>().text));
+            g.Until(() => Shown(Simple) && Text(Simple).StartsWith("Your redeem request accepted"), "accepted dialog");
+            Assert.Contains("Account No. 50100123456789 ", Text(Simple));
+            Assert.Equal(("Redeem request TXN1004 of Rs.300.00 received.", ""), (Text(Wd + "/message"), Engine.Find(Wd + "/redeemAmount").GetComponent<InputField>().text));
             var u = g.Server.State.FindUser("alice");
             Assert.Equal((100m, 2200m), (u.winning, u.realChips));
             const string L = A + "/DialogWithdrawalHistoryView/List";
@@ -130,8 +128,8 @@ namespace Rummy.Tests
             Game.Wait(0.2f);
             g.Do("set " + Wd + "/redeemAmount 200");
             g.Do("call " + Wd + " WithdrawView.withdrw");
-            g.Until(() => Active(A + "/AccountTabView"), "KYC dialog");
-            Assert.False(Active(W));
+            g.Until(() => Shown(A + "/AccountTabView"), "KYC dialog");
+            Assert.False(Shown(W));
             Assert.Equal(500m, g.Server.State.FindUser("bobby").winning);
         }
 
@@ -147,13 +145,13 @@ namespace Rummy.Tests
                 Assert.Equal("TXN0903|TXN0902|TXN0901", Col(L, "SerialNo"));
                 Assert.Equal(("Withdraw|Deposit|Deposit", "2500.00|3000.00|1000.00"), (Col(L, "Status"), Col(L, "FinalAmount")));
                 Assert.Equal(DateTime.UtcNow.AddDays(-3).ToLocalTime().ToString("dd MMM yyyy"), Col(L, "DateNTime").Substring(0, 11));
-                Assert.False(Active(W + "/WithdrawHistoryView/emptyText"));
+                Assert.False(Shown(W + "/WithdrawHistoryView/emptyText"));
             }
             using (var g = Boot("carol"))
             {
                 Show(g, W);
                 g.Do("call " + W + " WalletTabView.historyClick");
-                g.Until(() => Active(W + "/WithdrawHistoryView/emptyText"), "empty text");
+                g.Until(() => Shown(W + "/WithdrawHistoryView/emptyText"), "empty text");
             }
         }
 
@@ -193,19 +191,19 @@ namespace Rummy.Tests
         {
             using var g = Boot();
             Show(g, A + "/MyGamesView");
-            Assert.True(Active(A + "/MyGamesView/emptyText"));
+            Assert.True(Shown(A + "/MyGamesView/emptyText"));
             g.Do("call " + A + "/MyGamesView GameObject.SetActive false");
             JoinTable(g);
             g.Do("call Dashboard GameWindowsController.gotoLobby");
             Game.Wait(0.1f);
-            Assert.False(Active("Dashboard/GameWindows/GameWindow(Clone)"));
+            Assert.False(Shown("Dashboard/GameWindows/GameWindow(Clone)"));
             Show(g, A + "/MyGamesView");
             const string L = A + "/MyGamesView/List";
             Assert.Equal(("₹ 1", "2", "R1"), (Col(L, "EntryFees"), Col(L, "Players"), Col(L, "RoomName")));
-            Assert.False(Active(A + "/MyGamesView/emptyText"));
+            Assert.False(Shown(A + "/MyGamesView/emptyText"));
             g.Do("click " + L + "/MyGameRow(Clone)/Join");
-            Assert.False(Active(A + "/MyGamesView"));
-            Assert.True(Active("Dashboard/GameWindows/GameWindow(Clone)"));
+            Assert.False(Shown(A + "/MyGamesView"));
+            Assert.True(Shown("Dashboard/GameWindows/GameWindow(Clone)"));
         }
     }
 }
