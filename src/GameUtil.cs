@@ -154,8 +154,8 @@ public static class GameUtil
     }
 
     /// <summary>
-    /// Searches depth-first through active descendants, including parent itself, and returns the
-    /// first name match. A null argument gives null.
+    /// Searches depth-first through descendants, inactive ones included, including parent itself,
+    /// and returns the first name match. A null argument gives null.
     /// </summary>
     public static GameObject findGameObject(GameObject parent, string name)
     {
@@ -164,7 +164,7 @@ public static class GameUtil
             return null;
         }
         GameObject go = null;
-        Transform[] comps = parent.GetComponentsInChildren<Transform>();
+        Transform[] comps = parent.GetComponentsInChildren<Transform>(true);
         foreach (Transform t in comps)
         {
             if (t.gameObject.name == name)

@@ -59,7 +59,7 @@ namespace Rummy.Tests
         [Fact]
         public void WindowSetup_Waiting_CutForSeat_Deal()
         {
-            using var g = Seated(s => { s.State.FindUser("alice").settings["SHOW_DISCARDS_ON_PROFILE"] = "0"; s.Stack.AddRange(ValidHand); });
+            using var g = Seated(s => { s.State.FindUser("alice").settings["SHOW_DISCARDS_ON_PROFILE"] = "0"; s.Stack.AddRange(ValidHand); s.BotWait = 3; });
             // Setup: game info from the record; the settings panel, once opened, takes GET_GAME_SETTINGS (re-sent on each table event).
             g.Do("call " + W + "/DialogTopHow DialogTopHow.openSettingDialog");
             g.Until(() => Engine.Find(W + "/SettingView/Discards/Off").GetComponent<Toggle>().isOn, "settings applied");
@@ -75,8 +75,15 @@ namespace Rummy.Tests
             g.Until(() => Shown(W + "/Message") && Text(W + "/Message/Text").EndsWith("won the toss"), "toss toast");
             string winner = g.Server.Rooms["R1"].Play.Order[0].FullName;
             Assert.Equal(winner + " won the toss", Text(W + "/Message/Text"));
-            // Deal: the stacked 13 in one group, the cut joker and the open card, the other seat's backs, the game id.
-            g.Until(() => Cards().Count == 13, "13 cards dealt");
+            // Deal while the LOBBY tab shows: opened again, the stacked 13 in one group, the cut joker and the open card,
+            // the other seat's backs, the turn's seconds, the game id.
+            g.Do("click Dashboard/TableTabs/LobbyButton");
+            Assert.False(Shown(W));
+            g.Until(() => Cards().Count == 13 && Gbc.getDeckCardForPick() != null, "13 cards dealt and the first turn, hidden");
+            Game.Wait(0.2f);
+            g.Do("click Dashboard/TableTabs/R1");
+            Assert.True(Shown(W + "/Seats/Seat3/CardsImage"));
+            Assert.InRange(int.Parse(Text(W + "/Seats/Seat" + (Turn("alice") ? 0 : 3) + "/timerText")), 1, 30);
             Assert.Equal(ValidHand.Skip(2).OrderBy(c => c), Cards().Select(c => c.name).OrderBy(c => c));
             Assert.Single(Groups());
             Assert.Equal("D07", Kids(Engine.Find(W + "/Deck").transform).Last().name);
