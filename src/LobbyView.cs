@@ -566,7 +566,7 @@ public class LobbyView : MonoBehaviour
         tournaListFunction = myJoinedTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
         List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.isRegistered == "TRUE"));
-        TournamentGameSelectView.open("Upcoming Tournaments", joinNowList);
+        TournamentGameSelectView.open("My Joined Tournaments", joinNowList);
     }
 
     public void freeTournaOpen()

@@ -78,6 +78,7 @@ public class TableView : MonoBehaviour
         controller.listPlayForTourna((list, error) =>
         {
             dashView.refreshTournaList();
+            dashView.hideDialogStanderd();
         });
     }
 

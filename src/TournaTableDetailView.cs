@@ -539,8 +539,12 @@ public class TournaTableDetailView : MonoBehaviour
                 x.tournaItem[i].seat.text = objIns.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT") + "/" + objIns.GetUtfString("TOURNAMENT_MAX_PLAYERS");
             }
         }
-        DashboardView.Instance.hideDialogStanderd();
-        DashboardView.Instance.hideDialogs();
+        // Only a progress dialog closes here, so a register / unregister result stays on screen.
+        if (DashboardView.Instance.dialogSimpleMessage.GetComponent<DialogSimpleMessageView>().loadinImage.activeSelf)
+        {
+            DashboardView.Instance.hideDialogStanderd();
+            DashboardView.Instance.hideDialogs();
+        }
     }
 
     public void tournaWindowOpenEvent(ISFSObject obj)

@@ -210,6 +210,9 @@ public static partial class SceneBuilder
         Set(aadhar, "dashView", dv); Set(pan, "dashView", dv); Set(bank, "dashView", dv); Set(verify, "dashView", dv);
         Nest(kyc, "panels", kyc.gameObject, "idPanel", aadhar, "pancardPanel", pan, "bankDetailPanel", bank, "varificationPanel", verify);
         foreach (var v in new Component[] { aadhar, verify, bank, kyc.panels.upiPanel.transform }) v.gameObject.SetActive(false);
+        var form = Add<KycView>(acc);
+        Nest(form, "pancard", form.gameObject); Nest(form, "idImage", form.gameObject); Set(form, "dashView", dv);
+        form.pancard.pancardNoEdit.onValueChanged.AddListener(form.onPanChange);
 
         var address = Add<AddressView>(acc, "AddressView");
         Set(address, "stateDropDownSearch", Search(address.gameObject, "State", tpl), "cityDropDownSearch", Search(address.gameObject, "City", tpl));

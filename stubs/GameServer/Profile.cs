@@ -180,6 +180,9 @@ namespace GameServer
             if (u == null) { Reply(s, "USER_KYC_DETAILS", "105", "RESULT_MESSAGE", "Please login."); return; }
             ISFSObject o = Obj("OPCODE", "200", "EMAIL", u.email, "EMAIL_ID_VERIFIED", u.emailVerified, "PHONE_NO", u.mobile, "PHONE_ID_VERIFIED", u.phoneVerified);
             foreach (string k in kycKeys) o.PutUtfString(k, Of(u.kyc, k, k.EndsWith("VERIFIED") ? "N" : ""));
+            ISFSArray types = new SFSArray();
+            foreach (string n in Account("idTypes").Values<string>()) types.AddUtfString(n);
+            o.PutSFSArray("UID_TYPE", types);
             s.Send("USER_KYC_DETAILS", o);
         }
 
@@ -200,10 +203,12 @@ namespace GameServer
             Reply(s, "USER_PAN_UPDATION", error == null ? "200" : "201", "RESULT_MESSAGE", error ?? "PAN card details submitted for verification.");
         }
 
-        /// <summary>Stores an Aadhar number (12 digits; one account per number) for review, unless already verified.</summary>
+        /// <summary>Stores an Aadhar number (12 digits; one account per number) for review, unless already verified.
+        /// The combined form sends PAN_CARD instead: see KycFormUpdation.</summary>
         [Cmd("USER_KYC_UPDATION")]
         void KycUpdation(Session s, ISFSObject p)
         {
+            if (p.ContainsKey("PAN_CARD")) { KycFormUpdation(s, p); return; }
             User u = s.User;
             string uid = Str(p, "UID").Trim(), dob = Str(p, "UID_DOB");
             string error = u == null ? "Please login." : Of(u.kyc, "UID_VERIFIED") == "Y" ? "Your Aadhar card is already verified."
@@ -215,6 +220,22 @@ namespace GameServer
                 u.kyc["UID"] = uid; u.kyc["UID_DOB"] = dob; u.kyc["UID_IMG"] = Str(p, "UID_IMG"); u.kyc["UID_VERIFIED"] = "N";
             }
             Reply(s, "USER_KYC_UPDATION", error == null ? "200" : "201", "RESULT_MESSAGE", error ?? "Aadhar card details submitted for verification.");
+        }
+
+        /// <summary>The combined form: a PAN with its image and an ID type of UID_TYPE (sent as UID) with its image; a verified part is kept.</summary>
+        private void KycFormUpdation(Session s, ISFSObject p)
+        {
+            User u = s.User;
+            string pan = Str(p, "PAN_CARD").Trim().ToUpperInvariant(), type = Str(p, "UID");
+            bool panDone = u != null && Of(u.kyc, "PAN_VERIFIED") == "Y", uidDone = u != null && Of(u.kyc, "UID_VERIFIED") == "Y";
+            string error = u == null ? "Please login." : panDone && uidDone ? "Your KYC is already verified."
+                : !Regex.IsMatch(pan, "^[A-Z]{5}[0-9]{4}[A-Z]$") ? "Pancard No is not valid!"
+                : State.Users.Any(x => x != u && Of(x.kyc, "PAN_CARD") == pan) ? "This PAN card is registered with another account."
+                : !Account("idTypes").Values<string>().Contains(type) ? "Please select an ID type."
+                : Str(p, "PAN_IMG") == "" || Str(p, "UID_IMG") == "" ? "Image can't be empty!" : null;
+            if (error == null && !panDone) { u.kyc["PAN_CARD"] = pan; u.kyc["PAN_IMG"] = Str(p, "PAN_IMG"); u.kyc["PAN_VERIFIED"] = "N"; }
+            if (error == null && !uidDone) { u.kyc["UID"] = type; u.kyc["UID_IMG"] = Str(p, "UID_IMG"); u.kyc["UID_VERIFIED"] = "N"; }
+            Reply(s, "USER_KYC_UPDATION", error == null ? "200" : "201", "RESULT_MESSAGE", error ?? "KYC details submitted for verification.");
         }
 
         // ---- bank details ----

@@ -339,6 +339,39 @@ namespace Rummy.Tests
             Assert.Equal(("432143214321", "28/02/1990"), (k["UID"], k["UID_DOB"]));
         }
 
+        // The combined form: PAN with its image and an ID type from the server's list with its image, in one USER_KYC_UPDATION.
+        [Fact]
+        public void KycForm_ChecksImagesAndPan_ThenSubmitsPanWithIdType()
+        {
+            const string K = "Dashboard/Account/KycView";
+            using var g = Boot("carol");
+            Show(g, K);
+            g.Until(() => Text(K + "/playerId") == "Player Id: carol" && g.Get<Dropdown>(K + "/idTypeDropDown").options.Count == 4, "ID types");
+            Settle();
+            C(g, K, "KycView.updateKyc");
+            Assert.Equal("Pancard image can't be empty!", Text(K + "/message"));
+            C(g, K, "KycView.onPancardImageCompleted " + Photo());
+            g.Until(() => !Shown(Dlg + "/DialogSimpleMessageView"), "PAN image uploaded");
+            S(g, K + "/pancardNoEdit abcd1234");
+            C(g, K, "KycView.updateKyc");
+            Assert.Equal("Pancard No is not valid.", Text(K + "/message"));
+            S(g, K + "/pancardNoEdit abcde1234f");
+            C(g, K, "KycView.updateKyc");
+            Assert.Equal("Image can't be empty!", Text(K + "/message"));
+            C(g, K, "KycView.onIDImageCompleted " + Photo());
+            g.Until(() => !Shown(Dlg + "/DialogSimpleMessageView"), "ID image uploaded");
+            S(g, K + "/idTypeDropDown 1");
+            C(g, K, "KycView.updateKyc");
+            g.Until(() => Text(K + "/message") == "Your document not updated. Please try again later!", "alice's PAN refused");
+            S(g, K + "/pancardNoEdit pqrst6789u");
+            C(g, K, "KycView.updateKyc");
+            g.Until(() => Text(K + "/message") == "Your document update successfully.", "submitted");
+            Assert.False(Enabled(K + "/updateButton"));
+            var k = U(g, "carol").kyc;
+            Assert.Equal(("PQRST6789U", "Passport"), (k["PAN_CARD"], k["UID"]));
+            Assert.Contains("/BlueBox/uploads/", k["UID_IMG"]);
+        }
+
         [Fact]
         public void BankDetails_ApprovedAccountIsLocked()
         {

@@ -76,6 +76,8 @@ namespace Rummy.Tests
             g.Do("set " + Login + "/Password bobby123");
             g.Do("call " + D + " LoginRegistrationView.login");
             g.Until(() => Text(D + "/userName") == "Bobby Kumar", "bobby's header");
+            Game.Wait(2.5f);
+            g.Until(() => !Shown(D + "/Dialogs"), "lists reloaded, Please wait… closed");
             Assert.Equal("₹ 300", Text(D + "/realChips"));
             Assert.False(Shown(D + "/LoginContainer"));
             Assert.Equal("2", ApplicationModel.userId);

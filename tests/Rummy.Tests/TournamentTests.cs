@@ -48,6 +48,7 @@ namespace Rummy.Tests
             Assert.Equal("Sunday Cash Cup Registration; Evening Sprint Registered", Tab("joinNowTournaOpen"));
             Assert.Equal("Monthly Mega Announced (off)", Tab("upcomingTournaOpen"));
             Assert.Equal("Evening Sprint Registered", Tab("myJoinedTournaOpen"));
+            Assert.Equal("My Joined Tournaments", Text(Lobby + "/TournamentGameSelectView/headerText"));
             Assert.Equal("Free Roll Registration", Tab("freeTournaOpen"));
             Assert.Equal("Dhamaka Rummy Registration", Tab("dhamakaTournaOpen"));
             Do(g, "call " + Lobby + " LobbyView.upcomingTournaOpen");
@@ -113,7 +114,10 @@ namespace Rummy.Tests
             Do(g, "call " + Detail + " TournaTableDetailView.registerTournament");
             Do(g, "click " + Dlg + "/DialogJoinConfirm/Buttons/Yes");
             g.Until(() => Text(Detail + "/statusText") == "Registered", "registered in the detail window");
+            Engine.RunUntil(() => false, 0.4f);
             Assert.Equal(("Unregister", "2/6"), (Text(Detail + "/Action/Text"), Text(Detail + "/regPlayersText")));
+            Assert.True(Shown(Dlg + "/DialogSimpleMessageView/Close"), "the result stays after the detail reply");
+            Assert.Equal("You are registered in Sunday Cash Cup.", Text(Dlg + "/DialogSimpleMessageView/Message"));
             Assert.Contains("alice", g.Server.State.Tournaments[0].Registered);
         }
 
