@@ -100,7 +100,7 @@ namespace GameServer
             OnSeated(s, r);
         }
 
-        /// <summary>Puts the session as spectator in a room of the template with players (not one it sits in; again the same one it watches); RESULT "TRUE"/"FALSE".</summary>
+        /// <summary>Puts the session as spectator in a room of the template with players (not one it sits in; again the same one it watches); RESULT "TRUE"/"FALSE", then the seats (GAME_PLAYER_LIST_UPDATED).</summary>
         [Cmd("SPECTATOR_JOIN_ROOM")]
         void WatchRoom(Session s, ISFSObject p)
         {
@@ -114,6 +114,7 @@ namespace GameServer
             o.PutUtfString("CURRENT_GAME_STATE", "0");
             OnWatching(s, r, o);
             s.Send("SPECTATOR_JOIN_ROOM", o);
+            s.Send("GAME_PLAYER_LIST_UPDATED", Players(r, null, null));
         }
 
         private static readonly string[] settingKeys = { "SHOW_DISCARDS_ON_PROFILE", "AUTO_REBUY", "GAME_SOUND" };

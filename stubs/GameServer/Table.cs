@@ -51,6 +51,7 @@ namespace GameServer
             {
                 if (!Rooms.ContainsKey(r.Name) || r.Seats.Count >= 2) return;
                 Sit(r, new Seat { Name = "rummybot", FullName = "Rummy Bot", UserId = "0", Chips = r.Seats[0].Chips });
+                foreach (Session x in Sessions) if (x.Name != null) x.Send("USER_JOIN_ROOM", r.Tag());
                 Countdown(r);
             });
         }
@@ -322,7 +323,7 @@ namespace GameServer
             ISFSArray rows = new SFSArray();
             Dictionary<Seat, int> points = p.Order.ToDictionary(x => x, x => x == winner ? 0 : x == shower ? 80 : Points(p, GroupsOf(p, x.Name)));
             decimal won = 0;
-            foreach (Seat x in p.Order.Where(x => x != winner)) { decimal c = Math.Min(x.Chips, points[x] * bet); x.Chips -= c; won += c; }
+            foreach (Seat x in p.Order.Where(x => x != winner && r.Limit == 0 && r.DealsPerMatch == 0)) { decimal c = Math.Min(x.Chips, points[x] * bet); x.Chips -= c; won += c; }
             winner.Chips += won;
             foreach (Seat x in p.Order)
             {
@@ -340,11 +341,11 @@ namespace GameServer
             o.PutSFSObject("DUMMY_CARD", p.Joker);
             o.PutSFSArray("GAME_RESULT_USER_LIST", rows);
             Log("result " + r.Name + " " + p.Id + ": " + (valid ? "valid show by " : "wrong show by ") + shower.Name + ", winner " + winner.Name);
-            PushRoom(r.Name, "GAME_RESULT", o);
             OnResult(r, p, o);
+            PushRoom(r.Name, "GAME_RESULT", o);
         }
 
-        /// <summary>After GAME_RESULT: history, scores, WAITING_NEXT_GAME and the next deal (TableMore).</summary>
+        /// <summary>With GAME_RESULT: scores, history, WAITING_NEXT_GAME and the next deal (TableMore).</summary>
         partial void OnResult(Room r, Play p, ISFSObject o);
 
         /// <summary>A seat's groups: the last GROUP_1..6 it sent, else (the server's seat) its hand by suit with jokers apart.</summary>

@@ -155,7 +155,7 @@ namespace GameServer
             OnResult(r, p, o);
         }
 
-        /// <summary>After any GAME_RESULT (a show's adds its points to a pool/deal match): history, then WAITING_NEXT_GAME, CHIPS_NEEDED and the next deal without the seats left disconnected.</summary>
+        /// <summary>With any GAME_RESULT (a show's, before it is pushed, adds its points to a pool/deal match): history, then WAITING_NEXT_GAME, CHIPS_NEEDED and the next deal without the seats left disconnected.</summary>
         partial void OnResult(Room r, Play p, ISFSObject o)
         {
             ISFSArray rows = o.GetSFSArray("GAME_RESULT_USER_LIST");
@@ -319,12 +319,12 @@ namespace GameServer
                 "TABLE_CHIPS", seat == null ? "0" : State.Money(seat.Chips)));
         }
 
-        /// <summary>CHIPS_NEEDED to a seat short of the table's minimum (MIN_BUY_IN, else 80 points × bet); false when it has enough.</summary>
+        /// <summary>CHIPS_NEEDED to a seat short of the table's minimum (MIN_BUY_IN, else the bet, as JOIN_ROOM takes); false when it has enough.</summary>
         public bool ChipsNeeded(Room r, Seat seat)
         {
             decimal min;
             if (!decimal.TryParse(r.T["MIN_BUY_IN"], NumberStyles.Number, CultureInfo.InvariantCulture, out min) || min <= 0)
-                min = 80 * decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture);
+                min = decimal.Parse(r.T["BET"], CultureInfo.InvariantCulture);
             if (seat.S == null || seat.Chips >= min) return false;
             seat.S.Send("CHIPS_NEEDED", Tagged(r, "CHIPS_NEEDED", State.Money(min - seat.Chips), "STATE_MODE_MAX_TIME", RebuySeconds.ToString(), "CURRENT_STATE_MODE_TIME", "0"));
             return true;

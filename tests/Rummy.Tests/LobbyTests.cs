@@ -97,6 +97,7 @@ namespace Rummy.Tests
             g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "1 Players", "row counter");
             Assert.Equal("1 Players", Text(Lobby + "/cashTotalPlayer"));
             Assert.Equal("1", Text("Dashboard/tables"));
+            g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "2 Players", "row counter with the server's seat");
             g.Do("call Dashboard/GameWindows/GameWindow(Clone) GameBoardView.leaveTableConfirm");
             g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "0 Players", "row counter after leaving");
             Assert.Equal("0", Text("Dashboard/tables"));
@@ -175,6 +176,7 @@ namespace Rummy.Tests
             g.Do("call Dashboard TableView.watchTable");
             g.Until(() => Engine.Find("Dashboard/TableTabs/R1") != null, "spectator window");
             Assert.Contains(g.Server.Rooms["R1"].Watchers, s => s.UserName == "alice");
+            g.Until(() => Shown("Dashboard/GameWindows/GameWindow(Clone)/Seats/Seat0") && Text("Dashboard/GameWindows/GameWindow(Clone)/Seats/Seat0/userFullName") == "Player joined", "the seated player");
         }
 
         [Fact]

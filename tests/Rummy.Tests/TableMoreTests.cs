@@ -177,11 +177,10 @@ namespace Rummy.Tests
             var alice = g.Server.State.FindUser("alice");
             g.Do("call " + W + " GameBoardController.gameDropRequest");
             g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message")
-                == "Your balance is low. You need 80.00 more chips, do you want to add them?", "chips needed dialog", 20);
+                == "Your balance is low. You need 1.00 more chips, do you want to add them?", "chips needed dialog", 20);
             Game.Wait(0.2f);
             g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
-            g.Until(() => Text(W + "/Seats/Seat0/userTableChips") == "80.00", "table chips");
-            Assert.Equal(2419m, Locked(g, () => alice.realChips));
+            g.Until(() => Locked(g, () => alice.realChips == 2498m && g.Server.Rooms["R1"].Seats[0].Chips == 1m), "rebuy paid");
         }
 
         [Fact]
@@ -216,11 +215,29 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void PoolLimitReached_EliminatedThenJoinsSameTypeAgain()
+        public void PoolLimitReached_WrongShowScoresTheTotals_EliminatedThenJoinsSameTypeAgain()
         {
             using var g = Table(dealt: true, lobby: "cashPoolOpen");
             lock (g.Server.Sync) g.Server.Rooms["R1"].Scores["alice"] = 90;
-            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            // A wrong show: 80 points to the score, the result shows the totals, no table chips move.
+            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Locked(g, () => g.Server.Rooms["R1"].Play.Picked == null), "her turn", 20);
+            Game.Wait(0.1f);
+            g.Do("call " + W + " GameBoardView.pickDeckCard");
+            g.Until(() => Engine.Find(W + "/HandArea/Hand").GetComponentsInChildren<CardProperty>().Length == 14, "pick");
+            Game.Wait(0.6f);
+            Engine.Find(W + "/HandArea/Hand").GetComponentInChildren<CardClick>().OnPointerClick(null);
+            g.Do("call " + W + " GameBoardView.showCardRequest");
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            g.Until(() => Shown(W + "/CardShowView"), "meld hangers");
+            Game.Wait(1.2f);
+            g.Do("call " + W + " GameBoardView.requestResultCard");
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/ConfirmMessage/Buttons/Yes");
+            string rows = W + "/Dialogs/DialogResultView/Rows";
+            g.Until(() => Shown(W + "/Dialogs/DialogResultView") && Engine.Find(rows).transform.childCount == 2, "result");
+            Assert.Equal(new[] { "Alice Sharma 170", "Rummy Bot 0" }, Engine.Find(rows).GetComponentsInChildren<TableResultRowView>()
+                .Select(r => r.transform.Find("Col1/Name").GetComponent<Text>().text + " " + r.transform.Find("totalChips").GetComponent<Text>().text).OrderBy(x => x));
             g.Until(() => Engine.Find(W + "/Dialogs/ConfirmMessage").activeSelf && Text(W + "/Dialogs/ConfirmMessage/Message")
                 == "You are eliminated from this game. Do you want to join a new game of the same type?", "eliminated", 20);
             Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
