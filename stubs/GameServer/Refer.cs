@@ -108,6 +108,7 @@ namespace GameServer
                     ["REMAIN_BONUS"] = State.Money(amount), ["EXPIRY_TIME"] = DateTime.UtcNow.AddDays(30).ToString("dd MMM yyyy"), ["BONUS_STATUS"] = "active" });
             }
             Log(u.username + " claimed day " + u.dailyDay + ": " + State.Money(amount) + " " + d["type"]);
+            PushUserInfo(u);
             return Api(false, "Day " + u.dailyDay + " reward of ₹" + amount + " added to your " + ((string)d["type"] == "cash" ? "cash" : "bonus") + " balance.", null, 200);
         }
 

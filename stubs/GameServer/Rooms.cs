@@ -64,13 +64,13 @@ namespace GameServer
             return seat;
         }
 
-        /// <summary>Takes the seat away: its chips go back to the balance, the room closes when no user is left; pushes the lobby row and counters.</summary>
+        /// <summary>Takes the seat away: its chips go back to the balance (pushed to the user), the room closes when no user is left; pushes the lobby row and counters.</summary>
         public void Unseat(Room r, Seat seat)
         {
             if (!r.Seats.Remove(seat)) return;
             r.T.Players.Remove(seat.Name);
             if (seat.S != null) seat.S.Rooms.Remove(r.Name);
-            if (seat.U != null) { if (r.Cash) seat.U.realChips += seat.Chips; else seat.U.playChips += seat.Chips; }
+            if (seat.U != null) { if (r.Cash) seat.U.realChips += seat.Chips; else seat.U.playChips += seat.Chips; PushUserInfo(seat.U); }
             if (!r.Seats.Any(x => x.S != null)) Rooms.Remove(r.Name);
             ISFSObject row = GroupRow(r.T, r.GroupId);
             foreach (Session x in Sessions) if (x.Name != null) x.Send("GET_GROUP_AND_AVAILABLE_ROOM_INFO", row);

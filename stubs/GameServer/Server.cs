@@ -34,7 +34,8 @@ namespace GameServer
         public readonly string Host = Environment.GetEnvironmentVariable("RUMMY_HOST") ?? "127.0.0.1";
 
         private readonly List<Session> sessions = new List<Session>();
-        private readonly HashSet<string> handedOut = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Users whose connection dropped while at a table: their next zone login gets RECONNECT_USER_GAME_LIST even with no seat left.</summary>
+        private readonly HashSet<string> dropped = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private TcpListener zone;
         private HttpListener web, upload;
         private volatile bool stopped;
@@ -113,9 +114,6 @@ namespace GameServer
             }
         }
 
-        /// <summary>Marks a name given out by the web login, so its next zone login also gets the LOGIN reply (the splash path sends none).</summary>
-        public void HandOut(string userName) { lock (handedOut) handedOut.Add(userName); }
-
         private void AcceptLoop()
         {
             while (!stopped)
@@ -132,7 +130,7 @@ namespace GameServer
         internal void Closed(Session s)
         {
             lock (sessions) sessions.Remove(s);
-            Run("disconnect", () => { if (s.Name != null) Left?.Invoke(s); s.Name = null; s.User = null; });
+            Run("disconnect", () => { if (s.Name != null) { if (s.Rooms.Count > 0) dropped.Add(s.UserName); Left?.Invoke(s); } s.Name = null; s.User = null; });
         }
 
         internal void Dispatch(Session s, string cmd, ISFSObject p)
@@ -159,9 +157,7 @@ namespace GameServer
             s.User = u;
             s.LoggedIn();
             Log("zone login " + name);
-            bool handed;
-            lock (handedOut) handed = u != null && handedOut.Remove(u.username);
-            if (handed) { s.Send("LOGIN", LoginReply(u, "Login successful")); Banner(s); }
+            if (u != null && !s.LoggedOutBefore) { s.Send("LOGIN", LoginReply(u, "Login successful")); Banner(s); }
             if (u != null) OnZoneLogin(s);
         }
 
@@ -176,6 +172,7 @@ namespace GameServer
             s.Name = null;
             s.User = null;
             s.Rooms.Clear();
+            s.LoggedOutBefore = true;
             s.LoggedOut();
         }
     }

@@ -19,6 +19,8 @@ namespace GameServer
         public string Name;
         /// <summary>The account bound by zone login or the LOGIN/REGISTRATION extension; null for guests.</summary>
         public User User;
+        /// <summary>Set by a zone logout: a zone login after it on this connection is the client renaming itself after its LOGIN/REGISTRATION reply (no LOGIN again).</summary>
+        public bool LoggedOutBefore;
         public readonly HashSet<string> Rooms = new HashSet<string>();
         /// <summary>Per-session values (LATITUDE, LONGITUDE, guest settings…).</summary>
         public readonly Dictionary<string, string> Vars = new Dictionary<string, string>();

@@ -63,7 +63,7 @@ namespace GameServer
             foreach (JObject t in raw["tournaments"]) s.Tournaments.Add(new Tournament { F = Strings(t), Json = t });
             s.Maintenance = (bool?)raw["maintenance"] ?? false;
             s.MaintenanceMessage = (string)raw["maintenanceMessage"] ?? "";
-            foreach (User u in s.Users) if (string.IsNullOrEmpty(u.token)) u.token = s.NewToken();
+            foreach (User u in s.Users) if (string.IsNullOrEmpty(u.token)) u.token = s.UserToken();
             return s;
         }
 
@@ -83,7 +83,7 @@ namespace GameServer
             User u = new User
             {
                 id = n.ToString(), username = username, password = password ?? "", email = email ?? "", mobile = mobile ?? "",
-                fullName = fullName ?? "", referalCode = "RUMMY" + n, token = NewToken(), isNew = true,
+                fullName = fullName ?? "", referalCode = "RUMMY" + n, token = UserToken(), isNew = true,
                 playChips = (decimal?)Raw["newUserPlayChips"] ?? 10000m,
                 phoneVerified = "N", emailVerified = "N",
             };
@@ -97,6 +97,9 @@ namespace GameServer
         }
 
         public string NewToken() { lock (random) return Guid.NewGuid().ToString("N"); }
+
+        /// <summary>An account's token: Base64 of a new hex token, as the client Base64-decodes it for the add-cash page.</summary>
+        public string UserToken() { return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(NewToken())); }
 
         /// <summary>Makes a 6-digit OTP for the user and phone, and prints it (no SMS here).</summary>
         public string IssueOtp(User u, string phone)

@@ -184,7 +184,7 @@ namespace GameServer
 
         // ---- reconnect: a seat kept on a dropped connection comes back on the user's next zone login ----
 
-        /// <summary>RECONNECT_USER_GAME_LIST: each room where the user's seat plays on without it, with what the table window is rebuilt from; the seat is the session's again.</summary>
+        /// <summary>RECONNECT_USER_GAME_LIST: each room where the user's seat plays on without it, with what the table window is rebuilt from; the seat is the session's again. An empty one, after a drop that lost the seats, closes the client's table windows.</summary>
         partial void OnZoneLogin(Session s)
         {
             ISFSArray list = new SFSArray();
@@ -216,7 +216,7 @@ namespace GameServer
                 list.AddSFSObject(o);
                 Log("reconnect " + s.UserName + " to " + r.Name);
             }
-            if (list.Size() == 0) return;
+            if (!dropped.Remove(s.UserName) && list.Size() == 0) return;
             PushUserInfo(s.User); // the lobby's user again after a dropped connection (LobbyUserInfoEventer), before the windows need it
             ISFSObject m = Obj("OPCODE", "200");
             m.PutSFSArray("DISCONNECTED_ROOM_LIST", list);

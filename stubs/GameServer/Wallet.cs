@@ -96,6 +96,7 @@ namespace GameServer
             u.realChips -= amount;
             Dictionary<string, string> t = AddTransaction(u, "Withdraw", amount, "CHIPS_REDEEM_STATUS", "Pending", "APPROVEL_DATE", "-", "REDEEM_TYPE", Str(p, "REDEEM_TYPE"));
             Log("redeem " + t["TRANSACTION_ID"] + " of " + u.username + ": " + t["AMOUNT"] + " to " + account);
+            PushUserInfo(u);
             s.Send("REDEEM_USER_CHIPS", Obj("OPCODE", "200", "ACCOUNT_NUMBER", account, "MESSAGE", "Redeem request " + t["TRANSACTION_ID"] + " of Rs." + t["AMOUNT"] + " received."));
         }
 

@@ -109,7 +109,6 @@ namespace GameServer
             User u = State.FindUser(key);
             if (u != null && r["password"] != "" && r["password"] != u.password) return Api(true, "Invalid username or password.", null, 104);
             if (u == null) return Api(true, "No game account for " + key + ".", null, 104);
-            HandOut(u.username);
             return Api(false, "Success", new
             {
                 id = int.Parse(u.id), userid = int.Parse(u.id), player_id = u.id, username = u.username, player_name = u.fullName, email = u.email,

@@ -181,6 +181,8 @@ namespace Rummy.Tests
         public void ConnectionLost_PromptsThenReconnectsWhenServerIsBack()
         {
             using var g = Boot();
+            // The client's own check (every 5 s while not connected) reconnects too and takes over the connect callbacks: stop just after one.
+            g.Until(() => Time.time % 5 > 0.3f && Time.time % 5 < 1, "just after a connection check");
             g.Server.Stop();
             g.Until(() => g.Get<DashboardController>(D).getUser() == null, "connection lost");
             g.Do("call " + D + " DashboardView.connectToServer");
@@ -194,6 +196,13 @@ namespace Rummy.Tests
                 g.Do("click " + Confirm + "/Buttons/Yes");
                 g.Until(() => ServerManager.Instance.isConnected() && !Shown(D + "/Dialogs"), "reconnected, dialogs closed");
                 g.Until(() => again.Sessions.Any(s => s.Name == "alice"), "zone login as alice");
+                // The user comes back with the new server's token (the LOGIN reply).
+                g.Until(() => g.Get<DashboardController>(D).getUser()?.token == again.State.FindUser("alice").token, "user back");
+                g.Do("call " + D + " DashboardController.myAccountUrl");
+                Assert.Equal("OpenURL http://" + Game.Host + "/users/webpages/my-account/" + again.State.FindUser("alice").token, Engine.Log.Last());
+                g.Do("call " + D + " DashboardView.openReferNEarnDialog");
+                Game.Wait(0.1f);
+                Assert.Equal("ALICE01", Text(D + "/Dialogs/ReferTabs/InstallReferView/referCode"));
             }
             finally { again.Stop(); }
         }

@@ -115,6 +115,7 @@ namespace Rummy.Tests
             g.Until(() => Shown("Popups/MessageView"), "claim reply");
             Assert.Equal("Day 3 reward of ₹15 added to your cash balance.", Text("Popups/MessageView/Message"));
             Assert.Equal(2515m, U(g, "alice").realChips);
+            g.Until(() => Text("Dashboard/realChips") == "₹ 2515", "header balance");
             Game.Wait(0.5f);
             g.Do("call " + Daily + " GameObject.SetActive false");
             Show(g, Daily);

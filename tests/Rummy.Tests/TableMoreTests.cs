@@ -282,21 +282,26 @@ namespace Rummy.Tests
         [Fact]
         public void Reconnect_AfterConnectionDrop_RebuildsTheTableWithTheHand()
         {
-            using var g = Table(dealt: true);
+            using var g = Table();
             string[] Hand() => Engine.Find(W + "/HandArea/Hand").GetComponentsInChildren<CardProperty>().Select(c => c.index).OrderBy(i => i).ToArray();
-            Seat alice = Locked(g, () => g.Server.Rooms["R1"].Seats.Single(s => s.Name == "alice"));
+            // A drop before the deal loses the seat: the login again gets an empty list, which closes the window.
             Assert.Equal("kicked 1", Locked(g, () => g.Server.Command("kick alice")));
-            g.Until(() => Locked(g, () => alice.S == null && g.Server.Rooms["R1"].Play?.State >= 3), "seat kept while the server plays it");
+            g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed", 20);
+            WalletTests.JoinTable(g);
+            g.Until(() => Hand().Length == 13, "deal", 25);
+            Seat alice = Locked(g, () => g.Server.Rooms["R2"].Seats.Single(s => s.Name == "alice"));
+            Assert.Equal("kicked 1", Locked(g, () => g.Server.Command("kick alice")));
+            g.Until(() => Locked(g, () => alice.S == null && g.Server.Rooms["R2"].Play?.State >= 3), "seat kept while the server plays it");
             // The client logs in again by itself; the server sends RECONNECT_USER_GAME_LIST and the window is set up again from it.
             g.Until(() => Engine.Find(W + "/Dialogs/SimpleMessage").activeSelf && Text(W + "/Dialogs/SimpleMessage/Message") == "Please wait while the table is set up.", "table set up again", 20);
-            string[] server = Locked(g, () => g.Server.Rooms["R1"].Play.Hands["alice"].Select(c => c.GetUtfString("CARD_INDEX")).OrderBy(i => i).ToArray());
+            string[] server = Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Select(c => c.GetUtfString("CARD_INDEX")).OrderBy(i => i).ToArray());
             g.Until(() => Hand().SequenceEqual(server), "hand rebuilt");
             Assert.NotNull(Locked(g, () => alice.S));
             // Her seat is hers again: on her turn her pick reaches the deal.
-            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Locked(g, () => g.Server.Rooms["R1"].Play.Picked == null), "her turn", 20);
+            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Locked(g, () => g.Server.Rooms["R2"].Play.Picked == null), "her turn", 20);
             Game.Wait(0.1f);
             g.Do("call " + W + " GameBoardView.pickDeckCard");
-            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Play.Hands["alice"].Count == 14), "pick");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Count == 14), "pick");
         }
 
         [Fact]
@@ -310,6 +315,7 @@ namespace Rummy.Tests
             g.Until(() => Engine.Find(W) == null && Engine.Find("Dashboard/TableTabs/R1") == null, "window closed");
             Assert.False(Locked(g, () => g.Server.Rooms.ContainsKey("R1")));
             Assert.Equal(2500m, Locked(g, () => g.Server.State.FindUser("alice").realChips));
+            g.Until(() => Text("Dashboard/realChips") == "₹ 2500", "header balance");
         }
 
         [Fact]

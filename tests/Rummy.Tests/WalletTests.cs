@@ -77,6 +77,7 @@ namespace Rummy.Tests
             g.Do("click " + Dep + "/Amounts/CashItem(Clone)");
             string token = ApplicationModel.user.token, prefix = "OpenURL http://" + Game.Host + "/users/webpages/addChips/";
             string Decoded(string s) => Encoding.UTF8.GetString(Convert.FromBase64String(s));
+            Assert.Matches("^[0-9a-f]{32}$", Decoded(token));
             Assert.Equal(new[] { Decoded(token) + "-750", Decoded(token) + "-100" },
                 Engine.Log.Where(l => l.StartsWith(prefix)).Select(l => Decoded(l.Substring(prefix.Length))).ToArray());
             g.Do("call " + Dep + " DepositView.addCash");
@@ -114,6 +115,7 @@ namespace Rummy.Tests
             Assert.Equal(("Redeem request TXN1004 of Rs.300.00 received.", ""), (Text(Wd + "/message"), Engine.Find(Wd + "/redeemAmount").GetComponent<InputField>().text));
             var u = g.Server.State.FindUser("alice");
             Assert.Equal((100m, 2200m), (u.winning, u.realChips));
+            g.Until(() => Text("Dashboard/realChips") == "₹ 2200", "header balance");
             const string L = A + "/DialogWithdrawalHistoryView/List";
             g.Until(() => Col(L, "TrIdTV").StartsWith("TXN1004"), "refreshed withdrawal history");
             Assert.Equal(("300.00|500.00", "Pending|Approved"), (Col(L, "Amount"), Col(L, "Status")));
