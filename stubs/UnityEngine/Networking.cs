@@ -18,8 +18,8 @@ namespace UnityEngine.Networking
 
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-        // Runs the request on the thread pool; done() is called from there when the response is complete.
-        public static HttpResult Start(string method, string url, HttpContent content, Dictionary<string, string> headers, Action done)
+        // Runs the request on the thread pool; done(result) is called from there when the response is complete.
+        public static void Start(string method, string url, HttpContent content, Dictionary<string, string> headers, Action<HttpResult> done)
         {
             var r = new HttpResult();
             Task.Run(async () =>
@@ -52,9 +52,8 @@ namespace UnityEngine.Networking
                     r.error = e is FileNotFoundException || e is DirectoryNotFoundException ? "Cannot open file" : "Cannot connect to destination host";
                     Console.Error.WriteLine($"[web] {method} {url}: {e.Message}");
                 }
-                done();
+                done(r);
             });
-            return r;
         }
     }
 
@@ -86,9 +85,10 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var op = new UnityWebRequestAsyncOperation { webRequest = this };
-            result = HttpResult.Start(method, url, content, headers, () =>
+            HttpResult.Start(method, url, content, headers, r =>
             {
-                if (downloadHandler != null) downloadHandler.bytes = result.data;
+                result = r;
+                if (downloadHandler != null) downloadHandler.bytes = r.data;
                 op.done = true;
             });
             return op;
@@ -119,10 +119,10 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        readonly HttpResult result;
+        HttpResult result;
         volatile bool done;
-        public WWW(string url) { result = HttpResult.Start("GET", url, null, new Dictionary<string, string>(), () => done = true); }
-        public WWW(string url, WWWForm form) { result = HttpResult.Start("POST", url, form.content, new Dictionary<string, string>(), () => done = true); }
+        public WWW(string url) { HttpResult.Start("GET", url, null, new Dictionary<string, string>(), r => { result = r; done = true; }); }
+        public WWW(string url, WWWForm form) { HttpResult.Start("POST", url, form.content, new Dictionary<string, string>(), r => { result = r; done = true; }); }
         public override bool keepWaiting => !done;
         public bool isDone => done;
         public string error => done ? result.error : null;

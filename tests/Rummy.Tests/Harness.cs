@@ -17,11 +17,15 @@ namespace Rummy.Tests
         public static readonly string Host = Environment.GetEnvironmentVariable("RUMMY_HOST") ?? "127.0.0.1";
 
         public readonly GameServer.Server Server;
+        // The previous test's game: a boot that threw before its test held it leaves its servers bound, so a new game stops them first.
+        static Game last;
 
         /// <summary>Starts the servers on fresh data and boots scene 0 with the host's settings (launch intent, location…).</summary>
         public Game(string intentData = null, Action<GameServer.Server> prepare = null)
         {
+            last?.Server.Stop();
             Server = new GameServer.Server();
+            last = this;
             prepare?.Invoke(Server);
             Server.Open();
             // A fresh start of the app: the project's static model is as a new process has it.
@@ -32,8 +36,7 @@ namespace Rummy.Tests
             if (intentData != null) Engine.Settings["intent.DATA"] = intentData;
             Engine.Settings["latitude"] = "28.61"; Engine.Settings["longitude"] = "77.20";
             Player.Commands.Wait = Wait;
-            try { Engine.Boot(SceneBuilder.Build); }
-            catch (Exception) { Server.Stop(); throw; }
+            Engine.Boot(SceneBuilder.Build);
         }
 
         /// <summary>Lets engine time pass frame by frame, with a little real time per frame for the network.</summary>

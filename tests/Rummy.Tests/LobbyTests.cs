@@ -15,12 +15,8 @@ namespace Rummy.Tests
         static Game Boot()
         {
             var g = new Game(intentData: SignIn("alice"));
-            try
-            {
-                g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
-                    && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists and location");
-            }
-            catch { g.Dispose(); throw; }
+            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
+                && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists and location");
             Game.Wait(0.3f);
             return g;
         }

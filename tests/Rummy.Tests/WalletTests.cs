@@ -17,12 +17,8 @@ namespace Rummy.Tests
         internal static Game Boot(string user = "alice", Action<GameServer.Server> prepare = null)
         {
             var g = new Game(intentData: SignIn(user), prepare: prepare);
-            try
-            {
-                g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Shown(Dlg), "dashboard with user");
-                g.Do("call " + A + " GameObject.SetActive true");
-            }
-            catch { g.Dispose(); throw; }
+            g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Shown(Dlg), "dashboard with user");
+            g.Do("call " + A + " GameObject.SetActive true");
             return g;
         }
 
