@@ -18,7 +18,8 @@ namespace Rummy.Tests
         {
             var g = new Game(intentData: SignIn(user));
             g.Until(() => Engine.Find(P) != null && DashboardController.getUserStatic() != null
-                && DashboardController.getUserStatic() == ApplicationModel.user && ApplicationModel.user.emailVerify != null, "dashboard with user info");
+                && DashboardController.getUserStatic() == ApplicationModel.user && ApplicationModel.user.emailVerify != null
+                && Engine.Find("Dashboard/LobbyView/tournaList/TournaRow(Clone)") != null, "dashboard with user info and tournament list");
             return g;
         }
 

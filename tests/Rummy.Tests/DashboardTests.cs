@@ -19,7 +19,7 @@ namespace Rummy.Tests
             var g = new Game(intentData: SignIn(user));
             g.Until(() => Text(D + "/userName") != "" && Text(D + "/userName") != null, "dashboard header");
             Game.Wait(1);
-            g.Until(() => !Shown(D + "/Dialogs"), "lobby lists");
+            g.Until(() => !Shown(D + "/Dialogs") && Engine.Find(D + "/LobbyView/tournaList/TournaRow(Clone)") != null, "lobby lists");
             return g;
         }
 

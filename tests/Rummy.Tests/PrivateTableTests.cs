@@ -28,7 +28,7 @@ namespace Rummy.Tests
                     s.State.PrivateTables.Add(t);
                 }
             });
-            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "" && DashboardController.getUserStatic() != null, "lobby lists");
+            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "" && DashboardController.getUserStatic() != null, "lobby lists");
             Game.Wait(0.3f);
             return g;
         }

@@ -21,7 +21,7 @@ namespace Rummy.Tests
             var g = new Game(intentData: SignIn("alice"));
             try
             {
-                g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
+                g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find("Dashboard/LobbyView/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists");
                 Game.Wait(0.3f);
                 if (lobby != null) { g.Do("call Dashboard/LobbyView LobbyView." + lobby); Game.Wait(0.3f); }
                 if (buyIn != null) { g.Do("set " + Sel + "/PlayerGroup/6Players true"); Game.Wait(0.3f); }

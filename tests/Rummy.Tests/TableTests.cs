@@ -26,7 +26,7 @@ namespace Rummy.Tests
                 s.StartSeconds = 2; s.SeatWait = 0.3; s.CutWait = 1; s.DealWait = 0.3; s.BotWait = 0.3;
                 prepare?.Invoke(s);
             });
-            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby row");
+            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find("Dashboard/LobbyView/tournaList/TournaRow(Clone)") != null && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby row");
             Game.Wait(0.3f);
             g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
             Game.Wait(0.1f);

@@ -17,7 +17,8 @@ namespace Rummy.Tests
         internal static Game Boot(string user = "alice", Action<GameServer.Server> prepare = null)
         {
             var g = new Game(intentData: SignIn(user), prepare: prepare);
-            g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Shown(Dlg), "dashboard with user");
+            g.Until(() => Engine.Find(A) != null && ApplicationModel.user != null && DashboardController.getUserStatic() == ApplicationModel.user && !Shown(Dlg)
+                && Engine.Find("Dashboard/LobbyView/tournaList/TournaRow(Clone)") != null, "dashboard with user and tournament list");
             g.Do("call " + A + " GameObject.SetActive true");
             return g;
         }
