@@ -1,6 +1,7 @@
 using Sfs2X.Entities.Data;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -335,7 +336,7 @@ public class CreateTableView : MonoBehaviour
         {
             // For PRJ the fee is bet × 80, so bet "2" shows 160. The "0" prefix makes an empty bet
             // parse as 0.
-            entryFees.text = "Entry Fee ₹ " + (float.Parse("0" + gr.bet) * 80).ToString();
+            entryFees.text = "Entry Fee ₹ " + (float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) * 80).ToString();
         }
         else
         {
@@ -381,7 +382,7 @@ public class CreateTableView : MonoBehaviour
 
     public void sliderMinusClick()
     {
-        if (selectedGameIndex == 0)
+        if (selectedGameIndex <= 0)
         {
             return;
         }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -270,13 +271,15 @@ public class GameSelectionView : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Waits 0.1 s so the new items are laid out before their positions are read for the slider.
+	/// Waits 0.1 s so the new items are laid out before their positions are read for the slider,
+	/// then selects the first item of the rebuilt list.
 	/// </summary>
 	IEnumerator wait() {
 		yield return new WaitForSeconds(0.1f);
 		if (displayGameCount == 0) {
 			slider.value = 0;
 		}
+		selectedGameIndex = -1;
 		sliderPlusClick ();
 	}
 
@@ -330,7 +333,7 @@ public class GameSelectionView : MonoBehaviour {
 		if (gameType == GameType.POINT) {
 			// For POINT, the entry fee shown is 80 times the point value. Example: bet 0.5 gives
 			// 40. The "0" prefix turns an empty bet into 0.
-			entryFees.text = "Entry Fee ₹ " + (float.Parse ("0" + gr.bet) * 80);
+			entryFees.text = "Entry Fee ₹ " + (float.Parse ("0" + gr.bet, CultureInfo.InvariantCulture) * 80);
 			pointBet.text  = gr.bet;
 			pointBet.transform.parent.gameObject.SetActive (true);
 		} else {

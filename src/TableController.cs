@@ -12,6 +12,7 @@ using Sfs2X.Logging;
 using Sfs2X.Exceptions;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -52,6 +53,8 @@ public class TableController : MonoBehaviour {
 		ServerManager.WatchTableEventer -= new ServerManager.WatchTableEvent (watchTableEvent);
 		ServerManager.ReConnectTablesEventer -= new ServerManager.ReConnectTablesEvent (reJoinTable);
 		ServerManager.JoinTournaTableEventer -= new ServerManager.JoinTournaTableEvent(joinTournaTable);
+		ServerManager.GameRecordTournaUpdate -= new ServerManager.GameRecordTournaUpdateEvent (gameRecordUpdateTournaEvent);
+		ServerManager.GameRecordUpdate -= new ServerManager.GameRecordUpdateEvent (gameRecordUpdateEvent);
 	}
 
 	//@-----------------TOURNAMENT-------------------@
@@ -147,10 +150,8 @@ public class TableController : MonoBehaviour {
 				} 
 
 				dashView.openMessageDialog (delegate {
-					// The confirm callback re-reads the selection at click time, so the join goes
-					// to whatever table is selected then, not necessarily the record that was
-					// checked above.
-					gr = tableView.selectedGameRecord;
+					// The confirm callback joins the record checked above, even if the selection
+					// has changed since.
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, float.Parse("0" + gr.minBuyin), joinResponse);
 					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
@@ -163,18 +164,17 @@ public class TableController : MonoBehaviour {
 			// dialog instead.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet) > dashController.getUser().realChips) {
+				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet) > dashController.getUser().playChips) {
+				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openMessageDialog (delegate {
-					gr = tableView.selectedGameRecord;
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, 0, joinResponse);
 					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
@@ -213,7 +213,6 @@ public class TableController : MonoBehaviour {
 						return;
 					} 
 
-					gr = tableView.selectedGameRecord;
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, amount, joinResponse);
 					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, gr, DashboardController.getUserStatic());
@@ -516,20 +515,18 @@ public class TableController : MonoBehaviour {
 			// passcode.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet) > dashController.getUser().realChips) {
+				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet) > dashController.getUser().playChips) {
+				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openMessageDialog (delegate {
-					// Re-read at confirm time, like the public join, so the current selection is
-					// joined.
-					gr = tableView.selectedGameRecord;
+					// Like the public join, the record checked above is joined with its passcode.
 					ServerManager.Instance.joinPrivateTable (gr, 0, passcode, joinResponse);
 					dashView.openSimpleMessageDialog ("Joining Play Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, "Do you want to join Play Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
@@ -565,7 +562,6 @@ public class TableController : MonoBehaviour {
 						return;
 					} 
 
-					gr = tableView.selectedGameRecord;
 					ServerManager.Instance.joinPrivateTable (gr, amount, passcode, joinResponse);
 					dashView.openSimpleMessageDialog ("Joining Play Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, gr, DashboardController.getUserStatic());

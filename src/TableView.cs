@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -147,17 +148,17 @@ public class TableView : MonoBehaviour
             // text.
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
             {
-                // Sub-types containing "BT" ignore the seat count filter; the parameter stays
-                // cleared for every later row in the same pass.
+                // Sub-types containing "BT" ignore the seat count filter; other rows keep it.
+                string seatFilter = maxPlayerFilter;
                 if (gr.gameSubType.Contains("BT"))
                 {
-                    maxPlayerFilter = null;
+                    seatFilter = null;
                 }
                 // viewAll skips both the seat and the bet filters, though the seat check still
                 // runs first otherwise.
                 if (!viewAll)
                 {
-                    if (maxPlayerFilter != null && gr.maxPlayer != maxPlayerFilter)
+                    if (seatFilter != null && gr.maxPlayer != seatFilter)
                     {
                         continue;
                     }
@@ -165,7 +166,7 @@ public class TableView : MonoBehaviour
                     {//lowest
                         // float.Parse throws on a non-numeric bet, which ends the whole redraw
                         // partway; the tournament list uses TryParse and treats such values as 0.
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet < 0)
                         {
                             continue;
@@ -177,7 +178,7 @@ public class TableView : MonoBehaviour
                     }
                     else if (betFilter != null && betFilter == "3")
                     {//middle
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet < divideRange)
                         {
                             continue;
@@ -189,7 +190,7 @@ public class TableView : MonoBehaviour
                     }
                     else if (betFilter != null && betFilter == "5")
                     {//highest
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet <= (divideRange) * 2)
                         {
                             continue;
@@ -197,7 +198,7 @@ public class TableView : MonoBehaviour
                     }
                     else if (betFilter != null && betFilter == "4")
                     {//middle and lowest
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet < 0)
                         {
                             continue;
@@ -209,7 +210,7 @@ public class TableView : MonoBehaviour
                     }
                     else if (betFilter != null && betFilter == "6")
                     {//middle and highest
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet > (divideRange) && bet <= (divideRange) * 2)
                         {
                             continue;
@@ -217,7 +218,7 @@ public class TableView : MonoBehaviour
                     }
                     else if (betFilter != null && betFilter == "8")
                     {//lowest and highest
-                        bet = float.Parse(gr.bet);
+                        bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                         if (bet < (divideRange))
                         {
                             continue;
@@ -553,7 +554,7 @@ public class TableView : MonoBehaviour
             GameRecord gr = (GameRecord)funArrayList[i];
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
             {
-                bet = float.Parse(gr.bet);
+                bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
                 if (bet > max)
                 {
                     max = bet;

@@ -148,11 +148,11 @@ public class TournaTableDetailView : MonoBehaviour
             return;
         }
 
-        // Only status "1" accepts registration; the balance check applies just to PFC games, and a
-        // missing entry fee parses as "0".
+        // Only status "1" accepts registration; the entry fee is checked against the real balance
+        // (the detail event sets game type "TOURNAMENT"), and a missing entry fee parses as "0".
         if (gr.status == "1")
         {
-            if (gr.gameType == "PFC" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+            if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
             {
                 dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                 return;

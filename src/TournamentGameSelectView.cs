@@ -40,10 +40,9 @@ public class TournamentGameSelectView : MonoBehaviour
 
     }
     /// <summary>
-    /// Unity calls OnEnable, not this name, so this slide-in runs only if something calls it by
-    /// this name.
+    /// Slides the list in each time the view is shown.
     /// </summary>
-    void OnEanble()
+    void OnEnable()
     {
         if (headerText != null)
         {
@@ -209,8 +208,9 @@ public class TournamentGameSelectView : MonoBehaviour
                 {
                     // A "0" is put in front so an empty entry parses as 0 rather than throwing.
                     // For example "" becomes "0", which is 0, and "500" becomes "0500", which is
-                    // 500. Only the "PFC" game type is checked against the balance.
-                    if (gr.gameType == "PFC" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+                    // 500. Tournament records (game type "TOURNAMENT") are checked against the real
+                    // balance.
+                    if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
                     {
                         dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                         return;
@@ -299,6 +299,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 gr.startDate = objIns.GetUtfString("TOURNAMENT_DATE_TIME");
                 gr.description = objIns.GetUtfString("TOURNAMENT_DESCRIPTION");
                 gr.noOfPrice = objIns.GetUtfString("TOURNAMENT_NUM_PRIZE");
+                gr.tournaLevel = objIns.GetUtfString("TOURNAMENT_NUM_LEVELS");
                 gr.isRegistered = objIns.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
                 gr.status = objIns.GetUtfString("TOURNAMENT_STATUS");
                 gr.gameRegDate = objIns.GetUtfString("TOURNAMENT_REG_START_DATE");

@@ -1,4 +1,5 @@
 // Lobby jobs: lists on connect, variants and filters, counters, join (balance, buy-in, three windows), watch, daily badge, welcome banner.
+using System.Globalization;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -12,9 +13,9 @@ namespace Rummy.Tests
     {
         const string Lobby = "Dashboard/LobbyView", Sel = Lobby + "/GameSelectionView", Dlg = "Dashboard/Dialogs";
 
-        static Game Boot()
+        static Game Boot(System.Action<Server> prepare = null)
         {
-            var g = new Game(intentData: SignIn("alice"));
+            var g = new Game(intentData: SignIn("alice"), prepare: prepare);
             g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null
                 && PlayerPrefs.GetString("LATITUDE", "") != "", "lobby lists and location");
             Game.Wait(0.3f);
@@ -188,6 +189,77 @@ namespace Rummy.Tests
             Assert.Equal("Do you want to exit?", Text(Dlg + "/DialogJoinConfirm/Message"));
             Click(g, Dlg + "/DialogJoinConfirm/Buttons/Yes");
             Assert.Contains("Application.Quit", Engine.Log);
+        }
+
+        // A second 2-player point table (bet 0.5 and 2): the selection stays on a row refresh, and the entry fee reads the bet the same in a comma locale.
+        [Fact]
+        public void Selection_StaysOnRefreshAndEntryFeeHoldsInCommaLocale()
+        {
+            using var g = Boot(s =>
+            {
+                s.State.Table("1", "PFC")["BET"] = "0.5";
+                s.State.Tables.Add(new GameTemplate { F = new System.Collections.Generic.Dictionary<string, string>(s.State.Table("1", "PFC").F) { ["GAME_ID"] = "8", ["BET"] = "2" } });
+            });
+            Assert.Equal("Entry Fee ₹ 40", Text(Sel + "/entryFees"));
+            lock (g.Server.Sync)
+            {
+                GameTemplate t = g.Server.State.Table("1", "PFC");
+                t.Players.Add("bobby");
+                foreach (var s in g.Server.SessionsOf("alice")) s.Send("GET_GROUP_AND_AVAILABLE_ROOM_INFO", Server.GroupRow(t, "GR1"));
+            }
+            g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "1 Players", "row update");
+            Game.Wait(0.3f);
+            Assert.Equal("Entry Fee ₹ 40", Text(Sel + "/entryFees"));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                g.Do("call " + Sel + " GameSelectionView.sliderPlusClick");
+                Assert.Equal("Entry Fee ₹ 160", Text(Sel + "/entryFees"));
+                g.Do("call " + Sel + " GameSelectionView.sliderMinusClick");
+                Assert.Equal("Entry Fee ₹ 40", Text(Sel + "/entryFees"));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
+        // The confirm and buy-in dialogs join the table they checked, though another row is tapped meanwhile.
+        [Fact]
+        public void Join_GoesToTheCheckedTableWhenAnotherRowIsTapped()
+        {
+            using var g = Boot();
+            Click(g, Sel + "/List/GameRow(Clone)/Join");
+            Click(g, Lobby + "/cashList/PlayMinRow(Clone)");
+            Confirm(g, "R1");
+            lock (g.Server.Sync) Assert.Equal("1", g.Server.Rooms["R1"].T["GAME_ID"]);
+            Click(g, "Dashboard/TableTabs/LobbyButton");
+            g.Do("set " + Sel + "/PlayerGroup/6Players true");
+            Game.Wait(0.2f);
+            Click(g, Sel + "/List/GameRow(Clone)/Join");
+            Click(g, Lobby + "/cashList/PlayRow(Clone)");
+            g.Do("set " + Dlg + "/DialogBuyIn/chips 1000");
+            Click(g, Dlg + "/DialogBuyIn/okButton");
+            g.Until(() => Engine.Find("Dashboard/TableTabs/R2") != null, "table tab R2");
+            lock (g.Server.Sync) Assert.Equal("2", g.Server.Rooms["R2"].T["GAME_ID"]);
+        }
+
+        // The lobby is built again (scene reload): the first lobby's table controller no longer takes the row updates.
+        [Fact]
+        public void RowUpdates_AfterTheLobbyIsRebuilt_ReachOnlyTheNewLobby()
+        {
+            using var g = Boot();
+            Transform oldList = Engine.Find(Lobby + "/cashList").transform;
+            g.Load("2_Dashboard");
+            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null, "lobby lists again");
+            Game.Wait(0.3f);
+            lock (g.Server.Sync)
+            {
+                GameTemplate t = g.Server.State.Table("1", "PFC");
+                t.Players.Add("bobby");
+                foreach (var s in g.Server.SessionsOf("alice")) s.Send("GET_GROUP_AND_AVAILABLE_ROOM_INFO", Server.GroupRow(t, "GR1"));
+            }
+            g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "1 Players", "row update in the new lobby");
+            Game.Wait(0.2f);
+            Assert.Equal(0, oldList.childCount);
         }
     }
 }

@@ -75,6 +75,10 @@ namespace Rummy.Tests
             Do(g, "call " + Ct + " CreateTableView.createTable");
             Assert.Equal("Please select GameType and Bet", Text(Ct + "/error"));
             Assert.Empty(g.Server.State.PrivateTables);
+            // Gun Shot has no private templates: the previous-bet button has nothing to move to.
+            Do(g, "call " + Lobby + " LobbyView.privateGunShotOpen");
+            Do(g, "call " + Sel + " GameSelectionView.createTable");
+            Do(g, "call " + Ct + " CreateTableView.sliderMinusClick");
         }
 
         // The list holds the user's own and invited tables; the row action and tap follow the 6-hour window after the start.
@@ -154,6 +158,25 @@ namespace Rummy.Tests
             Do(g, "call " + Inv + " InviteDialogView.sendInvite");
             g.Until(() => Shown(Dlg + "/DialogSimpleMessageView/Close"), "invite refusal");
             Assert.Equal("Player ids are not find!", Text(Dlg + "/DialogSimpleMessageView/Message"));
+        }
+
+        // The passcode goes with the table whose Join was tapped, though another row is tapped before the confirm.
+        [Fact]
+        public void JoinWithPasscode_GoesToTheTappedTable()
+        {
+            using var g = Boot("bobby", ("alice", -1, new[] { "bobby" }), ("alice", -1, new[] { "bobby" }));
+            Do(g, "call " + Lobby + " LobbyView.openPrivateManu");
+            g.Until(() => Rows(Lobby + "/privateList").Length == 2, "two rows");
+            var rows = Rows(Lobby + "/privateList");
+            Assert.Equal(new[] { "PT101", "PT102" }, rows.Select(r => Label(r, "TableId")));
+            rows[0].Find("Action").GetComponent<Button>().onClick.Invoke();
+            Game.Wait(0.2f);
+            Do(g, "set " + Dlg + "/DialogInputView/InputField 2468");
+            Do(g, "click " + Dlg + "/DialogInputView/Yes");
+            rows[1].GetComponent<Button>().onClick.Invoke();
+            Do(g, "click " + Dlg + "/DialogJoinConfirm/Buttons/Yes");
+            g.Until(() => Engine.Find("Dashboard/TableTabs/PT101") != null, "table tab PT101");
+            lock (g.Server.Sync) Assert.False(g.Server.Rooms.ContainsKey("PT102"));
         }
     }
 }

@@ -42,6 +42,12 @@ namespace Rummy.Tests
         public void Tabs_ListTournamentsWithRowStates()
         {
             using var g = Boot();
+            // Each opening slides the list in from the left.
+            Transform view = Engine.Find(Lobby + "/TournamentGameSelectView").transform;
+            g.Do("call " + Lobby + " LobbyView.openTournamentManu");
+            Assert.True(view.localPosition.x < 0, "the list slides in");
+            Game.Wait(0.6f);
+            Assert.Equal(0f, view.localPosition.x);
             string Tab(string m) { Do(g, "call " + Lobby + " LobbyView." + m); return string.Join("; ", Items().Select(i => i.subHeaderText.text + " " + i.status.text + (i.joinButton.interactable ? "" : " (off)"))); }
             Assert.Equal("Sunday Cash Cup Registration; Evening Sprint Registered; Monthly Mega Announced (off)", Tab("allTournaOpen"));
             Assert.Equal("All Tournaments", Text(Lobby + "/TournamentGameSelectView/headerText"));
@@ -85,13 +91,20 @@ namespace Rummy.Tests
             Assert.Equal(("Registered", "1/2"), (Items()[0].status.text, Items()[0].seat.text));
         }
 
-        // The client's balance check tests gameType "PFC" while tournament records carry "TOURNAMENT", so the server refuses.
+        // The client checks the entry fee against the real balance, from the list row and from the detail window, and sends nothing.
         [Fact]
         public void Register_RefusedOnShortBalanceOrWhenFull()
         {
             using var g = Boot("carol", s => s.State.Tournaments.First(t => t["TOURNAMENT_ID"] == "102").Json["registered"] = new Newtonsoft.Json.Linq.JArray("bobby", "david"));
+            const string Short = "Oop's Your cash balances of INR 0 is not sufficient to join a game of the selected point value (INR 50)";
             Do(g, "click " + List + "/TournaItem(Clone)/Join");
-            Assert.Equal("Your cash balance of INR 0.00 is not sufficient for the entry fee of INR 50.", Confirm(g));
+            Assert.Equal((Short, false), (Text(Dlg + "/DialogSimpleMessageView/Message"), Engine.Find(Dlg + "/DialogJoinConfirm").activeSelf));
+            Do(g, "click " + List + "/TournaItem(Clone)");
+            g.Until(() => Shown(Detail) && Text(Detail + "/headerText") != "", "detail window");
+            Game.Wait(0.3f);
+            Do(g, "call " + Detail + " TournaTableDetailView.registerTournament");
+            Assert.Equal((Short, false), (Text(Dlg + "/DialogSimpleMessageView/Message"), Engine.Find(Dlg + "/DialogJoinConfirm").activeSelf));
+            Assert.DoesNotContain("carol", g.Server.State.Tournaments[0].Registered);
             Assert.Equal("Registration", Items()[0].status.text);
             Do(g, "call " + Lobby + " LobbyView.freeTournaOpen");
             Assert.Equal(("Full", false, "2/2"), (Items()[0].status.text, Items()[0].joinButton.interactable, Items()[0].seat.text));
@@ -146,6 +159,20 @@ namespace Rummy.Tests
             g.Until(() => { lock (g.Server.Sync) return g.Server.Rooms["103"].Play?.Hands["alice"].Count == 14; }, "the pick reaches the tournament table");
             Assert.Equal(2500m, g.Server.State.FindUser("alice").realChips);
             lock (g.Server.Sync) Assert.Equal(800m, g.Server.Rooms["103"].Seats.First(x => x.Name == "alice").Chips);
+        }
+
+        // After the back key the lobby no longer redraws the list: the row rebuilt from the server's update keeps its level count.
+        [Fact]
+        public void Register_AfterBackKey_RowKeepsItsLevels()
+        {
+            using var g = Boot();
+            Assert.Equal("2 Levels", Items()[0].levels.text);
+            Do(g, "key Escape");
+            Do(g, "click " + Dlg + "/DialogJoinConfirm/Buttons/No");
+            Do(g, "click " + List + "/TournaItem(Clone)/Join");
+            Assert.Equal("You are registered in Sunday Cash Cup.", Confirm(g));
+            g.Until(() => Items()[0].status.text == "Registered", "row registered");
+            Assert.Equal("2 Levels", Items()[0].levels.text);
         }
     }
 }
