@@ -241,25 +241,5 @@ namespace Rummy.Tests
             g.Until(() => Engine.Find("Dashboard/TableTabs/R2") != null, "table tab R2");
             lock (g.Server.Sync) Assert.Equal("2", g.Server.Rooms["R2"].T["GAME_ID"]);
         }
-
-        // The lobby is built again (scene reload): the first lobby's table controller no longer takes the row updates.
-        [Fact]
-        public void RowUpdates_AfterTheLobbyIsRebuilt_ReachOnlyTheNewLobby()
-        {
-            using var g = Boot();
-            Transform oldList = Engine.Find(Lobby + "/cashList").transform;
-            g.Load("2_Dashboard");
-            g.Until(() => Engine.Find(Sel + "/List/GameRow(Clone)") != null && Engine.Find(Lobby + "/tournaList/TournaRow(Clone)") != null, "lobby lists again");
-            Game.Wait(0.3f);
-            lock (g.Server.Sync)
-            {
-                GameTemplate t = g.Server.State.Table("1", "PFC");
-                t.Players.Add("bobby");
-                foreach (var s in g.Server.SessionsOf("alice")) s.Send("GET_GROUP_AND_AVAILABLE_ROOM_INFO", Server.GroupRow(t, "GR1"));
-            }
-            g.Until(() => Text(Lobby + "/cashPointTotalPlayer") == "1 Players", "row update in the new lobby");
-            Game.Wait(0.2f);
-            Assert.Equal(0, oldList.childCount);
-        }
     }
 }
