@@ -57,14 +57,14 @@ public class BetterToggleGroup : ToggleGroup
 	}
 
 	/// <summary>
-	/// Sets every direct child whose name matches; it returns true even when nothing matched.
+	/// Sets every direct child toggle whose name matches; it returns true even when nothing matched.
 	/// </summary>
 	public bool select(string toggleName)
 	{
 		foreach(Transform child in this.gameObject.transform)
 		{
 			Toggle t = child.gameObject.GetComponent<Toggle>();
-			if(t.name==toggleName)
+			if(t!=null && t.name==toggleName)
 			{
 				t.isOn = true;
 			}

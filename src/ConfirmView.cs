@@ -48,6 +48,7 @@ public class ConfirmView : MonoBehaviour
 		instance.okDel = ok;
 		instance.cancelDel = cancel;
 		instance.messageText.text = message;
+		instance.gameObject.SetActive(true);
 		return instance;
 	}
 

@@ -137,8 +137,8 @@ public class DropDownSearch: MonoBehaviour {
 			Transform temp_1 = Instantiate(item, templateList.content.position, templateList.content.rotation);
 			temp_1.transform.SetParent(templateList.content);
 			temp_1.gameObject.SetActive(true);
-			// Scale z is taken from the content's y scale; x follows the content, y stays 1.
-			temp_1.transform.localScale = new Vector3(templateList.content.localScale.x, 1f, templateList.content.localScale.y);
+			// Scale x and y follow the content's scale; z stays 1.
+			temp_1.transform.localScale = new Vector3(templateList.content.localScale.x, templateList.content.localScale.y, 1f);
 			findChildGameObject(temp_1.gameObject ,itemText.name).GetComponent<Text>().text = mList_temp[i];
 			Toggle t_1 = temp_1.GetComponent<Toggle>();
 			Button b = temp_1.GetComponent<Button>();
@@ -192,6 +192,12 @@ public class DropDownSearch: MonoBehaviour {
 		}
 		
 		temp.transform.SetParent(canvas.transform);
+		// The catcher stretches over the whole canvas, so a click anywhere outside the list hides it.
+		RectTransform tempRect = temp.GetComponent<RectTransform>();
+		tempRect.anchorMin = new Vector2(0f,0f);
+		tempRect.anchorMax = new Vector2(1f,1f);
+		tempRect.offsetMin = new Vector2(0f,0f);
+		tempRect.offsetMax = new Vector2(0f,0f);
 		temp.SetActive(true);
 		
 		// The list is moved under the root canvas while open; hide moves it back under this

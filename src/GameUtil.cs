@@ -221,8 +221,7 @@ public static class GameUtil
     public static long milliSecond()
     {
         var epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        // The cast truncates the seconds before multiplying, so the result always ends in 000.
-        return (long)(System.DateTime.UtcNow - epochStart).TotalSeconds * 1000;
+        return (long)((System.DateTime.UtcNow - epochStart).TotalSeconds * 1000);
     }
     public static DateTime dateTimeFromMilliSeconds(long milliSeconds)
     {

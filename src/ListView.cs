@@ -29,7 +29,7 @@ public class ListView : MonoBehaviour
         float width = selfTransform.rect.width;
         float height = selfTransform.rect.height;
 
-        this.gameObject.AddComponent<ScrollRect>();
+        ScrollRect scrollRect = this.gameObject.AddComponent<ScrollRect>();
         // Template object that every child below is cloned from; it is destroyed once the
         // hierarchy exists.
         emptyTemp = new GameObject();
@@ -43,9 +43,8 @@ public class ListView : MonoBehaviour
         viewPort.SetActive(true);
         RectTransform viewPortRectTransform = viewPort.GetComponent<RectTransform>();
         viewPortRectTransform.sizeDelta = new Vector2(width, height);
-        // The object's y scale goes into z and y is fixed at 1, so a non-uniform scale on this
-        // object is not carried into the viewport's y.
-        viewPort.transform.localScale = new Vector3(this.gameObject.transform.localScale.x, 1f, this.gameObject.transform.localScale.y);
+        // The object's x and y scale are carried into the viewport; z stays 1.
+        viewPort.transform.localScale = new Vector3(this.gameObject.transform.localScale.x, this.gameObject.transform.localScale.y, 1f);
 
 
         //content
@@ -74,7 +73,7 @@ public class ListView : MonoBehaviour
         RectTransform scrollBarVerticalRectTransform = scrollBarVertical.GetComponent<RectTransform>();
         scrollBarVerticalRectTransform.pivot = new Vector2(1, 1);
         scrollBarVerticalRectTransform.anchorMin = new Vector2(1, 0);
-        scrollBarVerticalRectTransform.anchorMax = new Vector2(1, 0);
+        scrollBarVerticalRectTransform.anchorMax = new Vector2(1, 1);
         scrollBarVerticalRectTransform.offsetMin = new Vector2(0, 0);
         scrollBarVerticalRectTransform.offsetMax = new Vector2(0, 0);
         scrollBarVerticalRectTransform.sizeDelta = new Vector2(11, 0);       
@@ -104,6 +103,10 @@ public class ListView : MonoBehaviour
         handleRectTranform.offsetMin = new Vector2(-10, -10);
         handleRectTranform.offsetMax = new Vector2(10, 10);
 
+        scrollRect.content = contentRectTransform;
+        scrollRect.viewport = viewPortRectTransform;
+        scrollRect.verticalScrollbar = scrollBarVertical.GetComponent<Scrollbar>();
+
         // Only the template goes; the Instantiate clones are separate objects and survive.
         Destroy(emptyTemp);
 
@@ -131,8 +134,7 @@ public class ListView : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call adds every item again without removing earlier children, so calling twice
-    /// duplicates the rows.
+    /// Each call removes the earlier rows and adds every item again.
     /// </summary>
     public void notifyDataSetChanged()
     {
@@ -152,7 +154,10 @@ public class ListView : MonoBehaviour
         }
 
         Debug.Log("Now outer content=" + content);
-        
+        foreach (Transform child in content.transform)
+        {
+            Destroy(child.gameObject);
+        }
 
         // startPosition is never assigned here, so drawing starts at 0; "i <= endPosition" is
         // combined with the count check so the index never reaches Count.

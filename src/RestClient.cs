@@ -17,13 +17,13 @@ public class RestClient : MonoBehaviour
 
     /// <summary>
     /// The first instance to wake becomes Instance and persists across scene loads. A later one
-    /// destroys the existing instance's GameObject.
+    /// destroys its own GameObject.
     /// </summary>
     void Awake()
     {
         if (_instance != null && _instance != this)
         {
-            Destroy(_instance.gameObject);
+            Destroy(this.gameObject);
         }
         else
         {

@@ -34,9 +34,9 @@ public class RootSubmitHandler : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		// GetKey is true on every frame the key is held, so a held Enter calls the button
-		// repeatedly.
-		if (Input.GetKey(KeyCode.Return))
+		// GetKeyDown is true only on the frame the key goes down, so a held Enter calls the button
+		// once.
+		if (Input.GetKeyDown(KeyCode.Return))
 		{
             for (int i = 0; i < childButtons.Count; i++)
             {

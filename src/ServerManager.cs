@@ -278,7 +278,7 @@ public class ServerManager : MonoBehaviour
         sfsUserName = "";
         if (_instance != null && _instance != this)
         {
-            Destroy(_instance.gameObject);
+            Destroy(this.gameObject);
             return;
         }
         _instance = this;
@@ -447,7 +447,7 @@ public class ServerManager : MonoBehaviour
     {
         serverInit();
 
-        sfs.ThreadSafeMode = false;
+        sfs.ThreadSafeMode = true;
         Debug.Log("Connecting from login panel..." + defaultHost);
         addSfsEventListener();
         sfs.Connect(defaultHost, ServerManager.PORT);

@@ -14,9 +14,9 @@ public class TabSelect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Tab))
+        if (Input.GetKeyDown(KeyCode.Tab) && eventSystem.currentSelectedGameObject != null)
         {
-            // Moves to the selectable below the current one; this throws if nothing is selected.
+            // Moves to the selectable below the current one; with nothing selected Tab does nothing.
             Selectable next = eventSystem.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnDown();
 
             if (next != null)

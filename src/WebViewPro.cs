@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
 /// Opens URLs in one UniWebView framed to referenceRectTransform, built on first use and destroyed
-/// on close.
+/// with its GameObject on close.
 /// </summary>
 public class WebViewPro : MonoBehaviour
 {
@@ -67,7 +67,7 @@ public class WebViewPro : MonoBehaviour
         // drops the view so the next open makes a new one.
         this.webView.OnShouldClose += (view) => {
             webViewPanel.SetActive(false);
-            Destroy(this.webView);
+            Destroy(this.webView.gameObject);
             this.webView = null;
             return true;
         };
@@ -77,12 +77,12 @@ public class WebViewPro : MonoBehaviour
     public void Back()
     {
         // With no page to go back to, Back closes the view just as OnShouldClose does.
-        if (!webView.CanGoBack) {
+        if (webView != null && !webView.CanGoBack) {
             Debug.Log("OnShouldClose");
             
             webViewPanel.SetActive(false);
             
-            Destroy(webView);
+            Destroy(webView.gameObject);
             webView = null;
             return ;
         }
@@ -114,8 +114,11 @@ public class WebViewPro : MonoBehaviour
     {
        
             webViewPanel.SetActive(false);
-            webView.Hide();
-            Destroy(webView);
+            if (webView != null)
+            {
+                webView.Hide();
+                Destroy(webView.gameObject);
+            }
             webView = null;
         
     }

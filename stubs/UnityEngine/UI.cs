@@ -220,7 +220,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
+        public RectTransform content, viewport;
         public Scrollbar horizontalScrollbar, verticalScrollbar;
     }
 

@@ -413,5 +413,20 @@ namespace Rummy.Tests
             var b = U(g, "carol").bank;
             Assert.Equal(("ICICI Bank", "001234567890", "ICIC0001234", "pending"), (b["BANK_NAME"], b["ACCOUNT_NUMBER"], b["IFSC_CODE"], b["APPROVED_STATUS"]));
         }
+
+        [Fact]
+        public void AddressPicker_OutsideCatcherCoversTheCanvas_AndClosesTheList()
+        {
+            using var g = Boot("alice");
+            Show(g, Addr);
+            g.Until(() => In(Addr + "/City/Input") == "New Delhi", "saved city of the first state");
+            Settle();
+            g.Do("call " + Addr + "/State/Input InputField.OnPointerClick null");
+            Assert.True(Active("Dashboard/List"));
+            var r = (RectTransform)Engine.Find("Dashboard/DropDownSearchOuterClick").transform;
+            Assert.Equal((new Vector2(0, 0), new Vector2(1, 1), new Vector2(0, 0), new Vector2(0, 0)), (r.anchorMin, r.anchorMax, r.offsetMin, r.offsetMax));
+            g.Do("click Dashboard/DropDownSearchOuterClick");
+            Assert.False(Active(Addr + "/State/List"));
+        }
     }
 }

@@ -351,5 +351,35 @@ namespace Rummy.Tests
             g.Do("key Return");
             g.Until(() => Text(D + "/userName") == "David Roy", "david's header");
         }
+
+        [Fact]
+        public void WebView_BackOrCloseWithNoView_AndClosedViewsLeaveNothingBehind()
+        {
+            using var g = Boot();
+            string site = "http://" + Game.Host;
+            g.Do("call WebViewPro WebViewPro.Back");
+            g.Do("call WebViewPro WebViewPro.OpenUrl " + site + "/pages/cms/rules");
+            g.Do("call WebViewPro WebViewPro.Close");
+            g.Do("call WebViewPro WebViewPro.Close");
+            g.Do("call WebViewPro WebViewPro.OpenUrl " + site + "/pages/cms/demo");
+            g.Do("call WebViewPro WebViewPro.Back");
+            Game.Wait(0.1f);
+            Assert.False(Shown("WebViewPro/webViewPanel"));
+            Assert.DoesNotContain(Engine.Roots(), r => r.name == "WebView(Clone)");
+        }
+
+        [Fact]
+        public void Keyboard_TabWithNothingSelected_ThrowsNothing()
+        {
+            using var g = Boot();
+            Logout(g);
+            Assert.Null(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+            var err = new System.IO.StringWriter();
+            var stderr = System.Console.Error;
+            System.Console.SetError(err);
+            try { g.Do("key Tab"); }
+            finally { System.Console.SetError(stderr); }
+            Assert.DoesNotContain("[exception]", err.ToString());
+        }
     }
 }

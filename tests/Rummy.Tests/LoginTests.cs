@@ -228,5 +228,12 @@ namespace Rummy.Tests
             Assert.Null(Shown(Msg) ? Text(Msg + "/Message") : null);
             Assert.DoesNotContain(g.Server.Sessions, s => s.User != null);
         }
+
+        [Fact]
+        public void OtpCooldownClock_KeepsMilliseconds()
+        {
+            var ms = Enumerable.Range(0, 5).Select(_ => { System.Threading.Thread.Sleep(7); return GameUtil.milliSecond(); }).ToList();
+            Assert.Contains(ms, m => m % 1000 != 0);
+        }
     }
 }

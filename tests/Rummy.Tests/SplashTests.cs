@@ -66,5 +66,17 @@ namespace Rummy.Tests
             Engine.Settings.Remove("network");
             g.Until(() => Text("Dashboard/userName") == "Bobby Kumar", "dashboard after the network is back");
         }
+
+        [Fact]
+        public void SplashReloaded_WithItsOwnServerManager_KeepsTheConnectedOne()
+        {
+            using var g = new Game(intentData: SignIn("alice"));
+            g.Until(() => Text("Dashboard/userName") == "Alice Sharma", "header name");
+            ServerManager first = ServerManager.Instance;
+            new GameObject("ServerManager").AddComponent<ServerManager>();
+            Game.Wait(0.2f);
+            Assert.True(ServerManager.Instance == first && first != null && first.isConnected(), "the connected manager stays");
+            Assert.Single(Engine.Roots(), r => r.GetComponent<ServerManager>() != null);
+        }
     }
 }

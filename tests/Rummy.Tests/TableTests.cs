@@ -309,5 +309,17 @@ namespace Rummy.Tests
             Assert.Equal(9, Deal(g, p => p.State));
             g.Until(() => Shown(W + "/Dialogs/DialogResultView"), "result after the meld time", 20);
         }
+
+        [Fact]
+        public void Settings_DiscardGroupWithALabel_StillShowsTheServersChoice()
+        {
+            using var g = Seated(s => s.State.FindUser("alice").settings["SHOW_DISCARDS_ON_PROFILE"] = "0");
+            var label = new GameObject("Label");
+            label.AddComponent<Text>().text = "Show discards";
+            label.transform.SetParent(Engine.Find(W + "/SettingView/Discards").transform);
+            label.transform.SetSiblingIndex(0);
+            g.Do("call " + W + "/DialogTopHow DialogTopHow.openSettingDialog");
+            g.Until(() => Engine.Find(W + "/SettingView/Discards/Off").GetComponent<Toggle>().isOn, "settings applied");
+        }
     }
 }
