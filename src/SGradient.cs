@@ -37,8 +37,8 @@ public class SGradient : BaseMeshEffect
     /// <param name="vertexList"></param>
     public void ModifyVertices(List<UIVertex> vertexList)
     {
-        // An empty list, e.g. an empty text's mesh, is left as it is. With bottom 0 and top 100, a vertex at y 25 is 25% of the
-        // way from bottomColor to topColor.
+        // An empty list, e.g. an empty text's mesh, is left as it is. With bottom 0 and top 100, a
+        // vertex at y 25 is 25% of the way from bottomColor to topColor.
         int count = vertexList.Count;
         if (count == 0)
         {
