@@ -125,6 +125,7 @@ public class AadharCardView : MonoBehaviour
 
 		}
 		DashboardView.loadImage(param.GetUtfString("UID_IMG"), idImage.idImage, null);
+		idImageUrl = param.GetUtfString("UID_IMG");
 		// Only "y", case-insensitive, counts as verified; a verified record locks the form.
 		bool verified = "y" == param.GetUtfString("UID_VERIFIED").Trim().ToLower();
 		if(verified)
@@ -217,8 +218,8 @@ public class AadharCardView : MonoBehaviour
 			message.text = "Please select Date of birth!";
 			return ;
 		}
-		// An image must have been uploaded in this visit, because OnEnable clears idImageUrl and
-		// the URL read from the server is not kept.
+		// An image must be saved already or uploaded in this visit; OnEnable clears idImageUrl
+		// until the server's details come back.
 		if(string.IsNullOrEmpty(idImageUrl))
 		{
 			message.text = "Image can't be empty!";

@@ -93,8 +93,8 @@ public class BankDetailView : MonoBehaviour
             errorText.text = "Please fill all fields.";
             return;
         }
-        // bankImageUrl is set only by a successful upload in this view. A passbook image already
-        // loaded from the server does not satisfy this check.
+        // bankImageUrl is the passbook image loaded from the server or a successful upload in
+        // this view.
         if (string.IsNullOrEmpty(bankImageUrl))
         {
             errorText.text = "Passbook image can't be empty.";
@@ -162,6 +162,7 @@ public class BankDetailView : MonoBehaviour
         IFSCCode.text = param.GetUtfString("IFSC_CODE");
 
         DashboardView.loadImage(param.GetUtfString("BANK_IMG"), bankPassbookImage, null);
+        bankImageUrl = param.GetUtfString("BANK_IMG");
 
         bankNameDropDown.options.Clear();
 

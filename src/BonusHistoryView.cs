@@ -63,9 +63,8 @@ public class BonusHistoryView : MonoBehaviour
             GameObject go = Instantiate(itemPrefab, container.transform.position, container.transform.rotation) as GameObject;
             go.transform.SetParent(container.transform);
             go.SetActive(true);
-            // The container's y scale goes into z and z is fixed at 1; with a uniform container
-            // scale the row simply matches it.
-            go.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            // The row matches the container's scale.
+            go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
             GameUtil.findChildGameObject(go, "Date").GetComponent<Text>().text = item.GetUtfString("CREATED_TIME");
             GameUtil.findChildGameObject(go, "Type").GetComponent<Text>().text = item.GetUtfString("TYPE");
             GameUtil.findChildGameObject(go, "BonusAmount").GetComponent<Text>().text = item.GetUtfString("BONUS_AMOUNT");

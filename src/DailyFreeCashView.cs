@@ -120,10 +120,12 @@ public class DailyFreeCashView : MonoBehaviour
         public List<Data> data;
     }
     /// <summary>
-    /// Needs dailyRes from Start's response to pick today's claim id.
+    /// Needs dailyRes from Start's response to pick today's claim id; a tap before it has arrived
+    /// does nothing.
     /// </summary>
     public void getCashRewards()
     {
+        if (dailyRes == null) { return; }
         // Disabled before the request so repeated taps cannot send a second claim.
         collectButton.interactable = false;
         int dayDiff = int.Parse(LobbyView.instance.userDailyChipsRes.GetUtfString("DAY_DIFF"));

@@ -1272,6 +1272,9 @@ public class DashboardView : MonoBehaviour
         dialogBuyIn.SetActive(false);
         dialogCreateTable.SetActive(false);
         dialogInvitePlayers.SetActive(false);
+        dialogReferNEarn.SetActive(false);
+        dialogGameRules.SetActive(false);
+        dialogGameHistory.SetActive(false);
     }
     public void hideLogin()
 	{
@@ -1638,6 +1641,7 @@ public class DashboardView : MonoBehaviour
         if (texture == null)
         {
             Debug.Log("Failed to load texture url:" + url);
+            yield break;
         }
         Rect rec = new Rect(0, 0, texture.width, texture.height);
 

@@ -65,7 +65,7 @@ public class DepositHistoryView : MonoBehaviour
             GameObject eventObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             eventObj.transform.SetParent(container.transform);
             eventObj.SetActive(true);
-            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
             // CREATED_TIME is in milliseconds. A missing value becomes "0" and so time zero, not
             // an exception.
             System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + notification.GetUtfString("CREATED_TIME")));

@@ -35,11 +35,11 @@ public class InPlayChipsView : MonoBehaviour, IPointerEnterHandler {
 
 	public void OnPointerEnter(PointerEventData eventData) {
 		// Disables the request until timer re-enables it 30 s later, so repeated hovers send one
-		// request.
+		// request. The timer runs on the ServerManager so that disabling this view does not stop it.
 		if (requestEnable) {
 			ServerManager.Instance.getInPlayChipsRequest();
 			requestEnable = false;
-			StartCoroutine(timer());
+			ServerManager.Instance.StartCoroutine(timer());
 		}
 	}
 

@@ -53,7 +53,8 @@ public class KycView : MonoBehaviour
 	
 	   	pancardEditable(false);
 		idEditable(false);
-		// Both URLs must be filled by successful uploads before updateKyc will submit.
+		// Both URLs must be filled, from the saved details or by successful uploads, before
+		// updateKyc will submit.
 		pancardImageUrl = "";
 		idImageUrl = "";
 
@@ -122,6 +123,7 @@ public class KycView : MonoBehaviour
 
 		pancard.pancardNoEdit.text = param.GetUtfString("PAN_CARD");
 		DashboardView.loadImage (param.GetUtfString("PAN_IMG"), pancard.pancardImage, null);
+		pancardImageUrl = param.GetUtfString("PAN_IMG");
 
 		// The dropdown is rebuilt from the server list. If no entry matches UID, index 0 is
 		// selected, which is the first type.
@@ -139,6 +141,7 @@ public class KycView : MonoBehaviour
 		idImage.idTypeDropDown.RefreshShownValue ();
 
 		DashboardView.loadImage (param.GetUtfString("UID_IMG"), idImage.idImage, null);
+		idImageUrl = param.GetUtfString("UID_IMG");
 
 		// Only "y", after trimming and lowering case, counts as verified, and a verified document
 		// is locked from editing.

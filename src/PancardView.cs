@@ -145,6 +145,7 @@ public class PancardView : MonoBehaviour
         
         pancard.pancardNoEdit.text = param.GetUtfString("PAN_CARD");
         DashboardView.loadImage(param.GetUtfString("PAN_IMG"), pancard.pancardImage);
+        pancardImageUrl = param.GetUtfString("PAN_IMG");
 
         // Only "y", ignoring case and spaces, counts as verified; a verified card locks all
         // fields.

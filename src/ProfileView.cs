@@ -195,12 +195,15 @@ public class ProfileView : MonoBehaviour
         {
             ISFSObject data = new SFSObject();
             // Sends whatever URL the last successful PROFILE_IMAGE upload returned, or empty if
-            // there was none.
+            // there was none since the last avatar save.
             data.PutUtfString("IMAGE_URL", profileImageUrl==null ?"": profileImageUrl);
             data.PutUtfString("FIRST_NAME", fisrtName.text.Trim());
             data.PutUtfString("LAST_NAME", lastName.text.Trim());
             data.PutUtfString("USER_FULL_NAME", displayName.text.Trim());
             data.PutUtfString("EMAIL", emailId.text.Trim());
+            data.PutUtfString("ADDRESS", Address.text.Trim());
+            data.PutUtfString("STATE", state.text.Trim());
+            data.PutUtfString("CITY", city.text.Trim());
 
             ServerManager.Instance.userUpdateProfileRequest(data);
         }
@@ -288,9 +291,13 @@ public class ProfileView : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A saved avatar is now the picture, so an update no longer sends an earlier upload's URL.
+    /// </summary>
     public void UserProfileUpdateEvent(ISFSObject param)
     {
         string opcode = param.GetUtfString("OPCODE");
+        if (opcode == "200") { profileImageUrl = ""; }
     }
 
     /// <summary>

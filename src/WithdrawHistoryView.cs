@@ -69,9 +69,8 @@ public class WithdrawHistoryView : MonoBehaviour
             GameObject gameObject = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             gameObject.transform.SetParent(container.transform);
             gameObject.SetActive(true);
-            // Uses the container's y scale as the z component, so the row matches the container
-            // only when those scales agree.
-            gameObject.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            // The row matches the container's scale.
+            gameObject.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
             ISFSObject node = arr.GetSFSObject(i);
 
             GameUtil.findChildGameObject(gameObject, "SerialNo").GetComponent<Text>().text = node.GetUtfString("TRANSACTION_ID");

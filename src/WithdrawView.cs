@@ -55,9 +55,10 @@ public class WithdrawView : MonoBehaviour
             return;
         }
 
-        // int.Parse throws on non-numeric or overflowing text, for example "100.5"; anything
-        // parsed below 100 is refused.
-        if (int.Parse(redeemAmount.text) <100)
+        // Non-numeric or overflowing text, for example "100.5", is refused like anything below
+        // 100.
+        int amount;
+        if (!int.TryParse(redeemAmount.text, out amount) || amount <100)
         {
             DashboardView.Instance.openSimpleMessageDialog("Please Enter Minimum Redeem Rs.100",true,false);
             return;

@@ -48,7 +48,7 @@ namespace GameServer
 
         // ---- profile and avatar ----
 
-        /// <summary>The profile save: names, e-mail (a new one needs verifying again) and the uploaded picture.</summary>
+        /// <summary>The profile save: names, e-mail (a new one needs verifying again), the uploaded picture and the address parts given.</summary>
         [Cmd("UPDATE_PROFILE_REQUEST")]
         void UpdateProfile(Session s, ISFSObject p)
         {
@@ -64,6 +64,7 @@ namespace GameServer
             u.fullName = name;
             if (email != "" && !string.Equals(email, u.email, StringComparison.OrdinalIgnoreCase)) { u.email = email; u.emailVerified = "N"; }
             if (Str(p, "IMAGE_URL") != "") u.profilePic = Str(p, "IMAGE_URL");
+            foreach (string k in new[] { "ADDRESS", "STATE", "CITY" }) if (Str(p, k).Trim() != "") u.address[k] = Str(p, k).Trim();
             Reply(s, "UPDATE_PROFILE_REQUEST", "200", "MESSAGE", "Profile updated successfully.");
             PushUserInfo(u);
         }

@@ -69,9 +69,14 @@ namespace Rummy.Tests
             S(g, P + "/fisrtName Alicia");
             S(g, P + "/lastName Verma");
             S(g, P + "/displayName \"Ace Alicia\"");
+            S(g, P + "/Address \"4 Lake View\"");
+            S(g, P + "/state Maharashtra");
+            S(g, P + "/city Pune");
             C(g, P, "ProfileView.update");
             g.Until(() => Text(P + "/error") == "Profile updated successfully." && Text("Dashboard/userName") == "Ace Alicia", "saved profile");
             Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (U(g, "alice").firstName, U(g, "alice").lastName, U(g, "alice").fullName));
+            var a = U(g, "alice").address;
+            Assert.Equal(("4 Lake View", "Maharashtra", "Pune"), (a["ADDRESS"], a["STATE"], a["CITY"]));
             Hide(g, P);
             Show(g, P);
             Assert.Equal(("Alicia", "Verma", "Ace Alicia"), (In(P + "/fisrtName"), In(P + "/lastName"), In(P + "/displayName")));
@@ -170,7 +175,9 @@ namespace Rummy.Tests
             Show(g, P);
             C(g, P, "ProfileView.pickProfileImage");
             Transform list = Engine.Find("Dashboard/Account/AvatarView/List").transform;
+            list.localScale = new Vector3(0.5f, 0.8f, 1);
             g.Until(() => list.childCount == 3, "3 avatars");
+            Assert.Equal(list.localScale, list.GetChild(0).localScale);
             Assert.True(Active(P + "/updateButton"));
             EventSystem.current.SetSelectedGameObject(list.GetChild(1).gameObject, null);
             g.Do("call Dashboard/Account/AvatarView AvatarView.clickImage");
@@ -182,7 +189,7 @@ namespace Rummy.Tests
         }
 
         [Fact]
-        public void Photo_UploadedThenSaved_StoresTheUploadedUrl()
+        public void Photo_UploadedThenSaved_StoresTheUploadedUrl_AnAvatarPickedLaterIsKept()
         {
             using var g = Boot("alice");
             Show(g, P);
@@ -193,6 +200,17 @@ namespace Rummy.Tests
             C(g, P, "ProfileView.update");
             g.Until(() => U(g, "alice").profilePic.Contains("/BlueBox/uploads/"), "saved picture");
             Assert.Equal(11, g.Server.State.Uploads[Path.GetFileName(U(g, "alice").profilePic)].Length);
+            C(g, P, "ProfileView.pickProfileImage");
+            Transform list = Engine.Find("Dashboard/Account/AvatarView/List").transform;
+            g.Until(() => list.childCount == 3, "3 avatars");
+            EventSystem.current.SetSelectedGameObject(list.GetChild(2).gameObject, null);
+            g.Do("call Dashboard/Account/AvatarView AvatarView.clickImage");
+            g.Do("call Dashboard/Account/AvatarView AvatarView.save");
+            g.Until(() => (ApplicationModel.user.profilePic ?? "").EndsWith("/avatars/avatar3.png"), "avatar in the user");
+            S(g, P + "/displayName \"Ace Alice\"");
+            C(g, P, "ProfileView.update");
+            g.Until(() => U(g, "alice").fullName == "Ace Alice", "saved name");
+            Assert.EndsWith("/avatars/avatar3.png", U(g, "alice").profilePic);
         }
 
         [Fact]
@@ -412,6 +430,60 @@ namespace Rummy.Tests
             g.Until(() => Text(Bank + "/errorText") == "Bank details submitted for approval.", "submitted");
             var b = U(g, "carol").bank;
             Assert.Equal(("ICICI Bank", "001234567890", "ICIC0001234", "pending"), (b["BANK_NAME"], b["ACCOUNT_NUMBER"], b["IFSC_CODE"], b["APPROVED_STATUS"]));
+        }
+
+        // Saved documents with their images: changing only the details resubmits the saved image.
+        [Fact]
+        public void Kyc_SavedImages_AreResentWhenOnlyTheDetailsChange()
+        {
+            using var g = Boot("bobby");
+            string img = "http://" + Game.Host + "/avatars/avatar1.png";
+            var k = U(g, "bobby").kyc;
+            k["PAN_IMG"] = img; k["UID"] = "432143214321"; k["UID_DOB"] = "28/02/1990"; k["UID_IMG"] = img;
+            U(g, "bobby").bank = new() { ["BANK_NAME"] = "ICICI Bank", ["ACCOUNT_HOLDER_NAME"] = "Bobby Kumar", ["ACCOUNT_NUMBER"] = "001234567890",
+                ["IFSC_CODE"] = "ICIC0001234", ["BANK_IMG"] = img, ["APPROVED_STATUS"] = "rejected" };
+            Show(g, Kyc);
+            C(g, Kyc, "AccountTabView.pancardClick");
+            g.Until(() => In(Pan + "/pancardNoEdit") == "FGHIJ5678K" && Enabled(Pan + "/updateButton"), "saved PAN");
+            Settle();
+            S(g, Pan + "/byear 1993");
+            C(g, Pan, "PancardView.updateKyc");
+            g.Until(() => Text(Pan + "/message") == "PAN card details submitted for verification.", "PAN resubmitted");
+            Assert.Equal(("15/08/1993", img), (k["PAN_DOB"], k["PAN_IMG"]));
+            C(g, Kyc, "AccountTabView.idClick");
+            g.Until(() => In(Uid + "/aadharNumberInput") == "432143214321", "saved Aadhar");
+            Settle();
+            S(g, Uid + "/aadharNumberInput 432143214322");
+            C(g, Uid, "AadharCardView.updateKyc");
+            g.Until(() => Text(Uid + "/message") == "Aadhar card details submitted for verification.", "Aadhar resubmitted");
+            Assert.Equal(("432143214322", img), (k["UID"], k["UID_IMG"]));
+            C(g, Kyc, "AccountTabView.bankDetailClick");
+            g.Until(() => In(Bank + "/accountNo") == "001234567890", "saved bank details");
+            Settle();
+            S(g, Bank + "/accountNo 001234567891");
+            C(g, Bank, "BankDetailView.updateBankDetail");
+            g.Until(() => Text(Bank + "/errorText") == "Bank details submitted for approval.", "bank details resubmitted");
+            Assert.Equal(("001234567891", img), (U(g, "bobby").bank["ACCOUNT_NUMBER"], U(g, "bobby").bank["BANK_IMG"]));
+        }
+
+        // The combined form with a verified (locked) PAN: a new ID document goes with the saved PAN image.
+        [Fact]
+        public void KycForm_VerifiedPan_SubmitsANewIdWithTheSavedPanImage()
+        {
+            const string K = "Dashboard/Account/KycView";
+            using var g = Boot("alice");
+            var k = U(g, "alice").kyc;
+            k["PAN_IMG"] = "http://" + Game.Host + "/avatars/avatar1.png"; k["UID_VERIFIED"] = "N";
+            Show(g, K);
+            g.Until(() => In(K + "/pancardNoEdit") == "ABCDE1234F" && Enabled(K + "/idTypeDropDown"), "verified PAN, open ID");
+            Settle();
+            Assert.False(Enabled(K + "/pancardImageChoose"));
+            C(g, K, "KycView.onIDImageCompleted " + Photo());
+            g.Until(() => !Shown(Dlg + "/DialogSimpleMessageView"), "ID image uploaded");
+            S(g, K + "/idTypeDropDown 1");
+            C(g, K, "KycView.updateKyc");
+            g.Until(() => Text(K + "/message") == "Your document update successfully.", "submitted");
+            Assert.Equal(("Passport", "N"), (k["UID"], k["UID_VERIFIED"]));
         }
     }
 }

@@ -14,9 +14,9 @@ namespace Rummy.Tests
 
         static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
 
-        static Game Boot(string user = "alice")
+        static Game Boot(string user = "alice", System.Action<GameServer.Server> prepare = null)
         {
-            var g = new Game(intentData: SignIn(user));
+            var g = new Game(intentData: SignIn(user), prepare: prepare);
             g.Until(() => Text(D + "/userName") != "" && Text(D + "/userName") != null, "dashboard header");
             Game.Wait(1);
             g.Until(() => !Shown(D + "/Dialogs") && Engine.Find(D + "/LobbyView/tournaList/TournaRow(Clone)") != null, "lobby lists");
@@ -350,6 +350,57 @@ namespace Rummy.Tests
             g.Do("set " + Login + "/Password david123");
             g.Do("key Return");
             g.Until(() => Text(D + "/userName") == "David Roy", "david's header");
+        }
+
+        [Fact]
+        public void Dialogs_AMessageDialogHidesReferRulesAndHistory()
+        {
+            using var g = Boot();
+            g.Do("call " + D + " DashboardView.openReferNEarnDialog");
+            g.Do("call " + D + " LoginRegistrationView.logout");
+            Assert.True(Shown(Confirm));
+            Assert.False(Shown(D + "/Dialogs/ReferTabs"));
+            g.Do("click " + Confirm + "/Buttons/No");
+            g.Do("call " + D + " DashboardView.openGameHistory");
+            g.Do("call " + D + " DashboardView.openGameRules");
+            g.Do("call " + D + " LoginRegistrationView.logout");
+            Assert.True(Shown(Confirm));
+            Assert.False(Shown(D + "/Dialogs/GameHistoryView") || Shown(D + "/Dialogs/GameRules"));
+        }
+
+        [Fact]
+        public void InPlayChips_AskedAgainAfter30s_EvenIfHiddenMeanwhile()
+        {
+            int asked = 0;
+            using var g = Boot("alice", s =>
+            {
+                var h = s.Handlers["GET_IN_PLAY_CHIPS"];
+                s.Handlers["GET_IN_PLAY_CHIPS"] = (x, p) => { asked++; h(x, p); };
+            });
+            const string V = D + "/LobbyView/InPlayChipsView";
+            g.Do("call " + V + " InPlayChipsView.OnPointerEnter null");
+            g.Until(() => asked == 1, "first request");
+            g.Do("call " + V + " GameObject.SetActive false");
+            Game.Wait(31);
+            g.Do("call " + V + " GameObject.SetActive true");
+            g.Do("call " + V + " InPlayChipsView.OnPointerEnter null");
+            g.Until(() => asked == 2, "second request");
+        }
+
+        [Fact]
+        public void DailyFreeCash_ClaimTappedBeforeTheListArrives_WaitsForTheList()
+        {
+            const string Daily = D + "/Account/DailyFreeCashView";
+            using var g = Boot();
+            g.Until(() => Text(D + "/LobbyView/Daily7View/daysText") == "Day 3 Claim", "lobby badge");
+            g.Do("call " + D + "/Account GameObject.SetActive true");
+            g.Do("call " + Daily + " GameObject.SetActive true");
+            g.Do("call " + Daily + " DailyFreeCashView.getCashRewards");
+            Assert.True(g.Get<Button>(Daily + "/Collect").interactable);
+            g.Until(() => Text(Daily + "/Days/Day7/amountText") == "₹50", "daily list");
+            g.Do("call " + Daily + " DailyFreeCashView.getCashRewards");
+            g.Until(() => Shown("Popups/MessageView"), "claim reply");
+            Assert.Equal(2515m, g.Server.State.FindUser("alice").realChips);
         }
     }
 }

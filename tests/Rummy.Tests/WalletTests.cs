@@ -95,9 +95,12 @@ namespace Rummy.Tests
             Assert.Equal("alice", Text(Wd + "/playerId"));
             g.Do("call " + Wd + " WithdrawView.withdrw");
             Assert.False(Shown(Dlg));
-            g.Do("set " + Wd + "/redeemAmount 99");
-            g.Do("call " + Wd + " WithdrawView.withdrw");
-            Assert.Equal("Please Enter Minimum Redeem Rs.100", Text(Simple));
+            foreach (string amount in new[] { "99", "150.5", "abc", "99999999999" })
+            {
+                g.Do("set " + Wd + "/redeemAmount " + amount);
+                g.Do("call " + Wd + " WithdrawView.withdrw");
+                Assert.Equal("Please Enter Minimum Redeem Rs.100", Text(Simple));
+            }
             foreach (var (amount, type, error) in new[] { ("500", "BANK", "You can redeem only your winnings: Rs.400.00."), ("300", "UPI", "Please add your UPI id.") })
             {
                 g.Do("set " + Wd + "/redeemAmount " + amount);
@@ -140,7 +143,9 @@ namespace Rummy.Tests
                 Show(g, W);
                 g.Do("call " + W + " WalletTabView.historyClick");
                 const string L = W + "/WithdrawHistoryView/List";
+                Engine.Find(L).transform.localScale = new Vector3(0.5f, 0.8f, 1);
                 g.Until(() => Engine.Find(L).transform.childCount == 3, "transactions");
+                Assert.Equal(new Vector3(0.5f, 0.8f, 1), Engine.Find(L).transform.GetChild(0).localScale);
                 Assert.Equal("TXN0903|TXN0902|TXN0901", Col(L, "SerialNo"));
                 Assert.Equal(("Withdraw|Deposit|Deposit", "2500.00|3000.00|1000.00"), (Col(L, "Status"), Col(L, "FinalAmount")));
                 Assert.Equal(DateTime.UtcNow.AddDays(-3).ToLocalTime().ToString("dd MMM yyyy"), Col(L, "DateNTime").Substring(0, 11));
@@ -158,9 +163,11 @@ namespace Rummy.Tests
         public void DepositHistory_ListsTheDeposits()
         {
             using var g = Boot();
-            Show(g, A + "/DepositHistoryView");
             const string L = A + "/DepositHistoryView/List";
+            Engine.Find(L).transform.localScale = new Vector3(0.5f, 0.8f, 1);
+            Show(g, A + "/DepositHistoryView");
             g.Until(() => Engine.Find(L).transform.childCount == 2, "deposits");
+            Assert.Equal(new Vector3(0.5f, 0.8f, 1), Engine.Find(L).transform.GetChild(0).localScale);
             Assert.Equal(("TXN0902|TXN0901", "2000.00|1000.00", "Net Banking|UPI"), (Col(L, "TidValue"), Col(L, "Amount"), Col(L, "TTypeValue")));
         }
 
@@ -168,9 +175,11 @@ namespace Rummy.Tests
         public void BonusHistory_ListsTheBonuses()
         {
             using var g = Boot();
-            Show(g, A + "/BonusHistoryView");
             const string L = A + "/BonusHistoryView/List";
+            Engine.Find(L).transform.localScale = new Vector3(0.5f, 0.8f, 1);
+            Show(g, A + "/BonusHistoryView");
             g.Until(() => Engine.Find(L).transform.childCount == 2, "bonuses");
+            Assert.Equal(new Vector3(0.5f, 0.8f, 1), Engine.Find(L).transform.GetChild(0).localScale);
             Assert.Equal(("Deposit Bonus|Welcome Bonus", "100.00|50.00"), (Col(L, "Type"), Col(L, "ReleaseBonus")));
             Assert.Equal("active", Engine.Find(L).transform.GetChild(0).Find("Status/Text").GetComponent<Text>().text);
         }
