@@ -67,8 +67,9 @@ public class CashDespositView : MonoBehaviour
     public void cashDeposit()
     {
         // The "0" prefix turns an empty field into 0, which then fails the minimum check; "75"
-        // becomes "075", which is 75. Text that is not digits makes int.Parse throw.
-        int amount = int.Parse("0" + cashInput.text);
+        // becomes "075", which is 75. Text that is not a whole number also counts as 0.
+        int amount;
+        int.TryParse("0" + cashInput.text, out amount);
         if (amount < 50)
         {
             MessageView.open("Minimum add cash is Rs.50/-");

@@ -301,7 +301,8 @@ public class ProfileView : MonoBehaviour
     }
 
     /// <summary>
-    /// The server message is shown only on success; other opcodes leave the error text as it was.
+    /// The server message is shown on success and on failure, so a refused save is not taken for a
+    /// saved one.
     /// </summary>
     private void ServerManager_UpdateProfileRequestEventer(ISFSObject param)
     {
@@ -309,6 +310,10 @@ public class ProfileView : MonoBehaviour
         {
             error.text = param.GetUtfString("MESSAGE");
             
+        }
+        else
+        {
+            error.text = param.GetUtfString("MESSAGE");
         }
     }
 

@@ -83,6 +83,18 @@ namespace Rummy.Tests
         }
 
         [Fact]
+        public void EditProfile_RefusedByTheServer_ShowsWhy()
+        {
+            using var g = Boot("carol");
+            Show(g, P);
+            C(g, P, "ProfileView.edit");
+            S(g, P + "/emailId bobby@example.com");
+            C(g, P, "ProfileView.update");
+            g.Until(() => Text(P + "/error") == "Email Id already exist.", "refusal shown");
+            Assert.Equal("carol@example.com", U(g, "carol").email);
+        }
+
+        [Fact]
         public void RefreshChips_ShownUnder800_TopsUpThePracticeChips()
         {
             using var g = Boot("bobby");

@@ -62,7 +62,8 @@ namespace Rummy.Tests
             g.Until(() => Engine.Find(Dep + "/Amounts").transform.childCount == 3, "cash presets");
             Assert.Equal("₹ 100|₹ 500|₹ 1000", Col(Dep + "/Amounts", "Amount"));
             Assert.Equal(("alice", "2500.00"), (Text(Dep + "/playerId"), Text(Dep + "/totalAmount")));
-            foreach (var (typed, error) in new[] { ("", "Minimum add cash is Rs.50/-"), ("49", "Minimum add cash is Rs.50/-"), ("50001", "Maximum add cash is Rs.50,000/-") })
+            foreach (var (typed, error) in new[] { ("", "Minimum add cash is Rs.50/-"), ("49", "Minimum add cash is Rs.50/-"), ("50001", "Maximum add cash is Rs.50,000/-"),
+                ("75.5", "Minimum add cash is Rs.50/-"), ("99999999999", "Minimum add cash is Rs.50/-") })
             {
                 g.Do("set " + Dep + "/cashInput \"" + typed + "\"");
                 g.Do("call " + Dep + " CashDespositView.cashDeposit");
