@@ -248,7 +248,7 @@ public class PancardView : MonoBehaviour
 
     /// <summary>
     /// Checks run in order and stop at the first failure: number present, number format, all three
-    /// date parts, then an uploaded image URL.
+    /// date parts, then an image URL (saved or uploaded).
     /// </summary>
     public void updateKyc()
     {
