@@ -145,6 +145,7 @@ public class PancardView : MonoBehaviour
         
         pancard.pancardNoEdit.text = param.GetUtfString("PAN_CARD");
         DashboardView.loadImage(param.GetUtfString("PAN_IMG"), pancard.pancardImage);
+        pancardImageUrl = param.GetUtfString("PAN_IMG");
 
         // Only "y", ignoring case and spaces, counts as verified; a verified card locks all
         // fields.
@@ -247,7 +248,7 @@ public class PancardView : MonoBehaviour
 
     /// <summary>
     /// Checks run in order and stop at the first failure: number present, number format, all three
-    /// date parts, then an uploaded image URL.
+    /// date parts, then an image URL (saved or uploaded).
     /// </summary>
     public void updateKyc()
     {
