@@ -36,10 +36,10 @@ public class ForgotView : MonoBehaviour
     public void send()
     {
         string mail = email.text;
-        // An empty entry also fails both checks below, so this message is shown twice.
         if (mail == "")
         {
             MessageView.open("Please enter valid email id or mobile no");
+            return;
         }
         if (IsValidEmail(mail) || isValidPhone(mail))
         {

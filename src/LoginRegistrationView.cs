@@ -140,7 +140,7 @@ public class LoginRegistrationView : MonoBehaviour
             if(remeber != null && remeber.isOn)
               {
               PlayerPrefs.SetString("r_username",nickNameLogin.text.ToString());
-              PlayerPrefs.SetString("r_password",passwordLogin.text.ToString());
+              PlayerPrefs.SetString("r_password","");
       
              }
                 passwordLogin.text = "";
@@ -266,7 +266,7 @@ public class LoginRegistrationView : MonoBehaviour
                 if(remeber != null && remeber.isOn && nickName.text.Trim()!="")
               {
               PlayerPrefs.SetString("r_username",nickName.text);
-              PlayerPrefs.SetString("r_password",password.text);
+              PlayerPrefs.SetString("r_password","");
               }
                 emailid.text = "";
                 nickName.text = "";

@@ -137,7 +137,7 @@ public class LoginView : MonoBehaviour
             if (remember.isOn)
             {
                 PlayerPrefs.SetString("r_username", ((string)userNameInput.text).ToString());
-                PlayerPrefs.SetString("r_password", ((string)passwordInput.text).ToString());
+                PlayerPrefs.SetString("r_password", "");
             }
         }
         LoaderView.open("Please wait");
@@ -199,7 +199,7 @@ public class LoginView : MonoBehaviour
     {
         string uname = PlayerPrefs.GetString("r_username", "");
         string pass = PlayerPrefs.GetString("r_password", "");
-        if (uname == "")
+        if (uname == "" || pass == "")
         {
             return;
         }

@@ -132,7 +132,7 @@ public class VerificationView : MonoBehaviour
         // Accepts 10 to 12 characters after trimming; digits are not checked here.
         if (mobileNo.text.Trim() != "" && mobileNo.text.Trim().Length >= 10 && mobileNo.text.Trim().Length <= 12)
         {
-            sendOtp(mobileNo.text);
+            sendOtp(mobileNo.text.Trim());
         }
         else
         {

@@ -92,7 +92,8 @@ public class dialogotpforsocialview : MonoBehaviour
 
     public void onValueChanged()
     {
-        for (int i = 0; i < otpOutInputfield.text.Length; i++)
+        emptyBox();
+        for (int i = 0; i < otpOutInputfield.text.Length && i < optBoxText.Length; i++)
         {
             optBoxText[i].text = otpOutInputfield.text.Substring(i, 1);
         }

@@ -79,10 +79,10 @@ namespace Splash
             Debug.Log("pm=" + index);
             if (index != -1)
             {
-                string str = Application.absoluteURL.Split("?"[0])[1];
+                string str = Application.absoluteURL.Split("?"[0])[1].Split("&"[0])[0];
                 Debug.Log("Url Of browser=" + str);
-                Debug.Log("Session Id=" + str.Split("="[0])[1]);
-                ApplicationModel.session= str.Split("="[0])[1];
+                Debug.Log("Session Id=" + str.Substring(str.IndexOf("="[0]) + 1));
+                ApplicationModel.session= str.Substring(str.IndexOf("="[0]) + 1);
             }
             else
             {
@@ -132,7 +132,7 @@ namespace Splash
             AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject intent1 = activity.Call<AndroidJavaObject>("getIntent");
-            intentData = intent1.Call<string>("getStringExtra", "DATA");
+            intentData = intent1.Call<string>("getStringExtra", "DATA") ?? "{}";
 
 #endif
 

@@ -14,11 +14,11 @@ namespace Rummy.Tests
 
         static string Text(string path) => Engine.Find(path)?.GetComponent<Text>().text;
 
-        // Booted without the host's sign-in (the splash stops there), connected as a guest, then the login scene.
+        // Booted without the host's sign-in (the splash shows the server's refusal and stops there), connected as a guest, then the login scene.
         static Game Boot(System.Action<GameServer.Server> prepare = null)
         {
             var g = new Game(prepare: prepare);
-            g.Until(() => g.Server.Sessions.Any(s => s.Name == "Guest#1"), "guest zone login");
+            g.Until(() => g.Server.Sessions.Any(s => s.Name == "Guest#1") && Shown("Splash/MessageView"), "guest zone login, splash message");
             g.Load("1_Login");
             return g;
         }
@@ -60,7 +60,7 @@ namespace Rummy.Tests
             Dashboard(g, "Alice Sharma");
             Assert.Equal("₹ 2500", Text("Dashboard/realChips"));
             Assert.Equal("alice@example.com", PlayerPrefs.GetString("r_username"));
-            Assert.Equal("alice123", PlayerPrefs.GetString("r_password"));
+            Assert.Equal("", PlayerPrefs.GetString("r_password"));
         }
 
         [Fact]
@@ -227,6 +227,41 @@ namespace Rummy.Tests
             Game.Wait(4);
             Assert.Null(Shown(Msg) ? Text(Msg + "/Message") : null);
             Assert.DoesNotContain(g.Server.Sessions, s => s.User != null);
+        }
+
+        [Fact]
+        public void SocialOtpBoxes_FollowDeletesAndStopAtSix()
+        {
+            using var g = Boot();
+            g.Do("call " + L + " LoginView.fbLogin 100004567890123 meera@example.com \"Meera Das\" \"\"");
+            g.Until(() => Shown(R), "social profile dialog");
+            g.Do("set " + R + "/PopUp/Mobile 9988776655");
+            g.Do("call " + R + " ReferalCodForSocial.submit");
+            g.Until(() => Shown(SO), "social OTP dialog");
+            g.Do("set " + SO + "/PopUp/OtpInput 123456");
+            g.Do("set " + SO + "/PopUp/OtpInput 12");
+            Assert.Equal(("2", "", ""), (Text(SO + "/PopUp/Boxes/B2"), Text(SO + "/PopUp/Boxes/B3"), Text(SO + "/PopUp/Boxes/B6")));
+            g.Do("set " + SO + "/PopUp/OtpInput 1234567");
+            Assert.Equal("6", Text(SO + "/PopUp/Boxes/B6"));
+        }
+
+        [Fact]
+        public void DashboardLogInAndSignUp_Remember_KeepsNameNotPassword()
+        {
+            const string D = "Dashboard", DL = D + "/LoginContainer/LoginDialog", DS = D + "/LoginContainer/SignUpDialog";
+            using var g = new Game(intentData: SignIn("alice"));
+            Dashboard(g, "Alice Sharma");
+            g.Do("set " + DL + "/Remember on");
+            g.Do("set " + DL + "/UserName bobby");
+            g.Do("set " + DL + "/Password bobby123");
+            g.Do("call " + D + " LoginRegistrationView.login");
+            Dashboard(g, "Bobby Kumar");
+            Assert.Equal(("bobby", ""), (PlayerPrefs.GetString("r_username"), PlayerPrefs.GetString("r_password")));
+            foreach (var kv in new[] { ("UserName", "erinj"), ("Password", "erin12345"), ("Email", "erin@example.com") })
+                g.Do("set " + DS + "/" + kv.Item1 + " " + kv.Item2);
+            g.Do("call " + D + " LoginRegistrationView.signup");
+            Dashboard(g, "erinj");
+            Assert.Equal(("erinj", ""), (PlayerPrefs.GetString("r_username"), PlayerPrefs.GetString("r_password")));
         }
     }
 }

@@ -66,5 +66,13 @@ namespace Rummy.Tests
             Engine.Settings.Remove("network");
             g.Until(() => Text("Dashboard/userName") == "Bobby Kumar", "dashboard after the network is back");
         }
+
+        [Fact]
+        public void LaunchedWithoutHostSignIn_ShowsServerMessage()
+        {
+            using var g = new Game();
+            g.Until(() => Shown("Splash/MessageView"), "error message");
+            Assert.Equal("User details are missing.", Text("Splash/MessageView/Message"));
+        }
     }
 }
