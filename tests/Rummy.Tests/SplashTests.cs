@@ -78,5 +78,13 @@ namespace Rummy.Tests
             Assert.True(ServerManager.Instance == first && first != null && first.isConnected(), "the connected manager stays");
             Assert.Single(Engine.Roots(), r => r.GetComponent<ServerManager>() != null);
         }
+
+        [Fact]
+        public void LaunchedWithoutHostSignIn_ShowsServerMessage()
+        {
+            using var g = new Game();
+            g.Until(() => Shown("Splash/MessageView"), "error message");
+            Assert.Equal("User details are missing.", Text("Splash/MessageView/Message"));
+        }
     }
 }
