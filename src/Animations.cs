@@ -278,9 +278,9 @@ public class Animations : MonoBehaviour {
 
         }
 
-        // An all-zero quaternion is assigned here to clear the flip; the front and back children
-        // are hidden again because the main image now holds the face.
-        Quaternion q = new Quaternion(0, 0, 0, 0);
+        // The identity rotation clears the flip; the front and back children are hidden again
+        // because the main image now holds the face.
+        Quaternion q = Quaternion.identity;
         obj.transform.localRotation = q;
 
         front.SetActive(false);
@@ -385,7 +385,7 @@ public class Animations : MonoBehaviour {
             cardProperty.setData(cards[userCardNo]);
 
             //Clonde in table
-            if (cardNo % totalDestinations==0 && unvisibleDestination == imgDestination)
+            if (unvisibleDestination == imgDestination)
             {
                 clone.name = cardProperty.cardNo;
                 clone.AddComponent(typeof(DragOrderObject));

@@ -40,7 +40,7 @@ public class DragDiscardContainer : MonoBehaviour, IDropHandler, IPointerEnterHa
             return;
         }
         GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this)
+        if (d != null && d.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if (DropDiscardCardEventer != null)

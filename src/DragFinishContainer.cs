@@ -35,7 +35,7 @@ public class DragFinishContainer : MonoBehaviour, IDropHandler, IPointerEnterHan
             return;
         }
         GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this)
+        if (d != null && d.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if (DropCardFinishEventer != null)

@@ -27,14 +27,14 @@ public class DragOrderContainer : MonoBehaviour, IDropHandler, IPointerEnterHand
 
     }
     /// <summary>
-    /// Each time the pointer enters during a drag, the card moves here and listeners are told with
-    /// no arguments.
+    /// Each time the pointer enters during a drag, a card from another group moves here and
+    /// listeners are told with no arguments.
     /// </summary>
     public void OnPointerEnter(PointerEventData eventData)
     {
         Debug.Log("DragOrderContaine: OnPointerEnter="+this);
         GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this)
+        if (d != null && d.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if(DropCardEventer!=null)

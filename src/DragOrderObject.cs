@@ -44,8 +44,9 @@ public class DragOrderObject : MonoBehaviour, IPointerEnterHandler, IPointerExit
 			Destroy (dragCard);
 		}
 		dragCard= new GameObject ();
-		// DragEnable only turns on after 0.3 s. A quick tap that ends sooner never raises
-		// DragStartEventer.
+		// DragEnable is cleared and only turns on after 0.3 s. A quick tap that ends sooner never
+		// raises DragStartEventer.
+		DragEnable = false;
 		StartCoroutine (waitDrag());
 		
 		rParent = gameObject.transform.parent.parent.parent.GetComponent<RectTransform> ();
@@ -61,8 +62,8 @@ public class DragOrderObject : MonoBehaviour, IPointerEnterHandler, IPointerExit
 		// The copy sits 15 siblings below the top, so the last 15 children still draw over it.
 		// With fewer than 15 children the index is negative.
 		dragCard.transform.SetSiblingIndex (gameObject.transform.parent.parent.parent.childCount-15);
-		// Copies the card's x scale, and puts its y scale into z.
-		dragCard.transform.localScale = new Vector3 (gameObject.transform.localScale.x, 1f, gameObject.transform.localScale.y);
+		// Copies the card's x and y scale.
+		dragCard.transform.localScale = new Vector3 (gameObject.transform.localScale.x, gameObject.transform.localScale.y, 1f);
 	}
 		
 	public void OnDrag(PointerEventData  data){

@@ -646,7 +646,7 @@ public class GameBoardView : MonoBehaviour
                 controller.dialogGames.hideAllDialog();
             if (findCardsInHand() == 13 && obj.GetUtfString("IS_CARD_PICKED") == "TRUE")
             {
-                pickDiscardCard();
+                Animations.Instance.StartCoroutine(pickCardEnum(obj));
             }
         }
         else

@@ -257,12 +257,29 @@ namespace Rummy.Tests
             c13.GetComponent<DragOrderObject>().OnEndDrag(null);
             Game.Wait(0.3f);
             Assert.Equal(new[] { "C13", "C09", "C11", "C12" }, Groups()[2]);
+            // Passing over its own group's area leaves the card where it is.
+            c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            c13.transform.parent.GetComponent<DragOrderContainer>().OnPointerEnter(null);
+            c13.GetComponent<DragOrderObject>().OnEndDrag(null);
+            Game.Wait(0.3f);
+            Assert.Equal(new[] { "C13", "C09", "C11", "C12" }, Groups()[2]);
             // Dragging onto another group's area moves the card there.
             c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
             Kids(Hand).First(x => x.childCount > 0).GetComponent<DragOrderContainer>().OnPointerEnter(null);
             c13.GetComponent<DragOrderObject>().OnEndDrag(null);
             Game.Wait(0.3f);
             Assert.Contains("C13", Groups()[0]);
+            // Only a drag held 0.3 s drops the selection: after a long drag, a quick one keeps the selected card.
+            c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            Game.Wait(0.5f);
+            c13.GetComponent<DragOrderObject>().OnEndDrag(null);
+            Game.Wait(0.3f);
+            Tap("S05");
+            c13.GetComponent<DragOrderObject>().OnBeginDrag(null);
+            c13.GetComponent<DragOrderObject>().OnEndDrag(null);
+            Game.Wait(0.3f);
+            Assert.True(Shown(W + "/AddGroupView"));
+            Tap("S05");
             // Grouping stops at six groups.
             foreach (var code in new[] { "S05", "S06" })
             {
@@ -308,6 +325,21 @@ namespace Rummy.Tests
             Assert.True(declare.Wait(5000), "declare never returns");
             Assert.Equal(9, Deal(g, p => p.State));
             g.Until(() => Shown(W + "/Dialogs/DialogResultView"), "result after the meld time", 20);
+        }
+
+        [Fact]
+        public void ExtraTime_ShowsAPickTheHandMissed_FromItsPile()
+        {
+            using var g = Seated(s => { s.TurnSeconds = 2; s.BankSeconds = 4; s.Stack.AddRange(Stacked("S12", "S12")); });
+            MyTurn(g);
+            // The deck pick reaches the server while the hand still shows 13 cards; extra time (BANK_TIMER, picked) shows a deck card, the open pile stays.
+            string open = Deal(g, p => Server.Code(p.Open.Last()));
+            Gbc.setCurrentPickedCard(Gbc.getDeckCardForPick());
+            Gbc.pickDeckCard();
+            g.Until(() => Cards().Count == 14 && ServerHand(g).Count == 14, "the pick shown in extra time");
+            Game.Wait(0.2f);
+            Assert.Equal(open, Kids(Engine.Find(W + "/OpenCard").transform).Select(c => c.name).LastOrDefault());
+            Assert.Equal(open, Deal(g, p => Server.Code(p.Open.Last())));
         }
     }
 }
