@@ -2138,6 +2138,10 @@ public class GameBoardView : MonoBehaviour
     public void dropCardFinishEvent(GameObject card)
     {
         Debug.Log("dropCardFinishEvent Called..=" + card);
+        if (card.transform.GetComponentInParent<GameBoardView>() != this)
+        {
+            return;
+        }
         controller.setFinishCard(card);
 
         showCardRequest(true);
@@ -2146,6 +2150,10 @@ public class GameBoardView : MonoBehaviour
     public void DropDiscardCardEventer(GameObject card)
     {
         Debug.Log("DropDiscardCardEvent Called..=" + card.transform.parent.name);
+        if (card.transform.GetComponentInParent<GameBoardView>() != this)
+        {
+            return;
+        }
         controller.setFinishCard(card);
         dragCardDiscard = card;
         Animations.Instance.StartCoroutine(discardEnum());

@@ -49,6 +49,7 @@ namespace Rummy.Tests
         // The server's record of the room's deal.
         static T Deal<T>(Game g, Func<Play, T> f) { lock (g.Server.Sync) return f(g.Server.Rooms["R1"].Play); }
         static List<string> ServerHand(Game g) => Deal(g, p => p.Hands["alice"].Select(Server.Code).ToList());
+        static T Locked<T>(Game g, Func<T> f) { lock (g.Server.Sync) return f(); }
 
         static void MyTurn(Game g)
         {
@@ -340,6 +341,46 @@ namespace Rummy.Tests
             Game.Wait(0.2f);
             Assert.Equal(open, Kids(Engine.Find(W + "/OpenCard").transform).Select(c => c.name).LastOrDefault());
             Assert.Equal(open, Deal(g, p => Server.Code(p.Open.Last())));
+        }
+
+        [Fact]
+        public void TwoTables_ADropOnOneTableLeavesTheOtherTurnAlone()
+        {
+            using var g = Seated();
+            g.Do("click Dashboard/TableTabs/LobbyButton");
+            g.Do("call Dashboard/LobbyView LobbyView.cashPoolOpen");
+            Game.Wait(0.2f);
+            g.Do("click " + Sel + "/List/GameRow(Clone)/Join");
+            Game.Wait(0.1f);
+            g.Do("click Dashboard/Dialogs/DialogJoinConfirm/Buttons/Yes");
+            g.Until(() => Engine.Find("Dashboard/TableTabs/R2") != null, "second table");
+            Game.Wait(0.5f);
+            g.Do("click Dashboard/TableTabs/R1");
+            var boards = Kids(Engine.Find("Dashboard/GameWindows").transform).Select(w => w.GetComponent<GameBoardView>()).Where(b => b != null).ToArray();
+            Assert.Equal(new[] { "PRJ", "101" }, boards.Select(b => b.GetComponent<GameBoardController>().getGameRecord().gameSubType));
+            Assert.Same(Engine.Find(W), boards[0].gameObject);
+            bool Mine(string room, GameBoardView b) => Locked(g, () => g.Server.Rooms.TryGetValue(room, out var r) && r.Play?.State == 5 && r.Play.Owner.Name == "alice" && r.Play.Picked == null)
+                && b.GetComponent<GameBoardController>().getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && b.GetComponentsInChildren<CardProperty>(true).Count(c => c.transform.parent.parent == b.transform.Find("HandArea/Hand")) == 13;
+            g.Until(() => Mine("R1", boards[0]) && Mine("R2", boards[1]), "alice's turn at both tables", 30);
+            Game.Wait(0.1f);
+            // She picks at the second table, then picks and drops a card on the first table's discard area: only the first table throws it.
+            g.Do("click Dashboard/TableTabs/R2");
+            boards[1].pickDeckCard();
+            g.Until(() => Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Count == 14), "pick at the second table");
+            Game.Wait(0.6f);
+            g.Do("click Dashboard/TableTabs/R1");
+            boards[0].pickDeckCard();
+            g.Until(() => Cards().Count == 14, "pick at the first table");
+            Game.Wait(0.6f);
+            Cards()[0].GetComponent<DragOrderObject>().OnBeginDrag(null);
+            g.Do("call " + W + "/DiscardDrop DragDiscardContainer.OnDrop null");
+            g.Until(() => Locked(g, () => g.Server.Rooms["R1"].Play.Owner.Name != "alice"), "discard at the first table");
+            Game.Wait(0.5f);
+            // Back at the second table the turn is still hers: the card she throws there reaches the deal.
+            g.Do("click Dashboard/TableTabs/R2");
+            Tap(boards[1].GetComponentsInChildren<CardProperty>().First(c => c.transform.parent.parent == boards[1].transform.Find("HandArea/Hand")).gameObject);
+            boards[1].discardCard();
+            g.Until(() => Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Count == 13), "discard at the second table");
         }
     }
 }
