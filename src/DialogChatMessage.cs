@@ -69,8 +69,9 @@ public class DialogChatMessage : MonoBehaviour
     }
     public IEnumerator receiveMessage(ISFSObject obj)
     {
-        // Waits until Start has set the controller, since messages can arrive before then.
-        yield return new WaitWhile(() => gbc == null);
+        // Waits until Start has set the controller, since messages can arrive before then, and a
+        // real message also until delayWork has blanked the greeting row, so its row comes after it.
+        yield return new WaitWhile(() => gbc == null || (deleteChat && obj.GetUtfString("USER_NAME") != ""));
         // Messages for other rooms are dropped.
         if (gbc.getRoomName() != obj.GetUtfString("ROOM_NAME"))
         {

@@ -101,9 +101,9 @@ public class DialogHistoryView : MonoBehaviour
         {
             ISFSObject isf = arr.GetSFSObject(i);
              Debug.Log("P" + (i + 1) + " "+ isf.GetUtfString("USER_FULL_NAME"));
-            // Throws if USER_FULL_NAME is missing.
+            // A missing or blank USER_FULL_NAME shows the user name.
             GameUtil.findChildGameObject(headerView, "P" + (i + 1) ).GetComponent<Text>().text = 
-            (isf.GetUtfString("USER_FULL_NAME").Trim() == "")? isf.GetUtfString("USER_NAME") :isf.GetUtfString("USER_FULL_NAME");
+            ((isf.GetUtfString("USER_FULL_NAME") ?? "").Trim() == "")? isf.GetUtfString("USER_NAME") :isf.GetUtfString("USER_FULL_NAME");
         }
     }
     /// <summary>

@@ -32,6 +32,7 @@ public class DialogResultView : MonoBehaviour
     private ISFSObject cutJoker;
     private int seconds = 0;
     private bool isAllDroped = false;
+    private Coroutine timerCoroutine;
 
     void Start()
     {
@@ -100,13 +101,11 @@ public class DialogResultView : MonoBehaviour
             this.gameRecord = gameRecord;
         }
 
-        // gameRecord is dereferenced below even when the argument is null, so callers must pass a
-        // record.
         updateInfo();
         leaveGame.enabled = true;
         // For 101, 201 and BT sub-types the leave button is hidden and the chips column reads as a
         // score.
-        if (gameRecord.gameSubType == "101" || gameRecord.gameSubType == "201" || gameRecord.gameSubType.Contains("BT"))
+        if (this.gameRecord.gameSubType == "101" || this.gameRecord.gameSubType == "201" || this.gameRecord.gameSubType.Contains("BT"))
         {
             leaveGame.gameObject.SetActive(false);
             totalChipsHeader.text = "Total Score";
@@ -120,7 +119,7 @@ public class DialogResultView : MonoBehaviour
         if (isGameResult)
         {
             leaveGame.interactable = true;
-            Animations.Instance.StartCoroutine(timer(sec));
+            timerCoroutine = Animations.Instance.StartCoroutine(timer(sec));
         }
     }
 
@@ -132,7 +131,7 @@ public class DialogResultView : MonoBehaviour
     {
         if (this.gbc.getGameState() == 14)
         {
-            this.StopAllCoroutines();
+            if (this.timerCoroutine != null) Animations.Instance.StopCoroutine(this.timerCoroutine);
             this.data.PutUtfString("STATE_TIMER", "0");
             this.data.PutUtfString("STATE_MODE_MAX_TIME", this.seconds + "");
             this.gbc.waitForGameStartEvent(this.data);

@@ -17,12 +17,13 @@ public class DialogTopHow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes both panels, so at most one is open at any time.
+	/// Closes both panels and the setting toggle, so at most one is open at any time.
 	/// </summary>
 	public void hideAllDialog()
 	{
 		dialogHow.SetActive(false);
 		dialogSetting.SetActive(false);
+		settingToggle.SetActive(false);
 	}
 
 	/// <summary>

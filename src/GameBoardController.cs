@@ -190,6 +190,10 @@ public class GameBoardController : MonoBehaviour
         {
             Animations.Instance.StopCoroutine(timerCoroutine);
         }
+        if (topLeftTimerCoroutine != null && Animations.Instance != null)
+        {
+            Animations.Instance.StopCoroutine(topLeftTimerCoroutine);
+        }
         if (timerCoroutineForAddTable != null)
         {
             DashboardView.Instance.StopCoroutine(timerCoroutineForAddTable);
@@ -2413,9 +2417,6 @@ public class GameBoardController : MonoBehaviour
 
         deckCardForPick = obj.GetSFSObject(Constants.ApiKey.GameApi.PICKED_CARD);
         lastDiscardedCard =  obj.GetSFSObject(Constants.ApiKey.GameApi.DISCARDED_CARD);
-
-        // After this line the pick card refers to the same object as the last discarded card.
-        deckCardForPick = lastDiscardedCard;
 
 
 

@@ -266,8 +266,8 @@ public class GameWindowsController : MonoBehaviour
 
 	internal void tabButtonClick(GameObject button)
 	{
-		// Only table tabs are reset; the button passed in is then marked, which covers the lobby
-		// button too.
+		// The lobby and table tabs are reset; the button passed in is then marked.
+		lobbyButton.GetComponent<Image>().sprite = unSelecetedImage;
 		for (int i = 2; i < tabButtonParent.transform.childCount; i++)
 		{
 			tabButtonParent.transform.GetChild(i).GetComponent<Image>().sprite = unSelecetedImage;

@@ -110,7 +110,8 @@ public class TableResultRowView : MonoBehaviour {
     }
 
     public void makeGroup(ArrayList list, ISFSObject cutJoker) {
-        if (list.Count == 0) {
+        // No group is made once the 13-card cap is reached.
+        if (list.Count == 0 || count >= 13) {
             return;
         }
         GameObject parent = cardsContainer.transform.parent.gameObject;
@@ -122,16 +123,16 @@ public class TableResultRowView : MonoBehaviour {
         GroupCard.transform.SetParent(parent.transform);
         GroupCard.SetActive(true);
         GroupCard.transform.localScale = new Vector3(
-            cardsContainer.transform.localScale.x, 1,
-            cardsContainer.transform.localScale.y);
+            cardsContainer.transform.localScale.x, cardsContainer.transform.localScale.y,
+            cardsContainer.transform.localScale.z);
         GroupCard.GetComponent<HorizontalLayoutGroup>().enabled = true;
 
         for (int c = 0; c < GroupCard.transform.childCount; c++) {
             // Destroy is deferred, so old children still count until frame end.
             Destroy(GroupCard.transform.GetChild(c).gameObject);
         }
-        // Cards past the 13th are skipped, yet the group width below still uses the full list
-        // count.
+        // Cards past the 13th are skipped, and the group width below counts only the cards placed.
+        int first = count;
         for (int i = 0; i < list.Count && count < 13; i++) {
             count++;
             GameObject cardDummy = Instantiate(preFabsCardBack55);
@@ -158,7 +159,7 @@ public class TableResultRowView : MonoBehaviour {
         RectTransform rectTransform = GroupCard.GetComponent<RectTransform>();
         Vector2 sizeDelta = rectTransform.sizeDelta;
         // Width is 13.4 per card plus 18, e.g. 3 cards give 58.2.
-        rectTransform.sizeDelta = new Vector2(list.Count * 13.4f + 18f, sizeDelta.y);
+        rectTransform.sizeDelta = new Vector2((count - first) * 13.4f + 18f, sizeDelta.y);
         // The caller's list is emptied.
         list.Clear();
 

@@ -311,11 +311,14 @@ namespace Rummy.Tests
             g.Until(() => Locked(g, () => alice.S == null && g.Server.Rooms["R2"].Play?.State >= 3), "seat kept while the server plays it");
             // The client logs in again by itself; the server sends RECONNECT_USER_GAME_LIST and the window is set up again from it.
             g.Until(() => Engine.Find(W + "/Dialogs/SimpleMessage").activeSelf && Text(W + "/Dialogs/SimpleMessage/Message") == "Please wait while the table is set up.", "table set up again", 20);
+            // The pick card is the server's deck card, not the open card.
+            var board = g.Get<GameBoardController>(W);
+            Assert.NotEqual(board.getLastDiscardedCard()?.GetUtfString("CARD_INDEX"), board.getDeckCardForPick()?.GetUtfString("CARD_INDEX"));
             string[] server = Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Select(c => c.GetUtfString("CARD_INDEX")).OrderBy(i => i).ToArray());
             g.Until(() => Hand().SequenceEqual(server), "hand rebuilt");
             Assert.NotNull(Locked(g, () => alice.S));
-            // Her seat is hers again: on her turn her pick reaches the deal.
-            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Locked(g, () => g.Server.Rooms["R2"].Play.Picked == null), "her turn", 20);
+            // Her seat is hers again: on her turn (her seat's turn timer shown) her pick reaches the deal.
+            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Shown(W + "/Seats/Seat0/timer") && Locked(g, () => g.Server.Rooms["R2"].Play.Picked == null), "her turn", 20);
             Game.Wait(0.1f);
             g.Do("call " + W + " GameBoardView.pickDeckCard");
             g.Until(() => Locked(g, () => g.Server.Rooms["R2"].Play.Hands["alice"].Count == 14), "pick");
@@ -350,6 +353,64 @@ namespace Rummy.Tests
             Assert.Equal(Top + "> ok", g.Screen(V));
             g.Do("call " + V + " GameView.backToLobby");
             g.Until(() => Engine.Find("Dashboard") == null && Engine.Find("Login/LoginView") != null, "1_Login");
+        }
+
+        [Fact]
+        public void HelpHidesSettings_TabsMarkOne_ClockStopsWithTheWindow()
+        {
+            using var g = Table(dealt: true);
+            string top = W + "/DialogTopHow";
+            g.Do("call " + top + " DialogTopHow.openSettingDialog");
+            g.Do("call " + top + " DialogTopHow.openHowDialog");
+            Assert.True(Engine.Find(top + "/dialogHow").activeSelf);
+            Assert.False(Engine.Find(top + "/settingToggle").activeSelf);
+
+            var windows = g.Get<GameWindowsController>("Dashboard");
+            g.Do("click Dashboard/TableTabs/LobbyButton");
+            g.Do("click Dashboard/TableTabs/R1");
+            Assert.Same(windows.unSelecetedImage, g.Get<Image>("Dashboard/TableTabs/LobbyButton").sprite);
+            Assert.Same(windows.selecetedImage, g.Get<Image>("Dashboard/TableTabs/R1").sprite);
+
+            // Seated out during the deal: the game clock stops with the window that its quit dialog closes.
+            Text clock = g.Get<Text>(W + "/GameInfoView/timer");
+            g.Until(() => clock.text != "00:00", "game clock");
+            Locked(g, () => g.Server.Command("quit R1 alice You are seated out."));
+            g.Until(() => Engine.Find(W + "/Dialogs/QuitMessage").activeSelf, "quit dialog");
+            Game.Wait(0.2f);
+            g.Do("click " + W + "/Dialogs/QuitMessage/Buttons/Yes");
+            g.Until(() => Engine.Find(W) == null, "window closed");
+            string left = clock.text;
+            Game.Wait(2.5f);
+            Assert.Equal(left, clock.text);
+        }
+
+        [Fact]
+        public void DropHoldingFourteen_ResultGroupsFitTheCardsShown_ClosedResultStopsItsCountdown()
+        {
+            using var g = Table(dealt: true);
+            g.Until(() => g.Get<GameBoardController>(W).getDeckCardForPick()?.GetUtfString("USER_NAME") == "alice" && Locked(g, () => g.Server.Rooms["R1"].Play.Picked == null), "her turn", 20);
+            Game.Wait(0.1f);
+            g.Do("call " + W + " GameBoardView.pickDeckCard");
+            g.Until(() => Engine.Find(W + "/HandArea/Hand").GetComponentsInChildren<CardProperty>().Length == 14, "pick");
+            Game.Wait(0.6f);
+            g.Do("call " + W + " GameBoardController.gameDropRequest");
+            string rows = W + "/Dialogs/DialogResultView/Rows";
+            g.Until(() => Engine.Find(rows).transform.childCount == 2, "result rows");
+            Game.Wait(0.1f);
+            // Her 14 cards are shown up to the 13-card cap; each group is as wide as the cards in it, and none is empty.
+            var row = Engine.Find(rows).GetComponentsInChildren<TableResultRowView>().Single(r => r.transform.Find("Col1/Name").GetComponent<Text>().text == "Alice Sharma");
+            Transform cards = row.cardsContainer.transform.parent;
+            var groups = Enumerable.Range(0, cards.childCount).Select(cards.GetChild).Where(t => t.gameObject != row.cardsContainer).ToArray();
+            Assert.Equal(13, groups.Sum(t => t.GetComponentsInChildren<CardProperty>().Length));
+            Assert.All(groups, t => Assert.NotEmpty(t.GetComponentsInChildren<CardProperty>()));
+            Assert.All(groups, t => Assert.Equal(t.GetComponentsInChildren<CardProperty>().Length * 13.4f + 18f, ((RectTransform)t).sizeDelta.x, 3));
+
+            string timer = W + "/Dialogs/DialogResultView/timerValues";
+            g.Until(() => g.Get<GameBoardController>(W).getGameState() == 14 && Text(timer).StartsWith("Next game starts in"), "next game countdown");
+            g.Do("call " + W + "/Dialogs/DialogResultView DialogResultView.closeResultScreen");
+            string shown = Text(timer);
+            Game.Wait(1.5f);
+            Assert.Equal(shown, Text(timer));
         }
     }
 }
