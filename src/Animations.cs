@@ -112,9 +112,9 @@ public class Animations : MonoBehaviour {
         GameObject cloneSS = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
         cloneSS.transform.SetParent(rightCardOpen.transform);
         cloneSS.SetActive(true);
-        // The y scale from the destination is put into z and z is fixed at 1, which keeps a flat
+        // The destination's x and y scale are copied and z is fixed at 1, which keeps a flat
         // UI card the same size as the player's row.
-        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         cloneSS.GetComponent<CardClick>().enabled=false;
         CardProperty cardProperty = cloneSS.GetComponent<CardProperty>();
         // The right-hand open card shows cards[13], the same entry used as the cut joker.
@@ -147,7 +147,7 @@ public class Animations : MonoBehaviour {
         cloneSS = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
         cloneSS.transform.SetParent(leftCardOpen.transform);
         cloneSS.SetActive(true);
-        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         cardProperty = cloneSS.GetComponent<CardProperty>();
         // The left-hand open card shows cards[14], the first card of the discard pile.
         cardProperty.setData(cards[14]);
@@ -440,7 +440,7 @@ public class Animations : MonoBehaviour {
             GameObject clone = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
             clone.transform.SetParent(destination.transform);
             clone.SetActive(true);
-            clone.transform.localScale = new Vector3(destination.transform.localScale.x, 1, destination.transform.localScale.y);
+            clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
             CardProperty cardProperty = clone.GetComponent<CardProperty>();
             cardProperty.setData(card);
             clone.name = cardProperty.cardNo;
@@ -501,7 +501,7 @@ public class Animations : MonoBehaviour {
 
             if (destination != null)
             {
-                clone.transform.localScale = new Vector3(destination.transform.localScale.x, 1, destination.transform.localScale.y);
+                clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
             }
             //Set card effect
             CardProperty cp = clone.GetComponent<CardProperty>();
@@ -832,7 +832,7 @@ public class Animations : MonoBehaviour {
         {
             GameObject clone = Instantiate(card) as GameObject;
             clone.transform.SetParent(sourceParent.transform);
-            clone.transform.localScale = new Vector3(destination.transform.localScale.x, 1, destination.transform.localScale.y);
+            clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
             clone.SetActive(true);
 
             if (clone == null)

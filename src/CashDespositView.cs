@@ -54,7 +54,7 @@ public class CashDespositView : MonoBehaviour
             CashItem map = data[i];
             GameObject predefineObject = Instantiate(itemPref, container.transform.position, container.transform.rotation);
             predefineObject.transform.SetParent(container.transform);
-            predefineObject.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            predefineObject.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             predefineObject.SetActive(true);
             GameUtil.findGameObject(predefineObject, "Amount").GetComponent<Text>().text = "₹ " + map.main_amt;
             // map is declared inside the loop, so each button keeps its own amount rather than the

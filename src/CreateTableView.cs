@@ -106,7 +106,7 @@ public class CreateTableView : MonoBehaviour
             row = Instantiate(gameTypeRowPref, gameTypeRowConatiner.transform.position, gameTypeRowConatiner.transform.rotation);
             row.transform.SetParent(gameTypeRowConatiner.transform);
             row.SetActive(true);
-            row.transform.localScale = new Vector3(gameTypeRowConatiner.transform.localScale.x, 1, gameTypeRowConatiner.transform.localScale.y);
+            row.transform.localScale = new Vector3(gameTypeRowConatiner.transform.localScale.x, gameTypeRowConatiner.transform.localScale.y, 1);
             GameUtil.findGameObject(row, "GameName").GetComponent<Text>().text = gameSubType[0];
             // gameSubType and row are declared inside the loop, so each button's delegate keeps
             // its own row and entry.
@@ -151,7 +151,7 @@ public class CreateTableView : MonoBehaviour
                     row = Instantiate(betRowPref, betRowConatiner.transform.position, betRowConatiner.transform.rotation);
                     row.transform.SetParent(betRowConatiner.transform);
                     row.SetActive(true);
-                    row.transform.localScale = new Vector3(betRowConatiner.transform.localScale.x, 1, betRowConatiner.transform.localScale.y);
+                    row.transform.localScale = new Vector3(betRowConatiner.transform.localScale.x, betRowConatiner.transform.localScale.y, 1);
                     GameUtil.findGameObject(row, "Bet").GetComponent<Text>().text = gr.bet;
                     row.GetComponent<Button>().onClick.AddListener(delegate
                     {
@@ -180,7 +180,7 @@ public class CreateTableView : MonoBehaviour
             row = Instantiate(gameOptionRowPref, gameOptionRowConatiner.transform.position, gameOptionRowConatiner.transform.rotation);
             row.transform.SetParent(gameOptionRowConatiner.transform);
             row.SetActive(true);
-            row.transform.localScale = new Vector3(gameOptionRowConatiner.transform.localScale.x, 1, gameOptionRowConatiner.transform.localScale.y);
+            row.transform.localScale = new Vector3(gameOptionRowConatiner.transform.localScale.x, gameOptionRowConatiner.transform.localScale.y, 1);
             GameUtil.findGameObject(row, "Text").GetComponent<Text>().text = gameOption[0];
             row.GetComponent<Button>().onClick.AddListener(delegate
             {
@@ -325,7 +325,7 @@ public class CreateTableView : MonoBehaviour
         go.transform.SetParent(gameListContainer.transform);
 
         go.SetActive(true);
-        go.transform.localScale = new Vector3(gameListContainer.transform.localScale.x, 1, gameListContainer.transform.localScale.y);
+        go.transform.localScale = new Vector3(gameListContainer.transform.localScale.x, gameListContainer.transform.localScale.y, 1);
         go.GetComponent<Text>().text = gr.bet;
     }
 

@@ -93,8 +93,8 @@ public class CutForSeatView : MonoBehaviour
         GameObject clone = Instantiate(preFabsCardBack, destinations.transform.position, destinations.transform.rotation);
         clone.SetActive(true);
         clone.transform.SetParent(destinations.transform.parent);
-        // Copies the destination x scale into x and its y scale into z, keeping y at 1.
-        clone.transform.localScale = new Vector3(destinations.transform.localScale.x, 1, destinations.transform.localScale.y);
+        // Copies the destination's x and y scale, keeping z at 1.
+        clone.transform.localScale = new Vector3(destinations.transform.localScale.x, destinations.transform.localScale.y, 1);
         Vector3 vecSorce = source.transform.position;
         Vector3 destposition = imgDestination.transform.position;
         while (count < 1.0f)

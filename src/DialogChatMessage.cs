@@ -98,7 +98,7 @@ public class DialogChatMessage : MonoBehaviour
 
         clone.transform.SetParent(messageContainer.transform);
         clone.SetActive(true);
-        clone.transform.localScale = new Vector3(messageContainer.transform.localScale.x, 1, messageContainer.transform.localScale.y);
+        clone.transform.localScale = new Vector3(messageContainer.transform.localScale.x, messageContainer.transform.localScale.y, 1);
 
         GameUtil.findGameObject(clone, "UserName").GetComponent<Text>().text = userid;
         GameUtil.findGameObject(clone, "MessageForChat").GetComponent<Text>().text = msg;

@@ -47,8 +47,8 @@ public class DialogController : MonoBehaviour
         var gameObject = Instantiate(Instance.dialogGameGlobleInfo, parentPanel, false);
         gameObject.transform.SetParent(parentPanel);
         gameObject.SetActive(true);
-        // Uses the same y-into-z scale mapping as the lobby rows.
-        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, 1, parentPanel.localScale.y);
+        // Takes the parent's x and y scale, as the lobby rows do.
+        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
         return gameObject;
     }
 
@@ -58,7 +58,7 @@ public class DialogController : MonoBehaviour
         var gameObject = Instantiate(Instance.dialogSaveBetSplit, parentPanel, false);
         gameObject.transform.SetParent(parentPanel);
         gameObject.SetActive(true);
-        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, 1, parentPanel.localScale.y);
+        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
         return gameObject;
     }
 }

@@ -196,7 +196,7 @@ public class DialogDiscard : MonoBehaviour
                 GameObject clone = Instantiate(preFabsCardBack55, preFabsCardBack55.transform.position, preFabsCardBack55.transform.rotation);
                 clone.transform.SetParent(cardsContainer.transform);
                 clone.SetActive(true);
-                clone.transform.localScale = new Vector3(cardsContainer.transform.localScale.x, 1, cardsContainer.transform.localScale.y);
+                clone.transform.localScale = new Vector3(cardsContainer.transform.localScale.x, cardsContainer.transform.localScale.y, 1);
 
                 CardProperty cardProperty = clone.GetComponent<CardProperty>();
                 cardProperty.setData(cardInfo);

@@ -59,7 +59,7 @@ public class DialogHistoryView : MonoBehaviour
                    container.transform.rotation) as GameObject;
 
             clone.transform.SetParent(container.transform);
-            clone.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            clone.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             clone.SetActive(true);
 
             GameUtil.findGameObject(clone, "Sno").GetComponent<Text>().text = (i + 1).ToString();
@@ -79,7 +79,7 @@ public class DialogHistoryView : MonoBehaviour
                    container.transform.position,
                    container.transform.rotation) as GameObject;
         clone.transform.SetParent(container.transform);
-        clone.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+        clone.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
         clone.SetActive(true);
 
         GameUtil.findGameObject(clone, "Sno").GetComponent<Text>().text = "Total";

@@ -280,8 +280,8 @@ public class DialogResultView : MonoBehaviour
 
         newTableRow.GetComponent<TableResultRowView>().setData(data, cutJoker, isAllDroped);
         newTableRow.SetActive(true);
-        // Copies the template's x scale to x and its y scale to z, with y fixed at 1.
-        newTableRow.transform.localScale = new Vector3(tableRow.transform.localScale.x, 1, tableRow.transform.localScale.y);
+        // Copies the template's x and y scale, with z fixed at 1.
+        newTableRow.transform.localScale = new Vector3(tableRow.transform.localScale.x, tableRow.transform.localScale.y, 1);
     }
 
     /// <summary>

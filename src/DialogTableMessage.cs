@@ -52,7 +52,7 @@ public class DialogTableMessage : MonoBehaviour
 
         row.transform.SetParent(messageContainer.transform);
         row.SetActive(true);
-        row.transform.localScale = new Vector3(messageContainer.transform.localScale.x, 1, messageContainer.transform.localScale.y);
+        row.transform.localScale = new Vector3(messageContainer.transform.localScale.x, messageContainer.transform.localScale.y, 1);
         row.GetComponent<Text>().text = "[" + messageTime + "] " + name + ": " + message;
         row.SetActive(true);
 

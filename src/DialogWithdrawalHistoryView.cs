@@ -73,7 +73,7 @@ public class DialogWithdrawalHistoryView : MonoBehaviour
             GameObject eventObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             eventObj.transform.SetParent(container.transform);
             eventObj.SetActive(true);
-            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             // The request date is in milliseconds, and a missing value becomes time zero.
             // APPROVEL_DATE is shown as the raw string.
             System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + notification.GetUtfString("REDEEM_DATE_AND_TIME")));

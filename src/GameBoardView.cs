@@ -1442,9 +1442,9 @@ public class GameBoardView : MonoBehaviour
             go22.transform.SetParent(parentGo.transform);
             go22.transform.SetSiblingIndex(0);
             go22.SetActive(true);
-            // The y and z of localScale are taken from the template's x and y. This same pattern
+            // The x and y of localScale are taken from the template's x and y. This same pattern
             // is used for every card and group created here.
-            go22.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            go22.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         }
 
         if (go22 != null)
@@ -1947,7 +1947,7 @@ public class GameBoardView : MonoBehaviour
                 group = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
                 group.transform.SetParent(parentUnvisible);
                 group.SetActive(true);
-                group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+                group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
                 for (int k = 0; k < unvisibleDestination.transform.childCount; k++)
                 {
                     Destroy(unvisibleDestination.transform.GetChild(k).gameObject);
@@ -1968,7 +1968,7 @@ public class GameBoardView : MonoBehaviour
             group = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
             group.transform.SetParent(parentUnvisible);
             group.SetActive(true);
-            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             for (int k = 0; k < unvisibleDestination.transform.childCount; k++)
             {
                 Destroy(unvisibleDestination.transform.GetChild(k).gameObject);
@@ -1988,7 +1988,7 @@ public class GameBoardView : MonoBehaviour
             group = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
             group.transform.SetParent(parentUnvisible);
             group.SetActive(true);
-            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             for (int k = 0; k < unvisibleDestination.transform.childCount; k++)
             {
                 Destroy(unvisibleDestination.transform.GetChild(k).gameObject);
@@ -2008,7 +2008,7 @@ public class GameBoardView : MonoBehaviour
             group = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
             group.transform.SetParent(parentUnvisible);
             group.SetActive(true);
-            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            group.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             for (int k = 0; k < unvisibleDestination.transform.childCount; k++)
             {
                 Destroy(unvisibleDestination.transform.GetChild(k).gameObject);
@@ -2030,7 +2030,7 @@ public class GameBoardView : MonoBehaviour
             group.SetActive(true);
             // This scale is taken from parentUnvisible, whereas the other meld methods take it
             // from the template.
-            group.transform.localScale = new Vector3(parentUnvisible.localScale.x, 1, parentUnvisible.localScale.y);
+            group.transform.localScale = new Vector3(parentUnvisible.localScale.x, parentUnvisible.localScale.y, 1);
             for (int k = 0; k < unvisibleDestination.transform.childCount; k++)
             {
                 Destroy(unvisibleDestination.transform.GetChild(k).gameObject);
@@ -2229,7 +2229,7 @@ public class GameBoardView : MonoBehaviour
         GameObject go = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
         go.transform.SetParent(rightCardOpen.transform);
         go.SetActive(true);
-        go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+        go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         go.GetComponent<CardClick>().enabled = false;
         CardProperty cp = go.GetComponent<CardProperty>();
         cp.setData(dummyCard);
@@ -2261,7 +2261,7 @@ public class GameBoardView : MonoBehaviour
         GameObject go = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
         go.transform.SetParent(leftCardOpen.transform);
         go.SetActive(true);
-        go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+        go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         go.GetComponent<CardClick>().enabled = false;
         CardProperty cp = go.GetComponent<CardProperty>();
         cp.setData(discardCard);
@@ -2298,7 +2298,7 @@ public class GameBoardView : MonoBehaviour
                 cg = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
                 cg.transform.SetParent(parent.transform);
                 cg.SetActive(true);
-                cg.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+                cg.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
                 ((GameObject[])cardsGroup[i])[k] = cg;
             }
         }
@@ -2391,7 +2391,7 @@ public class GameBoardView : MonoBehaviour
             go.transform.SetParent(unvisibleDestination.transform);
             go.transform.SetSiblingIndex(0);
             go.SetActive(true);
-            go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             go.AddComponent(typeof(DragOrderObject));
 
             CardProperty cp = go.GetComponent<CardProperty>();
@@ -2464,7 +2464,7 @@ public class GameBoardView : MonoBehaviour
             go.transform.SetParent(unvisibleDestination.transform);
             go.transform.SetSiblingIndex(0);
             go.SetActive(true);
-            go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, 1, unvisibleDestination.transform.localScale.y);
+            go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             go.AddComponent(typeof(DragOrderObject));
             ((GameObject)go.transform.GetChild(1).gameObject).SetActive(true);
 

@@ -53,7 +53,7 @@ public class GameHistoryView : MonoBehaviour
 			GameObject itemObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
 			itemObj.transform.SetParent(container.transform);
 			itemObj.SetActive(true);
-			itemObj.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+			itemObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
 			ISFSObject historyObj = arr.GetSFSObject(i);
 			GameUtil.findChildGameObject(itemObj, "SerialNo").GetComponent<Text>().text = ("" + (i + 1));
 			GameUtil.findChildGameObject(itemObj, "RoomName").GetComponent<Text>().text = historyObj.GetUtfString("ROOM_NAME");

@@ -296,13 +296,13 @@ public class GameSelectionView : MonoBehaviour {
 		GameObject obj = Instantiate (gameItemPrefab, gameListContainer.transform.position, gameListContainer.transform.rotation);
 		obj.transform.SetParent (gameListContainer.transform);
 		obj.SetActive (true);
-		obj.transform.localScale = new Vector3 (gameListContainer.transform.localScale.x, 1f, gameListContainer.transform.localScale.y);
+		obj.transform.localScale = new Vector3 (gameListContainer.transform.localScale.x, gameListContainer.transform.localScale.y, 1f);
 		obj.GetComponentInChildren<Text> ().text = gr.bet;
 
 		obj = Instantiate (itemPrefab, conatiner.position, conatiner.rotation);
 		obj.transform.SetParent (conatiner);
 		obj.SetActive (true);
-		obj.transform.localScale = new Vector3 (conatiner.localScale.x, 1f, conatiner.localScale.y);
+		obj.transform.localScale = new Vector3 (conatiner.localScale.x, conatiner.localScale.y, 1f);
 
 		if (gameType == GameType.POINT || gameType == GameType.GUN) {
 			GameUtil.findChildGameObject (obj, "EntryFeesText").GetComponent<Text> ().text = "Point Value";

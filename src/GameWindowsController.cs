@@ -128,8 +128,8 @@ public class GameWindowsController : MonoBehaviour
 		// path passes null only for ids already in the map.
 		GameUtil.findChildGameObject(cloneButton, "PointValue").GetComponent<Text>().text = ((gr.gameSubType == "PRJ") ? "Points " : "Entry Fee\n") + gr.bet;
 		cloneButton.SetActive(value: true);
-		// Takes x from the parent's x scale and z from its y scale, with y fixed at 1.
-		cloneButton.transform.localScale = new Vector3(gameWindowsController.tabButtonParent.transform.localScale.x, 1f, gameWindowsController.tabButtonParent.transform.localScale.y);
+		// Takes x and y from the parent's scale, with z fixed at 1.
+		cloneButton.transform.localScale = new Vector3(gameWindowsController.tabButtonParent.transform.localScale.x, gameWindowsController.tabButtonParent.transform.localScale.y, 1f);
 		cloneButton.name = gameWindowId;
 		cloneButton.GetComponent<Button>().onClick.AddListener(delegate
 		{
@@ -178,7 +178,7 @@ public class GameWindowsController : MonoBehaviour
 		GameUtil.findChildGameObject(cloneButton, "Text").GetComponent<Text>().text = (text ?? "");
 		// The detail tab stays hidden; its GameId label is set to "TL" + id.
 		cloneButton.SetActive(value: false);
-		cloneButton.transform.localScale = new Vector3(gameWindowsController.tabButtonParent.transform.localScale.x, 1f, gameWindowsController.tabButtonParent.transform.localScale.y);
+		cloneButton.transform.localScale = new Vector3(gameWindowsController.tabButtonParent.transform.localScale.x, gameWindowsController.tabButtonParent.transform.localScale.y, 1f);
 		cloneButton.name = text;
 		cloneButton.GetComponent<Button>().onClick.AddListener(delegate
 		{

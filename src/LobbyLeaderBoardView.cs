@@ -83,8 +83,8 @@ public class LobbyLeaderBoardView : MonoBehaviour
         {
             GameObject item = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             item.transform.SetParent(container.transform); item.SetActive(true);
-            // The container's y scale is used for the item's z, and the item's y is fixed at 1.
-            item.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            // The item takes the container's x and y scale.
+            item.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             ISFSObject data = history.GetSFSObject(i);
 
             item.GetComponent<LeaderBoardItem>().setData(data);

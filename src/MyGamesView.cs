@@ -51,7 +51,7 @@ public class MyGamesView : MonoBehaviour
 
                 itemi.transform.SetParent(container.transform);
                 itemi.SetActive(true);
-                itemi.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+                itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
 
                GameRecord gameRecord = GameWindowsController.getWindow(arr[i]).GetComponent<GameBoardController>().getGameRecord();
 

@@ -46,7 +46,7 @@ public class MyInvitesView : MonoBehaviour
             ISFSObject item = arr.GetSFSObject(i);
             GameObject itemi = Instantiate(itemPref, container.transform.position, container.transform.rotation);
             itemi.transform.SetParent(container.transform);
-            itemi.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             itemi.SetActive(true);
             GameUtil.findGameObject(itemi, "Text").GetComponent<Text>().text = item.GetUtfString("PLAYER_NAME").Trim() == "" ? item.GetUtfString("USER_NAME") : item.GetUtfString("PLAYER_NAME");
         }

@@ -54,7 +54,7 @@ public class MyRewardsView : MonoBehaviour
             ISFSObject item = arr.GetSFSObject(i);
             GameObject itemi = Instantiate(itemPref, container.transform.position, container.transform.rotation);
             itemi.transform.SetParent(container.transform);
-            itemi.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+            itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             itemi.SetActive(true);
             GameUtil.findGameObject(itemi, "Name").GetComponent<Text>().text = item.GetUtfString("REFEREE_USERNAME");
             GameUtil.findGameObject(itemi, "Points").GetComponent<Text>().text = item.GetUtfString("REWARD_POINTS")+" Points";

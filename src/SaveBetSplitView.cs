@@ -205,11 +205,10 @@ public class SaveBetSplitView : MonoBehaviour {
                 splitTableContainer.transform.rotation);
             go.transform.SetParent(splitTableContainer.transform);
             go.SetActive(true);
-            // The container's y scale goes into z and y is forced to 1, so rows match only a
-            // container with uniform x scale.
+            // The rows take the container's x and y scale.
             go.transform.localScale = new Vector3(
-                splitTableContainer.transform.localScale.x, 1,
-                splitTableContainer.transform.localScale.y);
+                splitTableContainer.transform.localScale.x, splitTableContainer.transform.localScale.y,
+                1);
             setValueForSaveSplitRow(go, record);
         }
     }
@@ -234,8 +233,8 @@ public class SaveBetSplitView : MonoBehaviour {
             go.transform.SetParent(saveTableContainer.transform);
             go.SetActive(true);
             go.transform.localScale = new Vector3(
-                saveTableContainer.transform.localScale.x, 1,
-                saveTableContainer.transform.localScale.y);
+                saveTableContainer.transform.localScale.x, saveTableContainer.transform.localScale.y,
+                1);
             setValueForSaveSplitRow(go, record);
         }
     }
@@ -260,8 +259,8 @@ public class SaveBetSplitView : MonoBehaviour {
             go.transform.SetParent(okAnythingTableContainer.transform);
             go.SetActive(true);
             go.transform.localScale = new Vector3(
-               okAnythingTableContainer.transform.localScale.x, 1,
-               okAnythingTableContainer.transform.localScale.y);
+               okAnythingTableContainer.transform.localScale.x, okAnythingTableContainer.transform.localScale.y,
+               1);
             setValueOkAnythingRow(go, record);
         }
     }

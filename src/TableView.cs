@@ -234,8 +234,8 @@ public class TableView : MonoBehaviour
                     go = GameObject.Instantiate(listItemPlayMinPref, container.transform.position, container.transform.rotation) as GameObject;
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
-                // The container's y scale goes into the row's z, and the row's y is fixed at 1.
-                go.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+                // The row takes the container's x and y scale.
+                go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
                 setItemDataList(go, gr);
                 // Rows alternate colour by their drawn position, so filtered-out records do not
                 // break the striping.
@@ -348,7 +348,7 @@ public class TableView : MonoBehaviour
                 go = GameObject.Instantiate(listItemTournamentPref, container.transform.position, container.transform.rotation) as GameObject;
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
-                go.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+                go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
                 setItemDataTournaList(go, gr);
                 if (odd)
                 {
@@ -444,7 +444,7 @@ public class TableView : MonoBehaviour
                 go = GameObject.Instantiate(listItemPrivatePref, container.transform.position, container.transform.rotation) as GameObject;
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
-                go.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+                go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
                 setItemDataPrivateList(go, gr);
                 if (odd)
                 {
@@ -669,7 +669,7 @@ public class TableView : MonoBehaviour
             go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation) as GameObject;
             go.transform.SetParent(levelContainer.transform);
             go.SetActive(true);
-            go.transform.localScale = new Vector3(levelContainer.transform.localScale.x, 1, levelContainer.transform.localScale.y);
+            go.transform.localScale = new Vector3(levelContainer.transform.localScale.x, levelContainer.transform.localScale.y, 1);
             if (odd)
             {
                 ColorBlock cb = go.GetComponent<Button>().colors;

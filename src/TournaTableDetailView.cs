@@ -291,8 +291,8 @@ public class TournaTableDetailView : MonoBehaviour
             rowIns = UnityEngine.Object.Instantiate(levelRowPref, levelContainer.transform.position, levelContainer.transform.rotation);
             rowIns.transform.SetParent(levelContainer.transform);
             rowIns.SetActive(true);
-            // The container's y scale goes into z; the row's y scale is fixed at 1.
-            rowIns.transform.localScale = new Vector3(levelContainer.transform.localScale.x, 1, levelContainer.transform.localScale.y);
+            // The row takes the container's x and y scale.
+            rowIns.transform.localScale = new Vector3(levelContainer.transform.localScale.x, levelContainer.transform.localScale.y, 1);
             if (oddNumber)
             {
                 ColorBlock colorBlock = rowIns.GetComponent<Button>().colors;
@@ -393,7 +393,7 @@ public class TournaTableDetailView : MonoBehaviour
         rowIns = UnityEngine.Object.Instantiate(prizesRowPref, prizesContainer.transform.position, prizesContainer.transform.rotation);
         rowIns.transform.SetParent(prizesContainer.transform);
         rowIns.SetActive(true);
-        rowIns.transform.localScale = new Vector3(prizesContainer.transform.localScale.x, 1, prizesContainer.transform.localScale.y);
+        rowIns.transform.localScale = new Vector3(prizesContainer.transform.localScale.x, prizesContainer.transform.localScale.y, 1);
         // oddRow is shared by the prize, leaderboard and table lists, so striping can begin on
         // either colour depending on earlier lists.
         if (oddRow)
@@ -566,7 +566,7 @@ public class TournaTableDetailView : MonoBehaviour
             rowIns = UnityEngine.Object.Instantiate(leaderBoardRowPref, leaderBoardContainer.transform.position, leaderBoardContainer.transform.rotation);
             rowIns.transform.SetParent(leaderBoardContainer.transform);
             rowIns.SetActive(true);
-            rowIns.transform.localScale = new Vector3(leaderBoardContainer.transform.localScale.x, 1, leaderBoardContainer.transform.localScale.y);
+            rowIns.transform.localScale = new Vector3(leaderBoardContainer.transform.localScale.x, leaderBoardContainer.transform.localScale.y, 1);
             if (oddRow)
             {
                 ColorBlock colorBlock = rowIns.GetComponent<Button>().colors;
@@ -603,7 +603,7 @@ public class TournaTableDetailView : MonoBehaviour
             rowIns = UnityEngine.Object.Instantiate(tablesRowPref, tablesContainer.transform.position, tablesContainer.transform.rotation);
             rowIns.transform.SetParent(tablesContainer.transform);
             rowIns.SetActive(true);
-            rowIns.transform.localScale = new Vector3(tablesContainer.transform.localScale.x, 1, tablesContainer.transform.localScale.y);
+            rowIns.transform.localScale = new Vector3(tablesContainer.transform.localScale.x, tablesContainer.transform.localScale.y, 1);
             if (oddRow)
             {
                 ColorBlock colorBlock = rowIns.GetComponent<Button>().colors;

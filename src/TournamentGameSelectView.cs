@@ -92,8 +92,8 @@ public class TournamentGameSelectView : MonoBehaviour
         tournaItem.Add(item.GetComponent<TournaItemView>());
         item.transform.SetParent(container.transform);
         item.SetActive(true);
-        // The y of the container's scale becomes the row's z, and the row's y stays 1.
-        item.transform.localScale = new Vector3(container.transform.localScale.x, 1, container.transform.localScale.y);
+        // The row takes the container's x and y scale.
+        item.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
         setItemDataPrivateList(item, gr);
     }
 
