@@ -306,15 +306,7 @@ public class ProfileView : MonoBehaviour
     /// </summary>
     private void ServerManager_UpdateProfileRequestEventer(ISFSObject param)
     {
-        if (param.GetUtfString("OPCODE") == "200")
-        {
-            error.text = param.GetUtfString("MESSAGE");
-            
-        }
-        else
-        {
-            error.text = param.GetUtfString("MESSAGE");
-        }
+        error.text = param.GetUtfString("MESSAGE");
     }
 
     public void lobbyUserInfoEvent(User param)
