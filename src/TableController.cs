@@ -34,9 +34,9 @@ public class TableController : MonoBehaviour {
 	public static event ReJoinTableEvent ReJoinTableEventer;
 
 	void Start () {
-		dashController = GetComponent<DashboardController> () as DashboardController;
-		dashView = GetComponent<DashboardView> () as DashboardView;
-		tableView = GetComponent<TableView> () as TableView;
+		dashController = GetComponent<DashboardController> ();
+		dashView = GetComponent<DashboardView> ();
+		tableView = GetComponent<TableView> ();
 		
 		ServerManager.WatchTableEventer += new ServerManager.WatchTableEvent (watchTableEvent);
 		ServerManager.ReConnectTablesEventer += new ServerManager.ReConnectTablesEvent (reJoinTable);  

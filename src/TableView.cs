@@ -229,9 +229,9 @@ public class TableView : MonoBehaviour
                 GameObject go = null;
                 // Tables with a minimum buy-in use the wider row prefab that has a MinBuyIn field.
                 if (gr.minBuyin == null || gr.minBuyin == "0")
-                    go = GameObject.Instantiate(listItemPlayPref, container.transform.position, container.transform.rotation) as GameObject;
+                    go = GameObject.Instantiate(listItemPlayPref, container.transform.position, container.transform.rotation);
                 else
-                    go = GameObject.Instantiate(listItemPlayMinPref, container.transform.position, container.transform.rotation) as GameObject;
+                    go = GameObject.Instantiate(listItemPlayMinPref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 // The row takes the container's x and y scale.
@@ -345,7 +345,7 @@ public class TableView : MonoBehaviour
                 }
 
                 GameObject go = null;
-                go = GameObject.Instantiate(listItemTournamentPref, container.transform.position, container.transform.rotation) as GameObject;
+                go = GameObject.Instantiate(listItemTournamentPref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
@@ -441,7 +441,7 @@ public class TableView : MonoBehaviour
                 float.TryParse(gr.bet, out bet);
             {
                 GameObject go = null;
-                go = GameObject.Instantiate(listItemPrivatePref, container.transform.position, container.transform.rotation) as GameObject;
+                go = GameObject.Instantiate(listItemPrivatePref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
@@ -666,7 +666,7 @@ public class TableView : MonoBehaviour
         for (int i = 0; i < iSFS.Size(); i++)
         {
             GameObject go = null;
-            go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation) as GameObject;
+            go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation);
             go.transform.SetParent(levelContainer.transform);
             go.SetActive(true);
             go.transform.localScale = new Vector3(levelContainer.transform.localScale.x, levelContainer.transform.localScale.y, 1);
