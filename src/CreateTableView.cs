@@ -283,8 +283,7 @@ public class CreateTableView : MonoBehaviour
         }
         else
         {
-            string msg = param.GetUtfString("RESULT_MESSAGE");
-            dashView.openSimpleMessageDialog(msg, true, false);
+            dashView.openSimpleMessageDialog(param.GetUtfString("RESULT_MESSAGE"), true, false);
         }
     }
 

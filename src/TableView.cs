@@ -102,21 +102,15 @@ public class TableView : MonoBehaviour
     }
     public void drawListForTourna(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList turnaArrayList;
-        turnaArrayList = controller.getListOfTourna();
-        drawTournaList(turnaArrayList, tournaListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawTournaList(controller.getListOfTourna(), tournaListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
     public void drawListForFun(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList funArrayList;
-        funArrayList = controller.getListOfFun();
-        drawList(funArrayList, funListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawList(controller.getListOfFun(), funListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
     public void drawListForCash(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList cashArrayList;
-        cashArrayList = controller.getListOfCash();
-        drawList(cashArrayList, cashListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawList(controller.getListOfCash(), cashListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
 
     public void drawList(ArrayList funArrayList, GameObject container, string gameTypeFilter, string maxPlayerFilter,

@@ -283,7 +283,6 @@ public class TournaTableDetailView : MonoBehaviour
             return;
         }
         ISFSArray rooms = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
-        ISFSObject objIns;
         for (int i = 0; i < rooms.Size(); i++)
         {
             
@@ -301,8 +300,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddNumber = !oddNumber;
 
-            objIns = rooms.GetSFSObject(i);
-            levelMapping(objIns, rowIns);
+            levelMapping(rooms.GetSFSObject(i), rowIns);
         }
     }
 
@@ -575,8 +573,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddRow = !oddRow;
 
-            ISFSObject objIns = arr.GetSFSObject(i);
-            leaderMapping(objIns, rowIns);
+            leaderMapping(arr.GetSFSObject(i), rowIns);
         }
     }
 
@@ -612,8 +609,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddRow = !oddRow;
 
-            ISFSObject objIns = arr.GetSFSObject(i);
-            tableMapping(objIns, rowIns);
+            tableMapping(arr.GetSFSObject(i), rowIns);
         }
     }
 
