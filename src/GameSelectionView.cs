@@ -149,12 +149,12 @@ public class GameSelectionView : MonoBehaviour {
 		}
 
 		Debug.Log ("List Size...........=" + list.Count);
-		if (gameCategory == "PRIVATE_TABLE") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			Debug.Log ("PLAY_FOR_PRIVATE...........Called");
 			gameSelectionView.createPrivateTable.SetActive (true);
 			gameSelectionView.createdby.gameObject.SetActive (true);
 			gameSelectionView.tableId.gameObject.SetActive (true);
-		} else if (gameCategory == "TOURNAMENT") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			gameSelectionView.playerGroup.transform.GetChild (0).gameObject.SetActive (false);
 			gameSelectionView.playerGroup.transform.GetChild (1).gameObject.SetActive (false);
 			gameSelectionView.playerGroup.transform.GetChild (2).gameObject.SetActive (true);
@@ -207,7 +207,7 @@ public class GameSelectionView : MonoBehaviour {
 		}
 		displayGameRecordList.Clear ();
 		displayGameCount = 0;
-		if (games.Count == 0 && gameCategory == "PRIVATE_TABLE") {
+		if (games.Count == 0 && gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			msgText.text = "Table not found, Create your table";
 		} else {
 			msgText.text = "";
@@ -254,7 +254,7 @@ public class GameSelectionView : MonoBehaviour {
 						createList (record);
 					}
 				}
-			} else if (gameCategory ==  "TOURNAMENT") {
+			} else if (gameCategory ==  Constants.GameType.PLAY_FOR_TURNA) {
 				createList (record);
 			}
 		}
@@ -317,10 +317,10 @@ public class GameSelectionView : MonoBehaviour {
 		// The lambda captures gr, so each Join button opens its own record. gameCategory is read
 		// at click time.
 		GameUtil.findChildGameObject (obj, "Join").GetComponent<Button> ().onClick.AddListener (()=>{
-			if (gameCategory == "PRIVATE_TABLE") {
+			if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 				Debug.Log ("GRRRRRRRRR...=" + gr);
 				tableView.onPrivateJoinClickListener (gr);
-			} else if (gameCategory == "TOURNAMENT") {
+			} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 				tableView.onTournaItemJoinClickListener (null, gr);
 			} else {
 				tableView.onItemJoinClickListener (gr);
@@ -341,13 +341,13 @@ public class GameSelectionView : MonoBehaviour {
 			pointBet.text = "";
 			pointBet.transform.parent.gameObject.SetActive (false);
 		}
-		if (gameCategory == "TOURNAMENT") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			playerGroup.transform.GetChild (0).gameObject.SetActive (false);
 			playerGroup.transform.GetChild (1).gameObject.SetActive (false);
 			playerGroup.transform.GetChild (2).gameObject.SetActive (true);
 			playerGroup.transform.GetChild (2).GetComponentInChildren<Text>().text = gr.regTable + "/" + gr.maxPlayer + " Players";
 			createPrivateTable.SetActive (false);
-		} else if (gameCategory == "PRIVATE_TABLE") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			createdby.text = "Created by : " + gr.createdByUser;
 			tableId.text = "Table Id : " + gr.roomName;
 		}
@@ -429,10 +429,10 @@ public class GameSelectionView : MonoBehaviour {
 		if (displayGameRecordList.Count == 0) {
 			return;
 		}
-		if (gameCategory == "PRIVATE_TABLE") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			Debug.Log ("GRRRRRRRRR...=" + displayGameRecordList[selectedGameIndex]);
 			tableView.onPrivateJoinClickListener (displayGameRecordList[selectedGameIndex]);
-		} else if (gameCategory == "TOURNAMENT") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			tableView.onTournaItemJoinClickListener (null, displayGameRecordList[selectedGameIndex]);
 		} else {
 			tableView.onItemJoinClickListener (displayGameRecordList[selectedGameIndex]);

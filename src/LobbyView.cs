@@ -453,56 +453,56 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Point Rummy", cashPointList, GameSelectionView.GameType.POINT,"PFC");
+        GameSelectionView.open("Cash - Point Rummy", cashPointList, GameSelectionView.GameType.POINT,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashPoolOpen()
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Pool Rummy", cashPoolList, GameSelectionView.GameType.POOL, "PFC");
+        GameSelectionView.open("Cash - Pool Rummy", cashPoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashDealOpen()
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Deal Rummy", cashDealList, GameSelectionView.GameType.DEAL,"PFC");
+        GameSelectionView.open("Cash - Deal Rummy", cashDealList, GameSelectionView.GameType.DEAL,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashGunOpen()
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - GunShot Rummy", cashGunList, GameSelectionView.GameType.GUN,"PFC");
+        GameSelectionView.open("Cash - GunShot Rummy", cashGunList, GameSelectionView.GameType.GUN,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void funPointOpen()
     {
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Point Rummy", funPointList, GameSelectionView.GameType.POINT, "PFF");
+        GameSelectionView.open("Practice - Point Rummy", funPointList, GameSelectionView.GameType.POINT, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funPoolOpen()
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Pool Rummy", funPoolList, GameSelectionView.GameType.POOL, "PFF");
+        GameSelectionView.open("Practice - Pool Rummy", funPoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funDealOpen()
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Deal Rummy", funDealList, GameSelectionView.GameType.DEAL, "PFF");
+        GameSelectionView.open("Practice - Deal Rummy", funDealList, GameSelectionView.GameType.DEAL, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funGunOpen()
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - GunShot Rummy", funGunList, GameSelectionView.GameType.GUN, "PFF");
+        GameSelectionView.open("Practice - GunShot Rummy", funGunList, GameSelectionView.GameType.GUN, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void privatePointOpen()
@@ -510,7 +510,7 @@ public class LobbyView : MonoBehaviour
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.PRIVATE;
         GameSelectionView.open("Private - Point Rummy", privatePointList, 
-            GameSelectionView.GameType.POINT, "PRIVATE_TABLE");
+            GameSelectionView.GameType.POINT, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashPointList);
     }
 
@@ -518,7 +518,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - Pool Rummy", privatePoolList, GameSelectionView.GameType.POOL, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - Pool Rummy", privatePoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashPoolList);
     }
 
@@ -526,7 +526,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - Deal Rummy", privateDealList, GameSelectionView.GameType.DEAL, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - Deal Rummy", privateDealList, GameSelectionView.GameType.DEAL, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashDealList);
     }
 
@@ -534,7 +534,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - GunShot Rummy", privateGunList, GameSelectionView.GameType.GUN, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - GunShot Rummy", privateGunList, GameSelectionView.GameType.GUN, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashGunList);
     }
 
@@ -586,7 +586,7 @@ public class LobbyView : MonoBehaviour
         ISFSObject sfsobject = objIn;
         String gameId = sfsobject.GetUtfString("GAME_ID");
 
-        if (sfsobject.GetUtfString("GAME_TYPE") == "PFF")
+        if (sfsobject.GetUtfString("GAME_TYPE") == Constants.GameType.PLAY_FOR_FUN)
         {
             List<GameRecord> listTemp = new List<GameRecord>(funPointList);
             listTemp.AddRange(funPoolList);
@@ -636,7 +636,7 @@ public class LobbyView : MonoBehaviour
             }
             SetTotalPlayersCountOnLobby (FunTotalPlayer,listTemp);
         }       
-        else if (sfsobject.GetUtfString("GAME_TYPE") == "PFC")
+        else if (sfsobject.GetUtfString("GAME_TYPE") == Constants.GameType.PLAY_FOR_CASH)
         {
             List<GameRecord> listTemp = new List<GameRecord>(cashPointList);
             listTemp.AddRange(cashPoolList);

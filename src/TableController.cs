@@ -139,12 +139,12 @@ public class TableController : MonoBehaviour {
 			if (gr.gameSubType == "GUN") {
 					// Prefixing "0" lets an empty or null minBuyin parse as 0 instead of throwing.
 					// For example "" becomes "0", which is 0, and "50" becomes "050", which is 50.
-					if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -153,8 +153,8 @@ public class TableController : MonoBehaviour {
 					// The confirm callback joins the record checked above, even if the selection
 					// has changed since.
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, float.Parse("0" + gr.minBuyin), joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 				return true;
 			}
 
@@ -164,27 +164,27 @@ public class TableController : MonoBehaviour {
 			// dialog instead.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openMessageDialog (delegate {
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, 0, joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 
 			} else {
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -193,12 +193,12 @@ public class TableController : MonoBehaviour {
 				// balance, at least minBuyin, at most maxBuyin. Each failure shows a message and
 				// returns without sending the join.
 				dashView.openBuyInDialog (delegate(float amount) {
-					if (gr.gameType == "PFC" && amount > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && amount > dashController.getUser().realChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
 
-					if (gr.gameType == "PFF" && amount > dashController.getUser().playChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && amount > dashController.getUser().playChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
@@ -214,7 +214,7 @@ public class TableController : MonoBehaviour {
 					} 
 
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, amount, joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, gr, DashboardController.getUserStatic());
 			}
 		}
@@ -285,7 +285,7 @@ public class TableController : MonoBehaviour {
 		ISFSObject data = objIn;
 		string gameId = data.GetUtfString ("GAME_ID");
 
-		if (data.GetUtfString ("GAME_TYPE")=="PFF") {
+		if (data.GetUtfString ("GAME_TYPE")==Constants.GameType.PLAY_FOR_FUN) {
 			for(int i=0;listOfFun!=null && i<listOfFun.Count;i++)
 			{
 				GameRecord gr = (GameRecord)listOfFun [i];
@@ -316,7 +316,7 @@ public class TableController : MonoBehaviour {
 					break;
 				}
 			}
-		} else if(data.GetUtfString ("GAME_TYPE")=="PFC"){
+		} else if(data.GetUtfString ("GAME_TYPE")==Constants.GameType.PLAY_FOR_CASH){
 			for(int i=0;listOfCash!=null && i<listOfCash.Count;i++)
 			{
 				GameRecord gr = (GameRecord)listOfCash [i];
@@ -421,7 +421,7 @@ public class TableController : MonoBehaviour {
 			string roomName = tool.GetUtfString ("ROOM_NAME");
 			if(gameCategoryType!=null)
 			{
-				if(gameCategoryType=="TOURNAMENT")
+				if(gameCategoryType==Constants.GameType.PLAY_FOR_TURNA)
 				{
 					// Tournament windows are keyed by the tournament id rather than the room name.
 					roomName = tool.GetUtfString ("TOURNAMENT_ID");
@@ -515,12 +515,12 @@ public class TableController : MonoBehaviour {
 			// passcode.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -532,22 +532,22 @@ public class TableController : MonoBehaviour {
 				}, "Do you want to join Play Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 
 			} else {
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openBuyInDialog (delegate(float amount) {
-					if (gr.gameType == "PFC" && amount > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && amount > dashController.getUser().realChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
 
-					if (gr.gameType == "PFF" && amount > dashController.getUser().playChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && amount > dashController.getUser().playChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 

@@ -68,9 +68,9 @@ public class TournaTableDetailView : MonoBehaviour
             
             // The same object is reused: level data needs the extra keys, added only after the
             // first three requests are sent.
-            data.PutUtfString("GAME_CATEGORY_TYPE", "TOURNAMENT");
+            data.PutUtfString("GAME_CATEGORY_TYPE", Constants.GameType.PLAY_FOR_TURNA);
             data.PutUtfString("ROOM_NAME", "");
-            data.PutUtfString("GAME_TYPE", "PFC");
+            data.PutUtfString("GAME_TYPE", Constants.GameType.PLAY_FOR_CASH);
             ServerManager.Instance.tournaLevelDataRequest(data);
             DashboardView.Instance.openSimpleMessageDialog("Please wait...", false, true);
         }
@@ -110,9 +110,9 @@ public class TournaTableDetailView : MonoBehaviour
         ServerManager.Instance.getTournaDetailRequest(data);
         ServerManager.Instance.tournaLeaderBoardRequest(data);
         ServerManager.Instance.tournaTablesInfoRequest(data);
-        data.PutUtfString("GAME_CATEGORY_TYPE", "TOURNAMENT");
+        data.PutUtfString("GAME_CATEGORY_TYPE", Constants.GameType.PLAY_FOR_TURNA);
         data.PutUtfString("ROOM_NAME", "");
-        data.PutUtfString("GAME_TYPE", "PFC");
+        data.PutUtfString("GAME_TYPE", Constants.GameType.PLAY_FOR_CASH);
         ServerManager.Instance.tournaLevelDataRequest(data);
     }
 
@@ -152,7 +152,7 @@ public class TournaTableDetailView : MonoBehaviour
         // (the detail event sets game type "TOURNAMENT"), and a missing entry fee parses as "0".
         if (gr.status == "1")
         {
-            if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+            if (gr.gameType == Constants.GameType.PLAY_FOR_TURNA && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
             {
                 dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                 return;
@@ -449,7 +449,7 @@ public class TournaTableDetailView : MonoBehaviour
         // Copies the server fields into the game record so the register and timer checks use the
         // latest status and dates.
         this.gr.ISFSObject = objIns;
-        gr.gameType = "TOURNAMENT";
+        gr.gameType = Constants.GameType.PLAY_FOR_TURNA;
         gr.gameId = objIns.GetUtfString("TOURNAMENT_ID");
         gr.tournaId = objIns.GetUtfString("TOURNAMENT_ID");
         gr.bet = objIns.GetUtfString("TOURNAMENT_ENTRY");

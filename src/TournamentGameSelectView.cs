@@ -210,7 +210,7 @@ public class TournamentGameSelectView : MonoBehaviour
                     // For example "" becomes "0", which is 0, and "500" becomes "0500", which is
                     // 500. Tournament records (game type "TOURNAMENT") are checked against the real
                     // balance.
-                    if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+                    if (gr.gameType == Constants.GameType.PLAY_FOR_TURNA && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
                     {
                         dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                         return;
@@ -287,7 +287,7 @@ public class TournamentGameSelectView : MonoBehaviour
             {
                 GameRecord gr = new GameRecord();
 
-                gr.gameType = "TOURNAMENT";
+                gr.gameType = Constants.GameType.PLAY_FOR_TURNA;
                 gr.gameId = objIns.GetUtfString("TOURNAMENT_ID");
                 gr.tournaId = objIns.GetUtfString("TOURNAMENT_ID");
                 gr.tournaTitle = objIns.GetUtfString("TOURNAMENT_TITLE");
