@@ -47,7 +47,7 @@ public class CreateTableView : MonoBehaviour
         dashView = mainCamera.GetComponent<DashboardView>();
         // Each entry is a label and a sub-type code. The code is matched against
         // GameRecord.gameSubType when filtering bets.
-        object[] gameTypeList = { new string[] { "Points Rummy", "PRJ" }, new string[] { "Pool 201", "201" }, new string[] { "Pool 101", "101" }, new string[] { "Gun Shot", "GUN" } };
+        object[] gameTypeList = { new string[] { "Points Rummy", Constants.GameSubType.POINTS_RUMMY }, new string[] { "Pool 201", Constants.GameSubType.POOL_201 }, new string[] { "Pool 101", Constants.GameSubType.POOL_101 }, new string[] { "Gun Shot", Constants.GameSubType.GUN_SHOT } };
         createGameTypes(gameTypeList);
         // gameSubTypeSelected is still null here, so every bet is listed until a game type is
         // clicked.
@@ -331,7 +331,7 @@ public class CreateTableView : MonoBehaviour
 
     private void onItemJoinClickListener(GameRecord gr)
     {
-        if (gr.gameSubType == "PRJ")
+        if (gr.gameSubType == Constants.GameSubType.POINTS_RUMMY)
         {
             // For PRJ the fee is bet × 80, so bet "2" shows 160. The "0" prefix makes an empty bet
             // parse as 0.

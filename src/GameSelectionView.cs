@@ -226,15 +226,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT || gameType == GameType.GUN) {
 					createList (record);
 				} else if(gameType == GameType.POOL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						createList (record);
 					}
 				} else if(gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						createList (record);
 					}
 				}
@@ -242,15 +242,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT || gameType == GameType.GUN) {
 					createList (record);
 				} else if(gameType == GameType.POOL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						createList (record);
 					}
 				} else if(gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						createList (record);
 					}
 				}
@@ -455,15 +455,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT) {
 					privateGames.Add (record);
 				} else if (gameType == GameType.POOL ) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						privateGames.Add (record);
 					}
 				} else if (gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						privateGames.Add (record);
 					}
 				}
@@ -471,15 +471,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT) {
 					privateGames.Add (record);
 				} else if (gameType == GameType.POOL ) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						privateGames.Add (record);
 					}
 				} else if (gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						privateGames.Add (record);
 					}
 				}

@@ -618,19 +618,19 @@ public class LobbyView : MonoBehaviour
                 }
             }
             
-            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "PRJ")
+            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POINTS_RUMMY)
             {
                 SetTotalPlayersCountOnLobby (FunPointTotalPlayer,funPointList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "101" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "201")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_101 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_201)
             {
                 SetTotalPlayersCountOnLobby (FunPoolTotalPlayer,funPoolList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT2" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT3")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_2 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_3)
             {
                 SetTotalPlayersCountOnLobby (FunDealTotalPlayer,funDealList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "GUN")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.GUN_SHOT)
             {
                 SetTotalPlayersCountOnLobby (FungunTotalPlayer,funGunList); 
             }
@@ -667,19 +667,19 @@ public class LobbyView : MonoBehaviour
                 }
             }
 
-            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "PRJ")
+            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POINTS_RUMMY)
             {
                 SetTotalPlayersCountOnLobby (cashPointTotalPlayer,cashPointList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "101" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "201")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_101 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_201)
             {
                 SetTotalPlayersCountOnLobby (cashPoolTotalPlayer, cashPoolList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT2" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT3")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_2 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_3)
             {
                 SetTotalPlayersCountOnLobby (cashDealTotalPlayer,cashDealList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "GUN")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.GUN_SHOT)
             {
                 SetTotalPlayersCountOnLobby (cashGunTotalPlayer,cashGunList);
             }

@@ -136,7 +136,7 @@ public class TableController : MonoBehaviour {
 
 			// GUN tables skip the buy-in dialog. After confirmation they always join with exactly
 			// minBuyin, checked against the balance for the game type.
-			if (gr.gameSubType == "GUN") {
+			if (gr.gameSubType == Constants.GameSubType.GUN_SHOT) {
 					// Prefixing "0" lets an empty or null minBuyin parse as 0 instead of throwing.
 					// For example "" becomes "0", which is 0, and "50" becomes "050", which is 50.
 					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
@@ -154,7 +154,7 @@ public class TableController : MonoBehaviour {
 					// has changed since.
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, float.Parse("0" + gr.minBuyin), joinResponse);
 					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == Constants.GameSubType.BEST_OF_2 ? "2 Deals":gr.gameSubType == Constants.GameSubType.BEST_OF_3 ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 				return true;
 			}
 
@@ -177,7 +177,7 @@ public class TableController : MonoBehaviour {
 				dashView.openMessageDialog (delegate {
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, 0, joinResponse);
 					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == Constants.GameSubType.BEST_OF_2 ? "2 Deals":gr.gameSubType == Constants.GameSubType.BEST_OF_3 ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 
 			} else {
 				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
