@@ -353,7 +353,7 @@ public class GameSelectionView : MonoBehaviour {
 		}
 		Debug.Log ("GameRecord=" + gr);
 		// Any status code other than OPN, REG or STG shows as Open.
-		string status = gr.status == "OPN" ? "Open" : gr.status == "REG" ? "Registering" : gr.status == "STG" ? "Seating" : "Open";
+		string status = gr.status == Constants.TableStatus.OPEN ? "Open" : gr.status == Constants.TableStatus.REGISTERING ? "Registering" : gr.status == Constants.TableStatus.SEATING ? "Seating" : "Open";
 		openTableStatusText.text = "Table " + status +" "+ gr.regTable + "/" + gr.maxPlayer;
 	}
 
@@ -365,7 +365,7 @@ public class GameSelectionView : MonoBehaviour {
 		GameUtil.findGameObject (go, "CashPrize").GetComponent<Text> ().text =	gr.cashPrize;
 		GameUtil.findGameObject (go, "StartDate").GetComponent<Text> ().text =	dateTime.ToLocalTime().ToString ("dd-MMM-yy HH:mm");
 		GameUtil.findGameObject (go, "Description").GetComponent<Text> ().text =	gr.description;
-		GameUtil.findGameObject (go, "Details").transform.GetChild (0).GetComponent<Text> ().text =	gr.status == "0" ? "Announced" : gr.status == "1" ? "Register" : "Complete";
+		GameUtil.findGameObject (go, "Details").transform.GetChild (0).GetComponent<Text> ().text =	gr.status == Constants.TournamentStatus.ANNOUNCED ? "Announced" : gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION ? "Register" : "Complete";
 
 	}
 

@@ -549,7 +549,7 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = joinNowTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == "1" || x.status == "2"));
+        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || x.status == Constants.TournamentStatus.FULL));
         TournamentGameSelectView.open("Join Now Tournaments", joinNowList);
     }
 
@@ -557,7 +557,7 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = upcomingTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == "0"));
+        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.ANNOUNCED));
         TournamentGameSelectView.open("Upcoming Tournaments", joinNowList);
     }
 
@@ -709,7 +709,7 @@ public class LobbyView : MonoBehaviour
                     gameRecord.gameRegDate = objIn.GetUtfString("TOURNAMENT_REG_START_DATE");
                     gameRecord.isRegistered = objIn.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
                     gameRecord.ISFSObject = objIn;
-                    if (gameRecord.status == "8")
+                    if (gameRecord.status == Constants.TournamentStatus.DEACTIVED)
                     {
                         tournaList.RemoveAt(i);
                     }

@@ -374,7 +374,7 @@ public class TableController : MonoBehaviour {
 				// Records reaching status "8" are dropped from the tournament list. The break
 				// below stops the loop right after RemoveAt, so the shifted indexes are never
 				// used.
-				if (gr.status == "8") {
+				if (gr.status == Constants.TournamentStatus.DEACTIVED) {
 					listOfTourna.RemoveAt (i);
 				}
 				dashView.refreshTournaList ();

@@ -365,28 +365,28 @@ public class TableView : MonoBehaviour
                 Text detailsButton = GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>();
                 switch (gr.status)
                 {
-                    case "0":
+                    case Constants.TournamentStatus.ANNOUNCED:
                         detailsButton.text = "Announce";
                         break;
-                    case "1":
+                    case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                         detailsButton.text = "Register";
                         break;
-                    case "2":
+                    case Constants.TournamentStatus.FULL:
                         detailsButton.text = "Full";
                         break;
-                    case "3":
+                    case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                         detailsButton.text = "Stop Reg.";
                         break;
-                    case "4":
+                    case Constants.TournamentStatus.CREATING_TABLES:
                         detailsButton.text = "Stop Reg.";
                         break;
-                    case "5":
+                    case Constants.TournamentStatus.RUNNING:
                         detailsButton.text = "Running";
                         break;
-                    case "6":
+                    case Constants.TournamentStatus.COMPLETED:
                         detailsButton.text = "Complete";
                         break;
-                    case "7":
+                    case Constants.TournamentStatus.REJECTED:
                         detailsButton.text = "Reject";
                         break;
                     default:
@@ -470,9 +470,9 @@ public class TableView : MonoBehaviour
         GameUtil.findGameObject(go, "MaxPlayers").GetComponent<Text>().text = gr.maxPlayer;
         GameUtil.findGameObject(go, "TotalPlayers").GetComponent<Text>().text = gr.totalPlayer;
         // Every status other than REG and STG, empty included, shows "Open".
-        GameUtil.findGameObject(go, "Status").GetComponent<Text>().text = gr.status == "OPN" ? "Open"
-            : gr.status == "REG" ? "Registering"
-            : gr.status == "STG" ? "Seating"
+        GameUtil.findGameObject(go, "Status").GetComponent<Text>().text = gr.status == Constants.TableStatus.OPEN ? "Open"
+            : gr.status == Constants.TableStatus.REGISTERING ? "Registering"
+            : gr.status == Constants.TableStatus.SEATING ? "Seating"
             : gr.status == "" ? "Open" : "Open";
         GameUtil.findGameObject(go, "Reg Table").GetComponent<Text>().text = gr.regTable + "/" + gr.maxPlayer;
         // A null minBuyin also passes this test, and the row prefab is then looked up for a
@@ -489,7 +489,7 @@ public class TableView : MonoBehaviour
         GameUtil.findGameObject(go, "StartDate").GetComponent<Text>().text = startDate.ToLocalTime().ToString("dd-MMM-yy HH:mm");
         GameUtil.findGameObject(go, "Description").GetComponent<Text>().text = gr.description;
         GameUtil.findGameObject(go, "Player").GetComponent<Text>().text = gr.regTable + "/" + gr.maxPlayer;
-        GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>().text = gr.status == "0" ? "Announced" : gr.status == "1" ? "Register" : "Complete";
+        GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>().text = gr.status == Constants.TournamentStatus.ANNOUNCED ? "Announced" : gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION ? "Register" : "Complete";
 
     }
     private void setItemDataPrivateList(GameObject go, GameRecord gr)
@@ -608,37 +608,37 @@ public class TableView : MonoBehaviour
         // which show "Stop Reg." for 4.
         switch (gr.status)
         {
-            case "0":
+            case Constants.TournamentStatus.ANNOUNCED:
                 startTime.text = "Registration opens at " + GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate).ToLocalTime().ToString("dd-MMM-yy HH:mm");
                 detailsButton.text = "Announce";
                 registerButton.text = "Announce";
                 break;
-            case "1":
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 startTime.text = "Register";
                 detailsButton.text = "Register";
                 registerButton.text = "Register";
                 break;
-            case "2":
+            case Constants.TournamentStatus.FULL:
                 startTime.text = "Full";
                 detailsButton.text = "Full";
                 registerButton.text = "Full";
                 break;
-            case "5":
+            case Constants.TournamentStatus.RUNNING:
                 startTime.text = "Running";
                 detailsButton.text = "Running";
                 registerButton.text = "Running";
                 break;
-            case "6":
+            case Constants.TournamentStatus.COMPLETED:
                 startTime.text = "Complete";
                 startTime.text = "Complete";
                 registerButton.text = "Complete";
                 break;
-            case "3":
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 startTime.text = "Stop Reg.";
                 startTime.text = "Stop Reg.";
                 registerButton.text = "Stop Reg.";
                 break;
-            case "7":
+            case Constants.TournamentStatus.REJECTED:
                 startTime.text = "Reject";
                 startTime.text = "Reject";
                 registerButton.text = "Reject";

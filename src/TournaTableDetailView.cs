@@ -150,7 +150,7 @@ public class TournaTableDetailView : MonoBehaviour
 
         // Only status "1" accepts registration; the entry fee is checked against the real balance
         // (the detail event sets game type "TOURNAMENT"), and a missing entry fee parses as "0".
-        if (gr.status == "1")
+        if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION)
         {
             if (gr.gameType == Constants.GameType.PLAY_FOR_TURNA && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
             {
@@ -203,7 +203,7 @@ public class TournaTableDetailView : MonoBehaviour
 
         // Unregistering is also allowed when the tournament is full (status "2"), matching the
         // button state set in tournaDetailEvent.
-        if (gr.status == "1" || gr.status == "2")
+        if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || gr.status == Constants.TournamentStatus.FULL)
         {
             dashView.openMessageDialog(() => {
                 ServerManager.Instance.unregisterTournament(gr.ISFSObject);
@@ -469,11 +469,11 @@ public class TournaTableDetailView : MonoBehaviour
         // leave it usable.
         switch (gr.status)
         {
-            case "0":
+            case Constants.TournamentStatus.ANNOUNCED:
                 buttonText = "Announce";
                 actionText.interactable = false;
                 break;
-            case "1":
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 buttonText = "Register";
                 actionText.interactable = true;
                 if (cUserStatus == "TRUE")
@@ -481,7 +481,7 @@ public class TournaTableDetailView : MonoBehaviour
                     buttonText = "Unregister";
                 }
                 break;
-            case "2":
+            case Constants.TournamentStatus.FULL:
                 buttonText = "Full";
                 actionText.interactable = false;
                 if (cUserStatus == "TRUE")
@@ -490,23 +490,23 @@ public class TournaTableDetailView : MonoBehaviour
                     actionText.interactable = true;
                 }
                 break;
-            case "3":
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 buttonText = "Reg. Closed";
                 actionText.interactable = false;
                 break;
-            case "4":
+            case Constants.TournamentStatus.CREATING_TABLES:
                 buttonText = "Reg. Closed";
                 actionText.interactable = false;
                 break;
-            case "5":
+            case Constants.TournamentStatus.RUNNING:
                 buttonText = "Running";
                 actionText.interactable = false;
                 break;
-            case "6":
+            case Constants.TournamentStatus.COMPLETED:
                 buttonText = "Complete";
                 actionText.interactable = false;
                 break;
-            case "7":
+            case Constants.TournamentStatus.REJECTED:
                 buttonText = "Cancelled";
                 actionText.interactable = false;
                 break;

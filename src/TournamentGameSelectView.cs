@@ -111,11 +111,11 @@ public class TournamentGameSelectView : MonoBehaviour
         // button as it was.
         switch (gr.status)
         {
-            case ("0"):
+            case Constants.TournamentStatus.ANNOUNCED:
                 status = "Announced";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("1"):
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 status = "Registration";
                 if (isRegistered == "TRUE")
                 {
@@ -123,7 +123,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 }
                 itemView.joinButton.interactable = true;
                 break;
-            case ("2"):
+            case Constants.TournamentStatus.FULL:
                 status = "Full";
                 if (isRegistered == "TRUE")
                 {
@@ -137,23 +137,23 @@ public class TournamentGameSelectView : MonoBehaviour
                     itemView.joinButton.interactable = false;
                 }
                 break;
-            case ("3"):
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 status = "Reg. Closed";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("4"):
+            case Constants.TournamentStatus.CREATING_TABLES:
                 status = "Reg. Closed";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("5"):
+            case Constants.TournamentStatus.RUNNING:
                 status = "Running";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("6"):
+            case Constants.TournamentStatus.COMPLETED:
                 status = "Complete";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("7"):
+            case Constants.TournamentStatus.REJECTED:
                 status = "Cancelled";
                 itemView.joinButton.interactable = false;
                 break;
@@ -204,7 +204,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 Debug.Log("Registration..........");
                 // The code is checked again on click because tournaDetailEvent can update gr after
                 // the listener was bound.
-                if (gr.status == "1")
+                if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION)
                 {
                     // A "0" is put in front so an empty entry parses as 0 rather than throwing.
                     // For example "" becomes "0", which is 0, and "500" becomes "0500", which is
@@ -237,7 +237,7 @@ public class TournamentGameSelectView : MonoBehaviour
             itemView.joinButton.onClick.AddListener(() =>
             {
                 Debug.Log("Unregister..........");
-                if (gr.status == "1" || gr.status == "2")
+                if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || gr.status == Constants.TournamentStatus.FULL)
                 {
                     dashView.openMessageDialog(() =>
                     {
