@@ -275,7 +275,7 @@ public class CreateTableView : MonoBehaviour
 
         // OPCODE "200" means the table was created. Any other code shows the server's
         // RESULT_MESSAGE.
-        if (param.GetUtfString("OPCODE") == "200")
+        if (param.GetUtfString("OPCODE") == Constants.Opcode.RESULT_SUCCESS)
         {
             InviteDialogView inviteDialog = dashView.openInvitePlayerDialog().GetComponent<InviteDialogView>();
             ServerManager.Instance.getPrivateTableList();

@@ -185,7 +185,7 @@ public class InviteDialogView : MonoBehaviour
 
         // "200" means success; any other code reopens the invite dialog so the player can try
         // again.
-        if (param.GetUtfString("OPCODE") == "200")
+        if (param.GetUtfString("OPCODE") == Constants.Opcode.RESULT_SUCCESS)
         {
             dashView.hideDialogs();
             dashView.hideDialogStanderd();

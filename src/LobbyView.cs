@@ -134,7 +134,7 @@ public class LobbyView : MonoBehaviour
 
     private void ServerManager_OnUserDailyChipsEvent(ISFSObject param)
     {
-        if (param.GetUtfString("OPCODE") == "200")
+        if (param.GetUtfString("OPCODE") == Constants.Opcode.RESULT_SUCCESS)
         {
             userDailyChipsRes = param;
             daily7View.gameObject.SetActive(true);
@@ -374,7 +374,7 @@ public class LobbyView : MonoBehaviour
     private void updateProfileRequestEventer(ISFSObject sfsObject)
     {
         Debug.Log("updateProfileRequestEventer recived");
-        if (sfsObject.GetUtfString("RESULT") == "TRUE")
+        if (sfsObject.GetUtfString("RESULT") == Constants.ResultType.TRUE)
         {
             closeManues();
             cashMenu.SetActive(true);
@@ -565,7 +565,7 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = myJoinedTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.isRegistered == "TRUE"));
+        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.isRegistered == Constants.ResultType.TRUE));
         TournamentGameSelectView.open("My Joined Tournaments", joinNowList);
     }
 

@@ -266,7 +266,7 @@ public class TableController : MonoBehaviour {
 
 	public void watchTableEvent(ISFSObject obj)
 	{
-		if (obj.GetUtfString ("RESULT") == "TRUE") {
+		if (obj.GetUtfString ("RESULT") == Constants.ResultType.TRUE) {
 			
 			dashView.hideDialogStanderd ();
 			// The watch reply carries no record, so the window opens with the record stored by the

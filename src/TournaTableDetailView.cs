@@ -120,7 +120,7 @@ public class TournaTableDetailView : MonoBehaviour
     public void registerTournament()
     {
         // The same button toggles: an already registered user is routed to unregister.
-        if (cUserStatus == "TRUE")
+        if (cUserStatus == Constants.ResultType.TRUE)
         {
             unregisterTournament();
             return;
@@ -175,7 +175,7 @@ public class TournaTableDetailView : MonoBehaviour
 
     public void unregisterTournament()
     {
-        if (cUserStatus == "FALSE")
+        if (cUserStatus == Constants.ResultType.FALSE)
         {
             return;
         }
@@ -476,7 +476,7 @@ public class TournaTableDetailView : MonoBehaviour
             case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 buttonText = "Register";
                 actionText.interactable = true;
-                if (cUserStatus == "TRUE")
+                if (cUserStatus == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                 }
@@ -484,7 +484,7 @@ public class TournaTableDetailView : MonoBehaviour
             case Constants.TournamentStatus.FULL:
                 buttonText = "Full";
                 actionText.interactable = false;
-                if (cUserStatus == "TRUE")
+                if (cUserStatus == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                     actionText.interactable = true;

@@ -117,7 +117,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 break;
             case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 status = "Registration";
-                if (isRegistered == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     status = "Registered";
                 }
@@ -125,7 +125,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 break;
             case Constants.TournamentStatus.FULL:
                 status = "Full";
-                if (isRegistered == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     status = "Registered";
                     // When full, only an already registered player can use the button, and then
