@@ -55,7 +55,7 @@ public class TableView : MonoBehaviour
         // Here we save our singleton instance
         Instance = this;
     }
-    private string temp;
+    private string subTypeName;
     // Update is called once per frame
     void Update()
     {
@@ -96,9 +96,9 @@ public class TableView : MonoBehaviour
         tables.text = tableCount;
         players.text = playerCount;
     }
-    public void drawListForPrivate(ArrayList talbeArrayList, int gameTypeFilter)
+    public void drawListForPrivate(ArrayList tableArrayList, int ownerFilter)
     {
-        drawPrivateList(talbeArrayList, privateListContainer, gameTypeFilter);
+        drawPrivateList(tableArrayList, privateListContainer, ownerFilter);
     }
     public void drawListForTourna(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
@@ -113,7 +113,7 @@ public class TableView : MonoBehaviour
         drawList(controller.getListOfCash(), cashListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
 
-    public void drawList(ArrayList funArrayList, GameObject container, string gameTypeFilter, string maxPlayerFilter,
+    public void drawList(ArrayList gameArrayList, GameObject container, string gameTypeFilter, string maxPlayerFilter,
         string betFilter, bool viewAll)
     {
         dashView.hideDialogs();
@@ -125,19 +125,19 @@ public class TableView : MonoBehaviour
         // the bands are 0-100, 100-200 and above 200.
         int divideRange = 0;
         float bet = 0;
-        if (funArrayList == null)
+        if (gameArrayList == null)
         {
             return;
         }
         if (betFilter != null)
         {
-            divideRange = findDivideRangeOfBetIn3(gameTypeFilter, funArrayList);
+            divideRange = findDivideRangeOfBetIn3(gameTypeFilter, gameArrayList);
         }
         GameUtil.Clear(container.transform);
         bool odd = false;
-        for (int i = 0; i < funArrayList.Count; i++)
+        for (int i = 0; i < gameArrayList.Count; i++)
         {
-            GameRecord gr = (GameRecord)funArrayList[i];
+            GameRecord gr = (GameRecord)gameArrayList[i];
             // Rows pass when no game type filter is set, or when the sub-type contains the filter
             // text.
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
@@ -397,7 +397,7 @@ public class TableView : MonoBehaviour
         }
     }
 
-    public void drawPrivateList(ArrayList tableArrayList, GameObject container, int gameTypeFilter)
+    public void drawPrivateList(ArrayList tableArrayList, GameObject container, int ownerFilter)
     {
         // With no logged-in user the shared list is emptied and the rows cleared; tableArrayList
         // must not be null here, as this runs before the null check.
@@ -427,9 +427,9 @@ public class TableView : MonoBehaviour
             GameRecord gr = (GameRecord)tableArrayList[i];
             // Filter 1 shows only tables this user created, filter 2 only tables by others, and
             // any other value shows all.
-            if (gameTypeFilter == 1 && dashView.controller.getUser().userName != gr.createdByUser)
+            if (ownerFilter == 1 && dashView.controller.getUser().userName != gr.createdByUser)
                 continue;
-            else if (gameTypeFilter == 2 && dashView.controller.getUser().userName == gr.createdByUser)
+            else if (ownerFilter == 2 && dashView.controller.getUser().userName == gr.createdByUser)
                 continue;
             else
                 float.TryParse(gr.bet, out bet);
@@ -464,8 +464,8 @@ public class TableView : MonoBehaviour
     {
         // The display name comes from Constants.KeyValue, falling back to the raw sub-type when it
         // returns null.
-        temp = Constants.KeyValue.value(gr.gameSubType);
-        GameUtil.findGameObject(go, "GameType").GetComponent<Text>().text = (temp == null ? gr.gameSubType : temp);
+        subTypeName = Constants.KeyValue.value(gr.gameSubType);
+        GameUtil.findGameObject(go, "GameType").GetComponent<Text>().text = (subTypeName == null ? gr.gameSubType : subTypeName);
         GameUtil.findGameObject(go, "Bet").GetComponent<Text>().text = gr.bet;
         GameUtil.findGameObject(go, "MaxPlayers").GetComponent<Text>().text = gr.maxPlayer;
         GameUtil.findGameObject(go, "TotalPlayers").GetComponent<Text>().text = gr.totalPlayer;
@@ -534,18 +534,18 @@ public class TableView : MonoBehaviour
     /// matching rows, or all bets at or below 0, it returns 0, so every band but "highest" keeps
     /// only bets of 0.
     /// </summary>
-    private int findDivideRangeOfBetIn3(string gameTypeFilter, ArrayList funArrayList)
+    private int findDivideRangeOfBetIn3(string gameTypeFilter, ArrayList gameArrayList)
     {
         float max = 0;
-        if (funArrayList == null)
+        if (gameArrayList == null)
         {
             return 0;
         }
         float bet = 0;
 
-        for (int i = 0; i < funArrayList.Count; i++)
+        for (int i = 0; i < gameArrayList.Count; i++)
         {
-            GameRecord gr = (GameRecord)funArrayList[i];
+            GameRecord gr = (GameRecord)gameArrayList[i];
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
             {
                 bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
@@ -656,8 +656,8 @@ public class TableView : MonoBehaviour
         bool odd = false;
         // gr.ISFSObject must hold TOURNAMENT_LEVEL_INFO; every level carries its start time and
         // duration as millisecond strings.
-        ISFSArray iSFS = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
-        for (int i = 0; i < iSFS.Size(); i++)
+        ISFSArray levels = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
+        for (int i = 0; i < levels.Size(); i++)
         {
             GameObject go = null;
             go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation);
@@ -672,14 +672,14 @@ public class TableView : MonoBehaviour
             }
             odd = !odd;
 
-            ISFSObject sfsO = iSFS.GetSFSObject(i);
-            GameUtil.findGameObject(go, "Level").GetComponent<Text>().text = sfsO.GetUtfString("TOURNAMENT_LEVEL_TITLE");
+            ISFSObject level = levels.GetSFSObject(i);
+            GameUtil.findGameObject(go, "Level").GetComponent<Text>().text = level.GetUtfString("TOURNAMENT_LEVEL_TITLE");
             // A level ends at start plus duration, e.g. a start of 3,600,000 and a duration of
             // 900,000 gives 4,500,000.
-            long tEnd = long.Parse(sfsO.GetUtfString("TOURNAMENT_LEVEL_START_TIME")) + long.Parse(sfsO.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
-            System.DateTime st = GameUtil.dateTimeFromMilliSeconds(sfsO.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
-            System.DateTime et = GameUtil.dateTimeFromMilliSeconds(tEnd);
-            GameUtil.findGameObject(go, "Schedule").GetComponent<Text>().text = st.ToLocalTime().ToString("HH:mm") + "-" + et.ToLocalTime().ToString("HH:mm");
+            long levelEndMillis = long.Parse(level.GetUtfString("TOURNAMENT_LEVEL_START_TIME")) + long.Parse(level.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
+            System.DateTime levelStart = GameUtil.dateTimeFromMilliSeconds(level.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
+            System.DateTime levelEnd = GameUtil.dateTimeFromMilliSeconds(levelEndMillis);
+            GameUtil.findGameObject(go, "Schedule").GetComponent<Text>().text = levelStart.ToLocalTime().ToString("HH:mm") + "-" + levelEnd.ToLocalTime().ToString("HH:mm");
         }
     }
     public void onTournaItemJoinClickListener(GameObject go, GameRecord gr)
