@@ -387,8 +387,8 @@ public class TableController : MonoBehaviour {
 	{
 		// An empty or missing room list means nothing is left to restore. All table windows are
 		// closed and the disconnect dialog is dismissed.
-		ISFSArray gameTools = obj.GetSFSArray ("DISCONNECTED_ROOM_LIST");
-		if (gameTools == null || gameTools.Size () == 0) {
+		ISFSArray disconnectedRooms = obj.GetSFSArray ("DISCONNECTED_ROOM_LIST");
+		if (disconnectedRooms == null || disconnectedRooms.Size () == 0) {
 			GameWindowsController.leaveTableAll ();
 			DialogDisconnectView.hide ();
 			DialogDisconnectView.interactable (true);
@@ -398,33 +398,33 @@ public class TableController : MonoBehaviour {
 			// the loop, including when the list is empty.
 			PlayerPrefs.SetString ("reJoin", "true");
 		}
-		for (int i = 0; gameTools != null && i < gameTools.Size (); i++) {
-			ISFSObject tool = gameTools.GetSFSObject(i);
+		for (int i = 0; disconnectedRooms != null && i < disconnectedRooms.Size (); i++) {
+			ISFSObject room = disconnectedRooms.GetSFSObject(i);
 
 			GameRecord gr = new GameRecord ();
-			gr.gameType = tool.GetUtfString ("GAME_TYPE");
-			gr.gameSubType = tool.GetUtfString ("GAME_SUB_TYPE");
-			gr.gameCategoryType = tool.GetUtfString ("GAME_CATEGORY_TYPE");
-			gr.bet = tool.GetUtfString ("BET");
-			gr.maxPlayer = tool.GetUtfString ("MAX_PLAYERS");
+			gr.gameType = room.GetUtfString ("GAME_TYPE");
+			gr.gameSubType = room.GetUtfString ("GAME_SUB_TYPE");
+			gr.gameCategoryType = room.GetUtfString ("GAME_CATEGORY_TYPE");
+			gr.bet = room.GetUtfString ("BET");
+			gr.maxPlayer = room.GetUtfString ("MAX_PLAYERS");
 			// The reconnect data has no minimum player count, so 2 is assumed.
 			gr.minPlayer = "2";
-			gr.gameId = tool.GetUtfString ("GAME_ID");
-			gr.cashPrize = tool.GetUtfString ("CASH_PRIZE");
-			gr.maxBuyin = tool.GetUtfString ("MAX_BUY_IN");
-			gr.minBuyin = tool.GetUtfString ("MIN_BUY_IN");
-			gr.tournaId = tool.GetUtfString ("TOURNAMENT_ID");
-			gr.roomName = tool.GetUtfString ("ROOM_NAME");
+			gr.gameId = room.GetUtfString ("GAME_ID");
+			gr.cashPrize = room.GetUtfString ("CASH_PRIZE");
+			gr.maxBuyin = room.GetUtfString ("MAX_BUY_IN");
+			gr.minBuyin = room.GetUtfString ("MIN_BUY_IN");
+			gr.tournaId = room.GetUtfString ("TOURNAMENT_ID");
+			gr.roomName = room.GetUtfString ("ROOM_NAME");
 
 			//REJOIN
-			string gameCategoryType = tool.GetUtfString ("GAME_CATEGORY_TYPE");
-			string roomName = tool.GetUtfString ("ROOM_NAME");
+			string gameCategoryType = room.GetUtfString ("GAME_CATEGORY_TYPE");
+			string roomName = room.GetUtfString ("ROOM_NAME");
 			if(gameCategoryType!=null)
 			{
 				if(gameCategoryType==Constants.GameType.PLAY_FOR_TURNA)
 				{
 					// Tournament windows are keyed by the tournament id rather than the room name.
-					roomName = tool.GetUtfString ("TOURNAMENT_ID");
+					roomName = room.GetUtfString ("TOURNAMENT_ID");
 				}
 			}
 
@@ -434,7 +434,7 @@ public class TableController : MonoBehaviour {
 			// Listeners get the raw room data only after its window exists, one call per restored
 			// room.
 			if (ReJoinTableEventer != null) {
-				ReJoinTableEventer (tool);
+				ReJoinTableEventer (room);
 			}
 			//REJOIN END
 		}
@@ -477,9 +477,9 @@ public class TableController : MonoBehaviour {
 				dashView.openSimpleMessageDialog ("You cannot open more than three game window.", true, false);
 				return true;
 			}
-			DialogInputView div = dashView.openInputDialog ("Join this table, Please enter passcode which shared via sms, notification or email", "Passcode", true);
-			div.SetupDelegateCallback (delegate {
-				string passcodeString = div.getInputValue();
+			DialogInputView inputDialog = dashView.openInputDialog ("Join this table, Please enter passcode which shared via sms, notification or email", "Passcode", true);
+			inputDialog.SetupDelegateCallback (delegate {
+				string passcodeString = inputDialog.getInputValue();
 				// Passcodes of three characters or fewer are ignored without a message, and the
 				// dialog stays open.
 				if(passcodeString.Length>3)
@@ -488,7 +488,7 @@ public class TableController : MonoBehaviour {
 				}
 			});
 			// Cancel closes both the standard dialog and the other open dialogs.
-			div.SetupDelegateCallbackNo (delegate {
+			inputDialog.SetupDelegateCallbackNo (delegate {
 				dashView.hideDialogStanderd ();
 				dashView.hideDialogs ();
 			});
