@@ -148,11 +148,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void privateGameListEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList,
+    private void privateGameListEvent(List<GameRecord> pointList, List<GameRecord> poolList,
         List<GameRecord> dealList, List<GameRecord> gunList)
     {
         privatePointList = pointList;
-        privatePoolList = cashPoolList;
+        privatePoolList = poolList;
         privateDealList = dealList;
         privateGunList = gunList;
         if (activeGameType == GameType.PRIVATE)
@@ -203,11 +203,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void funGameListEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList, List<GameRecord> dealList,
+    private void funGameListEvent(List<GameRecord> pointList, List<GameRecord> poolList, List<GameRecord> dealList,
         List<GameRecord> gunList)
     {
         funPointList = pointList;
-        funPoolList = cashPoolList;
+        funPoolList = poolList;
         funDealList = dealList;
         funGunList = gunList;
         if (activeGameType == GameType.FUN)
@@ -261,11 +261,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void funGameListUpdateEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList, List<GameRecord> dealList,
+    private void funGameListUpdateEvent(List<GameRecord> pointList, List<GameRecord> poolList, List<GameRecord> dealList,
         List<GameRecord> gunList)
     {
         funPointList = pointList;
-        funPoolList = cashPoolList;
+        funPoolList = poolList;
         funDealList = dealList;
         funGunList = gunList;
         if (activeGameType == GameType.FUN)
@@ -557,16 +557,16 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = upcomingTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.ANNOUNCED));
-        TournamentGameSelectView.open("Upcoming Tournaments", joinNowList);
+        List<GameRecord> upcomingList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.ANNOUNCED));
+        TournamentGameSelectView.open("Upcoming Tournaments", upcomingList);
     }
 
     public void myJoinedTournaOpen()
     {
         tournaListFunction = myJoinedTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.isRegistered == Constants.ResultType.TRUE));
-        TournamentGameSelectView.open("My Joined Tournaments", joinNowList);
+        List<GameRecord> joinedList = tournaCashList.FindAll(x => (x.isRegistered == Constants.ResultType.TRUE));
+        TournamentGameSelectView.open("My Joined Tournaments", joinedList);
     }
 
     public void freeTournaOpen()
