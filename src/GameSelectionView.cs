@@ -174,9 +174,9 @@ public class GameSelectionView : MonoBehaviour {
 	/// <summary>
 	/// Replaces the list shown but keeps the current toggles and category.
 	/// </summary>
-	internal static void updateList(List<GameRecord> privateDealList) {
+	internal static void updateList(List<GameRecord> list) {
 		GameSelectionView gameSelectionView = LobbyView.instance.gameSelectionView.GetComponent<GameSelectionView> ();
-		gameSelectionView.games = privateDealList;
+		gameSelectionView.games = list;
 		gameSelectionView.updateDisplayGameList ();
 	}
 

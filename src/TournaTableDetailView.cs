@@ -25,7 +25,7 @@ public class TournaTableDetailView : MonoBehaviour
     private GameRecord lastJoinGameRecord;
     private Coroutine coroutine;
     private bool isInit = false;
-    private string cUserStatus;
+    private string isRegistered;
     private bool oddRow = false;
     // Start is called before the first frame update
     void Start()
@@ -120,7 +120,7 @@ public class TournaTableDetailView : MonoBehaviour
     public void registerTournament()
     {
         // The same button toggles: an already registered user is routed to unregister.
-        if (cUserStatus == Constants.ResultType.TRUE)
+        if (isRegistered == Constants.ResultType.TRUE)
         {
             unregisterTournament();
             return;
@@ -175,7 +175,7 @@ public class TournaTableDetailView : MonoBehaviour
 
     public void unregisterTournament()
     {
-        if (cUserStatus == Constants.ResultType.FALSE)
+        if (isRegistered == Constants.ResultType.FALSE)
         {
             return;
         }
@@ -282,8 +282,8 @@ public class TournaTableDetailView : MonoBehaviour
         {
             return;
         }
-        ISFSArray rooms = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
-        for (int i = 0; i < rooms.Size(); i++)
+        ISFSArray levels = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
+        for (int i = 0; i < levels.Size(); i++)
         {
             
             GameObject rowIns = null;
@@ -300,7 +300,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddNumber = !oddNumber;
 
-            levelMapping(rooms.GetSFSObject(i), rowIns);
+            levelMapping(levels.GetSFSObject(i), rowIns);
         }
     }
 
@@ -464,7 +464,7 @@ public class TournaTableDetailView : MonoBehaviour
         
 
         string buttonText = "";
-        cUserStatus = objIns.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
+        isRegistered = objIns.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
         // Status codes drive the action button: only "1", or "2" for an already registered user,
         // leave it usable.
         switch (gr.status)
@@ -476,7 +476,7 @@ public class TournaTableDetailView : MonoBehaviour
             case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 buttonText = "Register";
                 actionText.interactable = true;
-                if (cUserStatus == Constants.ResultType.TRUE)
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                 }
@@ -484,7 +484,7 @@ public class TournaTableDetailView : MonoBehaviour
             case Constants.TournamentStatus.FULL:
                 buttonText = "Full";
                 actionText.interactable = false;
-                if (cUserStatus == Constants.ResultType.TRUE)
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                     actionText.interactable = true;
@@ -528,13 +528,13 @@ public class TournaTableDetailView : MonoBehaviour
         message.text = objIns.GetUtfString("TOURNAMENT_STATUS_MSG"); 
 
         //Update lobby
-        TournamentGameSelectView x = LobbyView.instance.tournaGameSelectionView.GetComponent<TournamentGameSelectView>();
+        TournamentGameSelectView lobbyTournaView = LobbyView.instance.tournaGameSelectionView.GetComponent<TournamentGameSelectView>();
         // Keeps the lobby's seat count for this tournament matching the detail screen.
-        for (int i=0; x.tournaItem != null && i < x.tournaItem.Count; i++)
+        for (int i=0; lobbyTournaView.tournaItem != null && i < lobbyTournaView.tournaItem.Count; i++)
         {
-            if (x.tournaItem[i].gr.tournaId == objIns.GetUtfString("TOURNAMENT_ID"))
+            if (lobbyTournaView.tournaItem[i].gr.tournaId == objIns.GetUtfString("TOURNAMENT_ID"))
             {
-                x.tournaItem[i].seat.text = objIns.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT") + "/" + objIns.GetUtfString("TOURNAMENT_MAX_PLAYERS");
+                lobbyTournaView.tournaItem[i].seat.text = objIns.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT") + "/" + objIns.GetUtfString("TOURNAMENT_MAX_PLAYERS");
             }
         }
         // Only a progress dialog closes here, so a register / unregister result stays on screen.

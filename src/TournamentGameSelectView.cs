@@ -94,7 +94,7 @@ public class TournamentGameSelectView : MonoBehaviour
         item.SetActive(true);
         // The row takes the container's x and y scale.
         item.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
-        setItemDataPrivateList(item, gr);
+        setTournaItemData(item, gr);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class TournamentGameSelectView : MonoBehaviour
     /// buttons. It is called again on the same row for updates, so each listener is removed before
     /// it is added.
     /// </summary>
-    private void setItemDataPrivateList(GameObject go, GameRecord gr)
+    private void setTournaItemData(GameObject go, GameRecord gr)
     {
         string status = "";
         string isRegistered = gr.isRegistered;
@@ -175,11 +175,11 @@ public class TournamentGameSelectView : MonoBehaviour
         itemView.levels.text = gr.tournaLevel + " Levels";
         itemView.status.text = status;
 
-        DateTime rstart = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
+        DateTime regStart = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
         itemView.regStatus.text = "";
         if (status == "Announced")
         {
-            itemView.regStatus.text = "Reg open at <color=#aa0000>" + rstart.ToLocalTime().ToString("dd-MMM-yy hh:mm tt") + "</color>";
+            itemView.regStatus.text = "Reg open at <color=#aa0000>" + regStart.ToLocalTime().ToString("dd-MMM-yy hh:mm tt") + "</color>";
         }
         else if (status == "Registration" || status == "Registered")
         {
@@ -307,7 +307,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 // from gr.
                 gr.ISFSObject = objIns;
 
-                setItemDataPrivateList(script.tournaItem[i].gameObject, gr);
+                setTournaItemData(script.tournaItem[i].gameObject, gr);
             }
         }
     }
