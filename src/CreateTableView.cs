@@ -189,9 +189,9 @@ public class CreateTableView : MonoBehaviour
             });
         }
     }
-    void onGameOptionClickListener(string[] gameType)
+    void onGameOptionClickListener(string[] gameOption)
     {
-        Debug.Log("S=" + gameType[0]);
+        Debug.Log("S=" + gameOption[0]);
     }
 
 
@@ -353,11 +353,11 @@ public class CreateTableView : MonoBehaviour
         // The sibling index is used directly as the gameList index. The container must hold only
         // items built by display.
         selectedGameIndex = currentSelectedGameObject.transform.GetSiblingIndex();
-        RectTransform rtO = currentSelectedGameObject.transform.parent.GetComponent<RectTransform>();
+        RectTransform parentRt = currentSelectedGameObject.transform.parent.GetComponent<RectTransform>();
         RectTransform rt = currentSelectedGameObject.GetComponent<RectTransform>();
         // The slider follows the item's position as a fraction of the container width, so x 300 in
         // a width of 1200 gives 0.25.
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         Debug.Log("selectedGameIndex=" + selectedGameIndex + " " + gameList.Count);
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
@@ -369,13 +369,13 @@ public class CreateTableView : MonoBehaviour
         {
             return;
         }
-        // The index is advanced before GetChild. rtO is the item's parent, the list container.
-        RectTransform rtO = gameListContainer.transform.GetChild(++selectedGameIndex).transform.parent.GetComponent<RectTransform>();
+        // The index is advanced before GetChild. parentRt is the item's parent, the list container.
+        RectTransform parentRt = gameListContainer.transform.GetChild(++selectedGameIndex).transform.parent.GetComponent<RectTransform>();
         RectTransform rt = gameListContainer.transform.GetChild(selectedGameIndex).GetComponent<RectTransform>();
 
-        Debug.Log("sliderPlusClick rt.position.x=" + rt.localPosition.x + " / " + rtO.sizeDelta.x);
+        Debug.Log("sliderPlusClick rt.position.x=" + rt.localPosition.x + " / " + parentRt.sizeDelta.x);
 
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
 
@@ -386,9 +386,9 @@ public class CreateTableView : MonoBehaviour
             return;
         }
 
-        RectTransform rtO = gameListContainer.transform.GetChild(--selectedGameIndex).transform.parent.GetComponent<RectTransform>();
+        RectTransform parentRt = gameListContainer.transform.GetChild(--selectedGameIndex).transform.parent.GetComponent<RectTransform>();
         RectTransform rt = gameListContainer.transform.GetChild(selectedGameIndex).GetComponent<RectTransform>();
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
 

@@ -102,9 +102,9 @@ public class LobbyLeaderBoardView : MonoBehaviour
         DateTime monday = System.DateTime.Now.AddDays(-diff);           
         // Both offsets are in days, the first from this Monday and the second from the start date.
         DateTime date=monday.AddDays(day);
-        DateTime date2 = date.AddDays(Lastday);
+        DateTime endDate = date.AddDays(Lastday);
 
-        DateText.text = date.ToShortDateString()+"--"+ date2.ToShortDateString();
+        DateText.text = date.ToShortDateString()+"--"+ endDate.ToShortDateString();
 
     }
     

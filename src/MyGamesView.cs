@@ -64,10 +64,10 @@ public class MyGamesView : MonoBehaviour
                 Button button = GameUtil.findChildGameObject(itemi, "Join").GetComponent<Button>();
 
                 button.onClick.RemoveAllListeners();
-                string roonName = arr[i];
+                string roomName = arr[i];
                 button.onClick.AddListener(() => {
 
-                    GameWindowsController.openTab(roonName);
+                    GameWindowsController.openTab(roomName);
                     this.gameObject.SetActive(false);
 
                 });
