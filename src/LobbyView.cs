@@ -689,16 +689,15 @@ public class LobbyView : MonoBehaviour
 
     private void ServerManager_GameRecordTournaUpdate(ISFSObject objIn)
     {
-        ISFSObject sfsobject = objIn;
-        String tournaId = sfsobject.GetUtfString("TOURNAMENT_ID");
+        String tournaId = objIn.GetUtfString("TOURNAMENT_ID");
         foreach (List<GameRecord> tournaList in new[] { tournaCashList, tournaFreeList, tournaDhamakaList })
             for (int i = 0; tournaList != null && i < tournaList.Count; i++)
             {
                 GameRecord gameRecord = tournaList[i];
                 if (tournaId == gameRecord.tournaId)
                 {
-                    gameRecord.status = sfsobject.GetUtfString("TOURNAMENT_STATUS")?? "";
-                    gameRecord.totalPlayer = sfsobject.GetUtfString("GROUP_PLAYER_COUNT") ?? "";
+                    gameRecord.status = objIn.GetUtfString("TOURNAMENT_STATUS")?? "";
+                    gameRecord.totalPlayer = objIn.GetUtfString("GROUP_PLAYER_COUNT") ?? "";
                     gameRecord.bet = objIn.GetUtfString("TOURNAMENT_ENTRY");
                     gameRecord.maxPlayer = objIn.GetUtfString("TOURNAMENT_MAX_PLAYERS");
                     gameRecord.regTable = objIn.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT");

@@ -345,9 +345,7 @@ public class TableController : MonoBehaviour {
 
 	public void gameRecordUpdateTournaEvent(ISFSObject objIn)
 	{
-		ISFSArray dataArray;
-		ISFSObject data = objIn;
-		string tournaId = data.GetUtfString ("TOURNAMENT_ID");
+		string tournaId = objIn.GetUtfString ("TOURNAMENT_ID");
 
 		for(int i=0;listOfTourna!=null && i<listOfTourna.Count;i++)
 		{
@@ -355,8 +353,8 @@ public class TableController : MonoBehaviour {
 			GameRecord gr = (GameRecord)listOfTourna [i];
 			if (tournaId == gr.tournaId) {
 				
-				gr.status = data.GetUtfString ("TOURNAMENT_STATUS")==null ? "" : data.GetUtfString ("TOURNAMENT_STATUS");
-				gr.totalPlayer = data.GetUtfString ("GROUP_PLAYER_COUNT")==null ? "" : data.GetUtfString ("GROUP_PLAYER_COUNT");
+				gr.status = objIn.GetUtfString ("TOURNAMENT_STATUS")==null ? "" : objIn.GetUtfString ("TOURNAMENT_STATUS");
+				gr.totalPlayer = objIn.GetUtfString ("GROUP_PLAYER_COUNT")==null ? "" : objIn.GetUtfString ("GROUP_PLAYER_COUNT");
 				// These fields are overwritten straight from the update even when a key is absent.
 				// Status is set here again, replacing the null-guarded value above.
 				gr.bet = objIn.GetUtfString("TOURNAMENT_ENTRY");
