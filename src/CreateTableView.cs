@@ -47,7 +47,7 @@ public class CreateTableView : MonoBehaviour
         dashView = mainCamera.GetComponent<DashboardView>();
         // Each entry is a label and a sub-type code. The code is matched against
         // GameRecord.gameSubType when filtering bets.
-        object[] gameTypeList = { new string[] { "Points Rummy", "PRJ" }, new string[] { "Pool 201", "201" }, new string[] { "Pool 101", "101" }, new string[] { "Gun Shot", "GUN" } };
+        object[] gameTypeList = { new string[] { "Points Rummy", Constants.GameSubType.POINTS_RUMMY }, new string[] { "Pool 201", Constants.GameSubType.POOL_201 }, new string[] { "Pool 101", Constants.GameSubType.POOL_101 }, new string[] { "Gun Shot", Constants.GameSubType.GUN_SHOT } };
         createGameTypes(gameTypeList);
         // gameSubTypeSelected is still null here, so every bet is listed until a game type is
         // clicked.
@@ -189,9 +189,9 @@ public class CreateTableView : MonoBehaviour
             });
         }
     }
-    void onGameOptionClickListener(string[] gameType)
+    void onGameOptionClickListener(string[] gameOption)
     {
-        Debug.Log("S=" + gameType[0]);
+        Debug.Log("S=" + gameOption[0]);
     }
 
 
@@ -275,7 +275,7 @@ public class CreateTableView : MonoBehaviour
 
         // OPCODE "200" means the table was created. Any other code shows the server's
         // RESULT_MESSAGE.
-        if (param.GetUtfString("OPCODE") == "200")
+        if (param.GetUtfString("OPCODE") == Constants.Opcode.RESULT_SUCCESS)
         {
             InviteDialogView inviteDialog = dashView.openInvitePlayerDialog().GetComponent<InviteDialogView>();
             ServerManager.Instance.getPrivateTableList();
@@ -283,8 +283,7 @@ public class CreateTableView : MonoBehaviour
         }
         else
         {
-            string msg = param.GetUtfString("RESULT_MESSAGE");
-            dashView.openSimpleMessageDialog(msg, true, false);
+            dashView.openSimpleMessageDialog(param.GetUtfString("RESULT_MESSAGE"), true, false);
         }
     }
 
@@ -332,7 +331,7 @@ public class CreateTableView : MonoBehaviour
 
     private void onItemJoinClickListener(GameRecord gr)
     {
-        if (gr.gameSubType == "PRJ")
+        if (gr.gameSubType == Constants.GameSubType.POINTS_RUMMY)
         {
             // For PRJ the fee is bet × 80, so bet "2" shows 160. The "0" prefix makes an empty bet
             // parse as 0.
@@ -354,11 +353,11 @@ public class CreateTableView : MonoBehaviour
         // The sibling index is used directly as the gameList index. The container must hold only
         // items built by display.
         selectedGameIndex = currentSelectedGameObject.transform.GetSiblingIndex();
-        RectTransform rtO = currentSelectedGameObject.transform.parent.GetComponent<RectTransform>();
+        RectTransform parentRt = currentSelectedGameObject.transform.parent.GetComponent<RectTransform>();
         RectTransform rt = currentSelectedGameObject.GetComponent<RectTransform>();
         // The slider follows the item's position as a fraction of the container width, so x 300 in
         // a width of 1200 gives 0.25.
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         Debug.Log("selectedGameIndex=" + selectedGameIndex + " " + gameList.Count);
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
@@ -370,13 +369,13 @@ public class CreateTableView : MonoBehaviour
         {
             return;
         }
-        // The index is advanced before GetChild. rtO is the item's parent, the list container.
-        RectTransform rtO = gameListContainer.transform.GetChild(++selectedGameIndex).transform.parent.GetComponent<RectTransform>();
+        // The index is advanced before GetChild. parentRt is the item's parent, the list container.
+        RectTransform parentRt = gameListContainer.transform.GetChild(++selectedGameIndex).transform.parent.GetComponent<RectTransform>();
         RectTransform rt = gameListContainer.transform.GetChild(selectedGameIndex).GetComponent<RectTransform>();
 
-        Debug.Log("sliderPlusClick rt.position.x=" + rt.localPosition.x + " / " + rtO.sizeDelta.x);
+        Debug.Log("sliderPlusClick rt.position.x=" + rt.localPosition.x + " / " + parentRt.sizeDelta.x);
 
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
 
@@ -387,9 +386,9 @@ public class CreateTableView : MonoBehaviour
             return;
         }
 
-        RectTransform rtO = gameListContainer.transform.GetChild(--selectedGameIndex).transform.parent.GetComponent<RectTransform>();
+        RectTransform parentRt = gameListContainer.transform.GetChild(--selectedGameIndex).transform.parent.GetComponent<RectTransform>();
         RectTransform rt = gameListContainer.transform.GetChild(selectedGameIndex).GetComponent<RectTransform>();
-        slider.value = rt.localPosition.x / rtO.sizeDelta.x;
+        slider.value = rt.localPosition.x / parentRt.sizeDelta.x;
         onItemJoinClickListener(gameList[selectedGameIndex]);
     }
 

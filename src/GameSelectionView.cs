@@ -149,12 +149,12 @@ public class GameSelectionView : MonoBehaviour {
 		}
 
 		Debug.Log ("List Size...........=" + list.Count);
-		if (gameCategory == "PRIVATE_TABLE") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			Debug.Log ("PLAY_FOR_PRIVATE...........Called");
 			gameSelectionView.createPrivateTable.SetActive (true);
 			gameSelectionView.createdby.gameObject.SetActive (true);
 			gameSelectionView.tableId.gameObject.SetActive (true);
-		} else if (gameCategory == "TOURNAMENT") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			gameSelectionView.playerGroup.transform.GetChild (0).gameObject.SetActive (false);
 			gameSelectionView.playerGroup.transform.GetChild (1).gameObject.SetActive (false);
 			gameSelectionView.playerGroup.transform.GetChild (2).gameObject.SetActive (true);
@@ -174,9 +174,9 @@ public class GameSelectionView : MonoBehaviour {
 	/// <summary>
 	/// Replaces the list shown but keeps the current toggles and category.
 	/// </summary>
-	internal static void updateList(List<GameRecord> privateDealList) {
+	internal static void updateList(List<GameRecord> list) {
 		GameSelectionView gameSelectionView = LobbyView.instance.gameSelectionView.GetComponent<GameSelectionView> ();
-		gameSelectionView.games = privateDealList;
+		gameSelectionView.games = list;
 		gameSelectionView.updateDisplayGameList ();
 	}
 
@@ -207,7 +207,7 @@ public class GameSelectionView : MonoBehaviour {
 		}
 		displayGameRecordList.Clear ();
 		displayGameCount = 0;
-		if (games.Count == 0 && gameCategory == "PRIVATE_TABLE") {
+		if (games.Count == 0 && gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			msgText.text = "Table not found, Create your table";
 		} else {
 			msgText.text = "";
@@ -226,15 +226,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT || gameType == GameType.GUN) {
 					createList (record);
 				} else if(gameType == GameType.POOL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						createList (record);
 					}
 				} else if(gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						createList (record);
 					}
 				}
@@ -242,19 +242,19 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT || gameType == GameType.GUN) {
 					createList (record);
 				} else if(gameType == GameType.POOL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						createList (record);
 					}
 				} else if(gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						createList (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						createList (record);
 					}
 				}
-			} else if (gameCategory ==  "TOURNAMENT") {
+			} else if (gameCategory ==  Constants.GameType.PLAY_FOR_TURNA) {
 				createList (record);
 			}
 		}
@@ -317,10 +317,10 @@ public class GameSelectionView : MonoBehaviour {
 		// The lambda captures gr, so each Join button opens its own record. gameCategory is read
 		// at click time.
 		GameUtil.findChildGameObject (obj, "Join").GetComponent<Button> ().onClick.AddListener (()=>{
-			if (gameCategory == "PRIVATE_TABLE") {
+			if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 				Debug.Log ("GRRRRRRRRR...=" + gr);
 				tableView.onPrivateJoinClickListener (gr);
-			} else if (gameCategory == "TOURNAMENT") {
+			} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 				tableView.onTournaItemJoinClickListener (null, gr);
 			} else {
 				tableView.onItemJoinClickListener (gr);
@@ -341,19 +341,19 @@ public class GameSelectionView : MonoBehaviour {
 			pointBet.text = "";
 			pointBet.transform.parent.gameObject.SetActive (false);
 		}
-		if (gameCategory == "TOURNAMENT") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			playerGroup.transform.GetChild (0).gameObject.SetActive (false);
 			playerGroup.transform.GetChild (1).gameObject.SetActive (false);
 			playerGroup.transform.GetChild (2).gameObject.SetActive (true);
 			playerGroup.transform.GetChild (2).GetComponentInChildren<Text>().text = gr.regTable + "/" + gr.maxPlayer + " Players";
 			createPrivateTable.SetActive (false);
-		} else if (gameCategory == "PRIVATE_TABLE") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			createdby.text = "Created by : " + gr.createdByUser;
 			tableId.text = "Table Id : " + gr.roomName;
 		}
 		Debug.Log ("GameRecord=" + gr);
 		// Any status code other than OPN, REG or STG shows as Open.
-		string status = gr.status == "OPN" ? "Open" : gr.status == "REG" ? "Registering" : gr.status == "STG" ? "Seating" : "Open";
+		string status = gr.status == Constants.TableStatus.OPEN ? "Open" : gr.status == Constants.TableStatus.REGISTERING ? "Registering" : gr.status == Constants.TableStatus.SEATING ? "Seating" : "Open";
 		openTableStatusText.text = "Table " + status +" "+ gr.regTable + "/" + gr.maxPlayer;
 	}
 
@@ -365,7 +365,7 @@ public class GameSelectionView : MonoBehaviour {
 		GameUtil.findGameObject (go, "CashPrize").GetComponent<Text> ().text =	gr.cashPrize;
 		GameUtil.findGameObject (go, "StartDate").GetComponent<Text> ().text =	dateTime.ToLocalTime().ToString ("dd-MMM-yy HH:mm");
 		GameUtil.findGameObject (go, "Description").GetComponent<Text> ().text =	gr.description;
-		GameUtil.findGameObject (go, "Details").transform.GetChild (0).GetComponent<Text> ().text =	gr.status == "0" ? "Announced" : gr.status == "1" ? "Register" : "Complete";
+		GameUtil.findGameObject (go, "Details").transform.GetChild (0).GetComponent<Text> ().text =	gr.status == Constants.TournamentStatus.ANNOUNCED ? "Announced" : gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION ? "Register" : "Complete";
 
 	}
 
@@ -429,10 +429,10 @@ public class GameSelectionView : MonoBehaviour {
 		if (displayGameRecordList.Count == 0) {
 			return;
 		}
-		if (gameCategory == "PRIVATE_TABLE") {
+		if (gameCategory == Constants.GameType.PLAY_FOR_PRIVATE) {
 			Debug.Log ("GRRRRRRRRR...=" + displayGameRecordList[selectedGameIndex]);
 			tableView.onPrivateJoinClickListener (displayGameRecordList[selectedGameIndex]);
-		} else if (gameCategory == "TOURNAMENT") {
+		} else if (gameCategory == Constants.GameType.PLAY_FOR_TURNA) {
 			tableView.onTournaItemJoinClickListener (null, displayGameRecordList[selectedGameIndex]);
 		} else {
 			tableView.onItemJoinClickListener (displayGameRecordList[selectedGameIndex]);
@@ -455,15 +455,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT) {
 					privateGames.Add (record);
 				} else if (gameType == GameType.POOL ) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						privateGames.Add (record);
 					}
 				} else if (gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						privateGames.Add (record);
 					}
 				}
@@ -471,15 +471,15 @@ public class GameSelectionView : MonoBehaviour {
 				if (gameType == GameType.POINT) {
 					privateGames.Add (record);
 				} else if (gameType == GameType.POOL ) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "101") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.POOL_101) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "201") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.POOL_201) {
 						privateGames.Add (record);
 					}
 				} else if (gameType == GameType.DEAL) {
-					if (gameTypeSelected == "Game1" && record.gameSubType == "BT2") {
+					if (gameTypeSelected == "Game1" && record.gameSubType == Constants.GameSubType.BEST_OF_2) {
 						privateGames.Add (record);
-					} else if (gameTypeSelected == "Game2" && record.gameSubType == "BT3") {
+					} else if (gameTypeSelected == "Game2" && record.gameSubType == Constants.GameSubType.BEST_OF_3) {
 						privateGames.Add (record);
 					}
 				}

@@ -134,7 +134,7 @@ public class LobbyView : MonoBehaviour
 
     private void ServerManager_OnUserDailyChipsEvent(ISFSObject param)
     {
-        if (param.GetUtfString("OPCODE") == "200")
+        if (param.GetUtfString("OPCODE") == Constants.Opcode.RESULT_SUCCESS)
         {
             userDailyChipsRes = param;
             daily7View.gameObject.SetActive(true);
@@ -148,11 +148,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void privateGameListEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList,
+    private void privateGameListEvent(List<GameRecord> pointList, List<GameRecord> poolList,
         List<GameRecord> dealList, List<GameRecord> gunList)
     {
         privatePointList = pointList;
-        privatePoolList = cashPoolList;
+        privatePoolList = poolList;
         privateDealList = dealList;
         privateGunList = gunList;
         if (activeGameType == GameType.PRIVATE)
@@ -203,11 +203,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void funGameListEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList, List<GameRecord> dealList,
+    private void funGameListEvent(List<GameRecord> pointList, List<GameRecord> poolList, List<GameRecord> dealList,
         List<GameRecord> gunList)
     {
         funPointList = pointList;
-        funPoolList = cashPoolList;
+        funPoolList = poolList;
         funDealList = dealList;
         funGunList = gunList;
         if (activeGameType == GameType.FUN)
@@ -261,11 +261,11 @@ public class LobbyView : MonoBehaviour
         }
     }
 
-    private void funGameListUpdateEvent(List<GameRecord> pointList, List<GameRecord> cashPoolList, List<GameRecord> dealList,
+    private void funGameListUpdateEvent(List<GameRecord> pointList, List<GameRecord> poolList, List<GameRecord> dealList,
         List<GameRecord> gunList)
     {
         funPointList = pointList;
-        funPoolList = cashPoolList;
+        funPoolList = poolList;
         funDealList = dealList;
         funGunList = gunList;
         if (activeGameType == GameType.FUN)
@@ -374,7 +374,7 @@ public class LobbyView : MonoBehaviour
     private void updateProfileRequestEventer(ISFSObject sfsObject)
     {
         Debug.Log("updateProfileRequestEventer recived");
-        if (sfsObject.GetUtfString("RESULT") == "TRUE")
+        if (sfsObject.GetUtfString("RESULT") == Constants.ResultType.TRUE)
         {
             closeManues();
             cashMenu.SetActive(true);
@@ -453,56 +453,56 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Point Rummy", cashPointList, GameSelectionView.GameType.POINT,"PFC");
+        GameSelectionView.open("Cash - Point Rummy", cashPointList, GameSelectionView.GameType.POINT,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashPoolOpen()
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Pool Rummy", cashPoolList, GameSelectionView.GameType.POOL, "PFC");
+        GameSelectionView.open("Cash - Pool Rummy", cashPoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashDealOpen()
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - Deal Rummy", cashDealList, GameSelectionView.GameType.DEAL,"PFC");
+        GameSelectionView.open("Cash - Deal Rummy", cashDealList, GameSelectionView.GameType.DEAL,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void cashGunOpen()
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.CASH;
-        GameSelectionView.open("Cash - GunShot Rummy", cashGunList, GameSelectionView.GameType.GUN,"PFC");
+        GameSelectionView.open("Cash - GunShot Rummy", cashGunList, GameSelectionView.GameType.GUN,Constants.GameType.PLAY_FOR_CASH);
     }
 
     public void funPointOpen()
     {
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Point Rummy", funPointList, GameSelectionView.GameType.POINT, "PFF");
+        GameSelectionView.open("Practice - Point Rummy", funPointList, GameSelectionView.GameType.POINT, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funPoolOpen()
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Pool Rummy", funPoolList, GameSelectionView.GameType.POOL, "PFF");
+        GameSelectionView.open("Practice - Pool Rummy", funPoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funDealOpen()
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - Deal Rummy", funDealList, GameSelectionView.GameType.DEAL, "PFF");
+        GameSelectionView.open("Practice - Deal Rummy", funDealList, GameSelectionView.GameType.DEAL, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void funGunOpen()
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.FUN;
-        GameSelectionView.open("Practice - GunShot Rummy", funGunList, GameSelectionView.GameType.GUN, "PFF");
+        GameSelectionView.open("Practice - GunShot Rummy", funGunList, GameSelectionView.GameType.GUN, Constants.GameType.PLAY_FOR_FUN);
     }
 
     public void privatePointOpen()
@@ -510,7 +510,7 @@ public class LobbyView : MonoBehaviour
         activeGameSubType = GameSubType.POINT;
         activeGameType = GameType.PRIVATE;
         GameSelectionView.open("Private - Point Rummy", privatePointList, 
-            GameSelectionView.GameType.POINT, "PRIVATE_TABLE");
+            GameSelectionView.GameType.POINT, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashPointList);
     }
 
@@ -518,7 +518,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.POOL;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - Pool Rummy", privatePoolList, GameSelectionView.GameType.POOL, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - Pool Rummy", privatePoolList, GameSelectionView.GameType.POOL, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashPoolList);
     }
 
@@ -526,7 +526,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.DEAL;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - Deal Rummy", privateDealList, GameSelectionView.GameType.DEAL, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - Deal Rummy", privateDealList, GameSelectionView.GameType.DEAL, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashDealList);
     }
 
@@ -534,7 +534,7 @@ public class LobbyView : MonoBehaviour
     {
         activeGameSubType = GameSubType.GUN;
         activeGameType = GameType.PRIVATE;
-        GameSelectionView.open("Private - GunShot Rummy", privateGunList, GameSelectionView.GameType.GUN, "PRIVATE_TABLE");
+        GameSelectionView.open("Private - GunShot Rummy", privateGunList, GameSelectionView.GameType.GUN, Constants.GameType.PLAY_FOR_PRIVATE);
         GameSelectionView.setCashPrivateList(cashGunList);
     }
 
@@ -549,7 +549,7 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = joinNowTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == "1" || x.status == "2"));
+        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || x.status == Constants.TournamentStatus.FULL));
         TournamentGameSelectView.open("Join Now Tournaments", joinNowList);
     }
 
@@ -557,16 +557,16 @@ public class LobbyView : MonoBehaviour
     {
         tournaListFunction = upcomingTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.status == "0"));
-        TournamentGameSelectView.open("Upcoming Tournaments", joinNowList);
+        List<GameRecord> upcomingList = tournaCashList.FindAll(x => (x.status == Constants.TournamentStatus.ANNOUNCED));
+        TournamentGameSelectView.open("Upcoming Tournaments", upcomingList);
     }
 
     public void myJoinedTournaOpen()
     {
         tournaListFunction = myJoinedTournaOpen;
         Debug.Log("joinNowTournaOpen Tourna..........");
-        List<GameRecord> joinNowList = tournaCashList.FindAll(x => (x.isRegistered == "TRUE"));
-        TournamentGameSelectView.open("My Joined Tournaments", joinNowList);
+        List<GameRecord> joinedList = tournaCashList.FindAll(x => (x.isRegistered == Constants.ResultType.TRUE));
+        TournamentGameSelectView.open("My Joined Tournaments", joinedList);
     }
 
     public void freeTournaOpen()
@@ -586,7 +586,7 @@ public class LobbyView : MonoBehaviour
         ISFSObject sfsobject = objIn;
         String gameId = sfsobject.GetUtfString("GAME_ID");
 
-        if (sfsobject.GetUtfString("GAME_TYPE") == "PFF")
+        if (sfsobject.GetUtfString("GAME_TYPE") == Constants.GameType.PLAY_FOR_FUN)
         {
             List<GameRecord> listTemp = new List<GameRecord>(funPointList);
             listTemp.AddRange(funPoolList);
@@ -618,25 +618,25 @@ public class LobbyView : MonoBehaviour
                 }
             }
             
-            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "PRJ")
+            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POINTS_RUMMY)
             {
                 SetTotalPlayersCountOnLobby (FunPointTotalPlayer,funPointList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "101" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "201")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_101 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_201)
             {
                 SetTotalPlayersCountOnLobby (FunPoolTotalPlayer,funPoolList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT2" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT3")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_2 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_3)
             {
                 SetTotalPlayersCountOnLobby (FunDealTotalPlayer,funDealList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "GUN")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.GUN_SHOT)
             {
                 SetTotalPlayersCountOnLobby (FungunTotalPlayer,funGunList); 
             }
             SetTotalPlayersCountOnLobby (FunTotalPlayer,listTemp);
         }       
-        else if (sfsobject.GetUtfString("GAME_TYPE") == "PFC")
+        else if (sfsobject.GetUtfString("GAME_TYPE") == Constants.GameType.PLAY_FOR_CASH)
         {
             List<GameRecord> listTemp = new List<GameRecord>(cashPointList);
             listTemp.AddRange(cashPoolList);
@@ -667,19 +667,19 @@ public class LobbyView : MonoBehaviour
                 }
             }
 
-            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "PRJ")
+            if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POINTS_RUMMY)
             {
                 SetTotalPlayersCountOnLobby (cashPointTotalPlayer,cashPointList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "101" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "201")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_101 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.POOL_201)
             {
                 SetTotalPlayersCountOnLobby (cashPoolTotalPlayer, cashPoolList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT2" || sfsobject.GetUtfString("GAME_SUB_TYPE") == "BT3")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_2 || sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.BEST_OF_3)
             {
                 SetTotalPlayersCountOnLobby (cashDealTotalPlayer,cashDealList);
             }
-            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == "GUN")
+            else if (sfsobject.GetUtfString("GAME_SUB_TYPE") == Constants.GameSubType.GUN_SHOT)
             {
                 SetTotalPlayersCountOnLobby (cashGunTotalPlayer,cashGunList);
             }
@@ -689,16 +689,15 @@ public class LobbyView : MonoBehaviour
 
     private void ServerManager_GameRecordTournaUpdate(ISFSObject objIn)
     {
-        ISFSObject sfsobject = objIn;
-        String tournaId = sfsobject.GetUtfString("TOURNAMENT_ID");
+        String tournaId = objIn.GetUtfString("TOURNAMENT_ID");
         foreach (List<GameRecord> tournaList in new[] { tournaCashList, tournaFreeList, tournaDhamakaList })
             for (int i = 0; tournaList != null && i < tournaList.Count; i++)
             {
                 GameRecord gameRecord = tournaList[i];
                 if (tournaId == gameRecord.tournaId)
                 {
-                    gameRecord.status = sfsobject.GetUtfString("TOURNAMENT_STATUS")?? "";
-                    gameRecord.totalPlayer = sfsobject.GetUtfString("GROUP_PLAYER_COUNT") ?? "";
+                    gameRecord.status = objIn.GetUtfString("TOURNAMENT_STATUS")?? "";
+                    gameRecord.totalPlayer = objIn.GetUtfString("GROUP_PLAYER_COUNT") ?? "";
                     gameRecord.bet = objIn.GetUtfString("TOURNAMENT_ENTRY");
                     gameRecord.maxPlayer = objIn.GetUtfString("TOURNAMENT_MAX_PLAYERS");
                     gameRecord.regTable = objIn.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT");
@@ -709,7 +708,7 @@ public class LobbyView : MonoBehaviour
                     gameRecord.gameRegDate = objIn.GetUtfString("TOURNAMENT_REG_START_DATE");
                     gameRecord.isRegistered = objIn.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
                     gameRecord.ISFSObject = objIn;
-                    if (gameRecord.status == "8")
+                    if (gameRecord.status == Constants.TournamentStatus.DEACTIVED)
                     {
                         tournaList.RemoveAt(i);
                     }

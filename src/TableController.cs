@@ -34,9 +34,9 @@ public class TableController : MonoBehaviour {
 	public static event ReJoinTableEvent ReJoinTableEventer;
 
 	void Start () {
-		dashController = GetComponent<DashboardController> () as DashboardController;
-		dashView = GetComponent<DashboardView> () as DashboardView;
-		tableView = GetComponent<TableView> () as TableView;
+		dashController = GetComponent<DashboardController> ();
+		dashView = GetComponent<DashboardView> ();
+		tableView = GetComponent<TableView> ();
 		
 		ServerManager.WatchTableEventer += new ServerManager.WatchTableEvent (watchTableEvent);
 		ServerManager.ReConnectTablesEventer += new ServerManager.ReConnectTablesEvent (reJoinTable);  
@@ -136,15 +136,15 @@ public class TableController : MonoBehaviour {
 
 			// GUN tables skip the buy-in dialog. After confirmation they always join with exactly
 			// minBuyin, checked against the balance for the game type.
-			if (gr.gameSubType == "GUN") {
+			if (gr.gameSubType == Constants.GameSubType.GUN_SHOT) {
 					// Prefixing "0" lets an empty or null minBuyin parse as 0 instead of throwing.
 					// For example "" becomes "0", which is 0, and "50" becomes "050", which is 50.
-					if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -153,8 +153,8 @@ public class TableController : MonoBehaviour {
 					// The confirm callback joins the record checked above, even if the selection
 					// has changed since.
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, float.Parse("0" + gr.minBuyin), joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == Constants.GameSubType.BEST_OF_2 ? "2 Deals":gr.gameSubType == Constants.GameSubType.BEST_OF_3 ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 				return true;
 			}
 
@@ -164,27 +164,27 @@ public class TableController : MonoBehaviour {
 			// dialog instead.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openMessageDialog (delegate {
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, 0, joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
-				}, "Do you want to join "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + (gr.gameSubType == "BT2" ? "2 Deals":gr.gameSubType == "BT3" ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+				}, "Do you want to join "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + (gr.gameSubType == Constants.GameSubType.BEST_OF_2 ? "2 Deals":gr.gameSubType == Constants.GameSubType.BEST_OF_3 ? "3 Deals":gr.gameSubType) + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 
 			} else {
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -193,12 +193,12 @@ public class TableController : MonoBehaviour {
 				// balance, at least minBuyin, at most maxBuyin. Each failure shows a message and
 				// returns without sending the join.
 				dashView.openBuyInDialog (delegate(float amount) {
-					if (gr.gameType == "PFC" && amount > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && amount > dashController.getUser().realChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
 
-					if (gr.gameType == "PFF" && amount > dashController.getUser().playChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && amount > dashController.getUser().playChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
@@ -214,7 +214,7 @@ public class TableController : MonoBehaviour {
 					} 
 
 					ServerManager.Instance.joinTable (gr, dashController.getUser ().userid, amount, joinResponse);
-					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == "PFC" ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
+					dashView.openSimpleMessageDialog ("Joining "+(gr.gameType == Constants.GameType.PLAY_FOR_CASH ? "Real":"Play")+" Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table...", false, true);
 				}, gr, DashboardController.getUserStatic());
 			}
 		}
@@ -266,7 +266,7 @@ public class TableController : MonoBehaviour {
 
 	public void watchTableEvent(ISFSObject obj)
 	{
-		if (obj.GetUtfString ("RESULT") == "TRUE") {
+		if (obj.GetUtfString ("RESULT") == Constants.ResultType.TRUE) {
 			
 			dashView.hideDialogStanderd ();
 			// The watch reply carries no record, so the window opens with the record stored by the
@@ -285,7 +285,7 @@ public class TableController : MonoBehaviour {
 		ISFSObject data = objIn;
 		string gameId = data.GetUtfString ("GAME_ID");
 
-		if (data.GetUtfString ("GAME_TYPE")=="PFF") {
+		if (data.GetUtfString ("GAME_TYPE")==Constants.GameType.PLAY_FOR_FUN) {
 			for(int i=0;listOfFun!=null && i<listOfFun.Count;i++)
 			{
 				GameRecord gr = (GameRecord)listOfFun [i];
@@ -316,7 +316,7 @@ public class TableController : MonoBehaviour {
 					break;
 				}
 			}
-		} else if(data.GetUtfString ("GAME_TYPE")=="PFC"){
+		} else if(data.GetUtfString ("GAME_TYPE")==Constants.GameType.PLAY_FOR_CASH){
 			for(int i=0;listOfCash!=null && i<listOfCash.Count;i++)
 			{
 				GameRecord gr = (GameRecord)listOfCash [i];
@@ -345,9 +345,7 @@ public class TableController : MonoBehaviour {
 
 	public void gameRecordUpdateTournaEvent(ISFSObject objIn)
 	{
-		ISFSArray dataArray;
-		ISFSObject data = objIn;
-		string tournaId = data.GetUtfString ("TOURNAMENT_ID");
+		string tournaId = objIn.GetUtfString ("TOURNAMENT_ID");
 
 		for(int i=0;listOfTourna!=null && i<listOfTourna.Count;i++)
 		{
@@ -355,8 +353,8 @@ public class TableController : MonoBehaviour {
 			GameRecord gr = (GameRecord)listOfTourna [i];
 			if (tournaId == gr.tournaId) {
 				
-				gr.status = data.GetUtfString ("TOURNAMENT_STATUS")==null ? "" : data.GetUtfString ("TOURNAMENT_STATUS");
-				gr.totalPlayer = data.GetUtfString ("GROUP_PLAYER_COUNT")==null ? "" : data.GetUtfString ("GROUP_PLAYER_COUNT");
+				gr.status = objIn.GetUtfString ("TOURNAMENT_STATUS")==null ? "" : objIn.GetUtfString ("TOURNAMENT_STATUS");
+				gr.totalPlayer = objIn.GetUtfString ("GROUP_PLAYER_COUNT")==null ? "" : objIn.GetUtfString ("GROUP_PLAYER_COUNT");
 				// These fields are overwritten straight from the update even when a key is absent.
 				// Status is set here again, replacing the null-guarded value above.
 				gr.bet = objIn.GetUtfString("TOURNAMENT_ENTRY");
@@ -374,7 +372,7 @@ public class TableController : MonoBehaviour {
 				// Records reaching status "8" are dropped from the tournament list. The break
 				// below stops the loop right after RemoveAt, so the shifted indexes are never
 				// used.
-				if (gr.status == "8") {
+				if (gr.status == Constants.TournamentStatus.DEACTIVED) {
 					listOfTourna.RemoveAt (i);
 				}
 				dashView.refreshTournaList ();
@@ -387,8 +385,8 @@ public class TableController : MonoBehaviour {
 	{
 		// An empty or missing room list means nothing is left to restore. All table windows are
 		// closed and the disconnect dialog is dismissed.
-		ISFSArray gameTools = obj.GetSFSArray ("DISCONNECTED_ROOM_LIST");
-		if (gameTools == null || gameTools.Size () == 0) {
+		ISFSArray disconnectedRooms = obj.GetSFSArray ("DISCONNECTED_ROOM_LIST");
+		if (disconnectedRooms == null || disconnectedRooms.Size () == 0) {
 			GameWindowsController.leaveTableAll ();
 			DialogDisconnectView.hide ();
 			DialogDisconnectView.interactable (true);
@@ -398,33 +396,33 @@ public class TableController : MonoBehaviour {
 			// the loop, including when the list is empty.
 			PlayerPrefs.SetString ("reJoin", "true");
 		}
-		for (int i = 0; gameTools != null && i < gameTools.Size (); i++) {
-			ISFSObject tool = gameTools.GetSFSObject(i);
+		for (int i = 0; disconnectedRooms != null && i < disconnectedRooms.Size (); i++) {
+			ISFSObject room = disconnectedRooms.GetSFSObject(i);
 
 			GameRecord gr = new GameRecord ();
-			gr.gameType = tool.GetUtfString ("GAME_TYPE");
-			gr.gameSubType = tool.GetUtfString ("GAME_SUB_TYPE");
-			gr.gameCategoryType = tool.GetUtfString ("GAME_CATEGORY_TYPE");
-			gr.bet = tool.GetUtfString ("BET");
-			gr.maxPlayer = tool.GetUtfString ("MAX_PLAYERS");
+			gr.gameType = room.GetUtfString ("GAME_TYPE");
+			gr.gameSubType = room.GetUtfString ("GAME_SUB_TYPE");
+			gr.gameCategoryType = room.GetUtfString ("GAME_CATEGORY_TYPE");
+			gr.bet = room.GetUtfString ("BET");
+			gr.maxPlayer = room.GetUtfString ("MAX_PLAYERS");
 			// The reconnect data has no minimum player count, so 2 is assumed.
 			gr.minPlayer = "2";
-			gr.gameId = tool.GetUtfString ("GAME_ID");
-			gr.cashPrize = tool.GetUtfString ("CASH_PRIZE");
-			gr.maxBuyin = tool.GetUtfString ("MAX_BUY_IN");
-			gr.minBuyin = tool.GetUtfString ("MIN_BUY_IN");
-			gr.tournaId = tool.GetUtfString ("TOURNAMENT_ID");
-			gr.roomName = tool.GetUtfString ("ROOM_NAME");
+			gr.gameId = room.GetUtfString ("GAME_ID");
+			gr.cashPrize = room.GetUtfString ("CASH_PRIZE");
+			gr.maxBuyin = room.GetUtfString ("MAX_BUY_IN");
+			gr.minBuyin = room.GetUtfString ("MIN_BUY_IN");
+			gr.tournaId = room.GetUtfString ("TOURNAMENT_ID");
+			gr.roomName = room.GetUtfString ("ROOM_NAME");
 
 			//REJOIN
-			string gameCategoryType = tool.GetUtfString ("GAME_CATEGORY_TYPE");
-			string roomName = tool.GetUtfString ("ROOM_NAME");
+			string gameCategoryType = room.GetUtfString ("GAME_CATEGORY_TYPE");
+			string roomName = room.GetUtfString ("ROOM_NAME");
 			if(gameCategoryType!=null)
 			{
-				if(gameCategoryType=="TOURNAMENT")
+				if(gameCategoryType==Constants.GameType.PLAY_FOR_TURNA)
 				{
 					// Tournament windows are keyed by the tournament id rather than the room name.
-					roomName = tool.GetUtfString ("TOURNAMENT_ID");
+					roomName = room.GetUtfString ("TOURNAMENT_ID");
 				}
 			}
 
@@ -434,7 +432,7 @@ public class TableController : MonoBehaviour {
 			// Listeners get the raw room data only after its window exists, one call per restored
 			// room.
 			if (ReJoinTableEventer != null) {
-				ReJoinTableEventer (tool);
+				ReJoinTableEventer (room);
 			}
 			//REJOIN END
 		}
@@ -477,9 +475,9 @@ public class TableController : MonoBehaviour {
 				dashView.openSimpleMessageDialog ("You cannot open more than three game window.", true, false);
 				return true;
 			}
-			DialogInputView div = dashView.openInputDialog ("Join this table, Please enter passcode which shared via sms, notification or email", "Passcode", true);
-			div.SetupDelegateCallback (delegate {
-				string passcodeString = div.getInputValue();
+			DialogInputView inputDialog = dashView.openInputDialog ("Join this table, Please enter passcode which shared via sms, notification or email", "Passcode", true);
+			inputDialog.SetupDelegateCallback (delegate {
+				string passcodeString = inputDialog.getInputValue();
 				// Passcodes of three characters or fewer are ignored without a message, and the
 				// dialog stays open.
 				if(passcodeString.Length>3)
@@ -488,7 +486,7 @@ public class TableController : MonoBehaviour {
 				}
 			});
 			// Cancel closes both the standard dialog and the other open dialogs.
-			div.SetupDelegateCallbackNo (delegate {
+			inputDialog.SetupDelegateCallbackNo (delegate {
 				dashView.hideDialogStanderd ();
 				dashView.hideDialogs ();
 			});
@@ -515,12 +513,12 @@ public class TableController : MonoBehaviour {
 			// passcode.
 			if (gr.minBuyin == "0") {
 
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.bet, CultureInfo.InvariantCulture) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
@@ -532,22 +530,22 @@ public class TableController : MonoBehaviour {
 				}, "Do you want to join Play Cash | " + gr.gameSubType + " | " + gr.maxPlayer + " Player | " + gr.bet + " Bet Table?", null, "New Game");
 
 			} else {
-				if (gr.gameType == "PFC" && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && float.Parse("0" + gr.minBuyin) > dashController.getUser().realChips) {
 					dashView.openSimpleMessageDialog ("Oop's Your cash balances of INR "+dashController.getUser().realChips.ToString()+" is not sufficient to join a game of the selected point value (INR "+gr.bet+")", true, false);
 					return true;
 				} 
-				if (gr.gameType == "PFF" && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
+				if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && float.Parse("0" + gr.minBuyin) > dashController.getUser().playChips) {
 					dashView.openSimpleMessageDialog ("You have not enough play cash for play this game.", true, false);
 					return true;
 				} 
 
 				dashView.openBuyInDialog (delegate(float amount) {
-					if (gr.gameType == "PFC" && amount > dashController.getUser().realChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_CASH && amount > dashController.getUser().realChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 
 
-					if (gr.gameType == "PFF" && amount > dashController.getUser().playChips) {
+					if (gr.gameType == Constants.GameType.PLAY_FOR_FUN && amount > dashController.getUser().playChips) {
 						dashView.openSimpleMessageDialog ("Please Enter an amount less then your balance.", true, false);
 						return;
 					} 

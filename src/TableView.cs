@@ -55,7 +55,7 @@ public class TableView : MonoBehaviour
         // Here we save our singleton instance
         Instance = this;
     }
-    private string temp;
+    private string subTypeName;
     // Update is called once per frame
     void Update()
     {
@@ -96,30 +96,24 @@ public class TableView : MonoBehaviour
         tables.text = tableCount;
         players.text = playerCount;
     }
-    public void drawListForPrivate(ArrayList talbeArrayList, int gameTypeFilter)
+    public void drawListForPrivate(ArrayList tableArrayList, int ownerFilter)
     {
-        drawPrivateList(talbeArrayList, privateListContainer, gameTypeFilter);
+        drawPrivateList(tableArrayList, privateListContainer, ownerFilter);
     }
     public void drawListForTourna(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList turnaArrayList;
-        turnaArrayList = controller.getListOfTourna();
-        drawTournaList(turnaArrayList, tournaListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawTournaList(controller.getListOfTourna(), tournaListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
     public void drawListForFun(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList funArrayList;
-        funArrayList = controller.getListOfFun();
-        drawList(funArrayList, funListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawList(controller.getListOfFun(), funListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
     public void drawListForCash(string gameTypeFilter, string maxPlayerFilter, string betFilter, bool viewAll)
     {
-        ArrayList cashArrayList;
-        cashArrayList = controller.getListOfCash();
-        drawList(cashArrayList, cashListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
+        drawList(controller.getListOfCash(), cashListContainer, gameTypeFilter, maxPlayerFilter, betFilter, viewAll);
     }
 
-    public void drawList(ArrayList funArrayList, GameObject container, string gameTypeFilter, string maxPlayerFilter,
+    public void drawList(ArrayList gameArrayList, GameObject container, string gameTypeFilter, string maxPlayerFilter,
         string betFilter, bool viewAll)
     {
         dashView.hideDialogs();
@@ -131,19 +125,19 @@ public class TableView : MonoBehaviour
         // the bands are 0-100, 100-200 and above 200.
         int divideRange = 0;
         float bet = 0;
-        if (funArrayList == null)
+        if (gameArrayList == null)
         {
             return;
         }
         if (betFilter != null)
         {
-            divideRange = findDivideRangeOfBetIn3(gameTypeFilter, funArrayList);
+            divideRange = findDivideRangeOfBetIn3(gameTypeFilter, gameArrayList);
         }
         GameUtil.Clear(container.transform);
         bool odd = false;
-        for (int i = 0; i < funArrayList.Count; i++)
+        for (int i = 0; i < gameArrayList.Count; i++)
         {
-            GameRecord gr = (GameRecord)funArrayList[i];
+            GameRecord gr = (GameRecord)gameArrayList[i];
             // Rows pass when no game type filter is set, or when the sub-type contains the filter
             // text.
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
@@ -229,9 +223,9 @@ public class TableView : MonoBehaviour
                 GameObject go = null;
                 // Tables with a minimum buy-in use the wider row prefab that has a MinBuyIn field.
                 if (gr.minBuyin == null || gr.minBuyin == "0")
-                    go = GameObject.Instantiate(listItemPlayPref, container.transform.position, container.transform.rotation) as GameObject;
+                    go = GameObject.Instantiate(listItemPlayPref, container.transform.position, container.transform.rotation);
                 else
-                    go = GameObject.Instantiate(listItemPlayMinPref, container.transform.position, container.transform.rotation) as GameObject;
+                    go = GameObject.Instantiate(listItemPlayMinPref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 // The row takes the container's x and y scale.
@@ -345,7 +339,7 @@ public class TableView : MonoBehaviour
                 }
 
                 GameObject go = null;
-                go = GameObject.Instantiate(listItemTournamentPref, container.transform.position, container.transform.rotation) as GameObject;
+                go = GameObject.Instantiate(listItemTournamentPref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
@@ -371,28 +365,28 @@ public class TableView : MonoBehaviour
                 Text detailsButton = GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>();
                 switch (gr.status)
                 {
-                    case "0":
+                    case Constants.TournamentStatus.ANNOUNCED:
                         detailsButton.text = "Announce";
                         break;
-                    case "1":
+                    case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                         detailsButton.text = "Register";
                         break;
-                    case "2":
+                    case Constants.TournamentStatus.FULL:
                         detailsButton.text = "Full";
                         break;
-                    case "3":
+                    case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                         detailsButton.text = "Stop Reg.";
                         break;
-                    case "4":
+                    case Constants.TournamentStatus.CREATING_TABLES:
                         detailsButton.text = "Stop Reg.";
                         break;
-                    case "5":
+                    case Constants.TournamentStatus.RUNNING:
                         detailsButton.text = "Running";
                         break;
-                    case "6":
+                    case Constants.TournamentStatus.COMPLETED:
                         detailsButton.text = "Complete";
                         break;
-                    case "7":
+                    case Constants.TournamentStatus.REJECTED:
                         detailsButton.text = "Reject";
                         break;
                     default:
@@ -403,7 +397,7 @@ public class TableView : MonoBehaviour
         }
     }
 
-    public void drawPrivateList(ArrayList tableArrayList, GameObject container, int gameTypeFilter)
+    public void drawPrivateList(ArrayList tableArrayList, GameObject container, int ownerFilter)
     {
         // With no logged-in user the shared list is emptied and the rows cleared; tableArrayList
         // must not be null here, as this runs before the null check.
@@ -433,15 +427,15 @@ public class TableView : MonoBehaviour
             GameRecord gr = (GameRecord)tableArrayList[i];
             // Filter 1 shows only tables this user created, filter 2 only tables by others, and
             // any other value shows all.
-            if (gameTypeFilter == 1 && dashView.controller.getUser().userName != gr.createdByUser)
+            if (ownerFilter == 1 && dashView.controller.getUser().userName != gr.createdByUser)
                 continue;
-            else if (gameTypeFilter == 2 && dashView.controller.getUser().userName == gr.createdByUser)
+            else if (ownerFilter == 2 && dashView.controller.getUser().userName == gr.createdByUser)
                 continue;
             else
                 float.TryParse(gr.bet, out bet);
             {
                 GameObject go = null;
-                go = GameObject.Instantiate(listItemPrivatePref, container.transform.position, container.transform.rotation) as GameObject;
+                go = GameObject.Instantiate(listItemPrivatePref, container.transform.position, container.transform.rotation);
                 go.transform.SetParent(container.transform);
                 go.SetActive(true);
                 go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
@@ -470,15 +464,15 @@ public class TableView : MonoBehaviour
     {
         // The display name comes from Constants.KeyValue, falling back to the raw sub-type when it
         // returns null.
-        temp = Constants.KeyValue.value(gr.gameSubType);
-        GameUtil.findGameObject(go, "GameType").GetComponent<Text>().text = (temp == null ? gr.gameSubType : temp);
+        subTypeName = Constants.KeyValue.value(gr.gameSubType);
+        GameUtil.findGameObject(go, "GameType").GetComponent<Text>().text = (subTypeName == null ? gr.gameSubType : subTypeName);
         GameUtil.findGameObject(go, "Bet").GetComponent<Text>().text = gr.bet;
         GameUtil.findGameObject(go, "MaxPlayers").GetComponent<Text>().text = gr.maxPlayer;
         GameUtil.findGameObject(go, "TotalPlayers").GetComponent<Text>().text = gr.totalPlayer;
         // Every status other than REG and STG, empty included, shows "Open".
-        GameUtil.findGameObject(go, "Status").GetComponent<Text>().text = gr.status == "OPN" ? "Open"
-            : gr.status == "REG" ? "Registering"
-            : gr.status == "STG" ? "Seating"
+        GameUtil.findGameObject(go, "Status").GetComponent<Text>().text = gr.status == Constants.TableStatus.OPEN ? "Open"
+            : gr.status == Constants.TableStatus.REGISTERING ? "Registering"
+            : gr.status == Constants.TableStatus.SEATING ? "Seating"
             : gr.status == "" ? "Open" : "Open";
         GameUtil.findGameObject(go, "Reg Table").GetComponent<Text>().text = gr.regTable + "/" + gr.maxPlayer;
         // A null minBuyin also passes this test, and the row prefab is then looked up for a
@@ -495,7 +489,7 @@ public class TableView : MonoBehaviour
         GameUtil.findGameObject(go, "StartDate").GetComponent<Text>().text = startDate.ToLocalTime().ToString("dd-MMM-yy HH:mm");
         GameUtil.findGameObject(go, "Description").GetComponent<Text>().text = gr.description;
         GameUtil.findGameObject(go, "Player").GetComponent<Text>().text = gr.regTable + "/" + gr.maxPlayer;
-        GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>().text = gr.status == "0" ? "Announced" : gr.status == "1" ? "Register" : "Complete";
+        GameUtil.findGameObject(go, "Details").transform.GetChild(0).GetComponent<Text>().text = gr.status == Constants.TournamentStatus.ANNOUNCED ? "Announced" : gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION ? "Register" : "Complete";
 
     }
     private void setItemDataPrivateList(GameObject go, GameRecord gr)
@@ -540,18 +534,18 @@ public class TableView : MonoBehaviour
     /// matching rows, or all bets at or below 0, it returns 0, so every band but "highest" keeps
     /// only bets of 0.
     /// </summary>
-    private int findDivideRangeOfBetIn3(string gameTypeFilter, ArrayList funArrayList)
+    private int findDivideRangeOfBetIn3(string gameTypeFilter, ArrayList gameArrayList)
     {
         float max = 0;
-        if (funArrayList == null)
+        if (gameArrayList == null)
         {
             return 0;
         }
         float bet = 0;
 
-        for (int i = 0; i < funArrayList.Count; i++)
+        for (int i = 0; i < gameArrayList.Count; i++)
         {
-            GameRecord gr = (GameRecord)funArrayList[i];
+            GameRecord gr = (GameRecord)gameArrayList[i];
             if (!(gameTypeFilter != null && !(gr.gameSubType.Contains(gameTypeFilter))))
             {
                 bet = float.Parse(gr.bet, CultureInfo.InvariantCulture);
@@ -614,37 +608,37 @@ public class TableView : MonoBehaviour
         // which show "Stop Reg." for 4.
         switch (gr.status)
         {
-            case "0":
+            case Constants.TournamentStatus.ANNOUNCED:
                 startTime.text = "Registration opens at " + GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate).ToLocalTime().ToString("dd-MMM-yy HH:mm");
                 detailsButton.text = "Announce";
                 registerButton.text = "Announce";
                 break;
-            case "1":
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 startTime.text = "Register";
                 detailsButton.text = "Register";
                 registerButton.text = "Register";
                 break;
-            case "2":
+            case Constants.TournamentStatus.FULL:
                 startTime.text = "Full";
                 detailsButton.text = "Full";
                 registerButton.text = "Full";
                 break;
-            case "5":
+            case Constants.TournamentStatus.RUNNING:
                 startTime.text = "Running";
                 detailsButton.text = "Running";
                 registerButton.text = "Running";
                 break;
-            case "6":
+            case Constants.TournamentStatus.COMPLETED:
                 startTime.text = "Complete";
                 startTime.text = "Complete";
                 registerButton.text = "Complete";
                 break;
-            case "3":
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 startTime.text = "Stop Reg.";
                 startTime.text = "Stop Reg.";
                 registerButton.text = "Stop Reg.";
                 break;
-            case "7":
+            case Constants.TournamentStatus.REJECTED:
                 startTime.text = "Reject";
                 startTime.text = "Reject";
                 registerButton.text = "Reject";
@@ -662,11 +656,11 @@ public class TableView : MonoBehaviour
         bool odd = false;
         // gr.ISFSObject must hold TOURNAMENT_LEVEL_INFO; every level carries its start time and
         // duration as millisecond strings.
-        ISFSArray iSFS = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
-        for (int i = 0; i < iSFS.Size(); i++)
+        ISFSArray levels = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
+        for (int i = 0; i < levels.Size(); i++)
         {
             GameObject go = null;
-            go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation) as GameObject;
+            go = GameObject.Instantiate(levelPref, levelContainer.transform.position, levelContainer.transform.rotation);
             go.transform.SetParent(levelContainer.transform);
             go.SetActive(true);
             go.transform.localScale = new Vector3(levelContainer.transform.localScale.x, levelContainer.transform.localScale.y, 1);
@@ -678,14 +672,14 @@ public class TableView : MonoBehaviour
             }
             odd = !odd;
 
-            ISFSObject sfsO = iSFS.GetSFSObject(i);
-            GameUtil.findGameObject(go, "Level").GetComponent<Text>().text = sfsO.GetUtfString("TOURNAMENT_LEVEL_TITLE");
+            ISFSObject level = levels.GetSFSObject(i);
+            GameUtil.findGameObject(go, "Level").GetComponent<Text>().text = level.GetUtfString("TOURNAMENT_LEVEL_TITLE");
             // A level ends at start plus duration, e.g. a start of 3,600,000 and a duration of
             // 900,000 gives 4,500,000.
-            long tEnd = long.Parse(sfsO.GetUtfString("TOURNAMENT_LEVEL_START_TIME")) + long.Parse(sfsO.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
-            System.DateTime st = GameUtil.dateTimeFromMilliSeconds(sfsO.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
-            System.DateTime et = GameUtil.dateTimeFromMilliSeconds(tEnd);
-            GameUtil.findGameObject(go, "Schedule").GetComponent<Text>().text = st.ToLocalTime().ToString("HH:mm") + "-" + et.ToLocalTime().ToString("HH:mm");
+            long levelEndMillis = long.Parse(level.GetUtfString("TOURNAMENT_LEVEL_START_TIME")) + long.Parse(level.GetUtfString("TOURNAMENT_LEVEL_DURATION"));
+            System.DateTime levelStart = GameUtil.dateTimeFromMilliSeconds(level.GetUtfString("TOURNAMENT_LEVEL_START_TIME"));
+            System.DateTime levelEnd = GameUtil.dateTimeFromMilliSeconds(levelEndMillis);
+            GameUtil.findGameObject(go, "Schedule").GetComponent<Text>().text = levelStart.ToLocalTime().ToString("HH:mm") + "-" + levelEnd.ToLocalTime().ToString("HH:mm");
         }
     }
     public void onTournaItemJoinClickListener(GameObject go, GameRecord gr)

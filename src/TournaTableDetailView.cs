@@ -25,7 +25,7 @@ public class TournaTableDetailView : MonoBehaviour
     private GameRecord lastJoinGameRecord;
     private Coroutine coroutine;
     private bool isInit = false;
-    private string cUserStatus;
+    private string isRegistered;
     private bool oddRow = false;
     // Start is called before the first frame update
     void Start()
@@ -68,9 +68,9 @@ public class TournaTableDetailView : MonoBehaviour
             
             // The same object is reused: level data needs the extra keys, added only after the
             // first three requests are sent.
-            data.PutUtfString("GAME_CATEGORY_TYPE", "TOURNAMENT");
+            data.PutUtfString("GAME_CATEGORY_TYPE", Constants.GameType.PLAY_FOR_TURNA);
             data.PutUtfString("ROOM_NAME", "");
-            data.PutUtfString("GAME_TYPE", "PFC");
+            data.PutUtfString("GAME_TYPE", Constants.GameType.PLAY_FOR_CASH);
             ServerManager.Instance.tournaLevelDataRequest(data);
             DashboardView.Instance.openSimpleMessageDialog("Please wait...", false, true);
         }
@@ -110,9 +110,9 @@ public class TournaTableDetailView : MonoBehaviour
         ServerManager.Instance.getTournaDetailRequest(data);
         ServerManager.Instance.tournaLeaderBoardRequest(data);
         ServerManager.Instance.tournaTablesInfoRequest(data);
-        data.PutUtfString("GAME_CATEGORY_TYPE", "TOURNAMENT");
+        data.PutUtfString("GAME_CATEGORY_TYPE", Constants.GameType.PLAY_FOR_TURNA);
         data.PutUtfString("ROOM_NAME", "");
-        data.PutUtfString("GAME_TYPE", "PFC");
+        data.PutUtfString("GAME_TYPE", Constants.GameType.PLAY_FOR_CASH);
         ServerManager.Instance.tournaLevelDataRequest(data);
     }
 
@@ -120,7 +120,7 @@ public class TournaTableDetailView : MonoBehaviour
     public void registerTournament()
     {
         // The same button toggles: an already registered user is routed to unregister.
-        if (cUserStatus == "TRUE")
+        if (isRegistered == Constants.ResultType.TRUE)
         {
             unregisterTournament();
             return;
@@ -150,9 +150,9 @@ public class TournaTableDetailView : MonoBehaviour
 
         // Only status "1" accepts registration; the entry fee is checked against the real balance
         // (the detail event sets game type "TOURNAMENT"), and a missing entry fee parses as "0".
-        if (gr.status == "1")
+        if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION)
         {
-            if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+            if (gr.gameType == Constants.GameType.PLAY_FOR_TURNA && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
             {
                 dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                 return;
@@ -175,7 +175,7 @@ public class TournaTableDetailView : MonoBehaviour
 
     public void unregisterTournament()
     {
-        if (cUserStatus == "FALSE")
+        if (isRegistered == Constants.ResultType.FALSE)
         {
             return;
         }
@@ -203,7 +203,7 @@ public class TournaTableDetailView : MonoBehaviour
 
         // Unregistering is also allowed when the tournament is full (status "2"), matching the
         // button state set in tournaDetailEvent.
-        if (gr.status == "1" || gr.status == "2")
+        if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || gr.status == Constants.TournamentStatus.FULL)
         {
             dashView.openMessageDialog(() => {
                 ServerManager.Instance.unregisterTournament(gr.ISFSObject);
@@ -282,9 +282,8 @@ public class TournaTableDetailView : MonoBehaviour
         {
             return;
         }
-        ISFSArray rooms = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
-        ISFSObject objIns;
-        for (int i = 0; i < rooms.Size(); i++)
+        ISFSArray levels = gr.ISFSObject.GetSFSArray("TOURNAMENT_LEVEL_INFO");
+        for (int i = 0; i < levels.Size(); i++)
         {
             
             GameObject rowIns = null;
@@ -301,8 +300,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddNumber = !oddNumber;
 
-            objIns = rooms.GetSFSObject(i);
-            levelMapping(objIns, rowIns);
+            levelMapping(levels.GetSFSObject(i), rowIns);
         }
     }
 
@@ -451,7 +449,7 @@ public class TournaTableDetailView : MonoBehaviour
         // Copies the server fields into the game record so the register and timer checks use the
         // latest status and dates.
         this.gr.ISFSObject = objIns;
-        gr.gameType = "TOURNAMENT";
+        gr.gameType = Constants.GameType.PLAY_FOR_TURNA;
         gr.gameId = objIns.GetUtfString("TOURNAMENT_ID");
         gr.tournaId = objIns.GetUtfString("TOURNAMENT_ID");
         gr.bet = objIns.GetUtfString("TOURNAMENT_ENTRY");
@@ -466,49 +464,49 @@ public class TournaTableDetailView : MonoBehaviour
         
 
         string buttonText = "";
-        cUserStatus = objIns.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
+        isRegistered = objIns.GetUtfString("IS_REGISTERED_IN_TOURNAMENT");
         // Status codes drive the action button: only "1", or "2" for an already registered user,
         // leave it usable.
         switch (gr.status)
         {
-            case "0":
+            case Constants.TournamentStatus.ANNOUNCED:
                 buttonText = "Announce";
                 actionText.interactable = false;
                 break;
-            case "1":
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 buttonText = "Register";
                 actionText.interactable = true;
-                if (cUserStatus == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                 }
                 break;
-            case "2":
+            case Constants.TournamentStatus.FULL:
                 buttonText = "Full";
                 actionText.interactable = false;
-                if (cUserStatus == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     buttonText = "Unregister";
                     actionText.interactable = true;
                 }
                 break;
-            case "3":
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 buttonText = "Reg. Closed";
                 actionText.interactable = false;
                 break;
-            case "4":
+            case Constants.TournamentStatus.CREATING_TABLES:
                 buttonText = "Reg. Closed";
                 actionText.interactable = false;
                 break;
-            case "5":
+            case Constants.TournamentStatus.RUNNING:
                 buttonText = "Running";
                 actionText.interactable = false;
                 break;
-            case "6":
+            case Constants.TournamentStatus.COMPLETED:
                 buttonText = "Complete";
                 actionText.interactable = false;
                 break;
-            case "7":
+            case Constants.TournamentStatus.REJECTED:
                 buttonText = "Cancelled";
                 actionText.interactable = false;
                 break;
@@ -530,13 +528,13 @@ public class TournaTableDetailView : MonoBehaviour
         message.text = objIns.GetUtfString("TOURNAMENT_STATUS_MSG"); 
 
         //Update lobby
-        TournamentGameSelectView x = LobbyView.instance.tournaGameSelectionView.GetComponent<TournamentGameSelectView>();
+        TournamentGameSelectView lobbyTournaView = LobbyView.instance.tournaGameSelectionView.GetComponent<TournamentGameSelectView>();
         // Keeps the lobby's seat count for this tournament matching the detail screen.
-        for (int i=0; x.tournaItem != null && i < x.tournaItem.Count; i++)
+        for (int i=0; lobbyTournaView.tournaItem != null && i < lobbyTournaView.tournaItem.Count; i++)
         {
-            if (x.tournaItem[i].gr.tournaId == objIns.GetUtfString("TOURNAMENT_ID"))
+            if (lobbyTournaView.tournaItem[i].gr.tournaId == objIns.GetUtfString("TOURNAMENT_ID"))
             {
-                x.tournaItem[i].seat.text = objIns.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT") + "/" + objIns.GetUtfString("TOURNAMENT_MAX_PLAYERS");
+                lobbyTournaView.tournaItem[i].seat.text = objIns.GetUtfString("TOURNAMENT_REGISTERED_PLAYER_COUNT") + "/" + objIns.GetUtfString("TOURNAMENT_MAX_PLAYERS");
             }
         }
         // Only a progress dialog closes here, so a register / unregister result stays on screen.
@@ -575,8 +573,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddRow = !oddRow;
 
-            ISFSObject objIns = arr.GetSFSObject(i);
-            leaderMapping(objIns, rowIns);
+            leaderMapping(arr.GetSFSObject(i), rowIns);
         }
     }
 
@@ -612,8 +609,7 @@ public class TournaTableDetailView : MonoBehaviour
             }
             oddRow = !oddRow;
 
-            ISFSObject objIns = arr.GetSFSObject(i);
-            tableMapping(objIns, rowIns);
+            tableMapping(arr.GetSFSObject(i), rowIns);
         }
     }
 

@@ -94,7 +94,7 @@ public class TournamentGameSelectView : MonoBehaviour
         item.SetActive(true);
         // The row takes the container's x and y scale.
         item.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
-        setItemDataPrivateList(item, gr);
+        setTournaItemData(item, gr);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class TournamentGameSelectView : MonoBehaviour
     /// buttons. It is called again on the same row for updates, so each listener is removed before
     /// it is added.
     /// </summary>
-    private void setItemDataPrivateList(GameObject go, GameRecord gr)
+    private void setTournaItemData(GameObject go, GameRecord gr)
     {
         string status = "";
         string isRegistered = gr.isRegistered;
@@ -111,21 +111,21 @@ public class TournamentGameSelectView : MonoBehaviour
         // button as it was.
         switch (gr.status)
         {
-            case ("0"):
+            case Constants.TournamentStatus.ANNOUNCED:
                 status = "Announced";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("1"):
+            case Constants.TournamentStatus.OPEN_FOR_REGISTRATION:
                 status = "Registration";
-                if (isRegistered == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     status = "Registered";
                 }
                 itemView.joinButton.interactable = true;
                 break;
-            case ("2"):
+            case Constants.TournamentStatus.FULL:
                 status = "Full";
-                if (isRegistered == "TRUE")
+                if (isRegistered == Constants.ResultType.TRUE)
                 {
                     status = "Registered";
                     // When full, only an already registered player can use the button, and then
@@ -137,23 +137,23 @@ public class TournamentGameSelectView : MonoBehaviour
                     itemView.joinButton.interactable = false;
                 }
                 break;
-            case ("3"):
+            case Constants.TournamentStatus.CLOSE_FOR_REGISTRATION:
                 status = "Reg. Closed";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("4"):
+            case Constants.TournamentStatus.CREATING_TABLES:
                 status = "Reg. Closed";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("5"):
+            case Constants.TournamentStatus.RUNNING:
                 status = "Running";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("6"):
+            case Constants.TournamentStatus.COMPLETED:
                 status = "Complete";
                 itemView.joinButton.interactable = false;
                 break;
-            case ("7"):
+            case Constants.TournamentStatus.REJECTED:
                 status = "Cancelled";
                 itemView.joinButton.interactable = false;
                 break;
@@ -175,11 +175,11 @@ public class TournamentGameSelectView : MonoBehaviour
         itemView.levels.text = gr.tournaLevel + " Levels";
         itemView.status.text = status;
 
-        DateTime rstart = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
+        DateTime regStart = GameUtil.dateTimeFromMilliSeconds(gr.gameRegDate);
         itemView.regStatus.text = "";
         if (status == "Announced")
         {
-            itemView.regStatus.text = "Reg open at <color=#aa0000>" + rstart.ToLocalTime().ToString("dd-MMM-yy hh:mm tt") + "</color>";
+            itemView.regStatus.text = "Reg open at <color=#aa0000>" + regStart.ToLocalTime().ToString("dd-MMM-yy hh:mm tt") + "</color>";
         }
         else if (status == "Registration" || status == "Registered")
         {
@@ -204,13 +204,13 @@ public class TournamentGameSelectView : MonoBehaviour
                 Debug.Log("Registration..........");
                 // The code is checked again on click because tournaDetailEvent can update gr after
                 // the listener was bound.
-                if (gr.status == "1")
+                if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION)
                 {
                     // A "0" is put in front so an empty entry parses as 0 rather than throwing.
                     // For example "" becomes "0", which is 0, and "500" becomes "0500", which is
                     // 500. Tournament records (game type "TOURNAMENT") are checked against the real
                     // balance.
-                    if (gr.gameType == "TOURNAMENT" && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
+                    if (gr.gameType == Constants.GameType.PLAY_FOR_TURNA && float.Parse("0" + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY")) > dashView.controller.getUser().realChips)
                     {
                         dashView.openSimpleMessageDialog("Oop's Your cash balances of INR " + dashView.controller.getUser().realChips + " is not sufficient to join a game of the selected point value (INR " + gr.ISFSObject.GetUtfString("TOURNAMENT_ENTRY") + ")", true, false);
                         return;
@@ -237,7 +237,7 @@ public class TournamentGameSelectView : MonoBehaviour
             itemView.joinButton.onClick.AddListener(() =>
             {
                 Debug.Log("Unregister..........");
-                if (gr.status == "1" || gr.status == "2")
+                if (gr.status == Constants.TournamentStatus.OPEN_FOR_REGISTRATION || gr.status == Constants.TournamentStatus.FULL)
                 {
                     dashView.openMessageDialog(() =>
                     {
@@ -287,7 +287,7 @@ public class TournamentGameSelectView : MonoBehaviour
             {
                 GameRecord gr = new GameRecord();
 
-                gr.gameType = "TOURNAMENT";
+                gr.gameType = Constants.GameType.PLAY_FOR_TURNA;
                 gr.gameId = objIns.GetUtfString("TOURNAMENT_ID");
                 gr.tournaId = objIns.GetUtfString("TOURNAMENT_ID");
                 gr.tournaTitle = objIns.GetUtfString("TOURNAMENT_TITLE");
@@ -307,7 +307,7 @@ public class TournamentGameSelectView : MonoBehaviour
                 // from gr.
                 gr.ISFSObject = objIns;
 
-                setItemDataPrivateList(script.tournaItem[i].gameObject, gr);
+                setTournaItemData(script.tournaItem[i].gameObject, gr);
             }
         }
     }
