@@ -129,7 +129,7 @@ public class DialogResultView : MonoBehaviour
     /// </summary>
     public void closeResultScreen()
     {
-        if (this.gbc.getGameState() == 14)
+        if (this.gbc.getGameState() == Constants.GameState.WAITING_FOR_NEXT_GAME)
         {
             if (this.timerCoroutine != null) Animations.Instance.StopCoroutine(this.timerCoroutine);
             this.data.PutUtfString("STATE_TIMER", "0");

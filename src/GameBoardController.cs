@@ -79,7 +79,7 @@ public class GameBoardController : MonoBehaviour
     public GameObject settingViewGameObject;
     public SettingView settingView;
 
-    private byte gameState = 0;
+    private byte gameState = Constants.GameState.WAITING_FOR_PLAYER;
 
     private ISFSObject spectatorIsfsObject;
 
@@ -2319,7 +2319,7 @@ public class GameBoardController : MonoBehaviour
         // CURRENT_GAME_STATE must be numeric. Only states above 2 show the joker, discard and user
         // cards.
         int state = int.Parse(obj.GetUtfString(Constants.ApiKey.GameApi.CURRENT_GAME_STATE));
-        if (state > 2)
+        if (state > Constants.GameState.CUT_FOR_SEAT)
         {
             ISFSObject dummyCard = obj.GetSFSObject(Constants.ApiKey.GameApi.DUMMY_CARD);
             view.setDummyCard(dummyCard);

@@ -230,12 +230,12 @@ public class GameBoardView : MonoBehaviour
     {
         byte gameState = controller.getGameState();
         if (controller.getGameRecord().gameSubType.Contains("BT") &&
-            gameState != 0 && gameState != 1)
+            gameState != Constants.GameState.WAITING_FOR_PLAYER && gameState != Constants.GameState.WAITING_FOR_GAME_START)
         {
             return;
         }
-        if (gameState == 0 || gameState == 1 ||
-            gameState == 4 || gameState >= 5 && gameState < 10)
+        if (gameState == Constants.GameState.WAITING_FOR_PLAYER || gameState == Constants.GameState.WAITING_FOR_GAME_START ||
+            gameState == Constants.GameState.PICK_CARD || gameState >= Constants.GameState.PLAYER_TURN && gameState < Constants.GameState.SHOW_CARD)
         {
             if (controller.getDeckCardForPick() == null || controller.getDeckCardForPick().GetUtfString("USER_NAME") != dashView.controller.getUser().userName)
             {
@@ -1497,8 +1497,8 @@ public class GameBoardView : MonoBehaviour
 
         // Game state 9 or above, or a show by this user, stops the layout change from being synced
         // to the server.
-        if (controller.getGameState() >= 9 ||
-            controller.getGameState() == 11 ||
+        if (controller.getGameState() >= Constants.GameState.VALIDATING_CARD ||
+            controller.getGameState() == Constants.GameState.PLAYER_PACK ||
             controller.getIsShowCardByCurrentUser())
         {
             return;
