@@ -283,7 +283,7 @@ public class GameBoardController : MonoBehaviour
         {
             return;
         }
-        if (param.GetUtfString(Constants.Application.OPCODE) == "200" && param.GetUtfString("IS_JOIN_BACK") == "0")
+        if (param.GetUtfString(Constants.Application.OPCODE) == Constants.StatusCode.SUCCESS && param.GetUtfString("IS_JOIN_BACK") == "0")
         {
 
             dialogGames.openSelfDialog(
@@ -299,7 +299,7 @@ public class GameBoardController : MonoBehaviour
             );
             
         }
-        else if (param.GetUtfString(Constants.Application.OPCODE) == "200" && param.GetUtfString("IS_JOIN_BACK") == "1")
+        else if (param.GetUtfString(Constants.Application.OPCODE) == Constants.StatusCode.SUCCESS && param.GetUtfString("IS_JOIN_BACK") == "1")
         {
             dialogGames.closeSelfDialog();
         }

@@ -591,7 +591,7 @@ public class GameBoardView : MonoBehaviour
     IEnumerator pickCardEnum(ISFSObject obj)
     {
         yield return new WaitForSeconds(1f);
-        if (obj.GetSFSObject("CARD_PICKED_EVENT_DATA").GetUtfString("CARD_LOCATION")== "DECK_LOCALION")
+        if (obj.GetSFSObject("CARD_PICKED_EVENT_DATA").GetUtfString("CARD_LOCATION")== Constants.CardLocation.DECK)
         {
             pickDeckCard(false);
         }
@@ -1070,7 +1070,7 @@ public class GameBoardView : MonoBehaviour
         }
         GameObject pickCardByUser = userSeatByName(userName);
         GameObject FromDestination = null;
-        if (pickFrom == "DECK_LOCALION")
+        if (pickFrom == Constants.CardLocation.DECK)
         {
             FromDestination = source.gameObject;
 
@@ -1341,7 +1341,7 @@ public class GameBoardView : MonoBehaviour
                     return;
                 }
                 ISFSObject data = sCardGO.GetComponent<CardProperty>().getData();
-                data.PutUtfString("CARD_DRAW_TYPE", "DISCARDED");
+                data.PutUtfString("CARD_DRAW_TYPE", Constants.CardDrawType.DISCARDED);
                 data.PutUtfString("USER_NAME", DashboardController.getUserStatic().userName);
 
                 controller.setLastDiscardedCard(data);
