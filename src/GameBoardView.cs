@@ -310,10 +310,10 @@ public class GameBoardView : MonoBehaviour
 
         parentUnvisible.gameObject.GetComponent<HorizontalLayoutGroup>().childAlignment = TextAnchor.MiddleCenter;
 
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        if (liu != null)
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        if (layout != null)
         {
-            liu.enabled = false;
+            layout.enabled = false;
 
         }
 
@@ -395,20 +395,20 @@ public class GameBoardView : MonoBehaviour
         // The whole dealt hand goes into GROUP_1 and groups 2 to 6 are sent empty. That keeps the
         // six-key shape that setup13Cards reads.
         ISFSArray cardsArray = new SFSArray();
-        ISFSObject objArray = new SFSObject();
-        objArray.PutSFSArray("GROUP_6", new SFSArray());
-        objArray.PutSFSArray("GROUP_5", new SFSArray());
-        objArray.PutSFSArray("GROUP_4", new SFSArray());
-        objArray.PutSFSArray("GROUP_3", new SFSArray());
-        objArray.PutSFSArray("GROUP_2", new SFSArray());
+        ISFSObject cardGroups = new SFSObject();
+        cardGroups.PutSFSArray("GROUP_6", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_4", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_3", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_2", new SFSArray());
 
         for (int i = 0; i < 13; i++)
         {
             cardsArray.AddSFSObject(cards[i]);
         }
-        objArray.PutSFSArray("GROUP_1", cardsArray);
+        cardGroups.PutSFSArray("GROUP_1", cardsArray);
 
-        setup13Cards(objArray);
+        setup13Cards(cardGroups);
 
         userCardsSetup();
 
@@ -600,7 +600,7 @@ public class GameBoardView : MonoBehaviour
             pickDiscardCard(false);
         }
     }
-    float temp = 100;
+    float lastBeepSeconds = 100;
     public void remainningTimerEvent(float rSeconds)
     {
         if (rSeconds < 10 && rSeconds >= 1)
@@ -608,20 +608,20 @@ public class GameBoardView : MonoBehaviour
             if (controller != null && controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == controller.currentUser.userName&& controller.settingView.isAudio())
             {
                 // A beep plays at most once for each 0.5 s the timer drops, and only while between
-                // 1 and 10 s remain. For example, at 9.4 s it beeps and temp becomes 9.4; the next
+                // 1 and 10 s remain. For example, at 9.4 s it beeps and lastBeepSeconds becomes 9.4; the next
                 // beep comes at 8.9 s or below.
-                if (temp - rSeconds >= 0.5f)
+                if (lastBeepSeconds - rSeconds >= 0.5f)
                 {
                     SoundManager.Instance.playBeepAudio();
-                    temp = rSeconds;
+                    lastBeepSeconds = rSeconds;
                 }
             }
         }
-        // Once under 1 s, temp is set back to 100 so the next turn beeps again from the start.
+        // Once under 1 s, lastBeepSeconds is set back to 100 so the next turn beeps again from the start.
         // isTimerRunnung turns false, and that blocks picks and discards.
         if (rSeconds < 1)
         {
-            temp = 100;
+            lastBeepSeconds = 100;
         }
         if (rSeconds < 1)
         {
@@ -769,9 +769,9 @@ public class GameBoardView : MonoBehaviour
         // The open discard pile is trimmed to one card before the new discard animates in.
         while (leftCardOpen.transform.childCount > 1)
         {
-            GameObject go1 = leftCardOpen.transform.GetChild(0).gameObject;
+            GameObject oldCard = leftCardOpen.transform.GetChild(0).gameObject;
             leftCardOpen.transform.GetChild(0).gameObject.transform.SetParent(null);
-            Destroy(go1);
+            Destroy(oldCard);
         }
 
         //Discard Animation
@@ -1312,9 +1312,9 @@ public class GameBoardView : MonoBehaviour
 
     public void discardCard()
     {
-        ISFSObject iSFSObject = new SFSObject();
-        iSFSObject.PutUtfString("IS_SHOW", "FALSE");
-        discardCard(iSFSObject);
+        ISFSObject request = new SFSObject();
+        request.PutUtfString("IS_SHOW", "FALSE");
+        discardCard(request);
     }
 
     public void discardCard(ISFSObject param)
@@ -1428,36 +1428,36 @@ public class GameBoardView : MonoBehaviour
             }
         }
 
-        HorizontalLayoutGroup liuu = parentGo.GetComponent<HorizontalLayoutGroup>();
-        if (liuu != null)
+        HorizontalLayoutGroup layout = parentGo.GetComponent<HorizontalLayoutGroup>();
+        if (layout != null)
         {
-            liuu.enabled = true;
+            layout.enabled = true;
 
         }
-        GameObject go22 = null;
+        GameObject newGroup = null;
 
         if (list.Count != 0)
         {
-            go22 = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
-            go22.transform.SetParent(parentGo.transform);
-            go22.transform.SetSiblingIndex(0);
-            go22.SetActive(true);
+            newGroup = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
+            newGroup.transform.SetParent(parentGo.transform);
+            newGroup.transform.SetSiblingIndex(0);
+            newGroup.SetActive(true);
             // The x and y of localScale are taken from the template's x and y. This same pattern
             // is used for every card and group created here.
-            go22.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+            newGroup.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         }
 
-        if (go22 != null)
+        if (newGroup != null)
         {
-            liuu = go22.GetComponent<HorizontalLayoutGroup>();
-            liuu.enabled = true;
-            for (int i = 0; i < go22.transform.childCount; i++)
+            layout = newGroup.GetComponent<HorizontalLayoutGroup>();
+            layout.enabled = true;
+            for (int i = 0; i < newGroup.transform.childCount; i++)
             {
-                Destroy(go22.transform.GetChild(i).gameObject);
+                Destroy(newGroup.transform.GetChild(i).gameObject);
             }
             for (int i = 0; i < list.Count; i++)
             {
-                ((GameObject)list[i]).transform.SetParent(go22.transform);
+                ((GameObject)list[i]).transform.SetParent(newGroup.transform);
             }
         }
 
@@ -1474,15 +1474,15 @@ public class GameBoardView : MonoBehaviour
                 Destroy(child);
             }
         }
-        if (go22 != null)
+        if (newGroup != null)
         {
-            RectTransform rect = go22.GetComponent<RectTransform>();
+            RectTransform rect = newGroup.GetComponent<RectTransform>();
             rect.sizeDelta = new Vector2(list.Count * 30 + 40, rectParent.sizeDelta.y);
 
 
-            if (go22.transform.childCount == 0)
+            if (newGroup.transform.childCount == 0)
             {
-                Destroy(go22);
+                Destroy(newGroup);
             }
         }
 
@@ -1504,13 +1504,13 @@ public class GameBoardView : MonoBehaviour
             return;
         }
 
-        ISFSObject objArray = new SFSObject();
-        objArray.PutSFSArray("GROUP_1", new SFSArray());
-        objArray.PutSFSArray("GROUP_2", new SFSArray());
-        objArray.PutSFSArray("GROUP_3", new SFSArray());
-        objArray.PutSFSArray("GROUP_4", new SFSArray());
-        objArray.PutSFSArray("GROUP_5", new SFSArray());
-        objArray.PutSFSArray("GROUP_6", new SFSArray());
+        ISFSObject cardGroups = new SFSObject();
+        cardGroups.PutSFSArray("GROUP_1", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_2", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_3", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_4", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_6", new SFSArray());
 
         // Groups past the sixth child are not sent. Keys with no group stay as empty arrays.
         for (int i = 0; i < parentGo.transform.childCount; i++)
@@ -1518,15 +1518,15 @@ public class GameBoardView : MonoBehaviour
             GameObject child = parentGo.transform.GetChild(i).gameObject;
             switch (i)
             {
-                case 0: objArray.PutSFSArray("GROUP_1", getCardsFromGroup(child)); break;
-                case 1: objArray.PutSFSArray("GROUP_2", getCardsFromGroup(child)); break;
-                case 2: objArray.PutSFSArray("GROUP_3", getCardsFromGroup(child)); break;
-                case 3: objArray.PutSFSArray("GROUP_4", getCardsFromGroup(child)); break;
-                case 4: objArray.PutSFSArray("GROUP_5", getCardsFromGroup(child)); break;
-                case 5: objArray.PutSFSArray("GROUP_6", getCardsFromGroup(child)); break;
+                case 0: cardGroups.PutSFSArray("GROUP_1", getCardsFromGroup(child)); break;
+                case 1: cardGroups.PutSFSArray("GROUP_2", getCardsFromGroup(child)); break;
+                case 2: cardGroups.PutSFSArray("GROUP_3", getCardsFromGroup(child)); break;
+                case 3: cardGroups.PutSFSArray("GROUP_4", getCardsFromGroup(child)); break;
+                case 4: cardGroups.PutSFSArray("GROUP_5", getCardsFromGroup(child)); break;
+                case 5: cardGroups.PutSFSArray("GROUP_6", getCardsFromGroup(child)); break;
             }
         }
-        controller.requestResultCard(objArray);
+        controller.requestResultCard(cardGroups);
         controller.getCardSelectedList().Clear();
     }
 
@@ -1571,33 +1571,33 @@ public class GameBoardView : MonoBehaviour
 
 
         GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
-        bool c13 = false;
+        bool hasThirteenCardGroup = false;
         for (int j = 0; j < parentGo.transform.childCount; j++)
         {
             GameObject childGo = parentGo.transform.GetChild(j).gameObject;
             if (childGo.transform.childCount >= 13)
             {
-                c13 = true;
+                hasThirteenCardGroup = true;
             }
             for (int i = 1; i < childGo.transform.childCount; i++)
             {
-                GameObject cni1Go = childGo.transform.GetChild(i).gameObject;
-                CardProperty cardPro = cni1Go.GetComponent<CardProperty>();
+                GameObject card = childGo.transform.GetChild(i).gameObject;
+                CardProperty cardPro = card.GetComponent<CardProperty>();
                 for (int k = 0; k < i; k++)
                 {
                     CardProperty crd = childGo.transform.GetChild(k).gameObject.GetComponent<CardProperty>();
                     if (cardPro.cardNo.CompareTo(crd.cardNo) < 0)
                     {
-                        cni1Go.transform.SetSiblingIndex(k);
+                        card.transform.SetSiblingIndex(k);
                         break;
                     }
                 }
             }
         }
 
-        // When c13 is false, the inner loop ends on the last child, so childContainer is the only
+        // When hasThirteenCardGroup is false, the inner loop ends on the last child, so childContainer is the only
         // group.
-        if (parentGo.transform.childCount == 1 || c13)
+        if (parentGo.transform.childCount == 1 || hasThirteenCardGroup)
         {
             GameObject childContainer = null;
             for (int j = 0; j < parentGo.transform.childCount; j++)
@@ -1707,10 +1707,10 @@ public class GameBoardView : MonoBehaviour
                 timer.GetComponent<Image>().fillAmount = 0;
             }
         }
-        GameObject go2 = GameUtil.findGameObject(currentUserSeat, "TimerImage");
-        if (go2 != null)
+        GameObject timerImage = GameUtil.findGameObject(currentUserSeat, "TimerImage");
+        if (timerImage != null)
         {
-            go2.GetComponent<Image>().fillAmount = 0;
+            timerImage.GetComponent<Image>().fillAmount = 0;
 
             GameUserView guv = currentUserSeat.GetComponent<GameUserView>();
             if (guv != null)
@@ -1751,7 +1751,7 @@ public class GameBoardView : MonoBehaviour
                  controller.dialogGames.hideAllDialog();
                  return;
              }
-             ISFSObject objGrt = new SFSObject();
+             ISFSObject cardGroups = new SFSObject();
              ISFSArray group1 = new SFSArray(); ISFSArray group2 = new SFSArray(); ISFSArray group3 = new SFSArray(); ISFSArray group4 = new SFSArray(); ISFSArray group5 = new SFSArray(); ISFSArray group6 = new SFSArray();
              for (int i = 0; i < parentUnvisible.childCount; i++)
              {
@@ -1790,15 +1790,15 @@ public class GameBoardView : MonoBehaviour
                      }
                  }
              }
-             objGrt.PutSFSArray("GROUP_1", group1);
-             objGrt.PutSFSArray("GROUP_2", group2);
-             objGrt.PutSFSArray("GROUP_3", group3);
-             objGrt.PutSFSArray("GROUP_4", group4);
-             objGrt.PutSFSArray("GROUP_5", group5);
-             objGrt.PutSFSArray("GROUP_6", group6);
-             objGrt.PutUtfString("IS_SHOW", "TRUE");
+             cardGroups.PutSFSArray("GROUP_1", group1);
+             cardGroups.PutSFSArray("GROUP_2", group2);
+             cardGroups.PutSFSArray("GROUP_3", group3);
+             cardGroups.PutSFSArray("GROUP_4", group4);
+             cardGroups.PutSFSArray("GROUP_5", group5);
+             cardGroups.PutSFSArray("GROUP_6", group6);
+             cardGroups.PutUtfString("IS_SHOW", "TRUE");
 
-             discardCard(objGrt);
+             discardCard(cardGroups);
              if (finishCard.transform.childCount > 0)
              {
                  finishCard.transform.GetChild(0).GetComponent<DragOrderObject>().enabled = false;
@@ -2046,59 +2046,59 @@ public class GameBoardView : MonoBehaviour
         DialogJoinConfirm dialog = controller.dialogGames.openConfirmDialog(() =>
         {
             int cardCount = 0;
-            ISFSObject objGrt = null;
+            ISFSObject cardGroups = null;
             // One pass over the hangers and the remaining hand groups (a count other than 13 is
             // not sent by the controller). Each group fills the first key that is still empty.
             {
                 cardCount = 0;
-                objGrt = new SFSObject();
-                objGrt.PutSFSArray("GROUP_1", cardShowView.getHanger(1));
-                objGrt.PutSFSArray("GROUP_2", cardShowView.getHanger(2));
-                objGrt.PutSFSArray("GROUP_3", cardShowView.getHanger(3));
-                objGrt.PutSFSArray("GROUP_4", cardShowView.getHanger(4));
-                objGrt.PutSFSArray("GROUP_5", new SFSArray());
-                objGrt.PutSFSArray("GROUP_6", new SFSArray());
+                cardGroups = new SFSObject();
+                cardGroups.PutSFSArray("GROUP_1", cardShowView.getHanger(1));
+                cardGroups.PutSFSArray("GROUP_2", cardShowView.getHanger(2));
+                cardGroups.PutSFSArray("GROUP_3", cardShowView.getHanger(3));
+                cardGroups.PutSFSArray("GROUP_4", cardShowView.getHanger(4));
+                cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+                cardGroups.PutSFSArray("GROUP_6", new SFSArray());
                 GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
                 for (int i = 0; i < parentGo.transform.childCount; i++)
                 {
                     GameObject child = parentGo.transform.GetChild(i).gameObject;
-                    if (objGrt.GetSFSArray("GROUP_1").Size() == 0)
+                    if (cardGroups.GetSFSArray("GROUP_1").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_1", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_1", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_2").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_2").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_2", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_2", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_3").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_3").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_3", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_3", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_4").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_4").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_4", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_4", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_5").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_5").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_5", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_5", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_6").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_6").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_6", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_6", getCardsFromGroup(child));
                     }
                 }
-                cardCount = objGrt.GetSFSArray("GROUP_1").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_2").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_3").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_4").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_5").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_6").Size();
+                cardCount = cardGroups.GetSFSArray("GROUP_1").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_2").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_3").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_4").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_5").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_6").Size();
                 showCardsContainer.SetActive(false);
                 meldGroupButtons.SetActive(false);
                 controller.dialogGames.hideAllDialog();
                 Debug.Log("Card Calculate Count = " + cardCount);
             }
-            controller.requestResultCard(objGrt);
+            controller.requestResultCard(cardGroups);
         }, "Are you sure you want to declare?", true, false, false, () =>
         {
             controller.dialogGames.hideAllDialog();
@@ -2341,9 +2341,9 @@ public class GameBoardView : MonoBehaviour
     {
         enableTableMiddleItem(true);
         unvisibleDestination.AddComponent<HorizontalLayoutGroup>();
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        liu.enabled = true;
-        liu.spacing = -40;
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        layout.enabled = true;
+        layout.spacing = -40;
 
         ISFSArray group6 = obj.GetSFSArray("GROUP_6");
         ISFSArray group5 = obj.GetSFSArray("GROUP_5");
@@ -2410,9 +2410,9 @@ public class GameBoardView : MonoBehaviour
     {
         enableTableMiddleItem(true);
         unvisibleDestination.AddComponent<HorizontalLayoutGroup>();
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        liu.enabled = true;
-        liu.spacing = -102;
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        layout.enabled = true;
+        layout.spacing = -102;
 
         ISFSArray group6 = obj.GetSFSArray("GROUP_6");
         ISFSArray group5 = obj.GetSFSArray("GROUP_5");
@@ -2446,10 +2446,10 @@ public class GameBoardView : MonoBehaviour
         {
             GameObject go = (GameObject)tempGroup[j];
 
-            Image dif = ((GameObject)go.transform.GetChild(1).gameObject).GetComponent<Image>();
-            Color c = dif.color;
+            Image overlay = go.transform.GetChild(1).gameObject.GetComponent<Image>();
+            Color c = overlay.color;
             c.a = 0.0f;
-            dif.DOBlendableColor(c, 1.5f).SetDelay(1.5f);
+            overlay.DOBlendableColor(c, 1.5f).SetDelay(1.5f);
 
         }
     }
