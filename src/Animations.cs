@@ -40,9 +40,9 @@ public class Animations : MonoBehaviour {
     {
         // Each seat's share of the deal time becomes a per-card step; e.g. 6 seats over 9 seconds
         // gives 9 / (6 * 1.5) = 1 second per card.
-        float seconds1 = seconds / (destinations.Length * 1.5f);
+        float secondsPerCard = seconds / (destinations.Length * 1.5f);
         float sainter = 0.5f;
-        rate = sainter / seconds1;
+        rate = sainter / secondsPerCard;
 
         var rnd = new System.Random();
         user1MyCards = new GameObject[cardCount];
@@ -109,17 +109,17 @@ public class Animations : MonoBehaviour {
 
 
 
-        GameObject cloneSS = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
-        cloneSS.transform.SetParent(rightCardOpen.transform);
-        cloneSS.SetActive(true);
+        GameObject openCard = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
+        openCard.transform.SetParent(rightCardOpen.transform);
+        openCard.SetActive(true);
         // The destination's x and y scale are copied and z is fixed at 1, which keeps a flat
         // UI card the same size as the player's row.
-        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
-        cloneSS.GetComponent<CardClick>().enabled=false;
-        CardProperty cardProperty = cloneSS.GetComponent<CardProperty>();
+        openCard.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+        openCard.GetComponent<CardClick>().enabled=false;
+        CardProperty cardProperty = openCard.GetComponent<CardProperty>();
         // The right-hand open card shows cards[13], the same entry used as the cut joker.
         cardProperty.setData(cards[13]);
-        cloneSS.name = cardProperty.cardNo;
+        openCard.name = cardProperty.cardNo;
 
 
         Vector3 vecSource = source.transform.position;
@@ -132,26 +132,26 @@ public class Animations : MonoBehaviour {
             // moves at 2 per second, about 0.5 seconds.
             p += Time.deltaTime * 11.0f;
             //Move card to right side
-            cloneSS.transform.position = Vector3.Lerp(vecSource, destpositions, p);
+            openCard.transform.position = Vector3.Lerp(vecSource, destpositions, p);
             yield return null;
         }
 
         rightCardOpen.SetActive(true);
         // Only the local variable is reassigned, so the flips below act on the new clones while
         // the caller's references stay unchanged.
-        rightCardOpen = cloneSS;
+        rightCardOpen = openCard;
 
 
         //Left side open card
 
-        cloneSS = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
-        cloneSS.transform.SetParent(leftCardOpen.transform);
-        cloneSS.SetActive(true);
-        cloneSS.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
-        cardProperty = cloneSS.GetComponent<CardProperty>();
+        openCard = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
+        openCard.transform.SetParent(leftCardOpen.transform);
+        openCard.SetActive(true);
+        openCard.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+        cardProperty = openCard.GetComponent<CardProperty>();
         // The left-hand open card shows cards[14], the first card of the discard pile.
         cardProperty.setData(cards[14]);
-        cloneSS.name = cardProperty.cardNo;
+        openCard.name = cardProperty.cardNo;
 
 
         vecSource = source.transform.position;
@@ -162,12 +162,12 @@ public class Animations : MonoBehaviour {
         {
             p += Time.deltaTime * 2.0f;
             //Move card to left side
-            cloneSS.transform.position = Vector3.Lerp(vecSource, destpositions, p);
+            openCard.transform.position = Vector3.Lerp(vecSource, destpositions, p);
             yield return null;
         }
 
         leftCardOpen.SetActive(true);
-        leftCardOpen = cloneSS;
+        leftCardOpen = openCard;
 
         Instance.StartCoroutine(cardRotate(leftCardOpen,cards[13]));
         Instance.StartCoroutine(cardRotate(rightCardOpen,cards[13]));
@@ -255,7 +255,6 @@ public class Animations : MonoBehaviour {
 
         float seconds = 0f;
         float tRotate = 0f;
-        Transform tCardBack = obj.transform;
 
         while (seconds < 1f)
         {
@@ -300,7 +299,6 @@ public class Animations : MonoBehaviour {
         for (int i = 0; i < objs.Length; i++)
         {
             if (objs[i] == null) continue;
-            Transform a = objs[i].transform;
             objs[i].transform.Rotate(new Vector3(0, 0, (i * 10)));
             yield return new WaitForSeconds(0.01f);
         }
@@ -314,7 +312,6 @@ public class Animations : MonoBehaviour {
 
         for (int i = (objs.Length - 1); i >= 0; i--)
         {
-            Transform a = objs[i].transform;
             objs[i].transform.eulerAngles = new Vector3(0, 0, degree);
             yield return null;
         }
@@ -327,30 +324,30 @@ public class Animations : MonoBehaviour {
     /// Flies one dealt card from the deck to a seat. Only the player's own cards stay visible;
     /// opponents' clones are stored hidden and fanned later.
     /// </summary>
-    IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject preFabsCardBack55, GameObject source, GameObject destinations, 
+    IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject preFabsCardBack55, GameObject source, GameObject destination, 
         GameObject unvisibleDestination, Image parent, int cardNo, ISFSObject[] cards,int userCardNo,int totalDestinations)
     {
         // This yields a single frame and then goes on, so a null destination still reaches the
         // lines below.
-        if (destinations == null)
+        if (destination == null)
         {
             yield return null;
         }
 
         float i = 0f;
-        GameObject imgDestination = destinations;
+        GameObject imgDestination = destination;
         {
 
             GameObject clone;
             if (unvisibleDestination == imgDestination)
             {
-                clone =Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
+                clone =Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
                 clone.transform.SetParent(unvisibleDestination.transform);
                 clone.transform.SetSiblingIndex(0);
             }
             else
             {
-                clone = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation) as GameObject;
+                clone = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
                 clone.transform.SetParent(parent.transform);
             }
             clone.SetActive(true);
@@ -437,7 +434,7 @@ public class Animations : MonoBehaviour {
         float i = 0f;
         GameObject imgDestination = destination;
         {
-            GameObject clone = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
+            GameObject clone = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
             clone.transform.SetParent(destination.transform);
             clone.SetActive(true);
             clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
@@ -485,7 +482,7 @@ public class Animations : MonoBehaviour {
         float i = 0f;
         GameObject imgDestination = destination;
         {
-            GameObject clone = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation) as GameObject;
+            GameObject clone = Instantiate(preFabsCardBack55, source.transform.position, source.transform.rotation);
             clone.transform.SetParent(source.transform);
             clone.SetActive(true);
 
@@ -586,7 +583,7 @@ public class Animations : MonoBehaviour {
         Image imgArcFill = GameUtil.findGameObject(userSeat, "TimerImage").GetComponent<Image>();
         // When resuming, one extra second is counted as elapsed; e.g. total 30, complete 9 gives a
         // fill of 10/30, and the display starts near 30 - 9 + 1 = 22.
-        imgArcFill.fillAmount = (completeTime == 0 ? 0f : (completeTime + 1f)) / (float)totalTime;
+        imgArcFill.fillAmount = (completeTime == 0 ? 0f : (completeTime + 1f)) / totalTime;
         Debug.LogFormat("imgArcFill.fillAmount={0}", imgArcFill.fillAmount);
         float remainingTime = totalTime - completeTime + 1;
         // The flag is wrapped in a class so the timer coroutine can change it and this loop sees
@@ -662,7 +659,6 @@ public class Animations : MonoBehaviour {
 
         for (int i = (objs.Length - 1); i >= 0; i--)
         {
-            Transform a = objs[i].transform;
             objs[i].transform.eulerAngles = new Vector3(0, 0, 0);
             yield return null;
         }
@@ -694,14 +690,14 @@ public class Animations : MonoBehaviour {
             card2.GetComponent<Image>().sprite = preFabCard55.GetComponent<Image>().sprite;
             card2.GetComponent<CardClick>().enabled = false;
 
-            float widht = rtContent.sizeDelta.x;
+            float startWidth = rtContent.sizeDelta.x;
 
             float i = 0f;
             float width = 0f;
             while (i < 1f)
             {
                 i += Time.deltaTime;
-                width = widht * (1 - i);
+                width = startWidth * (1 - i);
                 if (rtContent == null)
                 {
                     break;
@@ -830,7 +826,7 @@ public class Animations : MonoBehaviour {
         float rate = 5;
         GameObject imgDestination = destination;
         {
-            GameObject clone = Instantiate(card) as GameObject;
+            GameObject clone = Instantiate(card);
             clone.transform.SetParent(sourceParent.transform);
             clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
             clone.SetActive(true);
