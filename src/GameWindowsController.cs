@@ -107,19 +107,19 @@ public class GameWindowsController : MonoBehaviour
 		// Placed at the tab bar's sibling index, which pushes the bar one slot later so it draws
 		// above the window.
 		activeGameWindow.transform.SetSiblingIndex(gameWindowsController.tabButtonParent.transform.GetSiblingIndex());
-		GameBoardController component = activeGameWindow.GetComponent<GameBoardController>();
-		component.setGameRecord(gr);
+		GameBoardController board = activeGameWindow.GetComponent<GameBoardController>();
+		board.setGameRecord(gr);
 		// For a tournament, the window key is the tournament id but the board is told the room
 		// name.
 		if (gr != null && gr.tournaId == gameWindowId)
 		{
-			component.setRoomId(gr.roomName);
+			board.setRoomId(gr.roomName);
 		}
 		else
 		{
-			component.setRoomId(gameWindowId);
+			board.setRoomId(gameWindowId);
 		}
-		component.setAutoBuy(DialogBuyIn.autoBuy);
+		board.setAutoBuy(DialogBuyIn.autoBuy);
 		Debug.Log("AutoBuy@@@=" + DialogBuyIn.autoBuy);
 		GameObject cloneButton = UnityEngine.Object.Instantiate(gameWindowsController.lobbyButton, gameWindowsController.tabButtonParent.transform.position, gameWindowsController.tabButtonParent.transform.rotation);
 		cloneButton.transform.SetParent(gameWindowsController.tabButtonParent.transform);
@@ -142,7 +142,7 @@ public class GameWindowsController : MonoBehaviour
 		Debug.Log("OpenGameWindow as New RoomId=" + gameWindowId);
 		if (obj != null)
 		{
-			component.setSpectatorISFSObject(obj);
+			board.setSpectatorISFSObject(obj);
 		}
 		Debug.Log("****************At Open End Game Window=" + ApplicationModel.gameBoards);
 	}
@@ -151,16 +151,16 @@ public class GameWindowsController : MonoBehaviour
 	{
 		// Detail windows use the key "Trny" + id, so they never clash with a game window of the
 		// same id.
-		string text = "Trny" + gameWindowId;
-		if (text == activeGameWindowId)
+		string detailWindowId = "Trny" + gameWindowId;
+		if (detailWindowId == activeGameWindowId)
 		{
 			return;
 		}
 		hideAllGameWindow();
-		activeGameWindowId = text;
-		if (gameWindowsMap.ContainsKey(text))
+		activeGameWindowId = detailWindowId;
+		if (gameWindowsMap.ContainsKey(detailWindowId))
 		{
-			gameWindowsMap.TryGetValue(text, out activeGameWindow);
+			gameWindowsMap.TryGetValue(detailWindowId, out activeGameWindow);
 			activeGameWindow.SetActive(value: true);
 			return;
 		}
@@ -170,21 +170,21 @@ public class GameWindowsController : MonoBehaviour
 		activeGameWindow.transform.SetParent(gameWindowsController.superParentCanvas.transform);
 		activeGameWindow.SetActive(value: true);
 		activeGameWindow.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameWindowsMap.Add(text, activeGameWindow);
+		gameWindowsMap.Add(detailWindowId, activeGameWindow);
 		activeGameWindow.transform.SetSiblingIndex(gameWindowsController.tabButtonParent.transform.GetSiblingIndex());
 		activeGameWindow.GetComponent<TournaTableDetailView>().setGameRecord(gr);
 		GameObject cloneButton = UnityEngine.Object.Instantiate(gameWindowsController.lobbyButton, gameWindowsController.tabButtonParent.transform.position, gameWindowsController.tabButtonParent.transform.rotation);
 		cloneButton.transform.SetParent(gameWindowsController.tabButtonParent.transform);
-		GameUtil.findChildGameObject(cloneButton, "Text").GetComponent<Text>().text = (text ?? "");
+		GameUtil.findChildGameObject(cloneButton, "Text").GetComponent<Text>().text = (detailWindowId ?? "");
 		// The detail tab stays hidden; its GameId label is set to "TL" + id.
 		cloneButton.SetActive(value: false);
 		cloneButton.transform.localScale = new Vector3(gameWindowsController.tabButtonParent.transform.localScale.x, gameWindowsController.tabButtonParent.transform.localScale.y, 1f);
-		cloneButton.name = text;
+		cloneButton.name = detailWindowId;
 		cloneButton.GetComponent<Button>().onClick.AddListener(delegate
 		{
 			gameWindowsController.tabButtonClick(cloneButton);
 		});
-		setGameId(text, "TL" + gameWindowId);
+		setGameId(detailWindowId, "TL" + gameWindowId);
 	}
 
 	private static void hideAllGameWindow()
@@ -217,16 +217,16 @@ public class GameWindowsController : MonoBehaviour
 		// loop.
 		for (int i = 2; i < tabButtonParent.transform.childCount; i++)
 		{
-			string text = tabButtonParent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text;
-			GameObject gameObject = gameWindowsController.getGameWindow(text);
-			gameWindowsMap.Remove(text);
-			Debug.Log("window==" + gameObject);
-			UnityEngine.Object.Destroy(gameObject);
+			string windowId = tabButtonParent.transform.GetChild(i).GetChild(0).GetComponent<Text>().text;
+			GameObject window = gameWindowsController.getGameWindow(windowId);
+			gameWindowsMap.Remove(windowId);
+			Debug.Log("window==" + window);
+			UnityEngine.Object.Destroy(window);
 			ApplicationModel.gameBoards--;
-			GameObject gameObject2 = GameUtil.findGameObject(gameWindowsController.tabButtonParent, text);
-			Debug.Log("Hey==" + gameObject2);
-			Debug.Log(tabButtonParent.transform.childCount + "=windowId==" + text);
-			UnityEngine.Object.Destroy(gameObject2);
+			GameObject tab = GameUtil.findGameObject(gameWindowsController.tabButtonParent, windowId);
+			Debug.Log("Hey==" + tab);
+			Debug.Log(tabButtonParent.transform.childCount + "=windowId==" + windowId);
+			UnityEngine.Object.Destroy(tab);
 			activeGameWindowId = null;
 			activeGameWindow = null;
 			hideAllGameWindow();
@@ -248,9 +248,9 @@ public class GameWindowsController : MonoBehaviour
 		Debug.Log("windowId=" + windowId);
 		// Destroy takes effect at frame end, so getTablesIds called in the same frame still lists
 		// this tab.
-		GameObject gameObject = GameUtil.findChildGameObject(gameWindowsController.tabButtonParent, windowId);
-		Debug.Log("Hey leaveTable==" + gameObject.name);
-		UnityEngine.Object.Destroy(gameObject);
+		GameObject tab = GameUtil.findChildGameObject(gameWindowsController.tabButtonParent, windowId);
+		Debug.Log("Hey leaveTable==" + tab.name);
+		UnityEngine.Object.Destroy(tab);
 		activeGameWindowId = null;
 		activeGameWindow = null;
 		hideAllGameWindow();
@@ -259,9 +259,9 @@ public class GameWindowsController : MonoBehaviour
 
 	public static GameObject getGameWindowTab(string windowId)
 	{
-		GameObject gameObject = GameUtil.findGameObject(gameWindowsController.tabButtonParent, windowId);
-		Debug.Log("Hey==" + gameObject);
-		return gameObject;
+		GameObject tab = GameUtil.findGameObject(gameWindowsController.tabButtonParent, windowId);
+		Debug.Log("Hey==" + tab);
+		return tab;
 	}
 
 	internal void tabButtonClick(GameObject button)
@@ -274,9 +274,9 @@ public class GameWindowsController : MonoBehaviour
 		}
 		button.GetComponent<Image>().sprite = selecetedImage;
 		Debug.Log("Button Clicked...");
-		string text = GameUtil.findChildGameObject(button, "Text").GetComponent<Text>().text;
+		string label = GameUtil.findChildGameObject(button, "Text").GetComponent<Text>().text;
 		// The lobby is recognised by its label text, so no table can be named "LOBBY".
-		if (text == "LOBBY")
+		if (label == "LOBBY")
 		{
 			hideAllGameWindow();
 			GameUtil.findChildGameObject(gameWindowsController.tabButtonParent, "AddTable").SetActive(value: false);
@@ -284,7 +284,7 @@ public class GameWindowsController : MonoBehaviour
 		}
 		gameWindowsController.tabButtonParent.SetActive(value: true);
 		// Passing null is only safe when the label names a window already in the map.
-		openGameWindow(text, null);
+		openGameWindow(label, null);
 		if (ApplicationModel.gameBoards < 3)
 		{
 			GameUtil.findChildGameObject(gameWindowsController.tabButtonParent, "AddTable").SetActive(value: true);
@@ -299,10 +299,10 @@ public class GameWindowsController : MonoBehaviour
 
 	public static void setGameId(string roomid, string gameId)
 	{
-		GameObject gameObject = GameUtil.findGameObject(GameUtil.findGameObject(gameWindowsController.tabButtonParent, roomid), "GameId");
-		if (gameObject != null)
+		GameObject gameIdLabel = GameUtil.findGameObject(GameUtil.findGameObject(gameWindowsController.tabButtonParent, roomid), "GameId");
+		if (gameIdLabel != null)
 		{
-			gameObject.GetComponent<Text>().text = gameId;
+			gameIdLabel.GetComponent<Text>().text = gameId;
 		}
 	}
 
@@ -314,13 +314,13 @@ public class GameWindowsController : MonoBehaviour
 
 	public static List<string> getTablesIds()
 	{
-		List<string> list = new List<string>();
+		List<string> ids = new List<string>();
 		// Reads tab labels from child 2 on, matching the layout leaveTables assumes.
 		for (int i = 2; i < gameWindowsController.tabButtonParent.transform.childCount; i++)
 		{
-			list.Add(gameWindowsController.tabButtonParent.transform.GetChild(i).Find("Text").GetComponent<Text>().text);
+			ids.Add(gameWindowsController.tabButtonParent.transform.GetChild(i).Find("Text").GetComponent<Text>().text);
 		}
-		return list;
+		return ids;
 	}
 
 	public static GameObject getWindow(string gameWindowId)
@@ -332,7 +332,7 @@ public class GameWindowsController : MonoBehaviour
 	internal static void openTab(string roomName)
 	{
 		// Found by object name, which openGameWindow sets to the window id.
-		Transform transform = gameWindowsController.tabButtonParent.transform.Find(roomName);
-		gameWindowsController.tabButtonClick(transform.gameObject);
+		Transform tab = gameWindowsController.tabButtonParent.transform.Find(roomName);
+		gameWindowsController.tabButtonClick(tab.gameObject);
 	}
 }
