@@ -39,12 +39,12 @@ public class DragDiscardContainer : MonoBehaviour, IDropHandler, IPointerEnterHa
         {
             return;
         }
-        GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this.gameObject)
+        GameObject card = objectBeingDragged;
+        if (card != null && card.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if (DropDiscardCardEventer != null)
-                DropDiscardCardEventer(d);
+                DropDiscardCardEventer(card);
         }
     }
     public void OnPointerEnter(PointerEventData eventData)

@@ -34,12 +34,12 @@ public class DragFinishContainer : MonoBehaviour, IDropHandler, IPointerEnterHan
         {
             return;
         }
-        GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this.gameObject)
+        GameObject card = objectBeingDragged;
+        if (card != null && card.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if (DropCardFinishEventer != null)
-                DropCardFinishEventer(d);
+                DropCardFinishEventer(card);
         }
     }
     public void OnPointerEnter(PointerEventData eventData)

@@ -33,8 +33,8 @@ public class DragOrderContainer : MonoBehaviour, IDropHandler, IPointerEnterHand
     public void OnPointerEnter(PointerEventData eventData)
     {
         Debug.Log("DragOrderContaine: OnPointerEnter="+this);
-        GameObject d = objectBeingDragged;
-        if (d != null && d.transform.parent.gameObject != this.gameObject)
+        GameObject card = objectBeingDragged;
+        if (card != null && card.transform.parent.gameObject != this.gameObject)
         {
             objectBeingDragged.transform.SetParent(this.transform);
             if(DropCardEventer!=null)

@@ -52,8 +52,8 @@ public class DragOrderObject : MonoBehaviour, IPointerEnterHandler, IPointerExit
 		rParent = gameObject.transform.parent.parent.parent.GetComponent<RectTransform> ();
 		// Fraction of the screen the parent does not cover. Example: Screen.width 1920 with a
 		// parent width 1280 gives (1920-1280)/1920 = 0.333.
-		singlePointX = (float)(Screen.width - rParent.rect.width) / (float)Screen.width;
-		singlePointY = (float)(Screen.height - rParent.rect.height) / (float)Screen.height;
+		singlePointX = (Screen.width - rParent.rect.width) / Screen.width;
+		singlePointY = (Screen.height - rParent.rect.height) / Screen.height;
 		RectTransform dragRect = dragCard.AddComponent<RectTransform> ();
 		dragRect.sizeDelta = new Vector2 (67, 96);
 		dragCard.AddComponent<UnityEngine.UI.Image> ().sprite = gameObject.GetComponent<UnityEngine.UI.Image>().sprite;

@@ -23,26 +23,26 @@ public class MeldGroupView : MonoBehaviour
 		{
 			meldButtons[i].SetActive(value: false);
 		}
-		// num is the running left edge. It starts at a 2.5 margin and each group's width is added
+		// left is the running left edge. It starts at a 2.5 margin and each group's width is added
 		// whether or not it is empty. With widths 100, 0, 80 the buttons sit at 2.5-385 and
 		// 102.5-385.
-		float num = 2.5f;
+		float left = 2.5f;
 		for (int j = 0; j < superContainer.transform.childCount && j < 4; j++)
 		{
-			GameObject gameObject = superContainer.transform.GetChild(j).gameObject;
-			Vector2 sizeDelta = gameObject.GetComponent<RectTransform>().sizeDelta;
-			if (gameObject.transform.childCount == 0)
+			GameObject group = superContainer.transform.GetChild(j).gameObject;
+			Vector2 sizeDelta = group.GetComponent<RectTransform>().sizeDelta;
+			if (group.transform.childCount == 0)
 			{
-				num += sizeDelta.x;
+				left += sizeDelta.x;
 				continue;
 			}
 			// meldButtons must hold at least as many entries as the groups checked, up to 4.
-			RectTransform component = meldButtons[j].GetComponent<RectTransform>();
-			Vector3 localPosition = component.localPosition;
-			component.localPosition = new Vector3(num - 385f, localPosition.y, localPosition.z);
+			RectTransform buttonRect = meldButtons[j].GetComponent<RectTransform>();
+			Vector3 localPosition = buttonRect.localPosition;
+			buttonRect.localPosition = new Vector3(left - 385f, localPosition.y, localPosition.z);
 			meldButtons[j].SetActive(value: true);
-			localPosition = component.localPosition;
-			num += sizeDelta.x;
+			localPosition = buttonRect.localPosition;
+			left += sizeDelta.x;
 		}
 	}
 }
