@@ -81,20 +81,20 @@ public class CutForSeatView : MonoBehaviour
         Animations.Instance.StartCoroutine(selectedCardAnimation(selectedForCutSeatCard, 4));
 
     }
-    private IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject source, GameObject destinations, string card)
+    private IEnumerator cardDistributeAnimation(GameObject preFabsCardBack, GameObject source, GameObject destination, string card)
     {
 
-        if (destinations == null)
+        if (destination == null)
         {
             yield return null;
         }
         float count = 0f;
-        GameObject imgDestination = destinations;
-        GameObject clone = Instantiate(preFabsCardBack, destinations.transform.position, destinations.transform.rotation);
+        GameObject imgDestination = destination;
+        GameObject clone = Instantiate(preFabsCardBack, destination.transform.position, destination.transform.rotation);
         clone.SetActive(true);
-        clone.transform.SetParent(destinations.transform.parent);
+        clone.transform.SetParent(destination.transform.parent);
         // Copies the destination's x and y scale, keeping z at 1.
-        clone.transform.localScale = new Vector3(destinations.transform.localScale.x, destinations.transform.localScale.y, 1);
+        clone.transform.localScale = new Vector3(destination.transform.localScale.x, destination.transform.localScale.y, 1);
         Vector3 vecSorce = source.transform.position;
         Vector3 destposition = imgDestination.transform.position;
         while (count < 1.0f)
@@ -120,9 +120,9 @@ public class CutForSeatView : MonoBehaviour
     /// Pulses scale up and down in 0.01 steps to a 0.2 peak for the given seconds, then removes
     /// whatever growth is left so the card ends at its starting scale.
     /// </summary>
-    IEnumerator selectedCardAnimation(GameObject imgDiagonalYelloAlpha, int seconds)
+    IEnumerator selectedCardAnimation(GameObject card, int seconds)
     {
-        bool right = true;
+        bool growing = true;
         float xChangeValues = 0.01f;
         float maxChangeValues = 0.2f;
         float incCount = 0f;
@@ -130,30 +130,30 @@ public class CutForSeatView : MonoBehaviour
         while (count < 1.0f)
         {
             count += Time.deltaTime / seconds;
-            if (right)
+            if (growing)
             {
-                imgDiagonalYelloAlpha.transform.localScale += new Vector3(xChangeValues, xChangeValues, 0f);
+                card.transform.localScale += new Vector3(xChangeValues, xChangeValues, 0f);
                 incCount += xChangeValues;
                 if (incCount >= maxChangeValues)
                 {
-                    right = false;
+                    growing = false;
                 }
 
             }
             else
             {
-                imgDiagonalYelloAlpha.transform.localScale += new Vector3(-xChangeValues, -xChangeValues, 0f);
+                card.transform.localScale += new Vector3(-xChangeValues, -xChangeValues, 0f);
                 incCount -= xChangeValues;
                 if (incCount <= 0f)
                 {
-                    right = true;
+                    growing = true;
                 }
             }
             yield return null;
 
         }
 
-        imgDiagonalYelloAlpha.transform.localScale += new Vector3(-incCount, -incCount, 0f);
+        card.transform.localScale += new Vector3(-incCount, -incCount, 0f);
 
     }
 }

@@ -84,7 +84,7 @@ public class DialogChatMessage : MonoBehaviour
 
 
         // Shows the full name when it is present, otherwise the user name.
-        string userid = (fullName == null || fullName.Trim() == "") ? obj.GetUtfString("USER_NAME") : fullName.Trim();
+        string shownName = (fullName == null || fullName.Trim() == "") ? obj.GetUtfString("USER_NAME") : fullName.Trim();
         string msg = obj.GetUtfString("CHAT_MESSAGE");
         string time = DateTime.Now.ToString("hh:mm");
         GameObject clone = null;
@@ -94,13 +94,13 @@ public class DialogChatMessage : MonoBehaviour
 
         clone = Instantiate(chatMessagePref,
                    messageContainer.transform.position,
-                   messageContainer.transform.rotation) as GameObject;
+                   messageContainer.transform.rotation);
 
         clone.transform.SetParent(messageContainer.transform);
         clone.SetActive(true);
         clone.transform.localScale = new Vector3(messageContainer.transform.localScale.x, messageContainer.transform.localScale.y, 1);
 
-        GameUtil.findGameObject(clone, "UserName").GetComponent<Text>().text = userid;
+        GameUtil.findGameObject(clone, "UserName").GetComponent<Text>().text = shownName;
         GameUtil.findGameObject(clone, "MessageForChat").GetComponent<Text>().text = msg;
         GameUtil.findGameObject(clone, "Time").GetComponent<Text>().text = time;
         clone.SetActive(true);
@@ -142,9 +142,9 @@ public class DialogChatMessage : MonoBehaviour
     {
         // Sends the label of whichever preset button was clicked, then closes this panel.
         string msg = EventSystem.current.currentSelectedGameObject.GetComponentInChildren<Text>().text;
-        ISFSObject objr = new SFSObject();
-        objr.PutUtfString("CHAT_MESSAGE", msg);
-        gbc.chatMessageRequest(objr);
+        ISFSObject request = new SFSObject();
+        request.PutUtfString("CHAT_MESSAGE", msg);
+        gbc.chatMessageRequest(request);
         this.gameObject.SetActive(false);
 
     }

@@ -44,21 +44,21 @@ public class DialogController : MonoBehaviour
     public static GameObject openGameInfoDialog()
     {
         Transform parentPanel = Instance.gameObject.transform;
-        var gameObject = Instantiate(Instance.dialogGameGlobleInfo, parentPanel, false);
-        gameObject.transform.SetParent(parentPanel);
-        gameObject.SetActive(true);
+        var dialog = Instantiate(Instance.dialogGameGlobleInfo, parentPanel, false);
+        dialog.transform.SetParent(parentPanel);
+        dialog.SetActive(true);
         // Takes the parent's x and y scale, as the lobby rows do.
-        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
-        return gameObject;
+        dialog.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
+        return dialog;
     }
 
     public static GameObject openSaveBetSplitDialog()
     {
         Transform parentPanel = Instance.gameObject.transform;
-        var gameObject = Instantiate(Instance.dialogSaveBetSplit, parentPanel, false);
-        gameObject.transform.SetParent(parentPanel);
-        gameObject.SetActive(true);
-        gameObject.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
-        return gameObject;
+        var dialog = Instantiate(Instance.dialogSaveBetSplit, parentPanel, false);
+        dialog.transform.SetParent(parentPanel);
+        dialog.SetActive(true);
+        dialog.transform.localScale = new Vector3(parentPanel.localScale.x, parentPanel.localScale.y, 1);
+        return dialog;
     }
 }

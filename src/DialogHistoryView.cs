@@ -56,7 +56,7 @@ public class DialogHistoryView : MonoBehaviour
 
             clone = Instantiate(historyRowPref,
                    container.transform.position,
-                   container.transform.rotation) as GameObject;
+                   container.transform.rotation);
 
             clone.transform.SetParent(container.transform);
             clone.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
@@ -68,16 +68,16 @@ public class DialogHistoryView : MonoBehaviour
 
                 // Rows are matched to players by user name, so a row may list them in any order; a
                 // missing player shows "-".
-                ISFSObject itr = getObjectByUserName(header.GetSFSObject(j).GetUtfString("USER_NAME"), body);
+                ISFSObject entry = getObjectByUserName(header.GetSFSObject(j).GetUtfString("USER_NAME"), body);
 
-                GameUtil.findGameObject(clone, "P"+(j+1)).GetComponent<Text>().text = itr.GetUtfString("GAME_COUNT");
+                GameUtil.findGameObject(clone, "P"+(j+1)).GetComponent<Text>().text = entry.GetUtfString("GAME_COUNT");
             }
 
         }
 
         clone = Instantiate(historyRowPref,
                    container.transform.position,
-                   container.transform.rotation) as GameObject;
+                   container.transform.rotation);
         clone.transform.SetParent(container.transform);
         clone.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
         clone.SetActive(true);
@@ -87,9 +87,9 @@ public class DialogHistoryView : MonoBehaviour
         {
 
             // Totals are taken from the header entry, not summed over the rows.
-            ISFSObject itr = getObjectByUserName(header.GetSFSObject(j).GetUtfString("USER_NAME"), header);
+            ISFSObject entry = getObjectByUserName(header.GetSFSObject(j).GetUtfString("USER_NAME"), header);
 
-            GameUtil.findGameObject(clone, "P"+(j+1)).GetComponent<Text>().text = itr.GetUtfString("GAME_TOTAL_CHIPS");
+            GameUtil.findGameObject(clone, "P"+(j+1)).GetComponent<Text>().text = entry.GetUtfString("GAME_TOTAL_CHIPS");
         }
 
 
@@ -121,15 +121,15 @@ public class DialogHistoryView : MonoBehaviour
             }
         }
         Debug.Log("*****User Not Found***************************");
-        ISFSObject p2 = new SFSObject();
-        p2.PutUtfString("GAME_UNIQUE_ID", "");
-        p2.PutUtfString("USER_FULL_NAME", "-");
-        p2.PutUtfString("USER_NAME", userName);
-        p2.PutUtfString("GAME_COUNT", "-");
-        p2.PutUtfString("GAME_TOTAL_CHIPS", "-");
-        p2.PutUtfString("RESULT_TEXT", "-");
+        ISFSObject placeholder = new SFSObject();
+        placeholder.PutUtfString("GAME_UNIQUE_ID", "");
+        placeholder.PutUtfString("USER_FULL_NAME", "-");
+        placeholder.PutUtfString("USER_NAME", userName);
+        placeholder.PutUtfString("GAME_COUNT", "-");
+        placeholder.PutUtfString("GAME_TOTAL_CHIPS", "-");
+        placeholder.PutUtfString("RESULT_TEXT", "-");
 
-        return p2;
+        return placeholder;
     }
 
 

@@ -18,10 +18,10 @@ public class DialogQuitConfirm : MonoBehaviour
 
 	void Start()
 	{
-		GameObject y, n;
-		y = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject, "Buttons"), "Yes");
-		n = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject, "Buttons"), "No");
-		y.GetComponent<Button>().onClick.AddListener(delegate ()
+		GameObject yesButton, noButton;
+		yesButton = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject, "Buttons"), "Yes");
+		noButton = GameUtil.findChildGameObject(GameUtil.findChildGameObject(gameObject, "Buttons"), "No");
+		yesButton.GetComponent<Button>().onClick.AddListener(delegate ()
 		{
             if (dialogCallback != null)
             {
@@ -30,7 +30,7 @@ public class DialogQuitConfirm : MonoBehaviour
             return;
         });
 
-		n.GetComponent<Button>().onClick.AddListener(delegate ()
+		noButton.GetComponent<Button>().onClick.AddListener(delegate ()
 		{
             if (dialogCallbackNo != null)
 			{

@@ -87,9 +87,8 @@ public class DialogsGamePlay : MonoBehaviour
 		dialogHandle.SetupDelegateCallbackNo(dialogCallbackNo);
 
 		GameUtil.findGameObject(dialogSelfHandle, "Message").GetComponent<Text>().text = message;
-		GameObject tmpChildObj3 = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogSelfHandle, "Buttons"), "No");
-		Button yesBtn = tmpChildObj3.GetComponent<Button>();
-		tmpChildObj3.SetActive(optionNo);
+		GameObject noButton = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogSelfHandle, "Buttons"), "No");
+		noButton.SetActive(optionNo);
 		if (GameUtil.findGameObject(dialogSelfHandle, "Close") != null)
 		{
 			closeButton = GameUtil.findGameObject(dialogSelfHandle, "Close");
@@ -128,9 +127,8 @@ public class DialogsGamePlay : MonoBehaviour
 		dialogHandle.SetupDelegateCallbackNo(dialogCallbackNo);
 
 		GameUtil.findGameObject(dialogConfirmMessage, "Message").GetComponent<Text>().text = message;
-		GameObject tmpChildObj3 = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogConfirmMessage, "Buttons"), "No");
-		Button yesBtn = tmpChildObj3.GetComponent<Button>();
-		tmpChildObj3.SetActive(optionNo);
+		GameObject noButton = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogConfirmMessage, "Buttons"), "No");
+		noButton.SetActive(optionNo);
 		if (GameUtil.findGameObject(dialogConfirmMessage, "Close") != null)
 		{
 			closeButton = GameUtil.findGameObject(dialogConfirmMessage, "Close");
@@ -157,9 +155,8 @@ public class DialogsGamePlay : MonoBehaviour
 		dialogHandle.SetupDelegateCallbackNo(dialogCallbackNo);
 
 		GameUtil.findGameObject(dialogQuitMessage, "Message").GetComponent<Text>().text = message;
-		GameObject tmpChildObj3 = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogQuitMessage, "Buttons"), "No");
-		Button yesBtn = tmpChildObj3.GetComponent<Button>();
-		tmpChildObj3.SetActive(optionNo);
+		GameObject noButton = GameUtil.findChildGameObject(GameUtil.findChildGameObject(dialogQuitMessage, "Buttons"), "No");
+		noButton.SetActive(optionNo);
 		if (GameUtil.findGameObject(dialogQuitMessage, "Close") != null)
 		{
 			closeButton = GameUtil.findGameObject(dialogQuitMessage, "Close");

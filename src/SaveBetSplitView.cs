@@ -62,16 +62,16 @@ public class SaveBetSplitView : MonoBehaviour {
     /// </summary>
     public void skip() {
         close();
-        ISFSObject sttData = new SFSObject();
-        sttData.PutUtfString("GAME_TYPE", gr.gameType);
-        sttData.PutUtfString("ROOM_NAME", data.GetUtfString("ROOM_NAME"));
-        sttData.PutUtfString("GAME_UNIQUE_ID",
+        ISFSObject choice = new SFSObject();
+        choice.PutUtfString("GAME_TYPE", gr.gameType);
+        choice.PutUtfString("ROOM_NAME", data.GetUtfString("ROOM_NAME"));
+        choice.PutUtfString("GAME_UNIQUE_ID",
             data.GetUtfString("GAME_UNIQUE_ID"));
-        sttData.PutUtfString("SAVE_SPLIT_FLAG", saveSplitFlag);
+        choice.PutUtfString("SAVE_SPLIT_FLAG", saveSplitFlag);
         // Skip sends the current flag with a CANCEL choice, so the server learns which option was
         // declined.
-        sttData.PutUtfString("PLAYER_CHOICE", Constants.PlayerChoice.CANCEL);
-        ServerManager.Instance.saveBetAndSplitChoiceRequest(sttData);
+        choice.PutUtfString("PLAYER_CHOICE", Constants.PlayerChoice.CANCEL);
+        ServerManager.Instance.saveBetAndSplitChoiceRequest(choice);
     }
 
     public void optionButtonsEnable(bool enable) {
@@ -79,14 +79,14 @@ public class SaveBetSplitView : MonoBehaviour {
     }
 
     public void confirm() {
-        ISFSObject stData = new SFSObject();
-        stData.PutUtfString("GAME_TYPE", gr.gameType);
-        stData.PutUtfString("ROOM_NAME", data.GetUtfString("ROOM_NAME"));
-        stData.PutUtfString("GAME_UNIQUE_ID",
+        ISFSObject choice = new SFSObject();
+        choice.PutUtfString("GAME_TYPE", gr.gameType);
+        choice.PutUtfString("ROOM_NAME", data.GetUtfString("ROOM_NAME"));
+        choice.PutUtfString("GAME_UNIQUE_ID",
             data.GetUtfString("GAME_UNIQUE_ID"));
-        stData.PutUtfString("SAVE_SPLIT_FLAG", saveSplitFlag);
-        stData.PutUtfString("PLAYER_CHOICE", Constants.PlayerChoice.OK);
-        ServerManager.Instance.saveBetAndSplitChoiceRequest(stData);
+        choice.PutUtfString("SAVE_SPLIT_FLAG", saveSplitFlag);
+        choice.PutUtfString("PLAYER_CHOICE", Constants.PlayerChoice.OK);
+        ServerManager.Instance.saveBetAndSplitChoiceRequest(choice);
         // Both buttons are locked after one confirm so the choice is sent only once; the dialog
         // stays open until closed or timed out.
         confirmButton.interactable = false;
