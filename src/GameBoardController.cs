@@ -68,7 +68,7 @@ public class GameBoardController : MonoBehaviour
     public delegate void CallMethodDelegate(ISFSObject sfsObject);
 
     public delegate void DiscardedCardEvent(ISFSObject param);
-    private DiscardedCardEvent discardedCarder;
+    private DiscardedCardEvent discardedCardsCallback;
 
     public SaveBetSplitView saveBetSplitView = null;
 
@@ -248,16 +248,16 @@ public class GameBoardController : MonoBehaviour
     public void legValueEvent(int lagValue)
     {
         lastLagValue = lagValue;
-        int orange= Constants.Application.MAX_LAG_VALUE / 3;
+        int third= Constants.Application.MAX_LAG_VALUE / 3;
         if (lagValue >= Constants.Application.MAX_LAG_VALUE)
         {
             view.updateSignal(1);
         }
-        else if (lagValue >= (orange*2))
+        else if (lagValue >= (third*2))
         {
             view.updateSignal(2);
         }
-        else if (lagValue >= orange)
+        else if (lagValue >= third)
         {
             view.updateSignal(3);
         }
@@ -1150,14 +1150,14 @@ public class GameBoardController : MonoBehaviour
             ISFSArray splitData = loadDataObj.GetSFSArray(Constants.ApiKey.GameApi.SPLIT_DATA);
             if (splitData != null)
             {
-                ISFSObject a;
+                ISFSObject row;
                 for (int i = 0; i < splitData.Count; i++)
                 {
-                    a = splitData.GetSFSObject(i);
+                    row = splitData.GetSFSObject(i);
 
-                    if (a.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
+                    if (row.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
                     {
-                        a.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
+                        row.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
                                 obj.GetUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE));
                         break;
                     }
@@ -1169,14 +1169,14 @@ public class GameBoardController : MonoBehaviour
             ISFSArray saveBetData = loadDataObj.GetSFSArray(Constants.ApiKey.RequestParam.SAVE_BET_DATA);
             if (saveBetData != null)
             {
-                ISFSObject a;
+                ISFSObject row;
                 for (int i = 0; i < saveBetData.Count; i++)
                 {
-                    a = saveBetData.GetSFSObject(i);
+                    row = saveBetData.GetSFSObject(i);
 
-                    if (a.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
+                    if (row.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
                     {
-                        a.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
+                        row.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
                                 obj.GetUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE));
                         break;
                     }
@@ -1189,14 +1189,14 @@ public class GameBoardController : MonoBehaviour
             ISFSArray okForAnyThing = loadDataObj.GetSFSArray("OK_FOR_ANY_THING");
             if (okForAnyThing != null)
             {
-                ISFSObject a;
+                ISFSObject row;
                 for (int i = 0; i < okForAnyThing.Count; i++)
                 {
-                    a = okForAnyThing.GetSFSObject(i);
+                    row = okForAnyThing.GetSFSObject(i);
 
-                    if (a.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
+                    if (row.GetUtfString(Constants.ApiKey.GameApi.USER_NAME) == userName)
                     {
-                        a.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
+                        row.PutUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE,
                                 obj.GetUtfString(Constants.ApiKey.RequestParam.PLAYER_CHOICE));
                         break;
                     }
@@ -1266,17 +1266,17 @@ public class GameBoardController : MonoBehaviour
 
         // Slots 13 and 14 hold the joker and the first discarded card. The hand must have exactly
         // 13 cards so these slots come right after it and the array length of 15 fits.
-        ISFSObject[] temp = new SFSObject[cardArray.Count + 2];
+        ISFSObject[] cardsForPlay = new SFSObject[cardArray.Count + 2];
 
         for (int i = 0; i < cardArray.Count; i++)
         {
-            temp[i] = (ISFSObject)cardArray[i];
+            cardsForPlay[i] = (ISFSObject)cardArray[i];
         }
-        temp[13] = obj.GetSFSObject(Constants.ApiKey.GameApi.DUMMY_CARD);
-        temp[14] = obj.GetSFSObject(Constants.ApiKey.GameApi.DISCARDED_CARD);
-        dummyCard = temp[13];
+        cardsForPlay[13] = obj.GetSFSObject(Constants.ApiKey.GameApi.DUMMY_CARD);
+        cardsForPlay[14] = obj.GetSFSObject(Constants.ApiKey.GameApi.DISCARDED_CARD);
+        dummyCard = cardsForPlay[13];
 
-        view.cardsDistributeForPlay(temp);
+        view.cardsDistributeForPlay(cardsForPlay);
         if (topLeftTimerCoroutine != null)
         {
             Animations.Instance.StopCoroutine(topLeftTimerCoroutine);
@@ -1303,23 +1303,23 @@ public class GameBoardController : MonoBehaviour
     /// </summary>
     public GameObject[] activeUserGameObjects(GameObject[] destinations)
     {
-        GameObject[] gm = null;
+        GameObject[] seats = null;
         if (this.gameRecord.maxPlayer == "2")
         {
-            gm = new GameObject[2];
-            gm[0] = destinations[0];
-            gm[1] = destinations[3];
+            seats = new GameObject[2];
+            seats[0] = destinations[0];
+            seats[1] = destinations[3];
         }
         else
         {
-            gm = new GameObject[userList.Size()];
+            seats = new GameObject[userList.Size()];
 
             for (int i = 0; i < userList.Size(); i++)
             {
-                gm[i] = destinations[i];
+                seats[i] = destinations[i];
             }
         }
-        return gm;
+        return seats;
     }
 
     public void setTabEnable(bool enable)
@@ -1354,7 +1354,7 @@ public class GameBoardController : MonoBehaviour
     {
         // Re-requests the discard pile for the index and callback stored by the last
         // requestDiscardCards call.
-        requestDiscardCards(index, discardedCarder);
+        requestDiscardCards(discardTabIndex, discardedCardsCallback);
         if (settingView.isAudio())
         {
             SoundManager.Instance.playCardMoveAudio();
@@ -2190,16 +2190,16 @@ public class GameBoardController : MonoBehaviour
         ServerManager.Instance.requestPickCard(pickCard);
     }
 
-    int index;
+    int discardTabIndex;
     /// <summary>
     /// Stores the index and callback so playerTurnEvent can repeat the request. The index must be
     /// within userList.
     /// </summary>
     public void requestDiscardCards(int index, DiscardedCardEvent discarded)
     {
-        discardedCarder = discarded;
+        discardedCardsCallback = discarded;
 
-        this.index = index;
+        discardTabIndex = index;
         if (userList == null)
         {
             return;
@@ -2222,9 +2222,9 @@ public class GameBoardController : MonoBehaviour
             SoundManager.Instance.playCardMoveAudio();
 
         }
-        if (discardedCarder != null)
+        if (discardedCardsCallback != null)
         {
-            discardedCarder(param);
+            discardedCardsCallback(param);
         }
     }
 

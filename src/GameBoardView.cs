@@ -2466,7 +2466,7 @@ public class GameBoardView : MonoBehaviour
             go.SetActive(true);
             go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             go.AddComponent(typeof(DragOrderObject));
-            ((GameObject)go.transform.GetChild(1).gameObject).SetActive(true);
+            go.transform.GetChild(1).gameObject.SetActive(true);
 
             CardProperty cp = go.GetComponent<CardProperty>();
             cp.setData(arr.GetSFSObject(i));
