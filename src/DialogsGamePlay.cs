@@ -110,7 +110,7 @@ public class DialogsGamePlay : MonoBehaviour
 		dialogReportProblem.SetActive(true);
 	}
 	
-    public DialogJoinConfirm openConfirmDialog(UnityEngine.Events.UnityAction dialogCallback, string message = "Do you want to join Play Cash Table?", bool optionNo = true, bool close = false, bool outSideClickable = false, UnityAction dialogCallbackNo = null, string title = "Gamer Cluster")
+    public DialogJoinConfirm openConfirmDialog(UnityEngine.Events.UnityAction dialogCallback, string message = "Do you want to join Play Cash Table?", bool optionNo = true, bool close = false, bool outSideClickable = false, UnityAction dialogCallbackNo = null, string title = Constants.Messages.HEADER_GAMER_CLUSTER)
 	{
 		hideAllDialog();
 		dialogParent.SetActive(true);

@@ -468,7 +468,7 @@ public class GameBoardController : MonoBehaviour
                     {
                         view.leaveTable();
                     },
-                    "This table has been finished. Choose another table for watch", false, false, false, null, Constants.Messages.HEADER_GAME_FINISH
+                    Constants.Message.TABLE_END, false, false, false, null, Constants.Messages.HEADER_GAME_FINISH
             );
             yield return null;
         }
@@ -1945,7 +1945,7 @@ public class GameBoardController : MonoBehaviour
                },
                param.GetUtfString(Constants.ApiKey.RequestParam.RESULT_MESSAGE),
                false, false, false,
-               null ,"Rejoin"
+               null ,Constants.Messages.HEADER_REJOIN
        );
     }
 

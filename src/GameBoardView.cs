@@ -239,7 +239,7 @@ public class GameBoardView : MonoBehaviour
         {
             if (controller.getDeckCardForPick() == null || controller.getDeckCardForPick().GetUtfString("USER_NAME") != dashView.controller.getUser().userName)
             {
-                controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(leaveTableConfirm), "Are you sure you want to leave table?", true, false, false, null, "Leave Table");
+                controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(leaveTableConfirm), Constants.Message.LEAVE_TABLE_CONFIRMATION, true, false, false, null, "Leave Table");
             }
         }
     }
@@ -1184,7 +1184,7 @@ public class GameBoardView : MonoBehaviour
                 cardJoker != null && cardJoker.Contains("J") && controller.getLastDiscardedCard().GetUtfString("CARD_RESOURCE_VALUE").Contains("01")
             )
             {
-                toastShow("Joker can't pick from discard deck.", 2f);
+                toastShow(Constants.Message.JOKER_NOT_PICK, 2f);
                 if(controller.settingView.isAudio())
                 SoundManager.Instance.playErrorAudio();
                 return;
@@ -1233,12 +1233,12 @@ public class GameBoardView : MonoBehaviour
         }
         if (!cardPickEnable && isTimerRunnung)
         {
-            toastShow("Please select a card for discard from your hand", 1);
+            toastShow(Constants.Message.DISCARD_CARD_SELETCT_FROM_HAND, 1);
             Debug.Log("Please select a card for discard from your hand");
         }
         else
         {
-            toastShow("Wait for your turn", 1);
+            toastShow(Constants.Message.WAIT_FOR_YOUR_TURN, 1);
             Debug.Log("Wait for your turn");
         }
     }
@@ -1296,12 +1296,12 @@ public class GameBoardView : MonoBehaviour
         }
         if (!cardPickEnable && isTimerRunnung)
         {
-            toastShow("Please discard a card from your hand", 1);
+            toastShow(Constants.Message.DISCARD_CARD_FROM_HAND, 1);
             Debug.Log("Please discard a card from your hand");
         }
         else
         {
-            toastShow("Wait for your turn", 1);
+            toastShow(Constants.Message.WAIT_FOR_YOUR_TURN, 1);
             Debug.Log("Wait for your turn");
         }
     }
@@ -1804,7 +1804,7 @@ public class GameBoardView : MonoBehaviour
                  finishCard.transform.GetChild(0).GetComponent<DragOrderObject>().enabled = false;
                  finishCard.transform.GetChild(0).GetComponent<CardClick>().enabled = false;
              }
-         }, "Are you sure you want to finish?", true, false, false, () =>
+         }, Constants.Message.SHOW_CARD_CONFIRM, true, false, false, () =>
          {
              GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
              if (finishCard.transform.childCount>0)
@@ -1836,7 +1836,7 @@ public class GameBoardView : MonoBehaviour
 
     public void gameDropRequest()
     {
-        controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(dropConfirm), "Are you sure you want to drop game?", true, false, false, null, "Drop Game");
+        controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(dropConfirm), Constants.Message.DROP_CONFIRM, true, false, false, null, "Drop Game");
     }
 
     public void dropConfirm()
@@ -2099,7 +2099,7 @@ public class GameBoardView : MonoBehaviour
                 Debug.Log("Card Calculate Count = " + cardCount);
             }
             controller.requestResultCard(cardGroups);
-        }, "Are you sure you want to declare?", true, false, false, () =>
+        }, Constants.Message.AUTO_POPULATE_GROUP, true, false, false, () =>
         {
             controller.dialogGames.hideAllDialog();
             cardShowView.removeHanger1();
@@ -2193,7 +2193,7 @@ public class GameBoardView : MonoBehaviour
 
                 if (amount > DashboardController.getUserStatic().realChips)
                 {
-                    dashView.openSimpleMessageDialog("Please Enter an amount less then your balance.", true, false);
+                    dashView.openSimpleMessageDialog(Constants.Message.ENTER_LESS_AMOUNT, true, false);
                     return;
                 }
             }
@@ -2201,7 +2201,7 @@ public class GameBoardView : MonoBehaviour
             {
                 if (amount > DashboardController.getUserStatic().playChips)
                 {
-                    dashView.openSimpleMessageDialog("Please Enter an amount less then your balance.", true, false);
+                    dashView.openSimpleMessageDialog(Constants.Message.ENTER_LESS_AMOUNT, true, false);
                     return;
                 }
             }
