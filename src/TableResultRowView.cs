@@ -89,14 +89,14 @@ public class TableResultRowView : MonoBehaviour {
         if (data.GetUtfString("USER_STATUS") != "ACTIVE") {
 
             // Non-active players must include CARDS_FOR_RESULT with GROUP_1 to GROUP_6.
-            ISFSObject cg = data.GetSFSObject("CARDS_FOR_RESULT");
+            ISFSObject resultGroups = data.GetSFSObject("CARDS_FOR_RESULT");
 
-            ISFSArray group1 = cg.GetSFSArray("GROUP_1");
-            ISFSArray group2 = cg.GetSFSArray("GROUP_2");
-            ISFSArray group3 = cg.GetSFSArray("GROUP_3");
-            ISFSArray group4 = cg.GetSFSArray("GROUP_4");
-            ISFSArray group5 = cg.GetSFSArray("GROUP_5");
-            ISFSArray group6 = cg.GetSFSArray("GROUP_6");
+            ISFSArray group1 = resultGroups.GetSFSArray("GROUP_1");
+            ISFSArray group2 = resultGroups.GetSFSArray("GROUP_2");
+            ISFSArray group3 = resultGroups.GetSFSArray("GROUP_3");
+            ISFSArray group4 = resultGroups.GetSFSArray("GROUP_4");
+            ISFSArray group5 = resultGroups.GetSFSArray("GROUP_5");
+            ISFSArray group6 = resultGroups.GetSFSArray("GROUP_6");
             // Reset per row so the 13-card cap spans all groups of one player.
             count = 0;
 
@@ -117,46 +117,46 @@ public class TableResultRowView : MonoBehaviour {
         GameObject parent = cardsContainer.transform.parent.gameObject;
         parent.GetComponent<HorizontalLayoutGroup>().enabled = true;
         // The template is cloned with its children, which are destroyed before cards are added.
-        GameObject GroupCard = Instantiate(cardsContainer,
+        GameObject group = Instantiate(cardsContainer,
             cardsContainer.transform.position,
             cardsContainer.transform.rotation);
-        GroupCard.transform.SetParent(parent.transform);
-        GroupCard.SetActive(true);
-        GroupCard.transform.localScale = new Vector3(
+        group.transform.SetParent(parent.transform);
+        group.SetActive(true);
+        group.transform.localScale = new Vector3(
             cardsContainer.transform.localScale.x, cardsContainer.transform.localScale.y,
             cardsContainer.transform.localScale.z);
-        GroupCard.GetComponent<HorizontalLayoutGroup>().enabled = true;
+        group.GetComponent<HorizontalLayoutGroup>().enabled = true;
 
-        for (int c = 0; c < GroupCard.transform.childCount; c++) {
+        for (int c = 0; c < group.transform.childCount; c++) {
             // Destroy is deferred, so old children still count until frame end.
-            Destroy(GroupCard.transform.GetChild(c).gameObject);
+            Destroy(group.transform.GetChild(c).gameObject);
         }
         // Cards past the 13th are skipped, and the group width below counts only the cards placed.
         int first = count;
         for (int i = 0; i < list.Count && count < 13; i++) {
             count++;
-            GameObject cardDummy = Instantiate(preFabsCardBack55);
-            cardDummy.transform.SetParent(GroupCard.transform);
-            cardDummy.SetActive(true);
+            GameObject card = Instantiate(preFabsCardBack55);
+            card.transform.SetParent(group.transform);
+            card.SetActive(true);
 
-            CardProperty cp = cardDummy.GetComponent<CardProperty>();
+            CardProperty cp = card.GetComponent<CardProperty>();
 
             //put data into cp comming from data
             cp.setData((ISFSObject)list[i]);
 
-            Image img = cardDummy.GetComponent<Image>();
+            Image img = card.GetComponent<Image>();
             Sprite sprite = GameUtil.loadCard(cp, cutJoker);
             img.sprite = sprite;
             if (list.Count == 1) {// mean a joker
-                RectTransform rt = GroupCard.GetComponent<RectTransform>();
+                RectTransform rt = group.GetComponent<RectTransform>();
                 Vector2 size = rt.sizeDelta;
-                Debug.Log(GroupCard.transform.childCount + "Size Delta=" + (GroupCard.transform.childCount * 13.4f + 18));
+                Debug.Log(group.transform.childCount + "Size Delta=" + (group.transform.childCount * 13.4f + 18));
                 // Overwritten below for every group.
                 rt.sizeDelta = new Vector2(31.4f, size.y);
             }
         }
 
-        RectTransform rectTransform = GroupCard.GetComponent<RectTransform>();
+        RectTransform rectTransform = group.GetComponent<RectTransform>();
         Vector2 sizeDelta = rectTransform.sizeDelta;
         // Width is 13.4 per card plus 18, e.g. 3 cards give 58.2.
         rectTransform.sizeDelta = new Vector2((count - first) * 13.4f + 18f, sizeDelta.y);
