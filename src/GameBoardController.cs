@@ -1999,12 +1999,12 @@ public class GameBoardController : MonoBehaviour
 
     public void infoMessageEvent(ISFSObject param)
     {
-        DialogJoinConfirm dj = DialogController.openGameInfoDialog().GetComponent<DialogJoinConfirm>();
+        DialogJoinConfirm infoDialog = DialogController.openGameInfoDialog().GetComponent<DialogJoinConfirm>();
 
-        dj.setMessage(param.GetUtfString(Constants.ApiKey.RequestParam.RESULT_MESSAGE));
-        dj.positiveEnable(false);
-        dj.negativeEnable(false);
-        dj.enableCloseButton(true);
+        infoDialog.setMessage(param.GetUtfString(Constants.ApiKey.RequestParam.RESULT_MESSAGE));
+        infoDialog.positiveEnable(false);
+        infoDialog.negativeEnable(false);
+        infoDialog.enableCloseButton(true);
         dialogGames.openSimpleMessageDialog(param.GetUtfString(Constants.ApiKey.RequestParam.RESULT_MESSAGE), true, false, false);
     }
 

@@ -1026,7 +1026,7 @@ public class GameBoardView : MonoBehaviour
             if (userName == DashboardController.getUserStatic().userName)
             {
                 currentUserPack = true;
-                ArrayList ls = new ArrayList();
+                ArrayList handCards = new ArrayList();
 
                 // Every card in the local hand is gathered into one new group, and that group is
                 // taken out of the layout container so the pack animation can fold it. resetView
@@ -1037,13 +1037,13 @@ public class GameBoardView : MonoBehaviour
                     GameObject groupObj = parentGo.transform.GetChild(i).gameObject;
                     for (int j = 0; j < groupObj.transform.childCount; j++)
                     {
-                        GameObject c = groupObj.transform.GetChild(j).gameObject;
-                        ls.Add(c);
+                        GameObject card = groupObj.transform.GetChild(j).gameObject;
+                        handCards.Add(card);
                     }
                 }
 
 
-                makeGroup(ls);
+                makeGroup(handCards);
                 // makeGroup inserts the new group at sibling index 0, so child 0 is the group that
                 // holds the whole hand.
                 cContainer = parentGo.transform.GetChild(0).gameObject;
@@ -2294,12 +2294,11 @@ public class GameBoardView : MonoBehaviour
         {
             for (int k = 0; k < 13; k++)
             {
-                GameObject cg = null;
-                cg = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
-                cg.transform.SetParent(parent.transform);
-                cg.SetActive(true);
-                cg.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
-                ((GameObject[])cardsGroup[i])[k] = cg;
+                GameObject cardBack = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
+                cardBack.transform.SetParent(parent.transform);
+                cardBack.SetActive(true);
+                cardBack.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+                ((GameObject[])cardsGroup[i])[k] = cardBack;
             }
         }
 
@@ -2622,13 +2621,13 @@ public class GameBoardView : MonoBehaviour
     {
         GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
 
-        int t = 0;
+        int count = 0;
         for (int i = 0; i < parentGo.transform.childCount; i++)
         {
             GameObject child = parentGo.transform.GetChild(i).gameObject;
-            t = t + child.transform.childCount;
+            count = count + child.transform.childCount;
         }
-        return t;
+        return count;
     }
     public void openMenuBox()
     {
