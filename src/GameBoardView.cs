@@ -230,16 +230,16 @@ public class GameBoardView : MonoBehaviour
     {
         byte gameState = controller.getGameState();
         if (controller.getGameRecord().gameSubType.Contains("BT") &&
-            gameState != 0 && gameState != 1)
+            gameState != Constants.GameState.WAITING_FOR_PLAYER && gameState != Constants.GameState.WAITING_FOR_GAME_START)
         {
             return;
         }
-        if (gameState == 0 || gameState == 1 ||
-            gameState == 4 || gameState >= 5 && gameState < 10)
+        if (gameState == Constants.GameState.WAITING_FOR_PLAYER || gameState == Constants.GameState.WAITING_FOR_GAME_START ||
+            gameState == Constants.GameState.PICK_CARD || gameState >= Constants.GameState.PLAYER_TURN && gameState < Constants.GameState.SHOW_CARD)
         {
             if (controller.getDeckCardForPick() == null || controller.getDeckCardForPick().GetUtfString("USER_NAME") != dashView.controller.getUser().userName)
             {
-                controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(leaveTableConfirm), "Are you sure you want to leave table?", true, false, false, null, "Leave Table");
+                controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(leaveTableConfirm), Constants.Message.LEAVE_TABLE_CONFIRMATION, true, false, false, null, "Leave Table");
             }
         }
     }
@@ -310,10 +310,10 @@ public class GameBoardView : MonoBehaviour
 
         parentUnvisible.gameObject.GetComponent<HorizontalLayoutGroup>().childAlignment = TextAnchor.MiddleCenter;
 
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        if (liu != null)
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        if (layout != null)
         {
-            liu.enabled = false;
+            layout.enabled = false;
 
         }
 
@@ -395,20 +395,20 @@ public class GameBoardView : MonoBehaviour
         // The whole dealt hand goes into GROUP_1 and groups 2 to 6 are sent empty. That keeps the
         // six-key shape that setup13Cards reads.
         ISFSArray cardsArray = new SFSArray();
-        ISFSObject objArray = new SFSObject();
-        objArray.PutSFSArray("GROUP_6", new SFSArray());
-        objArray.PutSFSArray("GROUP_5", new SFSArray());
-        objArray.PutSFSArray("GROUP_4", new SFSArray());
-        objArray.PutSFSArray("GROUP_3", new SFSArray());
-        objArray.PutSFSArray("GROUP_2", new SFSArray());
+        ISFSObject cardGroups = new SFSObject();
+        cardGroups.PutSFSArray("GROUP_6", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_4", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_3", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_2", new SFSArray());
 
         for (int i = 0; i < 13; i++)
         {
             cardsArray.AddSFSObject(cards[i]);
         }
-        objArray.PutSFSArray("GROUP_1", cardsArray);
+        cardGroups.PutSFSArray("GROUP_1", cardsArray);
 
-        setup13Cards(objArray);
+        setup13Cards(cardGroups);
 
         userCardsSetup();
 
@@ -591,7 +591,7 @@ public class GameBoardView : MonoBehaviour
     IEnumerator pickCardEnum(ISFSObject obj)
     {
         yield return new WaitForSeconds(1f);
-        if (obj.GetSFSObject("CARD_PICKED_EVENT_DATA").GetUtfString("CARD_LOCATION")== "DECK_LOCALION")
+        if (obj.GetSFSObject("CARD_PICKED_EVENT_DATA").GetUtfString("CARD_LOCATION")== Constants.CardLocation.DECK)
         {
             pickDeckCard(false);
         }
@@ -600,7 +600,7 @@ public class GameBoardView : MonoBehaviour
             pickDiscardCard(false);
         }
     }
-    float temp = 100;
+    float lastBeepSeconds = 100;
     public void remainningTimerEvent(float rSeconds)
     {
         if (rSeconds < 10 && rSeconds >= 1)
@@ -608,20 +608,20 @@ public class GameBoardView : MonoBehaviour
             if (controller != null && controller.getDeckCardForPick() != null && controller.getDeckCardForPick().GetUtfString("USER_NAME") == controller.currentUser.userName&& controller.settingView.isAudio())
             {
                 // A beep plays at most once for each 0.5 s the timer drops, and only while between
-                // 1 and 10 s remain. For example, at 9.4 s it beeps and temp becomes 9.4; the next
+                // 1 and 10 s remain. For example, at 9.4 s it beeps and lastBeepSeconds becomes 9.4; the next
                 // beep comes at 8.9 s or below.
-                if (temp - rSeconds >= 0.5f)
+                if (lastBeepSeconds - rSeconds >= 0.5f)
                 {
                     SoundManager.Instance.playBeepAudio();
-                    temp = rSeconds;
+                    lastBeepSeconds = rSeconds;
                 }
             }
         }
-        // Once under 1 s, temp is set back to 100 so the next turn beeps again from the start.
+        // Once under 1 s, lastBeepSeconds is set back to 100 so the next turn beeps again from the start.
         // isTimerRunnung turns false, and that blocks picks and discards.
         if (rSeconds < 1)
         {
-            temp = 100;
+            lastBeepSeconds = 100;
         }
         if (rSeconds < 1)
         {
@@ -769,9 +769,9 @@ public class GameBoardView : MonoBehaviour
         // The open discard pile is trimmed to one card before the new discard animates in.
         while (leftCardOpen.transform.childCount > 1)
         {
-            GameObject go1 = leftCardOpen.transform.GetChild(0).gameObject;
+            GameObject oldCard = leftCardOpen.transform.GetChild(0).gameObject;
             leftCardOpen.transform.GetChild(0).gameObject.transform.SetParent(null);
-            Destroy(go1);
+            Destroy(oldCard);
         }
 
         //Discard Animation
@@ -1026,7 +1026,7 @@ public class GameBoardView : MonoBehaviour
             if (userName == DashboardController.getUserStatic().userName)
             {
                 currentUserPack = true;
-                ArrayList ls = new ArrayList();
+                ArrayList handCards = new ArrayList();
 
                 // Every card in the local hand is gathered into one new group, and that group is
                 // taken out of the layout container so the pack animation can fold it. resetView
@@ -1037,13 +1037,13 @@ public class GameBoardView : MonoBehaviour
                     GameObject groupObj = parentGo.transform.GetChild(i).gameObject;
                     for (int j = 0; j < groupObj.transform.childCount; j++)
                     {
-                        GameObject c = groupObj.transform.GetChild(j).gameObject;
-                        ls.Add(c);
+                        GameObject card = groupObj.transform.GetChild(j).gameObject;
+                        handCards.Add(card);
                     }
                 }
 
 
-                makeGroup(ls);
+                makeGroup(handCards);
                 // makeGroup inserts the new group at sibling index 0, so child 0 is the group that
                 // holds the whole hand.
                 cContainer = parentGo.transform.GetChild(0).gameObject;
@@ -1070,7 +1070,7 @@ public class GameBoardView : MonoBehaviour
         }
         GameObject pickCardByUser = userSeatByName(userName);
         GameObject FromDestination = null;
-        if (pickFrom == "DECK_LOCALION")
+        if (pickFrom == Constants.CardLocation.DECK)
         {
             FromDestination = source.gameObject;
 
@@ -1184,7 +1184,7 @@ public class GameBoardView : MonoBehaviour
                 cardJoker != null && cardJoker.Contains("J") && controller.getLastDiscardedCard().GetUtfString("CARD_RESOURCE_VALUE").Contains("01")
             )
             {
-                toastShow("Joker can't pick from discard deck.", 2f);
+                toastShow(Constants.Message.JOKER_NOT_PICK, 2f);
                 if(controller.settingView.isAudio())
                 SoundManager.Instance.playErrorAudio();
                 return;
@@ -1233,12 +1233,12 @@ public class GameBoardView : MonoBehaviour
         }
         if (!cardPickEnable && isTimerRunnung)
         {
-            toastShow("Please select a card for discard from your hand", 1);
+            toastShow(Constants.Message.DISCARD_CARD_SELETCT_FROM_HAND, 1);
             Debug.Log("Please select a card for discard from your hand");
         }
         else
         {
-            toastShow("Wait for your turn", 1);
+            toastShow(Constants.Message.WAIT_FOR_YOUR_TURN, 1);
             Debug.Log("Wait for your turn");
         }
     }
@@ -1296,12 +1296,12 @@ public class GameBoardView : MonoBehaviour
         }
         if (!cardPickEnable && isTimerRunnung)
         {
-            toastShow("Please discard a card from your hand", 1);
+            toastShow(Constants.Message.DISCARD_CARD_FROM_HAND, 1);
             Debug.Log("Please discard a card from your hand");
         }
         else
         {
-            toastShow("Wait for your turn", 1);
+            toastShow(Constants.Message.WAIT_FOR_YOUR_TURN, 1);
             Debug.Log("Wait for your turn");
         }
     }
@@ -1312,9 +1312,9 @@ public class GameBoardView : MonoBehaviour
 
     public void discardCard()
     {
-        ISFSObject iSFSObject = new SFSObject();
-        iSFSObject.PutUtfString("IS_SHOW", "FALSE");
-        discardCard(iSFSObject);
+        ISFSObject request = new SFSObject();
+        request.PutUtfString("IS_SHOW", "FALSE");
+        discardCard(request);
     }
 
     public void discardCard(ISFSObject param)
@@ -1341,7 +1341,7 @@ public class GameBoardView : MonoBehaviour
                     return;
                 }
                 ISFSObject data = sCardGO.GetComponent<CardProperty>().getData();
-                data.PutUtfString("CARD_DRAW_TYPE", "DISCARDED");
+                data.PutUtfString("CARD_DRAW_TYPE", Constants.CardDrawType.DISCARDED);
                 data.PutUtfString("USER_NAME", DashboardController.getUserStatic().userName);
 
                 controller.setLastDiscardedCard(data);
@@ -1428,36 +1428,36 @@ public class GameBoardView : MonoBehaviour
             }
         }
 
-        HorizontalLayoutGroup liuu = parentGo.GetComponent<HorizontalLayoutGroup>();
-        if (liuu != null)
+        HorizontalLayoutGroup layout = parentGo.GetComponent<HorizontalLayoutGroup>();
+        if (layout != null)
         {
-            liuu.enabled = true;
+            layout.enabled = true;
 
         }
-        GameObject go22 = null;
+        GameObject newGroup = null;
 
         if (list.Count != 0)
         {
-            go22 = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
-            go22.transform.SetParent(parentGo.transform);
-            go22.transform.SetSiblingIndex(0);
-            go22.SetActive(true);
+            newGroup = Instantiate(unvisibleDestination, unvisibleDestination.transform.position, unvisibleDestination.transform.rotation);
+            newGroup.transform.SetParent(parentGo.transform);
+            newGroup.transform.SetSiblingIndex(0);
+            newGroup.SetActive(true);
             // The x and y of localScale are taken from the template's x and y. This same pattern
             // is used for every card and group created here.
-            go22.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+            newGroup.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
         }
 
-        if (go22 != null)
+        if (newGroup != null)
         {
-            liuu = go22.GetComponent<HorizontalLayoutGroup>();
-            liuu.enabled = true;
-            for (int i = 0; i < go22.transform.childCount; i++)
+            layout = newGroup.GetComponent<HorizontalLayoutGroup>();
+            layout.enabled = true;
+            for (int i = 0; i < newGroup.transform.childCount; i++)
             {
-                Destroy(go22.transform.GetChild(i).gameObject);
+                Destroy(newGroup.transform.GetChild(i).gameObject);
             }
             for (int i = 0; i < list.Count; i++)
             {
-                ((GameObject)list[i]).transform.SetParent(go22.transform);
+                ((GameObject)list[i]).transform.SetParent(newGroup.transform);
             }
         }
 
@@ -1474,15 +1474,15 @@ public class GameBoardView : MonoBehaviour
                 Destroy(child);
             }
         }
-        if (go22 != null)
+        if (newGroup != null)
         {
-            RectTransform rect = go22.GetComponent<RectTransform>();
+            RectTransform rect = newGroup.GetComponent<RectTransform>();
             rect.sizeDelta = new Vector2(list.Count * 30 + 40, rectParent.sizeDelta.y);
 
 
-            if (go22.transform.childCount == 0)
+            if (newGroup.transform.childCount == 0)
             {
-                Destroy(go22);
+                Destroy(newGroup);
             }
         }
 
@@ -1497,20 +1497,20 @@ public class GameBoardView : MonoBehaviour
 
         // Game state 9 or above, or a show by this user, stops the layout change from being synced
         // to the server.
-        if (controller.getGameState() >= 9 ||
-            controller.getGameState() == 11 ||
+        if (controller.getGameState() >= Constants.GameState.VALIDATING_CARD ||
+            controller.getGameState() == Constants.GameState.PLAYER_PACK ||
             controller.getIsShowCardByCurrentUser())
         {
             return;
         }
 
-        ISFSObject objArray = new SFSObject();
-        objArray.PutSFSArray("GROUP_1", new SFSArray());
-        objArray.PutSFSArray("GROUP_2", new SFSArray());
-        objArray.PutSFSArray("GROUP_3", new SFSArray());
-        objArray.PutSFSArray("GROUP_4", new SFSArray());
-        objArray.PutSFSArray("GROUP_5", new SFSArray());
-        objArray.PutSFSArray("GROUP_6", new SFSArray());
+        ISFSObject cardGroups = new SFSObject();
+        cardGroups.PutSFSArray("GROUP_1", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_2", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_3", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_4", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+        cardGroups.PutSFSArray("GROUP_6", new SFSArray());
 
         // Groups past the sixth child are not sent. Keys with no group stay as empty arrays.
         for (int i = 0; i < parentGo.transform.childCount; i++)
@@ -1518,15 +1518,15 @@ public class GameBoardView : MonoBehaviour
             GameObject child = parentGo.transform.GetChild(i).gameObject;
             switch (i)
             {
-                case 0: objArray.PutSFSArray("GROUP_1", getCardsFromGroup(child)); break;
-                case 1: objArray.PutSFSArray("GROUP_2", getCardsFromGroup(child)); break;
-                case 2: objArray.PutSFSArray("GROUP_3", getCardsFromGroup(child)); break;
-                case 3: objArray.PutSFSArray("GROUP_4", getCardsFromGroup(child)); break;
-                case 4: objArray.PutSFSArray("GROUP_5", getCardsFromGroup(child)); break;
-                case 5: objArray.PutSFSArray("GROUP_6", getCardsFromGroup(child)); break;
+                case 0: cardGroups.PutSFSArray("GROUP_1", getCardsFromGroup(child)); break;
+                case 1: cardGroups.PutSFSArray("GROUP_2", getCardsFromGroup(child)); break;
+                case 2: cardGroups.PutSFSArray("GROUP_3", getCardsFromGroup(child)); break;
+                case 3: cardGroups.PutSFSArray("GROUP_4", getCardsFromGroup(child)); break;
+                case 4: cardGroups.PutSFSArray("GROUP_5", getCardsFromGroup(child)); break;
+                case 5: cardGroups.PutSFSArray("GROUP_6", getCardsFromGroup(child)); break;
             }
         }
-        controller.requestResultCard(objArray);
+        controller.requestResultCard(cardGroups);
         controller.getCardSelectedList().Clear();
     }
 
@@ -1571,33 +1571,33 @@ public class GameBoardView : MonoBehaviour
 
 
         GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
-        bool c13 = false;
+        bool hasThirteenCardGroup = false;
         for (int j = 0; j < parentGo.transform.childCount; j++)
         {
             GameObject childGo = parentGo.transform.GetChild(j).gameObject;
             if (childGo.transform.childCount >= 13)
             {
-                c13 = true;
+                hasThirteenCardGroup = true;
             }
             for (int i = 1; i < childGo.transform.childCount; i++)
             {
-                GameObject cni1Go = childGo.transform.GetChild(i).gameObject;
-                CardProperty cardPro = cni1Go.GetComponent<CardProperty>();
+                GameObject card = childGo.transform.GetChild(i).gameObject;
+                CardProperty cardPro = card.GetComponent<CardProperty>();
                 for (int k = 0; k < i; k++)
                 {
                     CardProperty crd = childGo.transform.GetChild(k).gameObject.GetComponent<CardProperty>();
                     if (cardPro.cardNo.CompareTo(crd.cardNo) < 0)
                     {
-                        cni1Go.transform.SetSiblingIndex(k);
+                        card.transform.SetSiblingIndex(k);
                         break;
                     }
                 }
             }
         }
 
-        // When c13 is false, the inner loop ends on the last child, so childContainer is the only
+        // When hasThirteenCardGroup is false, the inner loop ends on the last child, so childContainer is the only
         // group.
-        if (parentGo.transform.childCount == 1 || c13)
+        if (parentGo.transform.childCount == 1 || hasThirteenCardGroup)
         {
             GameObject childContainer = null;
             for (int j = 0; j < parentGo.transform.childCount; j++)
@@ -1707,10 +1707,10 @@ public class GameBoardView : MonoBehaviour
                 timer.GetComponent<Image>().fillAmount = 0;
             }
         }
-        GameObject go2 = GameUtil.findGameObject(currentUserSeat, "TimerImage");
-        if (go2 != null)
+        GameObject timerImage = GameUtil.findGameObject(currentUserSeat, "TimerImage");
+        if (timerImage != null)
         {
-            go2.GetComponent<Image>().fillAmount = 0;
+            timerImage.GetComponent<Image>().fillAmount = 0;
 
             GameUserView guv = currentUserSeat.GetComponent<GameUserView>();
             if (guv != null)
@@ -1751,7 +1751,7 @@ public class GameBoardView : MonoBehaviour
                  controller.dialogGames.hideAllDialog();
                  return;
              }
-             ISFSObject objGrt = new SFSObject();
+             ISFSObject cardGroups = new SFSObject();
              ISFSArray group1 = new SFSArray(); ISFSArray group2 = new SFSArray(); ISFSArray group3 = new SFSArray(); ISFSArray group4 = new SFSArray(); ISFSArray group5 = new SFSArray(); ISFSArray group6 = new SFSArray();
              for (int i = 0; i < parentUnvisible.childCount; i++)
              {
@@ -1790,21 +1790,21 @@ public class GameBoardView : MonoBehaviour
                      }
                  }
              }
-             objGrt.PutSFSArray("GROUP_1", group1);
-             objGrt.PutSFSArray("GROUP_2", group2);
-             objGrt.PutSFSArray("GROUP_3", group3);
-             objGrt.PutSFSArray("GROUP_4", group4);
-             objGrt.PutSFSArray("GROUP_5", group5);
-             objGrt.PutSFSArray("GROUP_6", group6);
-             objGrt.PutUtfString("IS_SHOW", "TRUE");
+             cardGroups.PutSFSArray("GROUP_1", group1);
+             cardGroups.PutSFSArray("GROUP_2", group2);
+             cardGroups.PutSFSArray("GROUP_3", group3);
+             cardGroups.PutSFSArray("GROUP_4", group4);
+             cardGroups.PutSFSArray("GROUP_5", group5);
+             cardGroups.PutSFSArray("GROUP_6", group6);
+             cardGroups.PutUtfString("IS_SHOW", "TRUE");
 
-             discardCard(objGrt);
+             discardCard(cardGroups);
              if (finishCard.transform.childCount > 0)
              {
                  finishCard.transform.GetChild(0).GetComponent<DragOrderObject>().enabled = false;
                  finishCard.transform.GetChild(0).GetComponent<CardClick>().enabled = false;
              }
-         }, "Are you sure you want to finish?", true, false, false, () =>
+         }, Constants.Message.SHOW_CARD_CONFIRM, true, false, false, () =>
          {
              GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
              if (finishCard.transform.childCount>0)
@@ -1836,7 +1836,7 @@ public class GameBoardView : MonoBehaviour
 
     public void gameDropRequest()
     {
-        controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(dropConfirm), "Are you sure you want to drop game?", true, false, false, null, "Drop Game");
+        controller.dialogGames.openConfirmDialog(new UnityEngine.Events.UnityAction(dropConfirm), Constants.Message.DROP_CONFIRM, true, false, false, null, "Drop Game");
     }
 
     public void dropConfirm()
@@ -2046,60 +2046,60 @@ public class GameBoardView : MonoBehaviour
         DialogJoinConfirm dialog = controller.dialogGames.openConfirmDialog(() =>
         {
             int cardCount = 0;
-            ISFSObject objGrt = null;
+            ISFSObject cardGroups = null;
             // One pass over the hangers and the remaining hand groups (a count other than 13 is
             // not sent by the controller). Each group fills the first key that is still empty.
             {
                 cardCount = 0;
-                objGrt = new SFSObject();
-                objGrt.PutSFSArray("GROUP_1", cardShowView.getHanger(1));
-                objGrt.PutSFSArray("GROUP_2", cardShowView.getHanger(2));
-                objGrt.PutSFSArray("GROUP_3", cardShowView.getHanger(3));
-                objGrt.PutSFSArray("GROUP_4", cardShowView.getHanger(4));
-                objGrt.PutSFSArray("GROUP_5", new SFSArray());
-                objGrt.PutSFSArray("GROUP_6", new SFSArray());
+                cardGroups = new SFSObject();
+                cardGroups.PutSFSArray("GROUP_1", cardShowView.getHanger(1));
+                cardGroups.PutSFSArray("GROUP_2", cardShowView.getHanger(2));
+                cardGroups.PutSFSArray("GROUP_3", cardShowView.getHanger(3));
+                cardGroups.PutSFSArray("GROUP_4", cardShowView.getHanger(4));
+                cardGroups.PutSFSArray("GROUP_5", new SFSArray());
+                cardGroups.PutSFSArray("GROUP_6", new SFSArray());
                 GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
                 for (int i = 0; i < parentGo.transform.childCount; i++)
                 {
                     GameObject child = parentGo.transform.GetChild(i).gameObject;
-                    if (objGrt.GetSFSArray("GROUP_1").Size() == 0)
+                    if (cardGroups.GetSFSArray("GROUP_1").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_1", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_1", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_2").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_2").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_2", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_2", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_3").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_3").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_3", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_3", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_4").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_4").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_4", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_4", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_5").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_5").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_5", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_5", getCardsFromGroup(child));
                     }
-                    else if (objGrt.GetSFSArray("GROUP_6").Size() == 0)
+                    else if (cardGroups.GetSFSArray("GROUP_6").Size() == 0)
                     {
-                        objGrt.PutSFSArray("GROUP_6", getCardsFromGroup(child));
+                        cardGroups.PutSFSArray("GROUP_6", getCardsFromGroup(child));
                     }
                 }
-                cardCount = objGrt.GetSFSArray("GROUP_1").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_2").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_3").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_4").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_5").Size();
-                cardCount += objGrt.GetSFSArray("GROUP_6").Size();
+                cardCount = cardGroups.GetSFSArray("GROUP_1").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_2").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_3").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_4").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_5").Size();
+                cardCount += cardGroups.GetSFSArray("GROUP_6").Size();
                 showCardsContainer.SetActive(false);
                 meldGroupButtons.SetActive(false);
                 controller.dialogGames.hideAllDialog();
                 Debug.Log("Card Calculate Count = " + cardCount);
             }
-            controller.requestResultCard(objGrt);
-        }, "Are you sure you want to declare?", true, false, false, () =>
+            controller.requestResultCard(cardGroups);
+        }, Constants.Message.AUTO_POPULATE_GROUP, true, false, false, () =>
         {
             controller.dialogGames.hideAllDialog();
             cardShowView.removeHanger1();
@@ -2193,7 +2193,7 @@ public class GameBoardView : MonoBehaviour
 
                 if (amount > DashboardController.getUserStatic().realChips)
                 {
-                    dashView.openSimpleMessageDialog("Please Enter an amount less then your balance.", true, false);
+                    dashView.openSimpleMessageDialog(Constants.Message.ENTER_LESS_AMOUNT, true, false);
                     return;
                 }
             }
@@ -2201,7 +2201,7 @@ public class GameBoardView : MonoBehaviour
             {
                 if (amount > DashboardController.getUserStatic().playChips)
                 {
-                    dashView.openSimpleMessageDialog("Please Enter an amount less then your balance.", true, false);
+                    dashView.openSimpleMessageDialog(Constants.Message.ENTER_LESS_AMOUNT, true, false);
                     return;
                 }
             }
@@ -2294,12 +2294,11 @@ public class GameBoardView : MonoBehaviour
         {
             for (int k = 0; k < 13; k++)
             {
-                GameObject cg = null;
-                cg = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
-                cg.transform.SetParent(parent.transform);
-                cg.SetActive(true);
-                cg.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
-                ((GameObject[])cardsGroup[i])[k] = cg;
+                GameObject cardBack = Instantiate(preFabsCardBack, source.transform.position, source.transform.rotation);
+                cardBack.transform.SetParent(parent.transform);
+                cardBack.SetActive(true);
+                cardBack.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
+                ((GameObject[])cardsGroup[i])[k] = cardBack;
             }
         }
 
@@ -2341,9 +2340,9 @@ public class GameBoardView : MonoBehaviour
     {
         enableTableMiddleItem(true);
         unvisibleDestination.AddComponent<HorizontalLayoutGroup>();
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        liu.enabled = true;
-        liu.spacing = -40;
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        layout.enabled = true;
+        layout.spacing = -40;
 
         ISFSArray group6 = obj.GetSFSArray("GROUP_6");
         ISFSArray group5 = obj.GetSFSArray("GROUP_5");
@@ -2410,9 +2409,9 @@ public class GameBoardView : MonoBehaviour
     {
         enableTableMiddleItem(true);
         unvisibleDestination.AddComponent<HorizontalLayoutGroup>();
-        HorizontalLayoutGroup liu = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
-        liu.enabled = true;
-        liu.spacing = -102;
+        HorizontalLayoutGroup layout = unvisibleDestination.GetComponent<HorizontalLayoutGroup>();
+        layout.enabled = true;
+        layout.spacing = -102;
 
         ISFSArray group6 = obj.GetSFSArray("GROUP_6");
         ISFSArray group5 = obj.GetSFSArray("GROUP_5");
@@ -2446,10 +2445,10 @@ public class GameBoardView : MonoBehaviour
         {
             GameObject go = (GameObject)tempGroup[j];
 
-            Image dif = ((GameObject)go.transform.GetChild(1).gameObject).GetComponent<Image>();
-            Color c = dif.color;
+            Image overlay = go.transform.GetChild(1).gameObject.GetComponent<Image>();
+            Color c = overlay.color;
             c.a = 0.0f;
-            dif.DOBlendableColor(c, 1.5f).SetDelay(1.5f);
+            overlay.DOBlendableColor(c, 1.5f).SetDelay(1.5f);
 
         }
     }
@@ -2466,7 +2465,7 @@ public class GameBoardView : MonoBehaviour
             go.SetActive(true);
             go.transform.localScale = new Vector3(unvisibleDestination.transform.localScale.x, unvisibleDestination.transform.localScale.y, 1);
             go.AddComponent(typeof(DragOrderObject));
-            ((GameObject)go.transform.GetChild(1).gameObject).SetActive(true);
+            go.transform.GetChild(1).gameObject.SetActive(true);
 
             CardProperty cp = go.GetComponent<CardProperty>();
             cp.setData(arr.GetSFSObject(i));
@@ -2622,13 +2621,13 @@ public class GameBoardView : MonoBehaviour
     {
         GameObject parentGo = unvisibleDestination.transform.parent.gameObject;
 
-        int t = 0;
+        int count = 0;
         for (int i = 0; i < parentGo.transform.childCount; i++)
         {
             GameObject child = parentGo.transform.GetChild(i).gameObject;
-            t = t + child.transform.childCount;
+            count = count + child.transform.childCount;
         }
-        return t;
+        return count;
     }
     public void openMenuBox()
     {
