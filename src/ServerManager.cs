@@ -1675,10 +1675,10 @@ public class ServerManager : MonoBehaviour
                 Debug.Log("Constants.ClientRequestType.GET_PRIVATE_TABLE_LIST =" + responseParam.GetDump());
                 if (responseParam.GetUtfString(Constants.JsonField.OPCODE) == Constants.StatusCode.SUCCESS)
                 {
-                    List<GameRecord> listP = new List<GameRecord>();
-                    List<GameRecord> listC = new List<GameRecord>();
-                    List<GameRecord> listD = new List<GameRecord>();
-                    List<GameRecord> listG = new List<GameRecord>();
+                    List<GameRecord> pointList = new List<GameRecord>();
+                    List<GameRecord> poolList = new List<GameRecord>();
+                    List<GameRecord> dealList = new List<GameRecord>();
+                    List<GameRecord> gunList = new List<GameRecord>();
                     ISFSArray list = responseParam.GetSFSArray("PRIVATE_TABLE_LIST");
                     ISFSObject obj = null;
                     GameRecord g = null;
@@ -1705,32 +1705,32 @@ public class ServerManager : MonoBehaviour
                         g.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
                         if (g.gameSubType == "PRJ")
                         {
-                            listP.Add(g);
+                            pointList.Add(g);
                         }
                         else if (g.gameSubType == "101")
                         {
-                            listC.Add(g);
+                            poolList.Add(g);
                         }
                         else if (g.gameSubType == "201")
                         {
-                            listC.Add(g);
+                            poolList.Add(g);
                         }
                         else if (g.gameSubType == "BT2")
                         {
-                            listD.Add(g);
+                            dealList.Add(g);
                         }
                         else if (g.gameSubType == "BT3")
                         {
-                            listD.Add(g);
+                            dealList.Add(g);
                         }
                         else if (g.gameSubType == "GUN")
                         {
-                            listG.Add(g);
+                            gunList.Add(g);
                         }
                     }
                     if (PrivateGameListEventer != null)
                     {
-                        PrivateGameListEventer(listP, listC, listD, listG);
+                        PrivateGameListEventer(pointList, poolList, dealList, gunList);
                     }
                     if (PrivateTableListEventer != null)
                     {
@@ -1746,20 +1746,20 @@ public class ServerManager : MonoBehaviour
                 Debug.Log("Constants.ClientRequestType.GET_PLAY_FOR_CASH_LIST=" + responseParam.GetDump());
                 if (responseParam.GetUtfString(Constants.JsonField.OPCODE) == Constants.StatusCode.SUCCESS)
                 {
-                    List<GameRecord> list148 = new List<GameRecord>();
-                    List<GameRecord> list201 = new List<GameRecord>();
-                    List<GameRecord> list101 = new List<GameRecord>();
-                    List<GameRecord> list236 = new List<GameRecord>();
-                    ISFSArray list2148 = responseParam.GetSFSArray("GAME_LIST_PRJ");
-                    ISFSArray list3201 = responseParam.GetSFSArray("GAME_LIST_201");
-                    ISFSArray list4101 = responseParam.GetSFSArray("GAME_LIST_101");
-                    ISFSArray list518 = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
-                    ISFSArray list6236 = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
+                    List<GameRecord> pointList = new List<GameRecord>();
+                    List<GameRecord> poolList = new List<GameRecord>();
+                    List<GameRecord> dealList = new List<GameRecord>();
+                    List<GameRecord> gunList = new List<GameRecord>();
+                    ISFSArray pointArray = responseParam.GetSFSArray("GAME_LIST_PRJ");
+                    ISFSArray pool201Array = responseParam.GetSFSArray("GAME_LIST_201");
+                    ISFSArray pool101Array = responseParam.GetSFSArray("GAME_LIST_101");
+                    ISFSArray bestOfXArray = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
+                    ISFSArray gunShotArray = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
                     GameRecord g1 = null;
                     ISFSObject obj = null;
-                    for (int i = 0; i < list2148.Count; i++)
+                    for (int i = 0; i < pointArray.Count; i++)
                     {
-                        obj = (SFSObject)list2148.GetSFSObject(i);
+                        obj = (SFSObject)pointArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1778,12 +1778,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list148.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPointTotalPlayer, list148);
+                        pointList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPointTotalPlayer, pointList);
                     }
-                    for (int i = 0; i < list3201.Count; i++)
+                    for (int i = 0; i < pool201Array.Count; i++)
                     {
-                        obj = (SFSObject)list3201.GetSFSObject(i);
+                        obj = (SFSObject)pool201Array.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1802,12 +1802,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list201.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, list201);
+                        poolList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, poolList);
                     }
-                    for (int i = 0; i < list4101.Count; i++)
+                    for (int i = 0; i < pool101Array.Count; i++)
                     {
-                        obj = (SFSObject)list4101.GetSFSObject(i);
+                        obj = (SFSObject)pool101Array.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1826,12 +1826,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list201.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, list201);
+                        poolList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, poolList);
                     }
-                    for (int i = 0; i < list518.Count; i++)
+                    for (int i = 0; i < bestOfXArray.Count; i++)
                     {
-                        obj = (SFSObject)list518.GetSFSObject(i);
+                        obj = (SFSObject)bestOfXArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1850,12 +1850,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list101.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashDealTotalPlayer, list101);
+                        dealList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashDealTotalPlayer, dealList);
                     }
-                    for (int i = 0; i < list6236.Count; i++)
+                    for (int i = 0; i < gunShotArray.Count; i++)
                     {
-                        obj = (SFSObject)list6236.GetSFSObject(i);
+                        obj = (SFSObject)gunShotArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1874,20 +1874,20 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list236.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashGunTotalPlayer, list236);
+                        gunList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashGunTotalPlayer, gunList);
                     }
                     obj = null;
                     g1 = null;
-                    List<GameRecord> templist = new List<GameRecord>(list148);
-                    templist.AddRange(list201);
-                    templist.AddRange(list101);
-                    templist.AddRange(list236);
+                    List<GameRecord> templist = new List<GameRecord>(pointList);
+                    templist.AddRange(poolList);
+                    templist.AddRange(dealList);
+                    templist.AddRange(gunList);
                     LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashTotalPlayer, templist);
                     
                     if (ServerManager.CashGameListEventer != null)
                     {
-                        ServerManager.CashGameListEventer(list148, list201, list101, list236);
+                        ServerManager.CashGameListEventer(pointList, poolList, dealList, gunList);
                     }
                     if (this.cashList != null)
                         this.cashList(new ArrayList(templist), null);
@@ -1901,20 +1901,20 @@ public class ServerManager : MonoBehaviour
                 Debug.Log("Constants.ClientRequestType.GET_PLAY_FOR_FUN_LIST=" + responseParam.GetDump());
                 if (responseParam.GetUtfString(Constants.JsonField.OPCODE) == Constants.StatusCode.SUCCESS)
                 {
-                    List<GameRecord> list148 = new List<GameRecord>();
-                    List<GameRecord> list201 = new List<GameRecord>();
-                    List<GameRecord> list101 = new List<GameRecord>();
-                    List<GameRecord> list236 = new List<GameRecord>();
-                    ISFSArray list2148 = responseParam.GetSFSArray("GAME_LIST_PRJ");
-                    ISFSArray list3201 = responseParam.GetSFSArray("GAME_LIST_201");
-                    ISFSArray list4101 = responseParam.GetSFSArray("GAME_LIST_101");
-                    ISFSArray list518 = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
-                    ISFSArray list6236 = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
+                    List<GameRecord> pointList = new List<GameRecord>();
+                    List<GameRecord> poolList = new List<GameRecord>();
+                    List<GameRecord> dealList = new List<GameRecord>();
+                    List<GameRecord> gunList = new List<GameRecord>();
+                    ISFSArray pointArray = responseParam.GetSFSArray("GAME_LIST_PRJ");
+                    ISFSArray pool201Array = responseParam.GetSFSArray("GAME_LIST_201");
+                    ISFSArray pool101Array = responseParam.GetSFSArray("GAME_LIST_101");
+                    ISFSArray bestOfXArray = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
+                    ISFSArray gunShotArray = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
                     GameRecord g1 = null;
                     ISFSObject obj = null;
-                    for (int i = 0; i < list2148.Count; i++)
+                    for (int i = 0; i < pointArray.Count; i++)
                     {
-                        obj = (SFSObject)list2148.GetSFSObject(i);
+                        obj = (SFSObject)pointArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1933,12 +1933,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list148.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPointTotalPlayer, list148);
+                        pointList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPointTotalPlayer, pointList);
                     }
-                    for (int i = 0; i < list3201.Count; i++)
+                    for (int i = 0; i < pool201Array.Count; i++)
                     {
-                        obj = (SFSObject)list3201.GetSFSObject(i);
+                        obj = (SFSObject)pool201Array.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1957,12 +1957,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list201.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, list201);
+                        poolList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, poolList);
                     }
-                    for (int i = 0; i < list4101.Count; i++)
+                    for (int i = 0; i < pool101Array.Count; i++)
                     {
-                        obj = (SFSObject)list4101.GetSFSObject(i);
+                        obj = (SFSObject)pool101Array.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -1981,12 +1981,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list201.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, list201);
+                        poolList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, poolList);
                     }
-                    for (int i = 0; i < list518.Count; i++)
+                    for (int i = 0; i < bestOfXArray.Count; i++)
                     {
-                        obj = (SFSObject)list518.GetSFSObject(i);
+                        obj = (SFSObject)bestOfXArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -2005,12 +2005,12 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list101.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunDealTotalPlayer, list101);
+                        dealList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunDealTotalPlayer, dealList);
                     }
-                    for (int i = 0; i < list6236.Count; i++)
+                    for (int i = 0; i < gunShotArray.Count; i++)
                     {
-                        obj = (SFSObject)list6236.GetSFSObject(i);
+                        obj = (SFSObject)gunShotArray.GetSFSObject(i);
                         g1 = new GameRecord();
                         g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
                         g1.gameId = obj.GetUtfString("GAME_ID");
@@ -2029,17 +2029,17 @@ public class ServerManager : MonoBehaviour
                         {
                             g1.users[j] = sfsArray.GetUtfString(j);
                         }
-                        list236.Add(g1);
-                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FungunTotalPlayer, list236);
+                        gunList.Add(g1);
+                        LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FungunTotalPlayer, gunList);
                     }
-                    List<GameRecord> funList = new List<GameRecord>(list148);
-                    funList.AddRange(list201);
-                    funList.AddRange(list101);
-                    funList.AddRange(list236);
+                    List<GameRecord> funList = new List<GameRecord>(pointList);
+                    funList.AddRange(poolList);
+                    funList.AddRange(dealList);
+                    funList.AddRange(gunList);
                     LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunTotalPlayer, funList);
                     if (ServerManager.FunGameListEventer != null)
                     {
-                        ServerManager.FunGameListEventer(list148, list201, list101, list236);
+                        ServerManager.FunGameListEventer(pointList, poolList, dealList, gunList);
                     }
                     if (this.funList != null)
                         this.funList(new ArrayList(funList), null);
