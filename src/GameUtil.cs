@@ -37,7 +37,7 @@ public static class GameUtil
     {
         ArrayList jokerList = new ArrayList();
         ArrayList hartList = new ArrayList();
-        ArrayList digList = new ArrayList();
+        ArrayList diamondList = new ArrayList();
         ArrayList spadeList = new ArrayList();
         ArrayList clubList = new ArrayList();
 
@@ -95,18 +95,18 @@ public static class GameUtil
             else if (cardNo.ToLower().Contains("d"))
             {
                 int j;
-                for (j = 0; j < digList.Count; j++)
+                for (j = 0; j < diamondList.Count; j++)
                 {
-                    string c = ((GameObject)digList[j]).GetComponent<CardProperty>().cardNo;
+                    string c = ((GameObject)diamondList[j]).GetComponent<CardProperty>().cardNo;
                     if (cardNo.CompareTo(c) < 0 && cardNo.Length == c.Length)
                     {
-                        digList.Insert(j, cardGameObjects[i]);
+                        diamondList.Insert(j, cardGameObjects[i]);
                         break;
                     }
                 }
-                if (j == digList.Count)
+                if (j == diamondList.Count)
                 {
-                    digList.Add(cardGameObjects[i]);
+                    diamondList.Add(cardGameObjects[i]);
                 }
             }
             else if (cardNo.ToLower().Contains("s"))
@@ -147,7 +147,7 @@ public static class GameUtil
         ArrayList sortedCardList = new ArrayList();
         sortedCardList.Add(jokerList);
         sortedCardList.Add(hartList);
-        sortedCardList.Add(digList);
+        sortedCardList.Add(diamondList);
         sortedCardList.Add(spadeList);
         sortedCardList.Add(clubList);
         return sortedCardList;
@@ -275,9 +275,7 @@ public static class GameUtil
         {
             path = "sm/" + cp.cardNo;
         }
-        Sprite sp = Resources.Load(path, typeof(Sprite)) as Sprite;
-
-        return sp;
+        return Resources.Load(path, typeof(Sprite)) as Sprite;
     }
 
     public static string ToBase64Encode(string text)
