@@ -21,8 +21,8 @@ public class DropDownSearch: MonoBehaviour {
 
 	private BetterToggleGroup toggleGroup;
 	private List<string> mList;
-	private List<string> mList_temp;
-	private GameObject temp;
+	private List<string> filteredList;
+	private GameObject outerClick;
 	/// <summary>
 	/// -1 means nothing has been picked yet.
 	/// </summary>
@@ -54,9 +54,9 @@ public class DropDownSearch: MonoBehaviour {
 	/// </summary>
 	public void OnDisable()
 	{
-		if(temp!=null)
+		if(outerClick!=null)
 		{
-			Destroy(temp);
+			Destroy(outerClick);
 		}
 		
 	}
@@ -105,14 +105,14 @@ public class DropDownSearch: MonoBehaviour {
 		{
 			// With an empty filter the shown list is the same list object as mList, so later
 			// inserts or clears touch both.
-			mList_temp = mList;
+			filteredList = mList;
 		}else{
-			mList_temp = mList.FindAll(str => str.ToLower().Contains(inputText.ToLower()));	
+			filteredList = mList.FindAll(str => str.ToLower().Contains(inputText.ToLower()));	
 			// The first entry is put back on top of any filtered result, so it may appear twice
 			// when it also matches.
 			if(showZeroIndexAlways)
 			{
-				mList_temp.Insert(0,mList[0]);
+				filteredList.Insert(0,mList[0]);
 			}
 		}
 		
@@ -132,19 +132,19 @@ public class DropDownSearch: MonoBehaviour {
 		// Old rows are destroyed before new ones are built, so listeners from the previous list do
 		// not remain.
 		Clear(templateList.content);
-		for(int i=0;mList_temp!=null && i <mList_temp.Count;i++)
+		for(int i=0;filteredList!=null && i <filteredList.Count;i++)
 		{
-			Transform temp_1 = Instantiate(item, templateList.content.position, templateList.content.rotation);
-			temp_1.transform.SetParent(templateList.content);
-			temp_1.gameObject.SetActive(true);
+			Transform row = Instantiate(item, templateList.content.position, templateList.content.rotation);
+			row.transform.SetParent(templateList.content);
+			row.gameObject.SetActive(true);
 			// Scale x and y follow the content's scale; z stays 1.
-			temp_1.transform.localScale = new Vector3(templateList.content.localScale.x, templateList.content.localScale.y, 1f);
-			findChildGameObject(temp_1.gameObject ,itemText.name).GetComponent<Text>().text = mList_temp[i];
-			Toggle t_1 = temp_1.GetComponent<Toggle>();
-			Button b = temp_1.GetComponent<Button>();
-			t_1.group = toggleGroup;
+			row.transform.localScale = new Vector3(templateList.content.localScale.x, templateList.content.localScale.y, 1f);
+			findChildGameObject(row.gameObject ,itemText.name).GetComponent<Text>().text = filteredList[i];
+			Toggle rowToggle = row.GetComponent<Toggle>();
+			Button rowButton = row.GetComponent<Button>();
+			rowToggle.group = toggleGroup;
 			
-			t_1.onValueChanged.AddListener
+			rowToggle.onValueChanged.AddListener
 			(
 			    ( isSelected ) =>
 		        {
@@ -177,28 +177,28 @@ public class DropDownSearch: MonoBehaviour {
 		// The last entry returned by GetComponentsInParent is the outermost canvas, so the list
 		// draws above everything else.
 		Canvas canvas = canvases[canvases.Length-1];
-		if( temp==null)
+		if( outerClick==null)
 		{
-			temp = new GameObject("DropDownSearchOuterClick");
-			temp.transform.localScale = new Vector3(1f,1f,1f);
-			var t = temp.AddComponent<Image>();
-			var b = temp.AddComponent<Button>();
-			b.onClick.AddListener(()=>{
+			outerClick = new GameObject("DropDownSearchOuterClick");
+			outerClick.transform.localScale = new Vector3(1f,1f,1f);
+			var outerClickImage = outerClick.AddComponent<Image>();
+			var outerClickButton = outerClick.AddComponent<Button>();
+			outerClickButton.onClick.AddListener(()=>{
 				hide();
 			});
 			// Alpha 1 of 255 keeps the full-screen catcher invisible while it still takes raycasts
 			// for the outside click.
-			t.color = new Color32(255,255,255,1);
+			outerClickImage.color = new Color32(255,255,255,1);
 		}
 		
-		temp.transform.SetParent(canvas.transform);
+		outerClick.transform.SetParent(canvas.transform);
 		// The catcher stretches over the whole canvas, so a click anywhere outside the list hides it.
-		RectTransform tempRect = temp.GetComponent<RectTransform>();
-		tempRect.anchorMin = new Vector2(0f,0f);
-		tempRect.anchorMax = new Vector2(1f,1f);
-		tempRect.offsetMin = new Vector2(0f,0f);
-		tempRect.offsetMax = new Vector2(0f,0f);
-		temp.SetActive(true);
+		RectTransform outerClickRect = outerClick.GetComponent<RectTransform>();
+		outerClickRect.anchorMin = new Vector2(0f,0f);
+		outerClickRect.anchorMax = new Vector2(1f,1f);
+		outerClickRect.offsetMin = new Vector2(0f,0f);
+		outerClickRect.offsetMax = new Vector2(0f,0f);
+		outerClick.SetActive(true);
 		
 		// The list is moved under the root canvas while open; hide moves it back under this
 		// object.
@@ -209,9 +209,9 @@ public class DropDownSearch: MonoBehaviour {
 
 	public void hide()
 	{
-		if(temp!=null)
+		if(outerClick!=null)
 		{
-			temp.SetActive(false);
+			outerClick.SetActive(false);
 		}
 		templateList.transform.SetParent(gameObject.transform);
 		templateList.gameObject.SetActive(false);
