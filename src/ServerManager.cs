@@ -20,8 +20,8 @@ public class ServerManager : MonoBehaviour
     public GameObject reporter;
 
     [SerializeField] private string defaultHost = "203.0.113.10";
-    private int defaultTcpPort = 9933;
-    private int defaultWsPort = 8080;
+    private int defaultTcpPort = Constants.ServerConfig.TCP_PORT;
+    private int defaultWsPort = Constants.ServerConfig.WS_PORT;
     [SerializeField][Multiline] private string temp;
     [SerializeField] private bool isSSL;
     public OnSuccess successCallback;
