@@ -128,7 +128,7 @@ public class WebController : MonoBehaviour
     {
         close();
     }
-    public void titleSetup(string colorHex = "#ffffff", float fontSize = (float)16)
+    public void titleSetup(string colorHex = "#ffffff", float fontSize = 16f)
     {
         if (webViewObject != null)
         {
