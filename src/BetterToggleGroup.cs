@@ -32,8 +32,7 @@ public class BetterToggleGroup : ToggleGroup
 						{
 							return;
 						}
-						Toggle active = Active();
-						DoOnChange(active);
+						DoOnChange(Active());
 				    }
 				);
 			}

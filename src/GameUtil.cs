@@ -294,7 +294,6 @@ public static class GameUtil
             return base64EncodedText;
         }
         // Input that is not valid Base64 throws.
-        var data = Convert.FromBase64String(base64EncodedText);
-        return System.Text.Encoding.UTF8.GetString(data);
+        return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(base64EncodedText));
     }
 }

@@ -528,8 +528,7 @@ public class ServerManager : MonoBehaviour
         if (evt != null)
         {
             Debug.Log("reason=" + evt.Params["reason"]);
-            ICollection keys = evt.Params.Keys;
-            foreach (string key in keys)
+            foreach (string key in evt.Params.Keys)
             {
                 Debug.Log("Key=" + key);
             }
