@@ -612,7 +612,7 @@ public class Constants {
         public const string JOKER_NOT_PICK = "Joker can't pick from discard deck.";
         public const string REJOIN_MESSAGE = "You are eliminated from this game. Do you want to join same type game?";
         public const string REJOIN_CURRENT_MESSAGE = "Do you want to rejoin current table?";
-        public const string AUTO_POPULATE_GROUP = "Are you sure you want to declare?";
+        public const string DECLARE_CONFIRM = "Are you sure you want to declare?";
         public const string SLOW_NETWORK_AUTO_PLAY = "Network is slow. Now you are in auto play mode.";
         public const string DISCONNECT_MESSAGE = "Ooops. You have been disconnected. Your game has been set to auto play. Click on Join Back when you are back online.";
         public const string PROCESSING = "Processing...";

@@ -2099,7 +2099,7 @@ public class GameBoardView : MonoBehaviour
                 Debug.Log("Card Calculate Count = " + cardCount);
             }
             controller.requestResultCard(cardGroups);
-        }, Constants.Message.AUTO_POPULATE_GROUP, true, false, false, () =>
+        }, Constants.Message.DECLARE_CONFIRM, true, false, false, () =>
         {
             controller.dialogGames.hideAllDialog();
             cardShowView.removeHanger1();
