@@ -1754,130 +1754,130 @@ public class ServerManager : MonoBehaviour
                     ISFSArray pool101Array = responseParam.GetSFSArray("GAME_LIST_101");
                     ISFSArray bestOfXArray = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
                     ISFSArray gunShotArray = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
-                    GameRecord g1 = null;
+                    GameRecord record = null;
                     ISFSObject obj = null;
                     for (int i = 0; i < pointArray.Count; i++)
                     {
                         obj = (SFSObject)pointArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        pointList.Add(g1);
+                        pointList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPointTotalPlayer, pointList);
                     }
                     for (int i = 0; i < pool201Array.Count; i++)
                     {
                         obj = (SFSObject)pool201Array.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        poolList.Add(g1);
+                        poolList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, poolList);
                     }
                     for (int i = 0; i < pool101Array.Count; i++)
                     {
                         obj = (SFSObject)pool101Array.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        poolList.Add(g1);
+                        poolList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashPoolTotalPlayer, poolList);
                     }
                     for (int i = 0; i < bestOfXArray.Count; i++)
                     {
                         obj = (SFSObject)bestOfXArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        dealList.Add(g1);
+                        dealList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashDealTotalPlayer, dealList);
                     }
                     for (int i = 0; i < gunShotArray.Count; i++)
                     {
                         obj = (SFSObject)gunShotArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_CASH;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        gunList.Add(g1);
+                        gunList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.cashGunTotalPlayer, gunList);
                     }
                     obj = null;
-                    g1 = null;
+                    record = null;
                     List<GameRecord> templist = new List<GameRecord>(pointList);
                     templist.AddRange(poolList);
                     templist.AddRange(dealList);
@@ -1909,126 +1909,126 @@ public class ServerManager : MonoBehaviour
                     ISFSArray pool101Array = responseParam.GetSFSArray("GAME_LIST_101");
                     ISFSArray bestOfXArray = responseParam.GetSFSArray("GAME_LIST_BEST_OF_X");
                     ISFSArray gunShotArray = responseParam.GetSFSArray("GAME_LIST_GUN_SHOT");
-                    GameRecord g1 = null;
+                    GameRecord record = null;
                     ISFSObject obj = null;
                     for (int i = 0; i < pointArray.Count; i++)
                     {
                         obj = (SFSObject)pointArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        pointList.Add(g1);
+                        pointList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPointTotalPlayer, pointList);
                     }
                     for (int i = 0; i < pool201Array.Count; i++)
                     {
                         obj = (SFSObject)pool201Array.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        poolList.Add(g1);
+                        poolList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, poolList);
                     }
                     for (int i = 0; i < pool101Array.Count; i++)
                     {
                         obj = (SFSObject)pool101Array.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        poolList.Add(g1);
+                        poolList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunPoolTotalPlayer, poolList);
                     }
                     for (int i = 0; i < bestOfXArray.Count; i++)
                     {
                         obj = (SFSObject)bestOfXArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        dealList.Add(g1);
+                        dealList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FunDealTotalPlayer, dealList);
                     }
                     for (int i = 0; i < gunShotArray.Count; i++)
                     {
                         obj = (SFSObject)gunShotArray.GetSFSObject(i);
-                        g1 = new GameRecord();
-                        g1.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
-                        g1.gameId = obj.GetUtfString("GAME_ID");
-                        g1.bet = obj.GetUtfString("BET");
-                        g1.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
-                        g1.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
-                        g1.minBuyin = obj.GetUtfString("MIN_BUY_IN");
-                        g1.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
-                        g1.minPlayer = obj.GetUtfString("MIN_PLAYERS");
-                        g1.winPrize = obj.GetUtfString("WIN_PRIZE");
-                        g1.regTable = "0";
-                        g1.status = obj.GetUtfString("TABLE_STATUS");
-                        g1.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
+                        record = new GameRecord();
+                        record.gameType = Constants.ResponseValue.PLAY_FOR_FUN;
+                        record.gameId = obj.GetUtfString("GAME_ID");
+                        record.bet = obj.GetUtfString("BET");
+                        record.gameSubType = obj.GetUtfString("GAME_SUB_TYPE");
+                        record.maxPlayer = obj.GetUtfString("MAX_PLAYERS");
+                        record.minBuyin = obj.GetUtfString("MIN_BUY_IN");
+                        record.maxBuyin = obj.GetUtfString("MAX_BUY_IN");
+                        record.minPlayer = obj.GetUtfString("MIN_PLAYERS");
+                        record.winPrize = obj.GetUtfString("WIN_PRIZE");
+                        record.regTable = "0";
+                        record.status = obj.GetUtfString("TABLE_STATUS");
+                        record.totalPlayer = obj.GetUtfString("GROUP_PLAYER_COUNT");
                         ISFSArray sfsArray = (SFSArray)obj.GetSFSArray("GROUP_PLAYER_LIST");
                         for (int j = 0; j < sfsArray.Count; j++)
                         {
-                            g1.users[j] = sfsArray.GetUtfString(j);
+                            record.users[j] = sfsArray.GetUtfString(j);
                         }
-                        gunList.Add(g1);
+                        gunList.Add(record);
                         LobbyView.instance.SetTotalPlayersCountOnLobby(LobbyView.instance.FungunTotalPlayer, gunList);
                     }
                     List<GameRecord> funList = new List<GameRecord>(pointList);
