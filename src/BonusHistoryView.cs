@@ -60,7 +60,7 @@ public class BonusHistoryView : MonoBehaviour
         for (int i = 0; i < arr.Count; i++)
         {
             ISFSObject item = arr.GetSFSObject(i);
-            GameObject go = Instantiate(itemPrefab, container.transform.position, container.transform.rotation) as GameObject;
+            GameObject go = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             go.transform.SetParent(container.transform);
             go.SetActive(true);
             // The row matches the container's scale.

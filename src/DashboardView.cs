@@ -343,7 +343,7 @@ public class DashboardView : MonoBehaviour
         // The bands come from integer division. If MAX_LAG_VALUE were 900, twoThird would be 300,
         // so lag of 900 or more gives 1 bar, 600 to 899 gives 2, 300 to 599 gives 3 and below 300
         // gives 4.
-        int twoThird = (int)(Constants.Application.MAX_LAG_VALUE / 3);
+        int twoThird = Constants.Application.MAX_LAG_VALUE / 3;
 
         if(lagValue >= Constants.Application.MAX_LAG_VALUE)
         {
@@ -1458,7 +1458,7 @@ public class DashboardView : MonoBehaviour
         Vector3 scale = new Vector3(0, 0);
         Vector3 position = new Vector3(0, 0);
 
-        GameObject o = (GameObject)Instantiate(listItemPlayMinPrefab, listItemPlayMinContainer.transform.position, listItemPlayMinContainer.transform.rotation);
+        GameObject o = Instantiate(listItemPlayMinPrefab, listItemPlayMinContainer.transform.position, listItemPlayMinContainer.transform.rotation);
     }
     /// <summary>
     /// The full profile is shown only when a user exists and the socket is connected. Otherwise

@@ -122,12 +122,12 @@ public class LoginView : MonoBehaviour
 
     public void login()
     {
-        if (((string)userNameInput.text).ToString() == "")
+        if (userNameInput.text.ToString() == "")
         {
             MessageView.open("Please enter Email/Mobile No.",null);
             return;
         }
-        else if (((string)userNameInput.text).ToString() == "" || ((string)passwordInput.text).ToString() == "")
+        else if (userNameInput.text.ToString() == "" || passwordInput.text.ToString() == "")
         {
             MessageView.open("Please enter password", null);
             return;
@@ -136,7 +136,7 @@ public class LoginView : MonoBehaviour
         {
             if (remember.isOn)
             {
-                PlayerPrefs.SetString("r_username", ((string)userNameInput.text).ToString());
+                PlayerPrefs.SetString("r_username", userNameInput.text.ToString());
                 PlayerPrefs.SetString("r_password", "");
             }
         }
@@ -149,7 +149,7 @@ public class LoginView : MonoBehaviour
     {
         if (string.IsNullOrEmpty(strNumber))
             return false;
-        if (((string)strNumber.Substring(0, 1)).ToString() == "6" || ((string)strNumber.Substring(0, 1)).ToString() == "7" || ((string)strNumber.Substring(0, 1)).ToString() == "8" || ((string)strNumber.Substring(0, 1)).ToString() == "9")
+        if (strNumber.Substring(0, 1).ToString() == "6" || strNumber.Substring(0, 1).ToString() == "7" || strNumber.Substring(0, 1).ToString() == "8" || strNumber.Substring(0, 1).ToString() == "9")
         {
             if (strNumber.Length == 10)
                 return true;
