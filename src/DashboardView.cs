@@ -1482,7 +1482,7 @@ public class DashboardView : MonoBehaviour
             {
                 // The slider shows points out of 20000. For example, 5000 points gives 0.25, and
                 // values above the slider's range are clamped by the Slider.
-                userPointsSlider.GetComponent<Slider>().value = ((float)user.points / 20000);
+                userPointsSlider.GetComponent<Slider>().value = ((float)user.points / Constants.UserLevel.MAX_POINTS);
                 userPointsSlider.transform.parent.GetComponent<ToolTipView>().toolTipText = user.points + " priraTo Points";
             }
 
