@@ -131,8 +131,8 @@ namespace Splash
 
             AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject intent1 = activity.Call<AndroidJavaObject>("getIntent");
-            intentData = intent1.Call<string>("getStringExtra", "DATA") ?? "{}";
+            AndroidJavaObject intent = activity.Call<AndroidJavaObject>("getIntent");
+            intentData = intent.Call<string>("getStringExtra", "DATA") ?? "{}";
 
 #endif
 
@@ -142,17 +142,17 @@ namespace Splash
                 (response) =>
                 {
                     Debug.Log("Game Login Res=" + response);
-                    var tmp = JsonConvert.DeserializeObject<ApiBase>(response);
-                    if (!tmp.error)
+                    var reply = JsonConvert.DeserializeObject<ApiBase>(response);
+                    if (!reply.error)
                     {
-                        var serverActionData = JsonConvert.DeserializeObject<GameLogin>(tmp.data.ToString());
-                        serverManager.setSfsUserName(serverActionData.username);
+                        var login = JsonConvert.DeserializeObject<GameLogin>(reply.data.ToString());
+                        serverManager.setSfsUserName(login.username);
                         serverHandler.connectToServer();
                         StartCoroutine(Timer());
                     }
                     else
                     {
-                        MessageView.open(tmp.message);
+                        MessageView.open(reply.message);
                     }
                     
                 });

@@ -5,7 +5,7 @@ namespace Splash
     public class SplashView : MonoBehaviour
     {
         public Image fillImage;
-        SplashController gameController;
+        SplashController splashController;
 
         void Awake()
         {
@@ -15,21 +15,21 @@ namespace Splash
         {
             PlayerPrefs.SetString("LATITUDE", "");
             PlayerPrefs.SetString("LONGITUDE", "");
-            gameController = GetComponent<SplashController>();
+            splashController = GetComponent<SplashController>();
             // Starts the network, maintenance and sign-in chain; async stays null until sign-in
             // succeeds.
-            gameController.loadLoginScreen();
+            splashController.loadLoginScreen();
             ApplicationModel.gameBoards = 0;
             PlayerPrefs.SetString("Load", "true");
         }
 
         void Update()
         {
-            if (gameController.async != null)
+            if (splashController.async != null)
             {
                 // Progress is the scene load's progress, from 0 to 1, so it can fill the bar
                 // directly.
-                fillImage.fillAmount = gameController.async.progress;
+                fillImage.fillAmount = splashController.async.progress;
             }
         }
 
