@@ -145,23 +145,23 @@ public class KycView : MonoBehaviour
 
 		// Only "y", after trimming and lowering case, counts as verified, and a verified document
 		// is locked from editing.
-		bool flag = "y" == param.GetUtfString ("PAN_VERIFIED").Trim ().ToLower ();
-		if (flag) {
+		bool verified = "y" == param.GetUtfString ("PAN_VERIFIED").Trim ().ToLower ();
+		if (verified) {
 			pancard.pancardStatus.gameObject.SetActive(true);
 			pancard.pancardStatus.sprite = approvedSprite;
 		} else {
 			pancard.pancardStatus.gameObject.SetActive(false);
 		}
-		pancardEditable (!flag);
+		pancardEditable (!verified);
 
-		flag = "y" == param.GetUtfString ("UID_VERIFIED").Trim ().ToLower ();
-		if (flag) {
+		verified = "y" == param.GetUtfString ("UID_VERIFIED").Trim ().ToLower ();
+		if (verified) {
 			idImage.idStatus.gameObject.SetActive(true);
 			idImage.idStatus.sprite = approvedSprite;
 		} else {
 			idImage.idStatus.gameObject.SetActive(false);
 		}
-		idEditable (!flag);
+		idEditable (!verified);
 	}
 
 	public void userKycUpdateEvent(ISFSObject param)
@@ -305,10 +305,10 @@ public class KycView : MonoBehaviour
 		ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_EMAIL_RESEND,param, (str) => {
 
 			Debug.Log ("ResendVarificationEmail=" + str);
-			SimpleJSON.JSONNode obj = SimpleJSON.JSONNode.Parse(str);
-			if (obj != null) {
+			SimpleJSON.JSONNode json = SimpleJSON.JSONNode.Parse(str);
+			if (json != null) {
 				// An empty string is shown if the reply has no message.
-				message.text = obj["message"] ?? "";
+				message.text = json["message"] ?? "";
 			} else {
 				message.text = "Server not responding. Please retry again!";
 			}

@@ -126,16 +126,16 @@ public class PancardView : MonoBehaviour
         string panCardDob = param.GetUtfString("PAN_DOB");
         if (!string.IsNullOrEmpty(panCardDob))
         {
-            string [] arr= panCardDob.Split('/');
+            string [] dobArray= panCardDob.Split('/');
             // Day and month strings become dropdown indices directly, e.g. "05/03/1990" gives
             // bday.value 5, bmonth.value 3; the "0" prefix lets an empty part parse as 0.
-            pancard.bday.value = int.Parse("0"+arr[0]);
-            pancard.bmonth.value = int.Parse("0" + arr[1]);
+            pancard.bday.value = int.Parse("0"+dobArray[0]);
+            pancard.bmonth.value = int.Parse("0" + dobArray[1]);
             // The year is found by matching option text, since year indices run backwards from
             // 2020.
             for (int i = 0; i < pancard.byear.options.Count; i++)
             {
-                if (pancard.byear.options[i].text == arr[2])
+                if (pancard.byear.options[i].text == dobArray[2])
                 {
                     pancard.byear.value = i;
                     break;
@@ -213,11 +213,11 @@ public class PancardView : MonoBehaviour
 
         // Extra query data that tags the upload, so imageUploadEvent can tell a PAN image by its
         // "__FILE_UPLOAD_ID".
-        String SPECIAL_PARAM = "&__FILE_UPLOAD_ID=PAN_IMG";
+        String fileParam = "&__FILE_UPLOAD_ID=PAN_IMG";
 
         dashView.openSimpleMessageDialog("Image uploading...");
         // Stored remotely as "<userName>_pancard.png".
-        ServerManager.Instance.UploadFile(pancardImagePath, user.userName + "_pancard.png", SPECIAL_PARAM);
+        ServerManager.Instance.UploadFile(pancardImagePath, user.userName + "_pancard.png", fileParam);
 
     }
 
@@ -303,12 +303,12 @@ public class PancardView : MonoBehaviour
         dashView.openSimpleMessageDialog("Requesting...");
         ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_EMAIL_RESEND, JsonBodyRequest, str =>
         {
-            SimpleJSON.JSONNode N = SimpleJSON.JSONNode.Parse(str);
+            SimpleJSON.JSONNode json = SimpleJSON.JSONNode.Parse(str);
             Debug.Log("ResendVarificationEmail=" + str);
-            if (N != null)
+            if (json != null)
             {
 
-                message.text = (string)N["message"] ?? "";
+                message.text = (string)json["message"] ?? "";
 
             }
             else

@@ -139,9 +139,9 @@ public class ProfileView : MonoBehaviour
         lastName.interactable = ena;
         displayName.interactable = ena;
         // Any case and surrounding whitespace are accepted, so " Y " counts as verified.
-        bool value = "y" == user.emailVerify.Trim().ToLower();
-        approvedEmailImage.gameObject.SetActive(value);
-        if (value)
+        bool verified = "y" == user.emailVerify.Trim().ToLower();
+        approvedEmailImage.gameObject.SetActive(verified);
+        if (verified)
         {
             emailVarifyResendButton.gameObject.SetActive(false);
             emailId.interactable = false;
@@ -152,9 +152,9 @@ public class ProfileView : MonoBehaviour
             emailId.interactable = ena;
         }
 
-        value = "y" == user.mobileVerify.Trim().ToLower();
-        approvedMobileNoImage.gameObject.SetActive(value);
-        if (value)
+        verified = "y" == user.mobileVerify.Trim().ToLower();
+        approvedMobileNoImage.gameObject.SetActive(verified);
+        if (verified)
         {
             varifyMobileButton.gameObject.SetActive(false);
             mobileNo.interactable = false;
@@ -241,8 +241,8 @@ public class ProfileView : MonoBehaviour
                 DashboardView.loadImageFromFile(profileImagePath, profileImage);
                 // This upload id is what imageUploadEvent matches to recognise the profile-picture
                 // reply.
-                string feilds = "&__FILE_UPLOAD_ID=PROFILE_IMAGE";
-                ServerManager.Instance.UploadFile(profileImagePath, user.userName + "_profile.png", feilds);
+                string fileParam = "&__FILE_UPLOAD_ID=PROFILE_IMAGE";
+                ServerManager.Instance.UploadFile(profileImagePath, user.userName + "_profile.png", fileParam);
     }
     /// <summary>
     /// An avatar is only shown locally; profileImageUrl is left unchanged.
