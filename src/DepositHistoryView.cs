@@ -61,19 +61,19 @@ public class DepositHistoryView : MonoBehaviour
         }
         for (int i = 0; i < arr.Count; i++)
         {
-            ISFSObject notification = arr.GetSFSObject(i);
-            GameObject eventObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
-            eventObj.transform.SetParent(container.transform);
-            eventObj.SetActive(true);
-            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
+            ISFSObject item = arr.GetSFSObject(i);
+            GameObject row = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
+            row.transform.SetParent(container.transform);
+            row.SetActive(true);
+            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
             // CREATED_TIME is in milliseconds. A missing value becomes "0" and so time zero, not
             // an exception.
-            System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + notification.GetUtfString("CREATED_TIME")));
-            GameUtil.findChildGameObject(eventObj, "Amount").GetComponent<Text>().text = notification.GetUtfString("AMOUNT");
-			GameUtil.findChildGameObject(eventObj, "TidValue").GetComponent<Text>().text = notification.GetUtfString("TRANSACTION_ID");
-            GameUtil.findChildGameObject(eventObj, "RDateValue").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", date.ToLocalTime());
-            GameUtil.findChildGameObject(eventObj, "FinalAmount").GetComponent<Text>().text = notification.GetUtfString("AFTER_AMOUNT");
-            GameUtil.findChildGameObject(eventObj, "TTypeValue").GetComponent<Text>().text = notification.GetUtfString("PAYMENT_TYPE");
+            System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + item.GetUtfString("CREATED_TIME")));
+            GameUtil.findChildGameObject(row, "Amount").GetComponent<Text>().text = item.GetUtfString("AMOUNT");
+			GameUtil.findChildGameObject(row, "TidValue").GetComponent<Text>().text = item.GetUtfString("TRANSACTION_ID");
+            GameUtil.findChildGameObject(row, "RDateValue").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", date.ToLocalTime());
+            GameUtil.findChildGameObject(row, "FinalAmount").GetComponent<Text>().text = item.GetUtfString("AFTER_AMOUNT");
+            GameUtil.findChildGameObject(row, "TTypeValue").GetComponent<Text>().text = item.GetUtfString("PAYMENT_TYPE");
         }
     }
 }

@@ -69,19 +69,19 @@ public class DialogWithdrawalHistoryView : MonoBehaviour
         GameUtil.Clear(container.transform);
         for (int i = 0; i < arr.Count; i++)
         {
-            ISFSObject notification = arr.GetSFSObject(i);
-            GameObject eventObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
-            eventObj.transform.SetParent(container.transform);
-            eventObj.SetActive(true);
-            eventObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
+            ISFSObject item = arr.GetSFSObject(i);
+            GameObject row = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
+            row.transform.SetParent(container.transform);
+            row.SetActive(true);
+            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             // The request date is in milliseconds, and a missing value becomes time zero.
             // APPROVEL_DATE is shown as the raw string.
-            System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + notification.GetUtfString("REDEEM_DATE_AND_TIME")));
-            GameUtil.findChildGameObject(eventObj, "Amount").GetComponent<Text>().text = notification.GetUtfString("REDEEM_AMOUNT");
-			GameUtil.findChildGameObject(eventObj, "TrIdTV").GetComponent<Text>().text = notification.GetUtfString("TRANSACTION_ID");
-            GameUtil.findChildGameObject(eventObj, "DateReqTV").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", date.ToLocalTime());
-            GameUtil.findChildGameObject(eventObj, "DateAppTV").GetComponent<Text>().text = notification.GetUtfString("APPROVEL_DATE");
-			GameUtil.findChildGameObject(eventObj, "Status").GetComponent<Text>().text = notification.GetUtfString("CHIPS_REDEEM_STATUS");
+            System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + item.GetUtfString("REDEEM_DATE_AND_TIME")));
+            GameUtil.findChildGameObject(row, "Amount").GetComponent<Text>().text = item.GetUtfString("REDEEM_AMOUNT");
+			GameUtil.findChildGameObject(row, "TrIdTV").GetComponent<Text>().text = item.GetUtfString("TRANSACTION_ID");
+            GameUtil.findChildGameObject(row, "DateReqTV").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", date.ToLocalTime());
+            GameUtil.findChildGameObject(row, "DateAppTV").GetComponent<Text>().text = item.GetUtfString("APPROVEL_DATE");
+			GameUtil.findChildGameObject(row, "Status").GetComponent<Text>().text = item.GetUtfString("CHIPS_REDEEM_STATUS");
         }
     }
 }

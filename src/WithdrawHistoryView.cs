@@ -66,22 +66,22 @@ public class WithdrawHistoryView : MonoBehaviour
         GameUtil.Clear(container.transform);
         for (int i = 0; i < arr.Count; i++)
         {
-            GameObject gameObject = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
-            gameObject.transform.SetParent(container.transform);
-            gameObject.SetActive(true);
+            GameObject row = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
+            row.transform.SetParent(container.transform);
+            row.SetActive(true);
             // The row matches the container's scale.
-            gameObject.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
+            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
             ISFSObject node = arr.GetSFSObject(i);
 
-            GameUtil.findChildGameObject(gameObject, "SerialNo").GetComponent<Text>().text = node.GetUtfString("TRANSACTION_ID");
+            GameUtil.findChildGameObject(row, "SerialNo").GetComponent<Text>().text = node.GetUtfString("TRANSACTION_ID");
             // Prefixing "0" lets an empty time string parse as 0, but a null time becomes "0" as
             // well and shows the epoch.
             DateTime dateTime = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + node.GetUtfString("CREATED_TIME")));
             // The hh with tt format gives a 12-hour clock, for example "05 Mar 2024 03:07 PM".
-            GameUtil.findChildGameObject(gameObject, "DateNTime").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", dateTime.ToLocalTime());
-            GameUtil.findChildGameObject(gameObject, "Status").GetComponent<Text>().text = node.GetUtfString("TYPE");
-            GameUtil.findChildGameObject(gameObject, "Amount").GetComponent<Text>().text = node.GetUtfString("AMOUNT");
-            GameUtil.findChildGameObject(gameObject, "FinalAmount").GetComponent<Text>().text = node.GetUtfString("AFTER_AMOUNT");
+            GameUtil.findChildGameObject(row, "DateNTime").GetComponent<Text>().text = string.Format("{0:dd MMM yyyy hh:mm tt}", dateTime.ToLocalTime());
+            GameUtil.findChildGameObject(row, "Status").GetComponent<Text>().text = node.GetUtfString("TYPE");
+            GameUtil.findChildGameObject(row, "Amount").GetComponent<Text>().text = node.GetUtfString("AMOUNT");
+            GameUtil.findChildGameObject(row, "FinalAmount").GetComponent<Text>().text = node.GetUtfString("AFTER_AMOUNT");
         }
     }
 }
