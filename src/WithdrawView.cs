@@ -22,9 +22,9 @@ public class WithdrawView : MonoBehaviour
         playerId.text = ApplicationModel.user.userName;
         totalAmount.text = ApplicationModel.user.winning;
         dropdown.ClearOptions();
-        m_Messages.Add(new Dropdown.OptionData("BANK"));
-        m_Messages.Add(new Dropdown.OptionData("UPI"));
-        dropdown.options = m_Messages;
+        redeemTypes.Add(new Dropdown.OptionData("BANK"));
+        redeemTypes.Add(new Dropdown.OptionData("UPI"));
+        dropdown.options = redeemTypes;
         ServerManager.RedeemEventer += redeemEvent;
     }
     void OnEnable()
@@ -64,9 +64,9 @@ public class WithdrawView : MonoBehaviour
             return;
         }
         ISFSObject param = new SFSObject();
-        // The dropdown index maps straight into m_Messages, so both lists must keep the same order
+        // The dropdown index maps straight into redeemTypes, so both lists must keep the same order
         // (0 = BANK, 1 = UPI).
-        param.PutUtfString("REDEEM_TYPE", m_Messages[dropdown.value].text);
+        param.PutUtfString("REDEEM_TYPE", redeemTypes[dropdown.value].text);
         param.PutUtfString("REDEEM_AMOUNT", redeemAmount.text);
         ServerManager.Instance.redeemRequest(param);
 
@@ -101,6 +101,6 @@ public class WithdrawView : MonoBehaviour
     /// Filled once in Start; adding options anywhere else would shift the index mapping used in
     /// withdrw.
     /// </summary>
-    List<Dropdown.OptionData> m_Messages = new List<Dropdown.OptionData>();
+    List<Dropdown.OptionData> redeemTypes = new List<Dropdown.OptionData>();
 
 }
