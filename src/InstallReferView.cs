@@ -24,9 +24,9 @@ public class InstallReferView : MonoBehaviour
         {
             // Shows "Copied" again if the clipboard still holds the refer code from an earlier
             // copy.
-            var stat = Extension.GetFromClipboard();
+            var clipboardText = Extension.GetFromClipboard();
             
-            if (stat == DashboardController.getUserStatic().referCode)
+            if (clipboardText == DashboardController.getUserStatic().referCode)
             {
                 statusCopy.text = "Copied";
             }
@@ -63,9 +63,9 @@ public class InstallReferView : MonoBehaviour
 
       
         // Read back so the label reflects what the clipboard actually holds.
-        var stat = Extension.GetFromClipboard();
+        var clipboardText = Extension.GetFromClipboard();
 
-        if (stat == DashboardController.getUserStatic().referCode)
+        if (clipboardText == DashboardController.getUserStatic().referCode)
         {
             statusCopy.text = "Copied";
         }

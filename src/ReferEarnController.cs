@@ -15,9 +15,9 @@ public class ReferEarnController : MonoBehaviour
 			return emailids.Count;
 		}
 		emailids.Add(emailid);
-		foreach (string emailid2 in emailids)
+		foreach (string email in emailids)
 		{
-			Debug.Log(emailid2);
+			Debug.Log(email);
 		}
 		return emailids.Count;
 	}
