@@ -190,9 +190,9 @@ public class LoginRegistrationView : MonoBehaviour
           loginRegController.logout(regResponseLogout);
           PlayerPrefs.SetString("r_username","");
           PlayerPrefs.SetString("r_password","");
-          String FCM_TOKEN = PlayerPrefs.GetString (Constants.PrefsKey.FCM_TOKEN, "");
+          String fcmToken = PlayerPrefs.GetString (Constants.PrefsKey.FCM_TOKEN, "");
           PlayerPrefs.DeleteAll();
-          PlayerPrefs.SetString (Constants.PrefsKey.FCM_TOKEN, FCM_TOKEN);
+          PlayerPrefs.SetString (Constants.PrefsKey.FCM_TOKEN, fcmToken);
           }, "Are you sure you want to logout?", null, "Rummy Cluster");
         dashboardView.closeLeftMenu();
     }
@@ -338,28 +338,28 @@ public class LoginRegistrationView : MonoBehaviour
             return;
         }
 
-        string error1 = loginRegController.loginValidation("email@gmail.com", "qwertyuiop", newPass);
-        if (error1 != null)
+        string validationError = loginRegController.loginValidation("email@gmail.com", "qwertyuiop", newPass);
+        if (validationError != null)
         {
             error.text = "";
-            error.text = error1;
+            error.text = validationError;
             return;
         }
       
         
 
-        SFSObject params_1 = new SFSObject();
+        SFSObject param = new SFSObject();
 
-        params_1.PutUtfString("OLD_PASSWORD", oldPass);
+        param.PutUtfString("OLD_PASSWORD", oldPass);
 
-        params_1.PutUtfString("NEW_PASSWORD", newPass);
+        param.PutUtfString("NEW_PASSWORD", newPass);
 
         oldPassword.text = "";
         newPassword.text = "";
         reNewPassword.text = "";
 
         dashboardView.openSimpleMessageDialog("Password Changing...", false, true);
-        ServerManager.Instance.changePasswordRequest(params_1, (ISFSObject obj) => {
+        ServerManager.Instance.changePasswordRequest(param, (ISFSObject obj) => {
 
             if (dashboardView == null)
             {

@@ -72,21 +72,21 @@ public class LoginView : MonoBehaviour
 
         LoaderView.close();
         Debug.Log("OnCustomLogin Login Done =" + objIn.GetDump());
-        ISFSObject infoD = objIn.GetSFSObject("USER_INFO");
+        ISFSObject userInfo = objIn.GetSFSObject("USER_INFO");
 
-        if (infoD != null)
+        if (userInfo != null)
         {
-            if (infoD.GetUtfString("IS_NEW") == "false")
+            if (userInfo.GetUtfString("IS_NEW") == "false")
             {
                 SceneManager.LoadSceneAsync(Constants.Scenes.Game);
             }
-            else if (infoD.GetUtfString("REG_TYPE") == REGTYPE.GOOGLE.ToString())
+            else if (userInfo.GetUtfString("REG_TYPE") == REGTYPE.GOOGLE.ToString())
             {
                 Debug.Log("REGTYPE.GOOGLE.ToString() " + REGTYPE.GOOGLE.ToString());
                 ReferalCodForSocial.instance.Open();
                 ReferalCodForSocial.instance.setupSocialEnum(ReferalCodForSocial.REGTYPE.GOOGLE);
             }
-            else if (infoD.GetUtfString("REG_TYPE") == REGTYPE.FACEBOOK.ToString())
+            else if (userInfo.GetUtfString("REG_TYPE") == REGTYPE.FACEBOOK.ToString())
             {
                 Debug.Log("REGTYPE.facebook.ToString() " + REGTYPE.FACEBOOK.ToString());
                 ReferalCodForSocial.instance.Open();
@@ -98,7 +98,7 @@ public class LoginView : MonoBehaviour
             }
 
             Dictionary<string, string> postValues = new Dictionary<string, string>();
-            postValues.Add("username", infoD.GetUtfString("USER_NAME"));
+            postValues.Add("username", userInfo.GetUtfString("USER_NAME"));
             postValues.Add("devicetoken", PlayerPrefs.GetString(Constants.PrefsKey.FCM_TOKEN, ""));
             ServerManager.Instance.wsPost(Constants.SiteUrl.FCM_URL, postValues, delegate (string res)
             {

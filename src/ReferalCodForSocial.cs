@@ -16,7 +16,7 @@ public class ReferalCodForSocial : MonoBehaviour
     public InputField Name;
     public InputField mobile;
     public InputField referalCode;
-    private bool mobilebool;
+    private bool hasMobile;
     public Transform referalDialogViewPopUp;
 
     public enum REGTYPE { FACEBOOK,GOOGLE,NORMAL };
@@ -42,11 +42,11 @@ public class ReferalCodForSocial : MonoBehaviour
         // straight to the game.
         if ((mobile.text).ToString()!="")
         {
-            mobilebool = true;
+            hasMobile = true;
         }
         else
         {
-            mobilebool = false;
+            hasMobile = false;
 
         }
         referalDataSendApiCall();
@@ -98,15 +98,15 @@ public class ReferalCodForSocial : MonoBehaviour
             if (str != null)
             {
                 LoaderView.close();
-                JSONNode jSONObject = SimpleJSON.JSONNode.Parse(str);
+                JSONNode json = SimpleJSON.JSONNode.Parse(str);
                 // Code 0 means success; a phone number first triggers an OTP send, otherwise the
                 // game scene loads.
-                if (jSONObject["code"] == 0)
+                if (json["code"] == 0)
                 {
 
-                    if (mobilebool)
+                    if (hasMobile)
                     {
-                        mobilebool = false;
+                        hasMobile = false;
                         dialogotpforsocialview.instance.sendOtp((mobile.text).ToString());
                     }
                     else
@@ -116,7 +116,7 @@ public class ReferalCodForSocial : MonoBehaviour
                 }
                 else
                 {
-                    MessageView.open((string)jSONObject["message"]);
+                    MessageView.open((string)json["message"]);
                     // On failure the dialog is shown again so the user can correct the entries.
                     this.transform.gameObject.SetActive(true);
 

@@ -129,15 +129,15 @@ public class SignupOtpView : MonoBehaviour
     /// </summary>
     private IEnumerator waitResend()
     {
-        long max = maxMili;
+        long remaining = maxMili;
         btnResend.gameObject.SetActive(false);
         resendTxt.gameObject.SetActive(true);
-        long sTime = GameUtil.milliSecond();
-        while (max > 0)
+        long startTime = GameUtil.milliSecond();
+        while (remaining > 0)
         {
-            resendTxt.text = "You can resend otp after " + (max / 1000) + " seconds";
+            resendTxt.text = "You can resend otp after " + (remaining / 1000) + " seconds";
             yield return new WaitForSeconds(.99f);
-            max = sTime + maxMili - GameUtil.milliSecond();
+            remaining = startTime + maxMili - GameUtil.milliSecond();
         }
         btnResend.gameObject.SetActive(true);
         resendTxt.gameObject.SetActive(false);

@@ -63,10 +63,10 @@ public class SignupView : MonoBehaviour
         }
 
       
-        var Errormessaage = loginValidation(emailInput.text, passwordInput.text);
-        if (Errormessaage != null)
+        var errorMessage = loginValidation(emailInput.text, passwordInput.text);
+        if (errorMessage != null)
         {
-            MessageView.open(Errormessaage, null);
+            MessageView.open(errorMessage, null);
             return;
         }
 

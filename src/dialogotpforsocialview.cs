@@ -67,7 +67,7 @@ public class dialogotpforsocialview : MonoBehaviour
         long waitTime = maxMili;
         btnResend.gameObject.SetActive(false);
         resendTxt.gameObject.SetActive(true);
-        long sTime = GameUtil.milliSecond();
+        long startTime = GameUtil.milliSecond();
 
         while (waitTime > 0)
         {
@@ -76,7 +76,7 @@ public class dialogotpforsocialview : MonoBehaviour
             yield return new WaitForSeconds(0.99f);
             // Remaining time comes from the start timestamp rather than from counting waits, so
             // slow frames cannot stretch the 60 s.
-            waitTime = sTime + maxMili - GameUtil.milliSecond();
+            waitTime = startTime + maxMili - GameUtil.milliSecond();
         }
         btnResend.gameObject.SetActive(true);
         resendTxt.gameObject.SetActive(false);
@@ -102,10 +102,10 @@ public class dialogotpforsocialview : MonoBehaviour
     {
         // Kept so resendOtp can send the same number later.
         this.mobileNo = mobileNo;
-        Dictionary<string, string> req2 = new Dictionary<string, string>();
-        req2.Add("username", ApplicationModel.user.userName);
-        req2.Add("phone_number", mobileNo);
-        ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_MOBILE_RESEND_OTP, req2, (str) => {
+        Dictionary<string, string> postData = new Dictionary<string, string>();
+        postData.Add("username", ApplicationModel.user.userName);
+        postData.Add("phone_number", mobileNo);
+        ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_MOBILE_RESEND_OTP, postData, (str) => {
             Debug.Log("ResendVarificationEmail=" + str);
             JSONNode res = JSONNode.Parse(str);
             message.text = (string)res["message"] ?? "";
@@ -125,11 +125,11 @@ public class dialogotpforsocialview : MonoBehaviour
         }
         message.text = "";
         message.text = "";
-        Dictionary<string, string> req2 = new Dictionary<string, string>();
-        req2.Add("username", ApplicationModel.user.userName);
-        req2.Add("otp", otpOutInputfield.text);
+        Dictionary<string, string> postData = new Dictionary<string, string>();
+        postData.Add("username", ApplicationModel.user.userName);
+        postData.Add("otp", otpOutInputfield.text);
         MessageView.open("Requesting...");
-        ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_MOBILE_OTP, req2, (str) => {
+        ServerManager.Instance.wsPost(Constants.SiteUrl.VARIFICATION_MOBILE_OTP, postData, (str) => {
             MessageView.close();
             JSONNode res = JSONNode.Parse(str);
             Debug.Log("ResendVarificationEmail=" + str);
