@@ -413,9 +413,9 @@ public class DashboardView : MonoBehaviour
 	{
         if (signalOn != null)
         {
-            var texture = Resources.Load("signal/" + no, typeof(Sprite)) as Sprite;
+            var sprite = Resources.Load("signal/" + no, typeof(Sprite)) as Sprite;
 
-            signalOn.sprite = texture;
+            signalOn.sprite = sprite;
         }
     }
 
@@ -1389,7 +1389,7 @@ public class DashboardView : MonoBehaviour
 
         GameUtil.findGameObject(dialogMessage, "Message").GetComponent<Text>().text = message;
 
-        Button yes = GameUtil.findGameObject(dialogMessage, "No").GetComponent<Button>();
+        Button noButton = GameUtil.findGameObject(dialogMessage, "No").GetComponent<Button>();
         return dci;
     }
     public void openSimpleMessageDialog(string message = "Do you want to join Play Cash Table?", bool close = false, bool progress = true)
@@ -1599,13 +1599,13 @@ public class DashboardView : MonoBehaviour
                 Debug.Log("Error Downloading=" + www.error);
             }else if(www.responseCode == 200)
             {
-                var hh = www.GetResponseHeaders()["Content-Type"];
+                var contentType = www.GetResponseHeaders()["Content-Type"];
 
-                Debug.Log("Image contentType=" + hh);
+                Debug.Log("Image contentType=" + contentType);
 
                 // Only PNG and JPEG bodies are decoded. Any other content type reports false
                 // through the callback and leaves the image unchanged.
-                if(!(hh == "image/png" || hh == "image/jpeg"))
+                if(!(contentType == "image/png" || contentType == "image/jpeg"))
                 {
                     callback?.Invoke(false);
                     yield break;
