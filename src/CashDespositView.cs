@@ -51,16 +51,16 @@ public class CashDespositView : MonoBehaviour
         GameUtil.Clear(container.transform);
         for (int i = 0; i < data.Count; i++)
         {
-            CashItem map = data[i];
+            CashItem cashItem = data[i];
             GameObject predefineObject = Instantiate(itemPref, container.transform.position, container.transform.rotation);
             predefineObject.transform.SetParent(container.transform);
             predefineObject.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
             predefineObject.SetActive(true);
-            GameUtil.findGameObject(predefineObject, "Amount").GetComponent<Text>().text = "₹ " + map.main_amt;
-            // map is declared inside the loop, so each button keeps its own amount rather than the
+            GameUtil.findGameObject(predefineObject, "Amount").GetComponent<Text>().text = "₹ " + cashItem.main_amt;
+            // cashItem is declared inside the loop, so each button keeps its own amount rather than the
             // last one.
             predefineObject.GetComponent<Button>().onClick.AddListener(delegate {
-                cashPredefineClick(map.main_amt);
+                cashPredefineClick(cashItem.main_amt);
             });
         }
     }
