@@ -89,26 +89,16 @@ public class AccountTabView : MonoBehaviour
 
         // Unselected backgrounds become black with alpha 1 of 255, so they are almost fully
         // transparent.
-        Color32 bColor = idButton.image.color;
-        bColor = new Color32(0, 0, 0, 1);
-        idButton.image.color = bColor;
+        idButton.image.color = new Color32(0, 0, 0, 1);
 
-        bColor = bankDetailButton.image.color;
-        bColor = new Color32(0, 0, 0, 1);
-        bankDetailButton.image.color = bColor;
+        bankDetailButton.image.color = new Color32(0, 0, 0, 1);
 
-        bColor = pancardButton.image.color;
-        bColor = new Color32(0, 0, 0, 1);
-        pancardButton.image.color = bColor;
+        pancardButton.image.color = new Color32(0, 0, 0, 1);
 
 
-        bColor = varificationButton.image.color;
-        bColor = new Color32(0, 0, 0, 1);
-        varificationButton.image.color = bColor;
+        varificationButton.image.color = new Color32(0, 0, 0, 1);
 
-        bColor = upiButton.image.color;
-        bColor = new Color32(0, 0, 0, 1);
-        upiButton.image.color = bColor;
+        upiButton.image.color = new Color32(0, 0, 0, 1);
 
 
 
@@ -132,9 +122,7 @@ public class AccountTabView : MonoBehaviour
         // shows the sprite unaltered.
         button.image.sprite = selectSprite;
         button.GetComponentInChildren<Text>().color = selectedColor;
-        Color32 bColor = button.image.color;
-        bColor = new Color32(255, 255, 255, 255);
-        button.image.color = bColor;
+        button.image.color = new Color32(255, 255, 255, 255);
 
     }
 }
