@@ -1413,9 +1413,9 @@ public class DashboardView : MonoBehaviour
         dialogParent.SetActive(true);
         dialogInput.SetActive(true);
 
-        DialogInputView dsmv = dialogInput.GetComponent<DialogInputView>();
-        dsmv.setBodyMessage(message);
-        dsmv.setInputLabel(labelText);
+        DialogInputView inputDialog = dialogInput.GetComponent<DialogInputView>();
+        inputDialog.setBodyMessage(message);
+        inputDialog.setInputLabel(labelText);
 
         // The close button is cached in a static field and kept from the last successful lookup. A
         // lookup that fails reuses the earlier button.
@@ -1434,7 +1434,7 @@ public class DashboardView : MonoBehaviour
         }
         scaleAnimation(dialogInput);
 
-        return dsmv;
+        return inputDialog;
     }
     public void openGameRules()
     {
