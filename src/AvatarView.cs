@@ -39,18 +39,18 @@ public class AvatarView : MonoBehaviour
 			itemObj.transform.SetParent(container.transform);
 			itemObj.SetActive(true);
 			itemObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y,container.transform.localScale.z);
-			AvatarItem ai = itemObj.GetComponent<AvatarItem>();
+			AvatarItem avatar = itemObj.GetComponent<AvatarItem>();
 			ISFSObject arrObj = arr.GetSFSObject(i);
-			ai.url = arrObj.GetUtfString("AVATAR_FULL_URL");
-			ai.name = arrObj.GetUtfString("AVATAR_URL");
+			avatar.url = arrObj.GetUtfString("AVATAR_FULL_URL");
+			avatar.name = arrObj.GetUtfString("AVATAR_URL");
 			Debug.Log("Main=" + DashboardController.getUserStatic().profilePic);
-			if (ai.url == DashboardController.getUserStatic().profilePic)
+			if (avatar.url == DashboardController.getUserStatic().profilePic)
 			{
-				selectedAvatar = ai;
+				selectedAvatar = avatar;
 				selectedAvatar.transform.GetChild(0).gameObject.SetActive(true);
 			}
-			DashboardView.loadImage(ai.url, itemObj.GetComponent<Image>(), null);
-			Debug.Log("ai.url=" + ai.url);
+			DashboardView.loadImage(avatar.url, itemObj.GetComponent<Image>(), null);
+			Debug.Log("ai.url=" + avatar.url);
 		}
 	}
 

@@ -44,11 +44,11 @@ public class MyInvitesView : MonoBehaviour
         for (int i = 0; i < arr.Size(); i++)
         {
             ISFSObject item = arr.GetSFSObject(i);
-            GameObject itemi = Instantiate(itemPref, container.transform.position, container.transform.rotation);
-            itemi.transform.SetParent(container.transform);
-            itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
-            itemi.SetActive(true);
-            GameUtil.findGameObject(itemi, "Text").GetComponent<Text>().text = item.GetUtfString("PLAYER_NAME").Trim() == "" ? item.GetUtfString("USER_NAME") : item.GetUtfString("PLAYER_NAME");
+            GameObject row = Instantiate(itemPref, container.transform.position, container.transform.rotation);
+            row.transform.SetParent(container.transform);
+            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
+            row.SetActive(true);
+            GameUtil.findGameObject(row, "Text").GetComponent<Text>().text = item.GetUtfString("PLAYER_NAME").Trim() == "" ? item.GetUtfString("USER_NAME") : item.GetUtfString("PLAYER_NAME");
         }
     }
 }

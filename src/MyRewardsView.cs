@@ -52,13 +52,13 @@ public class MyRewardsView : MonoBehaviour
         {
             
             ISFSObject item = arr.GetSFSObject(i);
-            GameObject itemi = Instantiate(itemPref, container.transform.position, container.transform.rotation);
-            itemi.transform.SetParent(container.transform);
-            itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
-            itemi.SetActive(true);
-            GameUtil.findGameObject(itemi, "Name").GetComponent<Text>().text = item.GetUtfString("REFEREE_USERNAME");
-            GameUtil.findGameObject(itemi, "Points").GetComponent<Text>().text = item.GetUtfString("REWARD_POINTS")+" Points";
-            GameObject collectBtn = GameUtil.findGameObject(itemi, "Button");
+            GameObject row = Instantiate(itemPref, container.transform.position, container.transform.rotation);
+            row.transform.SetParent(container.transform);
+            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
+            row.SetActive(true);
+            GameUtil.findGameObject(row, "Name").GetComponent<Text>().text = item.GetUtfString("REFEREE_USERNAME");
+            GameUtil.findGameObject(row, "Points").GetComponent<Text>().text = item.GetUtfString("REWARD_POINTS")+" Points";
+            GameObject collectBtn = GameUtil.findGameObject(row, "Button");
             if (item.GetUtfString("COLLECT_STATUS") == "active")
             {
                 collectBtn.GetComponent<Image>().sprite = collectSprite;
