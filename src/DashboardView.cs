@@ -343,7 +343,7 @@ public class DashboardView : MonoBehaviour
         // The bands come from integer division. If MAX_LAG_VALUE were 900, twoThird would be 300,
         // so lag of 900 or more gives 1 bar, 600 to 899 gives 2, 300 to 599 gives 3 and below 300
         // gives 4.
-        int twoThird = (int)(Constants.Application.MAX_LAG_VALUE / 3);
+        int twoThird = Constants.Application.MAX_LAG_VALUE / 3;
 
         if(lagValue >= Constants.Application.MAX_LAG_VALUE)
         {
@@ -413,9 +413,9 @@ public class DashboardView : MonoBehaviour
 	{
         if (signalOn != null)
         {
-            var texture = Resources.Load("signal/" + no, typeof(Sprite)) as Sprite;
+            var sprite = Resources.Load("signal/" + no, typeof(Sprite)) as Sprite;
 
-            signalOn.sprite = texture;
+            signalOn.sprite = sprite;
         }
     }
 
@@ -1389,7 +1389,7 @@ public class DashboardView : MonoBehaviour
 
         GameUtil.findGameObject(dialogMessage, "Message").GetComponent<Text>().text = message;
 
-        Button yes = GameUtil.findGameObject(dialogMessage, "No").GetComponent<Button>();
+        Button noButton = GameUtil.findGameObject(dialogMessage, "No").GetComponent<Button>();
         return dci;
     }
     public void openSimpleMessageDialog(string message = "Do you want to join Play Cash Table?", bool close = false, bool progress = true)
@@ -1413,9 +1413,9 @@ public class DashboardView : MonoBehaviour
         dialogParent.SetActive(true);
         dialogInput.SetActive(true);
 
-        DialogInputView dsmv = dialogInput.GetComponent<DialogInputView>();
-        dsmv.setBodyMessage(message);
-        dsmv.setInputLabel(labelText);
+        DialogInputView inputDialog = dialogInput.GetComponent<DialogInputView>();
+        inputDialog.setBodyMessage(message);
+        inputDialog.setInputLabel(labelText);
 
         // The close button is cached in a static field and kept from the last successful lookup. A
         // lookup that fails reuses the earlier button.
@@ -1434,7 +1434,7 @@ public class DashboardView : MonoBehaviour
         }
         scaleAnimation(dialogInput);
 
-        return dsmv;
+        return inputDialog;
     }
     public void openGameRules()
     {
@@ -1458,7 +1458,7 @@ public class DashboardView : MonoBehaviour
         Vector3 scale = new Vector3(0, 0);
         Vector3 position = new Vector3(0, 0);
 
-        GameObject o = (GameObject)Instantiate(listItemPlayMinPrefab, listItemPlayMinContainer.transform.position, listItemPlayMinContainer.transform.rotation);
+        GameObject o = Instantiate(listItemPlayMinPrefab, listItemPlayMinContainer.transform.position, listItemPlayMinContainer.transform.rotation);
     }
     /// <summary>
     /// The full profile is shown only when a user exists and the socket is connected. Otherwise
@@ -1482,7 +1482,7 @@ public class DashboardView : MonoBehaviour
             {
                 // The slider shows points out of 20000. For example, 5000 points gives 0.25, and
                 // values above the slider's range are clamped by the Slider.
-                userPointsSlider.GetComponent<Slider>().value = ((float)user.points / 20000);
+                userPointsSlider.GetComponent<Slider>().value = ((float)user.points / Constants.UserLevel.MAX_POINTS);
                 userPointsSlider.transform.parent.GetComponent<ToolTipView>().toolTipText = user.points + " priraTo Points";
             }
 
@@ -1599,13 +1599,13 @@ public class DashboardView : MonoBehaviour
                 Debug.Log("Error Downloading=" + www.error);
             }else if(www.responseCode == 200)
             {
-                var hh = www.GetResponseHeaders()["Content-Type"];
+                var contentType = www.GetResponseHeaders()["Content-Type"];
 
-                Debug.Log("Image contentType=" + hh);
+                Debug.Log("Image contentType=" + contentType);
 
                 // Only PNG and JPEG bodies are decoded. Any other content type reports false
                 // through the callback and leaves the image unchanged.
-                if(!(hh == "image/png" || hh == "image/jpeg"))
+                if(!(contentType == "image/png" || contentType == "image/jpeg"))
                 {
                     callback?.Invoke(false);
                     yield break;
