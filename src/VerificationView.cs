@@ -181,23 +181,23 @@ public class VerificationView : MonoBehaviour
             // The OTP prompt opens only when the reply's "error" flag is false.
             if (!(bool)json["error"])
             {
-                DialogInputView div = dashView.openInputDialog("Do you want to join Play Cash Table?", "Enter", false);
-                div.label.text = "OTP:";
-                div.message.text = "Please enter OTP.";
-                div.inputField.placeholder.GetComponent<Text>().text = "Enter OTP";
-                div.inputField.contentType = InputField.ContentType.IntegerNumber;
-                div.SetupDelegateCallback(() =>
+                DialogInputView inputDialog = dashView.openInputDialog("Do you want to join Play Cash Table?", "Enter", false);
+                inputDialog.label.text = "OTP:";
+                inputDialog.message.text = "Please enter OTP.";
+                inputDialog.inputField.placeholder.GetComponent<Text>().text = "Enter OTP";
+                inputDialog.inputField.contentType = InputField.ContentType.IntegerNumber;
+                inputDialog.SetupDelegateCallback(() =>
                 {
-                    if (div.inputField.text.Trim() != "" && div.inputField.text.Trim().Length >= 6 && div.inputField.text.Trim().Length <= 8)
+                    if (inputDialog.inputField.text.Trim() != "" && inputDialog.inputField.text.Trim().Length >= 6 && inputDialog.inputField.text.Trim().Length <= 8)
                     {
                         dashView.hideDialogs();
                         dashView.hideDialogStanderd();
-                        varifyOtp(div.inputField.text);
-                        div.inputField.text = "";
+                        varifyOtp(inputDialog.inputField.text);
+                        inputDialog.inputField.text = "";
                     }
                     else
                     {
-                        div.message.text = "Please enter valid OTP.";
+                        inputDialog.message.text = "Please enter valid OTP.";
                     }
                 });
             }
@@ -230,21 +230,21 @@ public class VerificationView : MonoBehaviour
             }
             else
             {
-                DialogInputView div = dashView.openInputDialog("Do you want to join Play Cash Table?", "Enter", false);
-                div.label.text = "OTP:";
-                div.message.text = "You have entered invalid OTP.\nPlease enter right OTP.";
-                div.inputField.placeholder.GetComponent<Text>().text = "Enter OTP";
-                div.inputField.contentType = InputField.ContentType.IntegerNumber;
-                div.SetupDelegateCallback(() =>
+                DialogInputView inputDialog = dashView.openInputDialog("Do you want to join Play Cash Table?", "Enter", false);
+                inputDialog.label.text = "OTP:";
+                inputDialog.message.text = "You have entered invalid OTP.\nPlease enter right OTP.";
+                inputDialog.inputField.placeholder.GetComponent<Text>().text = "Enter OTP";
+                inputDialog.inputField.contentType = InputField.ContentType.IntegerNumber;
+                inputDialog.SetupDelegateCallback(() =>
                 {
-                    if (div.inputField.text.Trim() != "" && div.inputField.text.Trim().Length >= 6 && div.inputField.text.Trim().Length <= 8)
+                    if (inputDialog.inputField.text.Trim() != "" && inputDialog.inputField.text.Trim().Length >= 6 && inputDialog.inputField.text.Trim().Length <= 8)
                     {
-                        varifyOtp(div.inputField.text);
-                        div.inputField.text = "";
+                        varifyOtp(inputDialog.inputField.text);
+                        inputDialog.inputField.text = "";
                     }
                     else
                     {
-                        div.message.text = "Please enter valid OTP.";
+                        inputDialog.message.text = "Please enter valid OTP.";
                     }
                 });
             }
