@@ -46,22 +46,22 @@ public class MyGamesView : MonoBehaviour
         for (int i = 0; i < arr.Count; i++)
             {
 
-                GameObject itemi = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
+                GameObject row = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
 
 
-                itemi.transform.SetParent(container.transform);
-                itemi.SetActive(true);
-                itemi.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
+                row.transform.SetParent(container.transform);
+                row.SetActive(true);
+                row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, 1);
 
                GameRecord gameRecord = GameWindowsController.getWindow(arr[i]).GetComponent<GameBoardController>().getGameRecord();
 
-                GameUtil.findChildGameObject(itemi, "EntryFees").GetComponent<Text>().text = "₹ " + gameRecord.bet;
+                GameUtil.findChildGameObject(row, "EntryFees").GetComponent<Text>().text = "₹ " + gameRecord.bet;
 
-                GameUtil.findChildGameObject(itemi, "Players").GetComponent<Text>().text = gameRecord.maxPlayer;
+                GameUtil.findChildGameObject(row, "Players").GetComponent<Text>().text = gameRecord.maxPlayer;
 
-                GameUtil.findChildGameObject(itemi, "RoomName").GetComponent<Text>().text = gameRecord.roomName;
+                GameUtil.findChildGameObject(row, "RoomName").GetComponent<Text>().text = gameRecord.roomName;
 
-                Button button = GameUtil.findChildGameObject(itemi, "Join").GetComponent<Button>();
+                Button button = GameUtil.findChildGameObject(row, "Join").GetComponent<Button>();
 
                 button.onClick.RemoveAllListeners();
                 string roomName = arr[i];
