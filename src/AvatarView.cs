@@ -38,7 +38,7 @@ public class AvatarView : MonoBehaviour
 			GameObject itemObj = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
 			itemObj.transform.SetParent(container.transform);
 			itemObj.SetActive(true);
-			itemObj.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y,container.transform.localScale.z);
+			itemObj.transform.localScale = container.transform.localScale;
 			AvatarItem avatar = itemObj.GetComponent<AvatarItem>();
 			ISFSObject arrObj = arr.GetSFSObject(i);
 			avatar.url = arrObj.GetUtfString("AVATAR_FULL_URL");

@@ -64,7 +64,7 @@ public class BonusHistoryView : MonoBehaviour
             go.transform.SetParent(container.transform);
             go.SetActive(true);
             // The row matches the container's scale.
-            go.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
+            go.transform.localScale = container.transform.localScale;
             GameUtil.findChildGameObject(go, "Date").GetComponent<Text>().text = item.GetUtfString("CREATED_TIME");
             GameUtil.findChildGameObject(go, "Type").GetComponent<Text>().text = item.GetUtfString("TYPE");
             GameUtil.findChildGameObject(go, "BonusAmount").GetComponent<Text>().text = item.GetUtfString("BONUS_AMOUNT");

@@ -65,7 +65,7 @@ public class DepositHistoryView : MonoBehaviour
             GameObject row = Instantiate(itemPrefab, container.transform.position, container.transform.rotation);
             row.transform.SetParent(container.transform);
             row.SetActive(true);
-            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
+            row.transform.localScale = container.transform.localScale;
             // CREATED_TIME is in milliseconds. A missing value becomes "0" and so time zero, not
             // an exception.
             System.DateTime date = GameUtil.dateTimeFromMilliSeconds(long.Parse("0" + item.GetUtfString("CREATED_TIME")));

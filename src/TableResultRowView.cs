@@ -122,9 +122,7 @@ public class TableResultRowView : MonoBehaviour {
             cardsContainer.transform.rotation);
         group.transform.SetParent(parent.transform);
         group.SetActive(true);
-        group.transform.localScale = new Vector3(
-            cardsContainer.transform.localScale.x, cardsContainer.transform.localScale.y,
-            cardsContainer.transform.localScale.z);
+        group.transform.localScale = cardsContainer.transform.localScale;
         group.GetComponent<HorizontalLayoutGroup>().enabled = true;
 
         for (int c = 0; c < group.transform.childCount; c++) {

@@ -70,7 +70,7 @@ public class WithdrawHistoryView : MonoBehaviour
             row.transform.SetParent(container.transform);
             row.SetActive(true);
             // The row matches the container's scale.
-            row.transform.localScale = new Vector3(container.transform.localScale.x, container.transform.localScale.y, container.transform.localScale.z);
+            row.transform.localScale = container.transform.localScale;
             ISFSObject node = arr.GetSFSObject(i);
 
             GameUtil.findChildGameObject(row, "SerialNo").GetComponent<Text>().text = node.GetUtfString("TRANSACTION_ID");
